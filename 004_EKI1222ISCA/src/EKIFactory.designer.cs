@@ -1,0 +1,49 @@
+namespace EKI1222ISCA
+{
+    partial class EKIFactory
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param   name="disposing">
+        /// true if managed resources should be disposed; otherwise, false.
+        /// </param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.SuspendLayout();
+            // 
+            // EKIFactory
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.Name = "EKIFactory";
+            this.mInterfaceID = ((uint)(2852777276u));
+            this.CostAmount = ((uint)(3));
+            this.OutPath = "EKI1222ISCA.dll";
+            this.ResumeLayout(false);
+
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,7 @@
+namespace SelviRo
+{
+    public enum FlagConfig
+    {
+        ForceAscii = 2,
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+using JALBEBEXConfigBase;
+using SelbeVex;
+
+namespace JALBEBEXConfigNew
+{
+    public class PortPoeInfoV2:ConfigDataBase
+    {
+        private uint m_EthPortAmount;
+        private SinglePortPoeInfoV2[] m_PoEInfos;
+        private ushort[] m_Reserve;
+
+        public PortPoeInfoV2(uint amount)
+        {
+            m_Reserve = new ushort[8];
+            this.m_EthPortAmount = amount;
+            m_PoEInfos = new SinglePortPoeInfoV2[m_EthPortAmount];
+            for (uint i = 0; i < m_EthPortAmount; i++)
+            {
+                m_PoEInfos[i] = new SinglePortPoeInfoV2();
+            }
+        }
+
+        public SinglePortPoeInfoV2[] PoEInfos
+        {
+            get
+            {
+                return m_PoEInfos;
+            }
+        }
+
+        public uint EthPortAmount
+        {
+            get { return m_EthPortAmount; }
+        }
+
+        public override COMMANDID QueryCommandID
+        {
+            get { return COMMANDID.CMD_ID_MOD_MODBUS_MAP; }
+        }
+
+        public override COMMANDID UpdateCommandID
+        {
+            get { return COMMANDID.CMD_ID_SET_MODBUS_MAP; }
+        }
+
+
+        public override bool IsDirty
+        {
+            get
+            {
+                foreach (SinglePortPoeInfoV2 m in m_PoEInfos)
+                {
+                    if (m.IsDirty)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
+        {
+            try
+            {
+                ushort rspCode = 1;
+                ushort rangeMaximumBlockId = 22;
+
+                SelfMarshalledStruct marshalledDataBlob = new SelfMarshalledStruct(dataBuffer, FIXED_HEADER_CONFIG_SIZE);
+                marshalledDataBlob.Seek(0);
+                marshalledDataBlob.Serialize(m_Reserve);
+                marshalledDataBlob.Seek(16);
+                foreach (SinglePortPoeInfoV2 m in m_PoEInfos)
+                {
+                    rangeMaximumBlockId = m.GetUpdateDataBlob(marshalledDataBlob, rspCode++, rangeMaximumBlockId);
+                }
+
+                int totalLength = marshalledDataBlob.Current + FIXED_HEADER_CONFIG_SIZE;
+                this.ExtraDataLength = (ushort)marshalledDataBlob.Current;
+                base.GetUpdateDataBlob(dataBuffer, hashedPassword);
+                return totalLength;
+            }
+            catch (IndexOutOfRangeException use)
+            {
+                SelnoviaLog.WriteLog(MsgLevel.WARN, use.Message, this.ToString());
+                return -1;
+            }
+            catch (Exception exp)
+            {
+                SelnoviaLog.LogException(exp, this.ToString());
+                return -1;
+            }
+        }
+        
+
+        public override int ParseDataBlob(byte[] data, int offset)
+        {
+            SelfMarshalledStruct marshaled = new SelfMarshalledStruct(data, 0);
+            try
+            {
+                marshaled.Seek(base.ParseDataBlob(data, 0));
+                int i = 1;
+                marshaled.Seek(72);
+                foreach (SinglePortPoeInfoV2 m in m_PoEInfos)
+                {
+                    m.ParseDataBlob(i++, marshaled, data);
+                }
+            }
+            catch (Exception exp)
+            {
+                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.Source + ":" + exp.Message);
+                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.StackTrace);
+            }
+            OnDataUpdated(this);
+            return marshaled.Current;
+        }
+    }
+}

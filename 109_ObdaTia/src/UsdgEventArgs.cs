@@ -1,0 +1,5 @@
+namespace ObdaTia
+{
+	// Auto Scan
+	public delegate bool UsdgAutoScanEventHandler(object sender, UsdgAutoScanEventArgs e);
+}
