@@ -95,8 +95,8 @@ namespace SelbeVex
 		
 		public static List<IPAddress> GetLocalIPs()
 		{
-			List<IPAddress> ipList;
-			ipxconfig.AdapterInfo.GetIPAddress(out ipList);
+			List<IPAddress> ipList = null;
+			ipxconfig.AdapterInfo.GetIPAddress(ref ipList);
 			return ipList;
 		}
 
