@@ -78,11 +78,6 @@ namespace SelvoNix
 
             m_DataNode   = node;
 
-            // 255.255.255.255
-            m_EndPoints[0] = new IPEndPoint(IPAddress.Broadcast, 5058);
-            m_EndPoints[1] = new IPEndPoint(IPAddress.Broadcast, 5048);
-            m_EndPoints[2] = new IPEndPoint(MulticastIP, MulticastPort);
-
             // one socket per interface
             List<IPAddress> hip = null;
             AdapterInfo.GetIPAddress(ref hip);
@@ -172,6 +167,17 @@ namespace SelvoNix
 		{
 			m_StartDelay    = m_DataNode["StartDetectorDelay"].GetInt32(0) * 1000;
 			m_DetectPeriod  = m_DataNode["DetectionPeriod"].GetInt32(30) * 1000;
+
+			// addresses the query goes to (default 255.255.255.255 and ff02::1): IPv4 ones on 5058 and 5048, IPv6 ones on 5058
+			List<IPEndPoint> endPoints = new List<IPEndPoint>();
+			foreach (string address in m_DataNode["DetectionAddresses"].GetString("255.255.255.255 ff02::1").Split(new char[] { ' ', ',', ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				IPAddress ip = IPAddress.Parse(address);
+				endPoints.Add(new IPEndPoint(ip, MulticastPort));
+				if (ip.AddressFamily == AddressFamily.InterNetwork)
+					endPoints.Add(new IPEndPoint(ip, 5048));
+			}
+			m_EndPoints = endPoints.ToArray();
 
 			if (m_StartDelay < 0)
 				m_BroadcastTimer.Change(Timeout.Infinite, Timeout.Infinite);
@@ -279,7 +285,7 @@ namespace SelvoNix
 
         public void BroadcastQueryCommand(object state)
         {
-            SelnoviaLog.WriteLog(MsgLevel.suDebug, m_Message1, this.ToString());
+            SelnoviaLog.WriteLog(MsgLevel.Debug, m_Message1, this.ToString());
 
             try
             {
@@ -340,7 +346,7 @@ namespace SelvoNix
             Thread.Sleep(50);
 
         	// May be mul-connection on the same socket
-            SelnoviaLog.WriteLog(MsgLevel.suSuccess, " OnSocketInitError entry...", this.ToString());
+            SelnoviaLog.WriteLog(MsgLevel.Notify, " OnSocketInitError entry...", this.ToString());
 
             this.ReInitDeviceDetector();
             this.BroadcastQueryCommand(null);

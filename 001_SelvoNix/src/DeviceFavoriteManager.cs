@@ -503,7 +503,7 @@ namespace SelvoNix
             }
             catch (Exception ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Trace, ex.Message);
+                SelnoviaLog.WriteLog(MsgLevel.Debug, ex.Message);
                 favoriteIcon = new Bitmap(this.GetType(), "images.edgfavorite.ico");
                 groupIcon = new Bitmap(this.GetType(), "images.group.ico");
             }
@@ -1531,7 +1531,7 @@ namespace SelvoNix
                 string[] paths = groupNode.FullPath.Split(m_TreeViewManager.treeView.PathSeparator.ToCharArray ());
                 if (paths.Length < 2)
                 {
-                    SelnoviaLog.WriteLog(MsgLevel.Trace, m_Message30, this.ToString());
+                    SelnoviaLog.WriteLog(MsgLevel.Debug, m_Message30, this.ToString());
                     return;
                 }
 

@@ -449,7 +449,7 @@ namespace SelvoNix
                     }
                     catch (System.Exception ex)
                     {
-                        SelnoviaLog.WriteLog(MsgLevel.Notice, ex.Message + ", filename:" + SelbeVex.SelnoviaResource.Path + m_IconPathIcomArchitecture);
+                        SelnoviaLog.WriteLog(MsgLevel.Notify, ex.Message + ", filename:" + SelbeVex.SelnoviaResource.Path + m_IconPathIcomArchitecture);
                         m_Form.Image = new Bitmap(GetType(), "images.diagram_1_out-1216.jpg");
                     }
                     m_Form.SizeMode = PictureBoxSizeMode.Zoom;
@@ -472,7 +472,7 @@ namespace SelvoNix
                 }
                 catch (System.Exception ex)
                 {
-                    SelnoviaLog.WriteLog(MsgLevel.Notice, ex.Message + ", filename:" + SelbeVex.SelnoviaResource.Path + m_IconPathRoot);
+                    SelnoviaLog.WriteLog(MsgLevel.Notify, ex.Message + ", filename:" + SelbeVex.SelnoviaResource.Path + m_IconPathRoot);
                     return new Bitmap(GetType(), "images.edgroot.ico");
                 }
             }
@@ -663,7 +663,7 @@ namespace SelvoNix
             Version mainVersion = AssemblyName.GetAssemblyName(Application.ExecutablePath).Version;
 
             String DevicPath = Application.StartupPath + "\\" + ManageFolderName;
-            SelnoviaLog.WriteLog(MsgLevel.Notice, m_Message1.Replace("%SearchPath%", DevicPath), ToString());
+            SelnoviaLog.WriteLog(MsgLevel.Notify, m_Message1.Replace("%SearchPath%", DevicPath), ToString());
 
             DirectoryInfo directory = new DirectoryInfo(DevicPath);
 
@@ -712,7 +712,7 @@ namespace SelvoNix
 
                             string msg = m_Message3.Replace("%DeviceTypeName%", instance.DeviceTypeName);
                             msg = msg.Replace("%FileName%", file.Name);
-                            SelnoviaLog.WriteLog(MsgLevel.Notice, msg, ToString());
+                            SelnoviaLog.WriteLog(MsgLevel.Notify, msg, ToString());
                             OnSplashMessage(msg);
 
                             // Avoid duplicate device type.
@@ -869,7 +869,7 @@ namespace SelvoNix
             }
             catch (System.Exception ex)
             {
-                SelbeVex.SelnoviaLog.WriteLog(SelbeVex.MsgLevel.Notice, ex.Message + ", filename:" + filename);
+                SelbeVex.SelnoviaLog.WriteLog(SelbeVex.MsgLevel.Notify, ex.Message + ", filename:" + filename);
                 return new Bitmap(Type.GetType("SelvoNix.DeviceManager"), "images." + filename);
             }
         }
@@ -1132,7 +1132,7 @@ namespace SelvoNix
 					{
 						// A failure on one address is only logged, and the loop moves on after the
 						// usual wait.
-						SelnoviaLog.WriteLog(MsgLevel.Notice, e.Message);
+						SelnoviaLog.WriteLog(MsgLevel.Notify, e.Message);
 					}
 					// Four seconds per address, so a span of 254 addresses takes about 17 minutes
 					// before the final wait.
@@ -1167,7 +1167,7 @@ namespace SelvoNix
 					}
 					catch(System.Exception e)
 					{
-						SelnoviaLog.WriteLog(MsgLevel.Notice, e.Message);
+						SelnoviaLog.WriteLog(MsgLevel.Notify, e.Message);
 					}
 					Thread.Sleep(4000);
 				}
@@ -1302,7 +1302,7 @@ namespace SelvoNix
             Version mainVersion = AssemblyName.GetAssemblyName(Application.ExecutablePath).Version;
 
             String DevicPath = Application.StartupPath;
-            SelnoviaLog.WriteLog(MsgLevel.Notice, m_Message1.Replace("%SearchPath%", DevicPath), ToString());
+            SelnoviaLog.WriteLog(MsgLevel.Notify, m_Message1.Replace("%SearchPath%", DevicPath), ToString());
 
             DirectoryInfo directory = new DirectoryInfo(DevicPath);
 

@@ -17,7 +17,7 @@ namespace SelvoNix
     {
         public DeviceSeeker(IPAddress ip)
         {
-            SelnoviaLog.WriteLog(MsgLevel.suInformation, "Searching for " + ip.ToString());
+            SelnoviaLog.WriteLog(MsgLevel.Notify, "Searching for " + ip.ToString());
             remoteIPEP = new IPEndPoint(ip, 5058);
             // assume no enviroment change
             hostIPs = new List<IPAddress>();
@@ -50,7 +50,7 @@ namespace SelvoNix
 
         public void OnSocketSelectError()
         {
-            SelnoviaLog.WriteLog(MsgLevel.suError, "OnSocketSelectError", ToString());
+            SelnoviaLog.WriteLog(MsgLevel.Error, "OnSocketSelectError", ToString());
         }
 
         public void OnSocketInitError()
@@ -145,7 +145,7 @@ namespace SelvoNix
                 {
                     if (!SelnoviaNetUtil.BindRandomPort(seeker.Sock, seeker.BindingIP, 10))
                     {
-                        SelnoviaLog.WriteLog(MsgLevel.suInformation, "can't find a port to bind", ToString());
+                        SelnoviaLog.WriteLog(MsgLevel.Notify, "can't find a port to bind", ToString());
                         continue;
                     }
 
@@ -208,7 +208,7 @@ namespace SelvoNix
 
             if (available == 0)
             {
-                SelnoviaLog.WriteLog(MsgLevel.suError, "Remote host shutdown the connection.", ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, "Remote host shutdown the connection.", ToString());
                 Dispose();
                 return;
             }

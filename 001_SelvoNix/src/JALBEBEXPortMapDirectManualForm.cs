@@ -108,7 +108,7 @@ namespace SelvoNix
             m_AutomaticAnswerInstallation = automaticanswerinstallation;
 
             errorProvider.BlinkStyle = ErrorBlinkStyle.NeverBlink;
-            this.AdjustLocation(this.cbMode, this.cbAutoReconnect, LocationOffset.Vertical, 10);
+            this.AdjustLocation(this.cbMode, this.cbAutoReconnect, LocationOffset.Right, 10);
         }
 
         public override SelnoviaDataNode LanguageDataNode
@@ -279,7 +279,7 @@ namespace SelvoNix
                 }
 				string msg = "Mapping Address " + m_Addr1 + " and Address " + m_Addr2 + " Port " + m_DevicePort.ToString() 
 		                    + " to system serial COM" + m_SystemPort.ToString();
-                SelnoviaLog.WriteLog(MsgLevel.Comment, msg, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Log, msg, this.ToString());
             }
 
 			catch (Exception ex)

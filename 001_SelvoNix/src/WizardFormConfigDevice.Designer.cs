@@ -81,9 +81,9 @@ namespace SelvoNix
 			portTypeStringRS485 = m_LanguageDataNode["m_PortTypeStringRS485"].GetString(portTypeStringRS485);
 			#endregion
 			
-			portTypeValueToFlag.Add((ushort)232,(ushort)EnumPortTypeFlag.RS232);
-			portTypeValueToFlag.Add((ushort)422,(ushort)EnumPortTypeFlag.RS422);
-			portTypeValueToFlag.Add((ushort)485,(ushort)EnumPortTypeFlag.RS485);
+			portTypeValueToFlag.Add((ushort)232,(ushort)EnumFlagPortType.RS232);
+			portTypeValueToFlag.Add((ushort)422,(ushort)EnumFlagPortType.RS422);
+			portTypeValueToFlag.Add((ushort)485,(ushort)EnumFlagPortType.RS485);
 
 			portTypeString.Add((ushort)232,portTypeStringRS232);
 			portTypeString.Add((ushort)422,portTypeStringRS422);
@@ -160,10 +160,10 @@ namespace SelvoNix
 			}
 			else
 			{
-				this.ipboxIP1.Masked = DataMask.IPAddress;
+				this.ipboxIP1.Masked = DataMask.IpAddress;
 				this.ipboxIP1.MaxLength = 15;
 
-				this.ipboxIP2.Masked = DataMask.IPAddress;
+				this.ipboxIP2.Masked = DataMask.IpAddress;
 				this.ipboxIP2.MaxLength = 15;
 			}
 			this.tbMAC1.Text = this.device.GetMACAddress(0).ToString();
@@ -174,7 +174,7 @@ namespace SelvoNix
 			{
 				this.ipboxGateway1.Text = String.Empty;
 			}
-			if (this.device.SupportDhcp && this.device.GetEthernetMode(0) != EthernetIpRetrieveModes.StaticIP)
+			if (this.device.SupportDhcp && this.device.GetEthernetMode(0) != EthernetIpRetrieveModes.StaticIp)
 			{
 				this.ipboxIP1.ReadOnly = this.ipboxSubnetMask1.ReadOnly = this.ipboxGateway1.ReadOnly = true;
 				this.ipboxIP1.Enabled = this.ipboxSubnetMask1.Enabled = this.ipboxGateway1.Enabled = false;
@@ -196,7 +196,7 @@ namespace SelvoNix
 				{
 					this.ipboxGateway2.Text = String.Empty;
 				}
-				if (this.device.SupportDhcp && this.device.GetEthernetMode(1) != EthernetIpRetrieveModes.StaticIP)
+				if (this.device.SupportDhcp && this.device.GetEthernetMode(1) != EthernetIpRetrieveModes.StaticIp)
 				{
 					this.ipboxIP2.ReadOnly = this.ipboxSubnetMask2.ReadOnly = this.ipboxGateway2.ReadOnly = true;
 					this.ipboxIP2.Enabled = this.ipboxSubnetMask2.Enabled = this.ipboxGateway2.Enabled = false;
@@ -360,7 +360,7 @@ namespace SelvoNix
 			this.tbMAC1.EventOnEnter = false;
 			this.tbMAC1.Font = new System.Drawing.Font("PMingLiU", 9F);
 			this.tbMAC1.Location = new System.Drawing.Point(93, 18);
-			this.tbMAC1.Masked = DataMask.MACAddress;
+			this.tbMAC1.Masked = DataMask.MacAddress;
 			this.tbMAC1.MaximumValue = int.MaxValue;
 			this.tbMAC1.MaxLength = 17;
 			this.tbMAC1.MinimumValue = int.MinValue;
@@ -378,7 +378,7 @@ namespace SelvoNix
 			this.ipboxGateway1.EventOnEnter = false;
 			this.ipboxGateway1.Font = new System.Drawing.Font("PMingLiU", 9F);
 			this.ipboxGateway1.Location = new System.Drawing.Point(93, 102);
-			this.ipboxGateway1.Masked = DataMask.IPAddress;
+			this.ipboxGateway1.Masked = DataMask.IpAddress;
 			this.ipboxGateway1.MaximumValue = int.MaxValue;
 			this.ipboxGateway1.MaxLength = 15;
 			this.ipboxGateway1.MinimumValue = int.MinValue;
@@ -395,7 +395,7 @@ namespace SelvoNix
 			this.ipboxSubnetMask1.EventOnEnter = false;
 			this.ipboxSubnetMask1.Font = new System.Drawing.Font("PMingLiU", 9F);
 			this.ipboxSubnetMask1.Location = new System.Drawing.Point(93, 74);
-			this.ipboxSubnetMask1.Masked = DataMask.SubnetMask;
+			this.ipboxSubnetMask1.Masked = DataMask.SubnetMaskAddress;
 			this.ipboxSubnetMask1.MaximumValue = int.MaxValue;
 			this.ipboxSubnetMask1.MaxLength = 15;
 			this.ipboxSubnetMask1.MinimumValue = int.MinValue;
@@ -412,7 +412,7 @@ namespace SelvoNix
 			this.ipboxIP1.EventOnEnter = false;
 			this.ipboxIP1.Font = new System.Drawing.Font("PMingLiU", 9F);
 			this.ipboxIP1.Location = new System.Drawing.Point(93, 46);
-			this.ipboxIP1.Masked = DataMask.IPAddress;
+			this.ipboxIP1.Masked = DataMask.IpAddress;
 			this.ipboxIP1.MaximumValue = int.MaxValue;
 			this.ipboxIP1.MaxLength = 15;
 			this.ipboxIP1.MinimumValue = int.MinValue;
@@ -508,7 +508,7 @@ namespace SelvoNix
 			this.tbMAC2.EventOnEnter = false;
 			this.tbMAC2.Font = new System.Drawing.Font("PMingLiU", 9F);
 			this.tbMAC2.Location = new System.Drawing.Point(93, 18);
-			this.tbMAC2.Masked = DataMask.MACAddress;
+			this.tbMAC2.Masked = DataMask.MacAddress;
 			this.tbMAC2.MaximumValue = int.MaxValue;
 			this.tbMAC2.MaxLength = 17;
 			this.tbMAC2.MinimumValue = int.MinValue;
@@ -535,7 +535,7 @@ namespace SelvoNix
 			this.ipboxGateway2.EventOnEnter = false;
 			this.ipboxGateway2.Font = new System.Drawing.Font("PMingLiU", 9F);
 			this.ipboxGateway2.Location = new System.Drawing.Point(93, 102);
-			this.ipboxGateway2.Masked = DataMask.IPAddress;
+			this.ipboxGateway2.Masked = DataMask.IpAddress;
 			this.ipboxGateway2.MaximumValue = int.MaxValue;
 			this.ipboxGateway2.MaxLength = 15;
 			this.ipboxGateway2.MinimumValue = int.MinValue;
@@ -561,7 +561,7 @@ namespace SelvoNix
 			this.ipboxSubnetMask2.EventOnEnter = false;
 			this.ipboxSubnetMask2.Font = new System.Drawing.Font("PMingLiU", 9F);
 			this.ipboxSubnetMask2.Location = new System.Drawing.Point(93, 74);
-			this.ipboxSubnetMask2.Masked = DataMask.SubnetMask;
+			this.ipboxSubnetMask2.Masked = DataMask.SubnetMaskAddress;
 			this.ipboxSubnetMask2.MaximumValue = int.MaxValue;
 			this.ipboxSubnetMask2.MaxLength = 15;
 			this.ipboxSubnetMask2.MinimumValue = int.MinValue;
@@ -587,7 +587,7 @@ namespace SelvoNix
 			this.ipboxIP2.EventOnEnter = false;
 			this.ipboxIP2.Font = new System.Drawing.Font("PMingLiU", 9F);
 			this.ipboxIP2.Location = new System.Drawing.Point(93, 46);
-			this.ipboxIP2.Masked = DataMask.IPAddress;
+			this.ipboxIP2.Masked = DataMask.IpAddress;
 			this.ipboxIP2.MaximumValue = int.MaxValue;
 			this.ipboxIP2.MaxLength = 15;
 			this.ipboxIP2.MinimumValue = int.MinValue;

@@ -140,9 +140,9 @@ namespace EKI1221
                 if (m_PortOperationConfigForm[index] == null)
                 {
                     m_PortOperationConfigForm[index] = new PortOperationConfigForm(this);
-                    if ((m_PortInfos.BaseInfo[index].FlagPortMode & ((ushort)BasicPortMode.SUPPORT_MODBUS_MASTER)) == ((ushort)BasicPortMode.SUPPORT_MODBUS_MASTER))
+                    if ((m_PortInfos.BaseInfo[index].FlagPortMode & ((ushort)BasicPortMode.MODBUSMASTER)) == ((ushort)BasicPortMode.MODBUSMASTER))
                         m_PortOperationConfigForm[index].AddMode(m_OperationModeModbusMasterStr);
-                    if ((m_PortInfos.BaseInfo[index].FlagPortMode & ((ushort)BasicPortMode.SUPPORT_MODBUS_SLAVE)) == ((ushort)BasicPortMode.SUPPORT_MODBUS_SLAVE))
+                    if ((m_PortInfos.BaseInfo[index].FlagPortMode & ((ushort)BasicPortMode.MODBUSSLAVE)) == ((ushort)BasicPortMode.MODBUSSLAVE))
                         m_PortOperationConfigForm[index].AddMode(m_OperationModeModbusSlaveStr);
                     m_PortOperationConfigForm[index].SetFormData(m_PortInfos, index);
                     m_ConfigForms.Add(m_PortOperationConfigForm[index]);
@@ -193,11 +193,11 @@ namespace EKI1221
         public override string GetComPortOperationModeString(int index)
         {
             BasicPortMode value = (BasicPortMode)m_PortInfos.BaseInfo[index].PortMode;
-            if (value == BasicPortMode.SUPPORT_MODBUS_MASTER)
+            if (value == BasicPortMode.MODBUSMASTER)
             {
                 return m_OperationModeModbusMasterStr;
             }
-            else if (value == BasicPortMode.SUPPORT_MODBUS_SLAVE)
+            else if (value == BasicPortMode.MODBUSSLAVE)
             {
                 return m_OperationModeModbusSlaveStr;
             }
@@ -209,11 +209,11 @@ namespace EKI1221
         {
             if (mode == m_OperationModeModbusMasterStr)
             {
-                m_PortInfos.BaseInfo[index].PortMode = (ushort)BasicPortMode.SUPPORT_MODBUS_MASTER;
+                m_PortInfos.BaseInfo[index].PortMode = (ushort)BasicPortMode.MODBUSMASTER;
             }
             else if (mode == m_OperationModeModbusSlaveStr)
             {
-                m_PortInfos.BaseInfo[index].PortMode = (ushort)BasicPortMode.SUPPORT_MODBUS_SLAVE;
+                m_PortInfos.BaseInfo[index].PortMode = (ushort)BasicPortMode.MODBUSSLAVE;
             }
             else
             {
@@ -301,7 +301,7 @@ namespace EKI1221
         {
             if (base.OnRequestUpdate(configData) == false)
             {
-                if (COMMANDID.COMMANDID_SET_PORT_MODBUS_MASTER == configData.UpdateCommandID)
+                if (COMMANDID.SETMBUSMASTERMODE == configData.UpdateCommandID)
                 {
                     MessageBox.Show("Some ports have the same slave ID with the others");
                 }
@@ -418,7 +418,7 @@ namespace EKI1221
         {
             for (int i = 0; i < ComPortAmount; i++)
             {
-                if (i != e.Index && m_PortInfos.BaseInfo[i].PortMode == ((ushort)BasicPortMode.SUPPORT_MODBUS_SLAVE))
+                if (i != e.Index && m_PortInfos.BaseInfo[i].PortMode == ((ushort)BasicPortMode.MODBUSSLAVE))
                 {
                     if (m_PortMbusSlaveModeInfoForm[i] == null)
                     {

@@ -315,7 +315,7 @@ namespace EKI1528 {
     protected override void HandleContextMenuUpdateFirmware(object sender, System.EventArgs e) {
       if (!this.TryQueryWithDirectConnect()) {
         MessageBox.Show(DeviceBase.m_Message37);
-        this.Status = EnumStatus.DISCONNECTED;
+        this.Status = EnumStatus.Offline;
         return;
       }
       m_AskFileNameEvent.Reset();
@@ -350,7 +350,7 @@ namespace EKI1528 {
       }
       this.HandleContextMenuResetDevice(this, EventArgs.Empty);
       SelnoviaLog.WriteLog(MsgLevel.Debug, "Redboot Update Thread");
-      this.Status = EnumStatus.UPDATING;
+      this.Status = EnumStatus.Updating;
       this.HandleContextMenuRedbootUpdate(sender, e);
     }
     #endregion

@@ -306,7 +306,7 @@ namespace EKI5528EI
                     this.m_SysInfoV3Form.SetFormData(this.m_SysInfo, this.m_ServiceInfo);
                     // The handler is attached only when the system page is created, so it is
                     // subscribed exactly once.
-                    this.m_SysInfoV3Form.BounsEvent += new EventHandler<ObdaTia.BounsEventArgsV3>(HandleBounsEvent);
+                    this.m_SysInfoV3Form.BounsEvent += new EventHandler<ObdaTia.BounsEventArgs>(HandleBounsEvent);
                     m_ConfigForms.Add(m_SysInfoV3Form);
                 }
                 return m_SysInfoV3Form;
@@ -423,7 +423,7 @@ namespace EKI5528EI
             if (!this.TryQueryWithDirectConnect())
             {
                 MessageBox.Show(DeviceBase.m_Message37);
-                this.Status = EnumStatus.FAILURE;
+                this.Status = EnumStatus.Offline;
                 return;
             }
 
@@ -473,7 +473,7 @@ namespace EKI5528EI
             UpdateFirmwareMode = 0;
             if (!this.OnRequestUpdate(data))
             {
-                SelnoviaLog.WriteLog(MsgLevel.ERROR, "Ask for firmware update failed!");
+                SelnoviaLog.WriteLog(MsgLevel.Error, "Ask for firmware update failed!");
                 return;
             }
 
@@ -494,7 +494,7 @@ namespace EKI5528EI
         /// built. OnResetFormData is called on each existing page, and unbuilt (null) Ethernet
         /// slots are skipped.
         /// </summary>
-        protected void HandleBounsEvent(object sender, ObdaTia.BounsEventArgsV3 e)
+        protected void HandleBounsEvent(object sender, ObdaTia.BounsEventArgs e)
         {
             enableForm = e.Bouns;
             hasBounsEvent = true;

@@ -10,7 +10,6 @@ using System.Drawing;
 
 using ObdaTia;
 using EKI5528EI;
-using ObdaTia.NodeTypes;
 
 namespace EKI5528MB
 {

@@ -1095,7 +1095,7 @@ namespace EKI1521
             if (!TryQueryWithDirectConnect())
             {
                 MessageBox.Show(m_Message37);
-                Status = EnumStatus.ES_FREE;
+                Status = EnumStatus.Normal;
                 return;
             }
 
@@ -1154,7 +1154,7 @@ namespace EKI1521
             // neither reset nor updated.
             if (!OnRequestUpdate(firmwareInfo))
             {
-                SelnoviaLog.WriteLog(MsgLevel.ML_USER, "Ask for firmware update failed!");
+                SelnoviaLog.WriteLog(MsgLevel.Error, "Ask for firmware update failed!");
                 return;
             }
 
@@ -1162,8 +1162,8 @@ namespace EKI1521
             // that order.
             HandleContextMenuResetDevice(this, System.EventArgs.Empty);
 
-            SelnoviaLog.WriteLog(MsgLevel.ML_DEBUG, "Redboot Update Thread");
-            Status = EnumStatus.ES_UPDATEFIRMWARE;
+            SelnoviaLog.WriteLog(MsgLevel.Debug, "Redboot Update Thread");
+            Status = EnumStatus.Updating;
             HandleContextMenuRedbootUpdate(sender, e);
         }
     }

@@ -134,8 +134,8 @@ namespace ElteRa
             m_MsgStopBitsTwo = m_LanguageDataNode["MsgStopBitsTwo"].GetString(m_MsgStopBitsTwo);
             m_MsgStopBitsOnePointFive = m_LanguageDataNode["m_MsgStopBitsOnePointFive"].GetString(m_MsgStopBitsOnePointFive);
             
-            AdjustLocation(cbPort, label1, LocationOffset.Middle, 6);
-            AdjustLocation(btSave, cbAutoScroll, LocationOffset.Middle, 6);
+            AdjustLocation(cbPort, label1, LocationOffset.Right, 6);
+            AdjustLocation(btSave, cbAutoScroll, LocationOffset.Right, 6);
 
             IEnumerator portEnum = m_LSPM.GetComPortEnumerator().GetEnumerator();
             cbPort.Items.Clear();

@@ -184,15 +184,15 @@ namespace EKI1322
         /// Image layout values from the trailer, set only after all trailer checks pass and passed
         /// unchanged to FirmwareUpdateHandlerV2.
         /// </summary>
-        private int m_KernalStartAddr = 0;
-        private int m_RomfsStartAddr = 0;
-        private int m_KernalLength = 0;
-        private int m_RomfsLength = 0;
+        protected int m_KernalStartAddr = 0;
+        protected int m_RomfsStartAddr = 0;
+        protected int m_KernalLength = 0;
+        protected int m_RomfsLength = 0;
         /// <summary>
         /// Non-null only while an update is running; HandleRedbootFrimwareHandlerOnUserConfirmed
         /// clears it when the update ends.
         /// </summary>
-        private FirmwareUpdateHandlerV2 m_FirmwareUpdateHandlerV2 = null;
+        protected FirmwareUpdateHandlerV2 m_FirmwareUpdateHandlerV2 = null;
         private DnsInfoV2 m_DnsInfos = null;
 
         public override DeviceBase FactoryMethod()
@@ -481,9 +481,9 @@ namespace EKI1322
             fuInfo.NodeIdLow = m_ActiveDataBase.NodeIdLow;
             fuInfo.MessageVersion = m_ActiveDataBase.MessageVersion;
             fuInfo.DeviceType = this.DeviceType;
-            // The whole flash is requested; this mode is copied into the update handler when it is
-            // created in ThreadUpdateViaRedboot.
-            this.UpdateFirmwareMode = FirmwareUpdateMode.AllFlash;
+            // The standard update mode is requested; this mode is copied into the update handler
+            // when it is created in ThreadUpdateViaRedboot.
+            this.UpdateFirmwareMode = FirmwareUpdateMode.STANDARD;
             if (!this.OnRequestUpdate(fuInfo))
             {
                 SelnoviaLog.WriteLog(MsgLevel.Warning, "Ask for firmware update failed!");
@@ -630,7 +630,7 @@ namespace EKI1322
         }
         protected override void ThreadUpdateViaRedboot()
         {
-            this.Status = EnumStatus.FWUpdating;
+            this.Status = EnumStatus.Updating;
 
             // The dialog is skipped when a name is already set by an earlier selection or by
             // BatchUpdateFirmwareFile. Otherwise the user is asked here, and an empty name after
@@ -723,7 +723,7 @@ namespace EKI1322
             // After the update the device is expected to restart, so the handler is dropped and
             // the device marked as out of contact. Batch listeners then get the result as an int.
             this.m_FirmwareUpdateHandlerV2 = null;
-            this.Status = EnumStatus.LinkLost;
+            this.Status = EnumStatus.Offline;
 
             this.OnLostContact();
 

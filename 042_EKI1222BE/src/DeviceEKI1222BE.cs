@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using ObdaTia;
-using DeviceSupport;
 using System.Timers;
 using System.Drawing.Design;
 using System.Net.Sockets;

@@ -53,7 +53,7 @@ namespace JALBEBEXConfigOld
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_GET_WLAN_AP_LIST; }
+            get { return COMMANDID.GETAPLISTV1; }
         }
 
         public override int ParseDataBlob(byte[] data, int offset)
@@ -80,8 +80,8 @@ namespace JALBEBEXConfigOld
             }
             catch (Exception se)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Exception, se.Source + ":" + se.Message, this.ToString());
-                SelnoviaLog.WriteLog(MsgLevel.Exception, se.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, se.Source + ":" + se.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, se.StackTrace);
             }
             
             return ss.Current;

@@ -139,12 +139,12 @@ namespace JALBEBEXConfigOld
         }
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_GET_DEV_INFO; }
+            get { return COMMANDID.GETDEVCONFV1; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_NODE_CONFIGURE; }
+            get { return COMMANDID.SETDEVCONFV1; }
         }
 
         public void SetMBHostIP(int index, IPAddress addr)
@@ -210,7 +210,7 @@ namespace JALBEBEXConfigOld
 
             if (m_MBHostNum > m_MaxMBHostNum)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Exception, "Invalid MBHostNum value " + m_MBHostNum, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, "Invalid MBHostNum value " + m_MBHostNum, this.ToString());
                 return -1;
             }
 

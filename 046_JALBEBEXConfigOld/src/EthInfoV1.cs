@@ -120,12 +120,12 @@ namespace JALBEBEXConfigOld
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_GET_ETH_INFO; }
+            get { return COMMANDID.GETNETCONFV1; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_SET_ETH_WORKMODE; }
+            get { return COMMANDID.SETNETCONFV1; }
         }
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)

@@ -70,7 +70,7 @@ namespace JALBEBEXConfigOld
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_LOCATE_DEVICE; }
+            get { return COMMANDID.LOCATEV1; }
         }
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)

@@ -62,12 +62,12 @@ namespace JALBEBEXConfigOld
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_GET_COM_BASE; }
+            get { return COMMANDID.GETPORTCONFV1; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_SET_COM_BASE; }
+            get { return COMMANDID.SETPORTCONFV1; }
         }
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
@@ -103,8 +103,8 @@ namespace JALBEBEXConfigOld
             }
             catch (Exception se)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Exception, se.Source + ":" + se.Message, this.ToString());
-                SelnoviaLog.WriteLog(MsgLevel.Exception, se.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, se.Source + ":" + se.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, se.StackTrace);
             }
             OnDataUpdated(this);
             return ss.Current;

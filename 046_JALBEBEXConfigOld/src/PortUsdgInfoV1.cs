@@ -173,12 +173,12 @@ namespace JALBEBEXConfigOld
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_GET_COM_USDG; }
+            get { return COMMANDID.GETUSDGCONFV1; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_SET_COM_USDG; }
+            get { return COMMANDID.SETUSDGCONFV1; }
         }
 
         public void SetHostIP(int index, IPAddress addr)
@@ -248,14 +248,14 @@ namespace JALBEBEXConfigOld
 
             if (m_HostNum > MaxHostNum)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Exception, "Invalid MaxMBHostNum value " + m_HostNum, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, "Invalid MaxMBHostNum value " + m_HostNum, this.ToString());
                 return -1;
             }
 
             m_PortNum = SelnoviaNetUtil.ntoh(ss.Deserilize(m_PortNum));
             if (m_PortNum > MaxHostNum)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Exception, "Invalid m_PortNum value " + m_PortNum, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, "Invalid m_PortNum value " + m_PortNum, this.ToString());
                 return -1;
             }
 

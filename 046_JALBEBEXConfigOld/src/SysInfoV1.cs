@@ -41,7 +41,7 @@ namespace JALBEBEXConfigOld
         /// </summary>
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.WIZARD_COMMAND_QUERY_SYSTEM_INFO; }
+            get { return COMMANDID.DEVICEQUERY; }
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace JALBEBEXConfigOld
         /// </summary>
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.WIZARD_COMMAND_UPDATE_SYSTEM_INFO; }
+            get { return COMMANDID.SETSYSYCONFV1; }
         }
         public bool CompareTo(UInt32 nodeIdHigh, UInt32 nodeIdLow)
         {
@@ -241,7 +241,7 @@ namespace JALBEBEXConfigOld
             }
             catch (Exception e)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Critical, e.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.Message, ToString());
                 return false;
             }
         }

@@ -10,6 +10,7 @@ namespace JALBEBEXConfigOld
     {
         Normal = 0,
         On = 1,
+        Fast_Blink = 2,
     }
 
     public class WirelessInfoV1 : ConfigDataBase
@@ -344,12 +345,12 @@ namespace JALBEBEXConfigOld
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.ConfigRadioQuery; }
+            get { return COMMANDID.GETNETCONFEXV1; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.ConfigRadioUpdate; }
+            get { return COMMANDID.SETNETCONFEXV1; }
         }
 
         public byte[] JALBEBEX01Encrypt(byte[] values)
@@ -571,7 +572,7 @@ namespace JALBEBEXConfigOld
                 if (m_Header != NETCONFEX_HEADER)
                 {
                     string errorMsg = "Invalid wireless configuration message header";
-                    SelnoviaLog.WriteLog(MsgLevel.Fatal, errorMsg);
+                    SelnoviaLog.WriteLog(MsgLevel.Error, errorMsg);
                     throw new Exception(errorMsg);
                 }
 

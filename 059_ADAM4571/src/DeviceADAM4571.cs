@@ -853,7 +853,7 @@ namespace ADAM4571
             if (!TryQueryWithDirectConnect())
             {
                 MessageBox.Show(m_Message37);
-                Status = EnumStatus.NoConnect;
+                Status = EnumStatus.Offline;
                 return;
             }
             m_AskFileNameEvent.Reset();
@@ -898,8 +898,8 @@ namespace ADAM4571
             HandleContextMenuResetDevice(this, EventArgs.Empty);			// 接口改为事件处理形式
 
             // 使设备重启后马上进入REDBOOT模式
-            SelnoviaLog.WriteLog(MsgLevel.Comment, "Redboot Update Thread");
-            Status = EnumStatus.RedbootUpding;
+            SelnoviaLog.WriteLog(MsgLevel.Debug, "Redboot Update Thread");
+            Status = EnumStatus.Updating;
             // Update
             HandleContextMenuRedbootUpdate(sender, e);			// 接口改为事件处理形式
         }

@@ -5,7 +5,6 @@
  * loaded lazily from embedded resources found through this object's runtime type. They are cached
  * in static fields, so every instance shares them.
  */
-using ObdaTia.Common.Layout;
 using ObdaTia;
 using System.Drawing.Design;
 

@@ -92,18 +92,18 @@ namespace SelviRo
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.Controls.Add(this.groupBox3);
-            selnoviaDataNode1.ChildNodes = ((System.Collections.ArrayList)(resources.GetObject("selnoviaDataNode1.ChildNodes")));
+            selnoviaDataNode1.ChildNodes = new System.Collections.ArrayList();
             selnoviaDataNode1.FileName = null;
             selnoviaDataNode1.NodeName = "LanguageConfig";
             selnoviaDataNode1.Text = null;
             this.LanguageDataNode = selnoviaDataNode1;
-            selnoviaDataNode2.ChildNodes = ((System.Collections.ArrayList)(resources.GetObject("selnoviaDataNode2.ChildNodes")));
+            selnoviaDataNode2.ChildNodes = new System.Collections.ArrayList();
             selnoviaDataNode2.FileName = null;
             selnoviaDataNode2.NodeName = "LayoutConfiguration";
             selnoviaDataNode2.Text = null;
             this.LayoutDataNode = selnoviaDataNode2;
             this.Name = "DeviceAccessibleConfigFormV1";
-            selnoviaDataNode3.ChildNodes = ((System.Collections.ArrayList)(resources.GetObject("selnoviaDataNode3.ChildNodes")));
+            selnoviaDataNode3.ChildNodes = new System.Collections.ArrayList();
             selnoviaDataNode3.FileName = null;
             selnoviaDataNode3.NodeName = "ResourceConfiguration";
             selnoviaDataNode3.Text = null;

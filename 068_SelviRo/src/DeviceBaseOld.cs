@@ -370,7 +370,10 @@ namespace SelviRo
             m_LogNode = logNode;
 
             if (remoteIPEndPoint != null)
+            {
                 m_IP = new IPAddress(remoteIPEndPoint.Address.GetAddressBytes());
+                m_IPEndPoint = new IPEndPoint(m_IP, ConfigServerPort);
+            }
 
             LocalIP = localIP;
 

@@ -32,7 +32,7 @@ namespace SelviRo
             m_SinglePortBaseInfoV1 = singlePortBaseInfoV1;
 
             //初始化控件
-            foreach (var item in m_SupportBaudrateList)
+            foreach (int item in m_SupportBaudrateList)
             {
                 if (item >= m_SinglePortBaseInfoV1.MinBaudRate && item <= m_SinglePortBaseInfoV1.MaxBaudRate)
                 {

@@ -24,7 +24,7 @@ namespace SelviRo
         {
             InitializeComponent();
             LoadDataNode("PortDataModeConfigFormV1");
-            AdjustLocation(cbProtocol, label1, LocationOffset.CenterVertical, 6);
+            AdjustLocation(cbProtocol, label1, LocationOffset.Right, 6);
         }
 
         private PortBaseInfoV1 m_PortBaseInfoV1;

@@ -275,7 +275,7 @@ namespace SelviRo
             this.mtbPeerPort.DefaultValue = "";
             this.mtbPeerPort.EventOnEnter = false;
             this.mtbPeerPort.Location = new System.Drawing.Point(68, 47);
-            this.mtbPeerPort.Masked = SelbeVex.DataMask.DT_NUMBER;
+            this.mtbPeerPort.Masked = SelbeVex.DataMask.Integer;
             this.mtbPeerPort.MaximumValue = 2147483647;
             this.mtbPeerPort.MaxLength = 5;
             this.mtbPeerPort.MinimumValue = -2147483648;
@@ -292,7 +292,7 @@ namespace SelviRo
             this.mtbPeerIP.DefaultValue = "";
             this.mtbPeerIP.EventOnEnter = false;
             this.mtbPeerIP.Location = new System.Drawing.Point(68, 19);
-            this.mtbPeerIP.Masked = SelbeVex.DataMask.DT_IP;
+            this.mtbPeerIP.Masked = SelbeVex.DataMask.PeerIpAddress;
             this.mtbPeerIP.MaximumValue = 2147483647;
             this.mtbPeerIP.MinimumValue = -2147483648;
             this.mtbPeerIP.Name = "mtbPeerIP";

@@ -222,7 +222,7 @@ namespace SelviRo
             this.mtbTCPPort.DefaultValue = "";
             this.mtbTCPPort.EventOnEnter = false;
             this.mtbTCPPort.Location = new System.Drawing.Point(60, 15);
-            this.mtbTCPPort.Masked = SelbeVex.DataMask.ZeroOrPositiveInteger;
+            this.mtbTCPPort.Masked = SelbeVex.DataMask.Integer;
             this.mtbTCPPort.MaximumValue = 2147483647;
             this.mtbTCPPort.MaxLength = 5;
             this.mtbTCPPort.MinimumValue = -2147483648;

@@ -201,7 +201,7 @@ namespace SelviRo
         {
             if (textBox == null)
                 return;
-            textBox.Masked = DataMask.UnsignedDec;
+            textBox.Masked = DataMask.Integer;
             textBox.MaxLength = MaxValue.ToString().Length;
         }
 

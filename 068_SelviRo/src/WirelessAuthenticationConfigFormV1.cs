@@ -207,13 +207,13 @@ namespace SelviRo
 			{
 				case Format.ASCII:
 				{
-					mtbKey.Masked = DataMask.MaskNone;
+					mtbKey.Masked = DataMask.None;
 					m_KeyLengthMutilpex = 1;
 					break;
 				}
 				case Format.Hexadecimal:
 				{
-					mtbKey.Masked = DataMask.MaskHex;
+					mtbKey.Masked = DataMask.Hexadecimal;
 					m_KeyLengthMutilpex = 2;
 					break;
 				}
@@ -518,7 +518,7 @@ namespace SelviRo
 			this.mtbKey.DefaultValue = "";
 			this.mtbKey.EventOnEnter = false;
 			this.mtbKey.Location = new System.Drawing.Point(109, 107);
-			this.mtbKey.Masked = SelbeVex.DataMask.MaskNone;
+			this.mtbKey.Masked = SelbeVex.DataMask.None;
 			this.mtbKey.MaximumValue = 2147483647;
 			this.mtbKey.MaxLength = 5;
 			this.mtbKey.MinimumValue = -2147483648;

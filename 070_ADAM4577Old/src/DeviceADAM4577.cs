@@ -162,7 +162,7 @@ namespace ADAM4577Old
             {
                 if (m_AccessibleFormV1 == null)
                 {
-                    SelnoviaLog.WriteLog(MsgLevel.INF, "m_PortUsdgInfoV1.MBHostNum:" + m_PortUsdgInfoV1.HostNum.ToString());
+                    SelnoviaLog.WriteLog(MsgLevel.Debug, "m_PortUsdgInfoV1.MBHostNum:" + m_PortUsdgInfoV1.HostNum.ToString());
 
                     m_AccessibleFormV1 = new DeviceAccessibleConfigFormV1(this);
                     // Needs m_EthInfoV1 and m_PortUsdgInfoV1 to be set already, which

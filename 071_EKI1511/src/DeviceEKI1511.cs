@@ -601,7 +601,7 @@ namespace EKI1511
                 return;
             }
             HandleContextMenuResetDevice(this, EventArgs.Empty);
-			SelnoviaLog.WriteLog(MsgLevel.Info, "Redboot Update Thread");
+			SelnoviaLog.WriteLog(MsgLevel.Debug, "Redboot Update Thread");
 			Status = EnumStatus.Updating;
             HandleContextMenuRedbootUpdate(sender, e);
         }

@@ -32,19 +32,10 @@ namespace EKI1362MB_CE
         static private Bitmap m_PinPicture = null;
         static private PictureBox m_TypeForm = null;
 
-        /// <summary>
-        /// These four are filled by BatchUpdateFirmwareFile, which treats the whole file as the
-        /// kernel image at offset 0 with an empty romfs.
-        /// </summary>
-        private int m_KernalStartAddr = 0;
-        private int m_RomfsStartAddr  = 0;
-        private int m_KernalLength    = 0;
-        private int m_RomfsLength     = 0;
-        /// <summary>
-        /// EndUpdate on this handler completes the asynchronous update; it is set back to null once
-        /// the user confirms the result.
-        /// </summary>
-        private FirmwareUpdateHandlerV2 m_FirmwareUpdateHandlerV2 = null;
+        // m_KernalStartAddr, m_RomfsStartAddr, m_KernalLength and m_RomfsLength are the inherited
+        // EKI-1322 fields: BatchUpdateFirmwareFile fills them (the whole file as the kernel image at
+        // offset 0 with an empty romfs) for the inherited ThreadUpdateViaRedboot, which also sets
+        // the inherited m_FirmwareUpdateHandlerV2 whose EndUpdate completes the update.
 
         #region override event
         public override event DeviceBase.BatchUpdateFirmwareHandler OnBatchDone;

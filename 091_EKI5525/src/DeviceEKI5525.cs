@@ -385,7 +385,7 @@ namespace EKI5525
                     m_SysInfoV3Form.SetFormData(m_SysInfo, m_ServiceInfo, m_LLDPInfos);
                     // Subscribing here is what lets a bonus change on the system tab reach the
                     // SNMP and Ethernet forms through HandleBounsEvent.
-                    m_SysInfoV3Form.BounsEvent += new EventHandler<BounsEventArgsV3>(HandleBounsEvent);
+                    m_SysInfoV3Form.BounsEvent += new EventHandler<BounsEventArgs>(HandleBounsEvent);
                     m_ConfigForms.Add(m_SysInfoV3Form);
                 }
                 return m_SysInfoV3Form;
@@ -544,7 +544,7 @@ namespace EKI5525
                 // If the direct query fails, the device is marked offline and no file is asked
                 // for.
                 MessageBox.Show(m_Message37);
-                Status = EnumStatus.eOffline;
+                Status = EnumStatus.Offline;
                 return;
             }
 
@@ -587,7 +587,7 @@ namespace EKI5525
             UpdateFirmwareMode = 0;
             if (!OnRequestUpdate(tFirmwareUpdate))
             {
-                SelnoviaLog.WriteLog(MsgLevel.eERROR, "Ask for firmware update failed!");
+                SelnoviaLog.WriteLog(MsgLevel.Error, "Ask for firmware update failed!");
                 return;
             }
             // The socket is removed from the dispatcher before it is closed and cleared. Only
@@ -636,7 +636,7 @@ namespace EKI5525
             tCaUpdateInfo.DeviceType = DeviceType;
             if (!OnRequestUpdate(tCaUpdateInfo))
             {
-                SelnoviaLog.WriteLog(SelbeVex.MsgLevel.eERROR, "Ask for CA update failed!");
+                SelnoviaLog.WriteLog(SelbeVex.MsgLevel.Error, "Ask for CA update failed!");
                 return;
             }
             // The file transfer starts only after the device accepts the request.
@@ -647,7 +647,7 @@ namespace EKI5525
         /// Records the bonus state so forms created later follow it. It also applies the state to
         /// forms that already exist and reloads their data.
         /// </summary>
-        protected void HandleBounsEvent(object sender, ObdaTia.BounsEventArgsV3 e)
+        protected void HandleBounsEvent(object sender, ObdaTia.BounsEventArgs e)
         {
             enableForm = e.Bouns;
             hasBounsEvent = true;

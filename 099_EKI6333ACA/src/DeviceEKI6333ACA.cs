@@ -434,7 +434,7 @@ namespace EKI6333ACA
             UpdateFirmwareMode = 0;
             if(!OnRequestUpdate(fwu))
             {
-                SelnoviaLog.WriteLog(MsgLevel.Warn, "Ask for firmware update failed!");
+                SelnoviaLog.WriteLog(MsgLevel.Warning, "Ask for firmware update failed!");
                 return;
             }
             
@@ -590,7 +590,7 @@ namespace EKI6333ACA
         /// </summary>
         protected override void ThreadUpdateViaRedboot()
         {
-            Status = EnumStatus.Update;
+            Status = EnumStatus.Updating;
 
             if (m_eCosUpdateFileName == null
                 || m_eCosUpdateFileName.Length == 0)
@@ -671,7 +671,7 @@ namespace EKI6333ACA
         protected override void HandleRedbootFrimwareHandlerOnUserConfirmed(DeviceBase device, FirmwareUpdateResult fur)
         {
             m_FirmwareUpdateHandlerV2 = null;
-            Status = EnumStatus.Boot;
+            Status = EnumStatus.Offline;
             OnLostContact();
             if (OnBatchDone != null)
             {

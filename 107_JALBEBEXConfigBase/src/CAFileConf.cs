@@ -6,6 +6,12 @@ namespace JALBEBEXConfigBase
 {
     public class CAFileConf        
     {
+        /// <summary>
+        /// Bytes of each file name field on the wire; CA file names are up to 20 bytes, as in
+        /// CaUpdateInfoV2.
+        /// </summary>
+        public const int MAX_STR_LENGTH = 20;
+
         private byte m_WLanInterfaceID;
         private string m_UseFileName;
         private string m_CAFileName;

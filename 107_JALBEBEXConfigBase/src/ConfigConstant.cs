@@ -92,6 +92,12 @@ namespace JALBEBEXConfigBase
         GETCTRLMODE       = 0x4022,
         SETDATAMODE       = 0x0200,
         GETDATAMODE       = 0x4200,
+        /// <summary>
+        /// Data mode codes of message version 0x0100 (66 and 16450); later versions use
+        /// SETDATAMODE and GETDATAMODE.
+        /// </summary>
+        SETDATAMODEV1     = 0x0042,
+        GETDATAMODEV1     = 0x4042,
         SETPEERIP         = 0x0201,
         GETPEERIP         = 0x4201,
         SETMBUSMASTERMODE = 0x0028,
@@ -171,6 +177,30 @@ namespace JALBEBEXConfigBase
         SETWILAN1          = 0x0204,
         GETWILAN0          = 0x4203,
         GETWILAN1          = 0x4204,
+
+        //-------------------------------
+        // wireless access point client command
+        //-------------------------------
+        /// <summary>
+        /// No file gives these codes a number; they take free codes after the wireless ones
+        /// (0x0205 - 0x0210 are the CA file codes of WirelessLanCAInfo), in the store or
+        /// retrieve range that each message's use calls for.
+        /// </summary>
+        signalApConfig                   = 0x0211,
+        signalApData                     = 0x4211,
+        signalApStatus                   = 0x0212,
+        signalApStop                     = 0x0213,
+        ControllerQueryMsgExt            = 0x4214,
+        RESP_GET_PEEKING_STATUS          = 0x4215,
+        RESP_START_WIRELESS_LAN_CAPTURE  = 0x4216,
+        RESP_STOP_WIRELESS_LAN_CAPTURE   = 0x0216,
+        WIRELESS_CONFIG_BACKUP_REQ       = 0x4217,
+        WIRELESS_CONFIG_RESTORE_REQ      = 0x0217,
+        WirelessChannelFavoriteFactors24 = 0x4218,
+        WirelessChannelFavoriteFactors5  = 0x4219,
+        WirelessChannelNumber24          = 0x0218,
+        WirelessxqScan                   = 0x421A,
+        WirelessSetWifiUp                = 0x021B,
 
         //-------------------------------
         UnkownCommand     = 0xFFFF

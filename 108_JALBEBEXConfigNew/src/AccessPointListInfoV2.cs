@@ -45,7 +45,7 @@ namespace JALBEBEXConfigNew
         /// CommandId when checking query status
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.TcpIpAccessPoint; }
+            get { return COMMANDID.GETAPLIST; }
         }
 
         public override int ParseDataBlob(Byte[] Data, int offset)
@@ -67,8 +67,8 @@ namespace JALBEBEXConfigNew
             }
             catch (Exception e)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Fatal, e.Source + ":" + e.Message, ToString());
-                SelnoviaLog.WriteLog(MsgLevel.Fatal, e.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.Source + ":" + e.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.StackTrace);
             }
             return ms.Current;
         }

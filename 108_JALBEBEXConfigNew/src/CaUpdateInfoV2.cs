@@ -50,7 +50,7 @@ namespace JALBEBEXConfigNew
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.TcpIpSecureUpdate; }
+            get { return COMMANDID.CAUPGRADE; }
         }
 
         public override bool IsDirty

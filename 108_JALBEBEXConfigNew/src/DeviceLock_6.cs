@@ -25,7 +25,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.CMD_DEVICE_OPERATION_32;
+                return COMMANDID.LOCK;
             }
         }
 
@@ -70,7 +70,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.CMD_DEVICE_OPERATION_4128;
+                return COMMANDID.UNLOCK;
             }
         }
         public override bool IsDirty

@@ -37,13 +37,13 @@ namespace JALBEBEXConfigNew
         /// CommandID when checking query status.
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.TcpIpDns; }
+            get { return COMMANDID.GetDnsConf; }
         }
 
         /// CommandID when checking update status. 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.TcpIpDNSUpdateInit; }
+            get { return COMMANDID.SetDnsConf; }
         }
 
         /// True when some value of this property was changed; otherwise, false.
@@ -89,8 +89,8 @@ namespace JALBEBEXConfigNew
             }
             catch (Exception e)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Fatal, e.Source + ":" + e.Message, ToString());
-                SelnoviaLog.WriteLog(MsgLevel.Fatal, e.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.Source + ":" + e.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.StackTrace);
             }
             OnDataUpdated(this);
             return ms.Current;

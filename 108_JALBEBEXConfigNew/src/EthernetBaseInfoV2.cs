@@ -34,13 +34,13 @@ namespace JALBEBEXConfigNew
         /// CommandID when checking query status
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.TcpIpBaseSetting; }
+            get { return COMMANDID.GETETHCONF; }
         }
 
         /// CommandID when checking update/restart status
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.TcpIpBaseUpdate; }
+            get { return COMMANDID.SETETHCONF; }
         }
 
         /// True when some value of this property was changed; otherwise, false.
@@ -99,8 +99,8 @@ namespace JALBEBEXConfigNew
             }
             catch (Exception e)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Fatal, e.Source + ":" + e.Message, ToString());
-                SelnoviaLog.WriteLog(MsgLevel.Fatal, e.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.Source + ":" + e.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.StackTrace);
             }
             OnDataUpdated(this);
             return ms.Current;

@@ -42,7 +42,7 @@ namespace JALBEBEXConfigNew
         /// CommandID when checking update status
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.TcpIpUpdate; }
+            get { return COMMANDID.FWUPGRADE; }
         }
 
         public override bool IsDirty

@@ -68,18 +68,18 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, (int)QueryHeader.Header_Length);
+                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 xmsStream.Seek(0);
 
-                int nResult = xmsStream.Current + (int)QueryHeader.Header_Length;
+                int nResult = xmsStream.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)xmsStream.Current;
                 base.GetQueryDataBlob(dataBuffer);
                 return nResult;
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)
@@ -95,7 +95,7 @@ namespace JALBEBEXConfigNew
             {
                 base.ParseDataBlob(data, 0);
                 SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(data, offset);
-                xmsStream.Seek((int)QueryHeader.Header_Length);
+                xmsStream.Seek(HEADER_SIZE);
                 for (int i = 0; i < MAX_MONITOR_NUM; i++)
                 {
                     if (m_ap_list[i] == null)
@@ -119,7 +119,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)

@@ -20,7 +20,7 @@ namespace JALBEBEXConfigNew
         /// CommandID when checking update status
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.TcpIpUpdateRestart; }
+            get { return COMMANDID.DumpImage; }
         }
 
         public override bool IsDirty

@@ -49,12 +49,12 @@ namespace JALBEBEXConfigNew
         /// CommandID when checking query status.
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.TcpIpLLDPGet; }
+            get { return COMMANDID.GetLLDPConf; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.TcpIpLLDPUpdate; }
+            get { return COMMANDID.SetLLDPConf; }
         }
 
         /// Serialize data blob for updating operation.

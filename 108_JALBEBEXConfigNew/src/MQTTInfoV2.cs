@@ -159,12 +159,12 @@ namespace JALBEBEXConfigNew
         /// CommandID when checking query status.
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.TcpIpMQTTGet; }
+            get { return COMMANDID.GetMQTTConf; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.TcpIpMQTTUpdate; }
+            get { return COMMANDID.SetMQTTConf; }
         }
 
         /// Serialize data blob for updating operation.

@@ -14,20 +14,20 @@ namespace JALBEBEXConfigNew
         private SinglePeerInfo[] m_Peers = new SinglePeerInfo[MAX_PEER];
         
         //type false,modbus;type true,pdc
-        private COMMANDID m_QueryCommand = COMMANDID.TcpIpModbusSetting;
-        private COMMANDID m_UpdateCommand = COMMANDID.TcpIpModbusUpdate;
+        private COMMANDID m_QueryCommand = COMMANDID.GETPEERIP;
+        private COMMANDID m_UpdateCommand = COMMANDID.SETPEERIP;
 
         public PeerInfo(int index, bool type)
         {
             if (type)
             {
-                m_QueryCommand = COMMANDID.TcpIpPdcSetting;
-                m_UpdateCommand = COMMANDID.TcpIpPdcUpdate;
+                m_QueryCommand = COMMANDID.GETPEERIP;
+                m_UpdateCommand = COMMANDID.SETPEERIP;
             }
             else
             {
-                m_QueryCommand = COMMANDID.TcpIpModbusSetting;
-                m_UpdateCommand = COMMANDID.TcpIpModbusUpdate;
+                m_QueryCommand = COMMANDID.GETPEERIP;
+                m_UpdateCommand = COMMANDID.SETPEERIP;
             }
 
             m_Index = index;

@@ -24,8 +24,8 @@ namespace JALBEBEXConfigNew
         public uint ComPortAmount { get { return m_ComPortAmount; } }
 
         #endregion
-        public override COMMANDID QueryCommandID { get { return COMMANDID.CID_EDGCONFIG_GET_PORT_PARAM; } }
-        public override COMMANDID UpdateCommandID { get { return COMMANDID.CID_EDGCONFIG_SET_PORT_PARAM; } }
+        public override COMMANDID QueryCommandID { get { return COMMANDID.GETPORTCONF; } }
+        public override COMMANDID UpdateCommandID { get { return COMMANDID.SETPORTCONF; } }
         
         public override bool IsDirty
         {

@@ -77,12 +77,12 @@ namespace JALBEBEXConfigNew
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_ID_MOD_PORT_CTRL_MODE; }
+            get { return COMMANDID.GETCTRLMODE; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_ID_SET_PORT_CTRL_MODE; }
+            get { return COMMANDID.SETCTRLMODE; }
         }
 
         public override bool IsDirty
@@ -102,14 +102,14 @@ namespace JALBEBEXConfigNew
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct marshaled = new SelfMarshalledStruct(dataBuffer, FIXED_HEADER_CONFIG_SIZE);
+            SelfMarshalledStruct marshaled = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
             marshaled.Seek(0);
             foreach (SinglePortControlModeInfoV2 m in m_ControlModeInfos)
             {
                m.GetUpdateDataBlob(marshaled);
             }
-            int totalLength = marshaled.Current + FIXED_HEADER_CONFIG_SIZE;
+            int totalLength = marshaled.Current + HEADER_SIZE;
             this.ExtraDataLength = (ushort)marshaled.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return totalLength;
@@ -129,8 +129,8 @@ namespace JALBEBEXConfigNew
             }
             catch (Exception exp)
             {
-                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.Source + ":" + exp.Message, this.ToString());
-                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, exp.Source + ":" + exp.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, exp.StackTrace);
                 
             }
             OnDataUpdated(this);

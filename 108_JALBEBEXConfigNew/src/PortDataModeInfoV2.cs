@@ -320,9 +320,9 @@ namespace JALBEBEXConfigNew
             {
                 if (MessageVersion == 256)
                 {
-                    return COMMANDID.CMD_QUERY_DATAMODE_16450;
+                    return COMMANDID.GETDATAMODEV1;
                 }
-                return COMMANDID.CMD_QUERY_DATA_MODE_16896;
+                return COMMANDID.GETDATAMODE;
             }
         }
         public override JALBEBEXConfigBase.COMMANDID UpdateCommandID
@@ -331,9 +331,9 @@ namespace JALBEBEXConfigNew
             {
                 if (MessageVersion == 256)
                 {
-                    return COMMANDID.CMD_ACTION_DATA_MODE_66;
+                    return COMMANDID.SETDATAMODEV1;
                 }
-                return COMMANDID.CMD_ACTION_DATA_MODE_512;
+                return COMMANDID.SETDATAMODE;
             }
         }
         public override bool IsDirty

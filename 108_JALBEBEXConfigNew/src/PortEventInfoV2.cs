@@ -119,7 +119,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.CID_NW_SYS_COMPORT_SETTING_REQ;
+                return COMMANDID.GETEVENTCONF;
             }
         }
 
@@ -127,7 +127,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.CID_PORT_UPDAGE_REQ;
+                return COMMANDID.SETEVENTCONF;
             }
         }
 

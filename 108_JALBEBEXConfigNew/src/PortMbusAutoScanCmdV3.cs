@@ -85,14 +85,14 @@ namespace JALBEBEXConfigNew
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_ID_PORT_SCAN_SLAVES; }
+            get { return COMMANDID.MBusAutoScanEx; }
         }
 
         public int GetQueryDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
             SelfMarshalledStruct marshaled = new SelfMarshalledStruct(dataBuffer, 0);
 
-            marshaled.Seek(FIXED_HEADER_CONFIG_SIZE);
+            marshaled.Seek(HEADER_SIZE);
             marshaled.Serialize(SelnoviaNetUtil.hton(m_PortId));
             marshaled.Serialize(SelnoviaNetUtil.hton(m_ScanCommand));
             marshaled.Serialize(SelnoviaNetUtil.hton(m_Status));
@@ -113,7 +113,7 @@ namespace JALBEBEXConfigNew
             base.ParseDataBlob(data, 0);
 
             SelfMarshalledStruct marshaled = new SelfMarshalledStruct(data, offset);
-            marshaled.Seek(FIXED_HEADER_CONFIG_SIZE );
+            marshaled.Seek(HEADER_SIZE );
 
             m_PortId = SelnoviaNetUtil.ntoh((ushort)(marshaled.Deserilize(m_PortId)));
             m_ScanCommand = SelnoviaNetUtil.ntoh((ushort)(marshaled.Deserilize(m_ScanCommand)));

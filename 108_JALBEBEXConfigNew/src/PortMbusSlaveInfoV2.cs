@@ -65,12 +65,12 @@ namespace JALBEBEXConfigNew
                 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_ID_MOD_SLAVE; }
+            get { return COMMANDID.GETMBUSSLAVEMODE; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_ID_SET_MODBUS_SLAVE; }
+            get { return COMMANDID.SETMBUSSLAVEMODE; }
         }
 
         public override bool IsDirty
@@ -90,13 +90,13 @@ namespace JALBEBEXConfigNew
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct marshaled = new SelfMarshalledStruct(dataBuffer, FIXED_HEADER_CONFIG_SIZE);
+            SelfMarshalledStruct marshaled = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             marshaled.Seek(0);
             foreach (SinglePortMbusSlaveInfoV2 master in m_MbusSlaveInfos)
             {
                 master.GetUpdateDataBlob(marshaled);                
             }
-            int totalLength = marshaled.Current + FIXED_HEADER_CONFIG_SIZE;
+            int totalLength = marshaled.Current + HEADER_SIZE;
             this.ExtraDataLength = (ushort)marshaled.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return totalLength;
@@ -117,8 +117,8 @@ namespace JALBEBEXConfigNew
             }
             catch (Exception exp)
             {
-                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.Source + ":" + exp.Message, this.ToString());
-                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, exp.Source + ":" + exp.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, exp.StackTrace);
             }
             OnDataUpdated(this);
             return marshaled.Current;

@@ -26,7 +26,7 @@ namespace JALBEBEXConfigNew
         public DateTime LatestUpdateTime { get { return m_LatestUpdateTime; } }
         #endregion
 
-        public override COMMANDID QueryCommandID { get { return COMMANDID.CID_EDGCONFIG_GET_EDGPORT_STAT; } }
+        public override COMMANDID QueryCommandID { get { return COMMANDID.GETMONITORCONF; } }
 	
 	    #region Overrides of ConfigDataBase
         public override bool IsDirty

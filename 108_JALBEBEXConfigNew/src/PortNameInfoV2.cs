@@ -32,9 +32,9 @@ namespace JALBEBEXConfigNew
 		    {
                 if (m_BaseIndex < 7)
                 { 
-                    return COMMANDID.CID_EDGCONFIG_GET_PORT_NAME; 
+                    return COMMANDID.GET8PORTNAME; 
                 }
-                return COMMANDID.CID_EDGCONFIG_GET_PORT_NAME_UPPER_OBSOLETE;
+                return COMMANDID.GET16PORTNAME;
             }
 	    }
         public override COMMANDID UpdateCommandID 
@@ -43,9 +43,9 @@ namespace JALBEBEXConfigNew
 		    {
                 if (m_BaseIndex < 7)
                 {
-                    return COMMANDID.CID_EDGCONFIG_SET_PORT_NAME;
+                    return COMMANDID.SET8PORTNAME;
                 }
-                return COMMANDID.CID_EDGCONFIG_SET_PORT_NAME_UPPER_OBSOLETE;
+                return COMMANDID.SET16PORTNAME;
             }
 	    }
 	

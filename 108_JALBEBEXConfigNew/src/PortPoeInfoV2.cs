@@ -36,12 +36,12 @@ namespace JALBEBEXConfigNew
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_ID_MOD_MODBUS_MAP; }
+            get { return COMMANDID.GETPOECONF; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_ID_SET_MODBUS_MAP; }
+            get { return COMMANDID.SETPOECONF; }
         }
 
 
@@ -67,7 +67,7 @@ namespace JALBEBEXConfigNew
                 ushort rspCode = 1;
                 ushort rangeMaximumBlockId = 22;
 
-                SelfMarshalledStruct marshalledDataBlob = new SelfMarshalledStruct(dataBuffer, FIXED_HEADER_CONFIG_SIZE);
+                SelfMarshalledStruct marshalledDataBlob = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 marshalledDataBlob.Seek(0);
                 marshalledDataBlob.Serialize(m_Reserve);
                 marshalledDataBlob.Seek(16);
@@ -76,14 +76,14 @@ namespace JALBEBEXConfigNew
                     rangeMaximumBlockId = m.GetUpdateDataBlob(marshalledDataBlob, rspCode++, rangeMaximumBlockId);
                 }
 
-                int totalLength = marshalledDataBlob.Current + FIXED_HEADER_CONFIG_SIZE;
+                int totalLength = marshalledDataBlob.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)marshalledDataBlob.Current;
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return totalLength;
             }
             catch (IndexOutOfRangeException use)
             {
-                SelnoviaLog.WriteLog(MsgLevel.WARN, use.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Warning, use.Message, this.ToString());
                 return -1;
             }
             catch (Exception exp)
@@ -109,8 +109,8 @@ namespace JALBEBEXConfigNew
             }
             catch (Exception exp)
             {
-                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.Source + ":" + exp.Message);
-                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, exp.Source + ":" + exp.Message);
+                SelnoviaLog.WriteLog(MsgLevel.Error, exp.StackTrace);
             }
             OnDataUpdated(this);
             return marshaled.Current;

@@ -165,12 +165,12 @@ namespace JALBEBEXConfigNew
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.CMD_ID_MOD_RFC2217; }
+            get { return COMMANDID.GetRfc2217Conf; }
         }
 
         public override COMMANDID UpdateCommandID
         {
-            get { return COMMANDID.CMD_ID_SET_RFC2217; }
+            get { return COMMANDID.SetRfc2217Conf; }
         }
 
 
@@ -191,13 +191,13 @@ namespace JALBEBEXConfigNew
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct marshaled = new SelfMarshalledStruct(dataBuffer, FIXED_HEADER_CONFIG_SIZE);
+            SelfMarshalledStruct marshaled = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             marshaled.Seek(0);
             foreach (SinglePortRfc2217InfoV2 master in m_PortInfos)
             {
                 master.GetUpdateDataBlob(marshaled);
             }
-            int totalLength = marshaled.Current + FIXED_HEADER_CONFIG_SIZE;
+            int totalLength = marshaled.Current + HEADER_SIZE;
             this.ExtraDataLength = (ushort)(marshaled.Current);
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return totalLength;
@@ -216,8 +216,8 @@ namespace JALBEBEXConfigNew
             }
             catch (Exception exp)
             {
-                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.Source + ":" + exp.Message);
-                SelnoviaLog.WriteLog(MsgLevel.ERR, exp.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, exp.Source + ":" + exp.Message);
+                SelnoviaLog.WriteLog(MsgLevel.Error, exp.StackTrace);
             }
             OnDataUpdated(this);
             return marshaled.Current;

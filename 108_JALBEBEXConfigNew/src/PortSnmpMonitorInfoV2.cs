@@ -27,7 +27,7 @@ namespace JALBEBEXConfigNew
 
         public override JALBEBEXConfigBase.COMMANDID QueryCommandID
         {
-            get { return JALBEBEXConfigBase.COMMANDID.GQI_PORT_SNMP; }
+            get { return JALBEBEXConfigBase.COMMANDID.GetSnmpMonitorConf; }
         }
 
         public override bool IsDirty
@@ -65,8 +65,8 @@ namespace JALBEBEXConfigNew
             }
             catch (Exception ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.LEVEL_FATAL, ex.Source + ":" + ex.Message);
-                SelnoviaLog.WriteLog(MsgLevel.LEVEL_FATAL, ex.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Source + ":" + ex.Message);
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.StackTrace);
             }
             
             OnDataUpdated(this);

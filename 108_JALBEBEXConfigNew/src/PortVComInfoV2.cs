@@ -347,7 +347,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.COMMANDID_QueryPortInfo;
+                return COMMANDID.GETVCOMMODE;
             }
         }
 
@@ -358,7 +358,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.COMMANDID_PortConfig;
+                return COMMANDID.SETVCOMMODE;
             }
         }
 

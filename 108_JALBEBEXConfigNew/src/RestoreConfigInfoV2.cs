@@ -8,7 +8,7 @@ namespace JALBEBEXConfigNew
         public byte Mode { get { return m_Mode; } set { this.m_Mode = value; } }
         public override JALBEBEXConfigBase.COMMANDID UpdateCommandID
         {
-            get { return JALBEBEXConfigBase.COMMANDID.RETORE_CONFIG_INFO_V2; }
+            get { return JALBEBEXConfigBase.COMMANDID.RestoreDefault; }
         }
 
         public override bool IsDirty

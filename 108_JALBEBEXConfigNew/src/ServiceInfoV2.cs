@@ -229,14 +229,14 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.CMD_QUERY_SERVICE_16645;
+                return COMMANDID.GetServiceConf;
             }
         }
         public override JALBEBEXConfigBase.COMMANDID UpdateCommandID
         {
             get
             {
-                return COMMANDID.CMD_ACTION_SERVICE_261;
+                return COMMANDID.SetServiceConf;
             }
         }
         public override int GetUpdateDataBlob(byte[] dataBuffer, Byte[] hashedPassword)// when all is ok, return the request length.
@@ -266,7 +266,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Warring, ex.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Warning, ex.Message, this.ToString());
                 return -1;
             }
             catch (Exception ex)
@@ -302,7 +302,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Warring, ex.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Warning, ex.Message, this.ToString());
                 return -1;
             }
             catch (Exception ex)

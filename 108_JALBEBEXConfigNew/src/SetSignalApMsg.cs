@@ -83,7 +83,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, (int)QueryHeader.Header_Length);
+                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 xmsStream.Seek(0);
                 foreach (ApInfo ap in m_ap_list)
@@ -100,14 +100,14 @@ namespace JALBEBEXConfigNew
                 xmsStream.Serialize(m_start_time);
                 xmsStream.Serialize(m_reserved_1byte);
 
-                int nResult = xmsStream.Current + (int)QueryHeader.Header_Length;
+                int nResult = xmsStream.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)xmsStream.Current;
                 base.GetQueryDataBlob(dataBuffer);
                 return nResult;
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)
@@ -123,7 +123,7 @@ namespace JALBEBEXConfigNew
             {
                 base.ParseDataBlob(data, 0);
                 SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(data, offset);
-                xmsStream.Seek((int)QueryHeader.Header_Length);
+                xmsStream.Seek(HEADER_SIZE);
 
                 m_reply = SelnoviaNetUtil.ntoh(xmsStream.Deserilize(m_reply));
 
@@ -134,7 +134,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)

@@ -59,57 +59,57 @@ namespace JALBEBEXConfigNew
             str2 = str + "parity";
             switch (((EnumParity) this.m_Parity))
             {
-                case EnumParity.EPAR_NONE:
+                case EnumParity.NONE:
                     node[str2].Text = "none";
                     break;
 
-                case EnumParity.EPAR_ODD:
+                case EnumParity.ODD:
                     node[str2].Text = "odd";
                     break;
 
-                case EnumParity.EPAR_EVEN:
+                case EnumParity.EVEN:
                     node[str2].Text = "even";
                     break;
 
-                case EnumParity.EPAR_MARK:
+                case EnumParity.MARK:
                     node[str2].Text = "mark";
                     break;
 
-                case EnumParity.EPAR_SPACE:
+                case EnumParity.SPACE:
                     node[str2].Text = "space";
                     break;
             }
             str2 = str + "stopbit";
             switch (((EnumStopbits) this.m_Stopbits))
             {
-                case EnumStopbits.ESTOP_1:
+                case EnumStopbits.ONE:
                     node[str2].Text = "1";
                     break;
 
-                case EnumStopbits.ESTOP_1_5:
+                case EnumStopbits.ONEHALF:
                     node[str2].Text = "1.5";
                     break;
 
-                case EnumStopbits.ESTOP_2:
+                case EnumStopbits.TWO:
                     node[str2].Text = "2";
                     break;
             }
             str2 = str + "flow";
             switch (((EnumFlowControl) this.m_FlowControl))
             {
-                case EnumFlowControl.None:
+                case EnumFlowControl.NONE:
                     node[str2].Text = "none";
                     break;
 
-                case EnumFlowControl.XON_XOFF:
+                case EnumFlowControl.XONXOFF:
                     node[str2].Text = "xonxoff";
                     break;
 
-                case EnumFlowControl.RTS_CTS:
+                case EnumFlowControl.RTSCTS:
                     node[str2].Text = "rtscts";
                     break;
 
-                case EnumFlowControl.DTR_DSR:
+                case EnumFlowControl.DTRDSR:
                     node[str2].Text = "dtrdsr";
                     break;
             }
@@ -118,67 +118,67 @@ namespace JALBEBEXConfigNew
             str2 = str + "func";
             switch (((BasicPortMode) this.m_PortMode))
             {
-                case BasicPortMode.PM_RAWDATA:
+                case BasicPortMode.VCOM:
                     node[str2].Text = "vcom";
                     break;
 
-                case BasicPortMode.PM_TCPUDP:
+                case BasicPortMode.USDG:
                     node[str2].Text = "usdg";
                     break;
 
-                case BasicPortMode.PM_MODBUSMASTER:
+                case BasicPortMode.MODBUSMASTER:
                     node[str2].Text = "mbusmaster";
                     break;
 
-                case BasicPortMode.PM_MODBUSSLAVE:
+                case BasicPortMode.MODBUSSLAVE:
                     node[str2].Text = "mbusslave";
                     break;
 
-                case BasicPortMode.PM_RFC2217:
+                case BasicPortMode.RFC2217:
                     node[str2].Text = "rfc";
                     break;
             }
             switch (((BasicPortMode) this.m_PortMode))
             {
-                case BasicPortMode.PM_TCPUDP:
+                case BasicPortMode.USDG:
                     str2 = str + "usdg";
                     switch (((EnumUsdgMode) this.m_UsdgMode))
                     {
-                        case EnumUsdgMode.EUSDG_DATA:
+                        case EnumUsdgMode.DATA:
                             node[str2].Text = "data";
                             break;
 
-                        case EnumUsdgMode.EUSDG_IPMDM:
+                        case EnumUsdgMode.IPMDM:
                             node[str2].Text = "ipmdm";
                             break;
                     }
                     str2 = str + "proto";
                     switch (((EnumUsdgProtocol) this.m_UsdgProto))
                     {
-                        case EnumUsdgProtocol.EPROT_TCP:
+                        case EnumUsdgProtocol.TCP:
                             node[str2].Text = "tcp";
                             break;
 
-                        case EnumUsdgProtocol.EPROT_UDP:
+                        case EnumUsdgProtocol.UDP:
                             node[str2].Text = "udp";
                             break;
 
-                        case EnumUsdgProtocol.EPROT_MULTICAST:
+                        case EnumUsdgProtocol.UDP_Multicast:
                             node[str2].Text = "multicast";
                             break;
                     }
                     break;
 
-                case BasicPortMode.PM_MODBUSMASTER:
-                case BasicPortMode.PM_MODBUSSLAVE:
+                case BasicPortMode.MODBUSMASTER:
+                case BasicPortMode.MODBUSSLAVE:
                     str2 = str + "mbusproto";
                     switch (((EnumModbusProtocol) this.m_UsdgProto))
                     {
-                        case EnumModbusProtocol.MP_RTU:
+                        case EnumModbusProtocol.RTU:
                             node[str2].Text = "rtu";
                             break;
 
-                        case EnumModbusProtocol.MP_ASCII:
+                        case EnumModbusProtocol.ASCII:
                             node[str2].Text = "ascii";
                             break;
                     }
@@ -187,11 +187,11 @@ namespace JALBEBEXConfigNew
             str2 = str + "enflags";
             switch (((EnumEnAbleFlag) this.m_EnAbleStatus))
             {
-                case EnumEnAbleFlag.None:
+                case EnumEnAbleFlag.BufferON:
                     node[str2].Text = "0";
                     break;
 
-                case EnumEnAbleFlag.Reconnect:
+                case EnumEnAbleFlag.ENABLEAutoTcpConnect:
                     node[str2].Text = "2";
                     break;
             }
@@ -370,7 +370,7 @@ namespace JALBEBEXConfigNew
             }
             switch (((BasicPortMode) this.m_PortMode))
             {
-                case BasicPortMode.PM_TCPUDP:
+                case BasicPortMode.USDG:
                     str2 = path + "usdg";
                     if (node[str2].Text == "data")
                     {
@@ -395,8 +395,8 @@ namespace JALBEBEXConfigNew
                     }
                     break;
 
-                case BasicPortMode.PM_MODBUSMASTER:
-                case BasicPortMode.PM_MODBUSSLAVE:
+                case BasicPortMode.MODBUSMASTER:
+                case BasicPortMode.MODBUSSLAVE:
                     str2 = path + "mbusproto";
                     if (node[str2].Text == "rtu")
                     {

@@ -319,11 +319,11 @@ namespace JALBEBEXConfigNew
             {
                 if (MessageVersion == 0x0100)
                 {
-                    return COMMANDID.CMDID_EM_CONFIG_GET_SINGLE_PORT_DATA_MODE;
+                    return COMMANDID.GETDATAMODEV1;
                 }
                 else
                 {
-                    return COMMANDID.CMDID_EM_CONFIG_GET_SINGLE_PORT_DATA_MODE_EXTENDED;
+                    return COMMANDID.GETDATAMODE;
                 }
             }
         }
@@ -333,11 +333,11 @@ namespace JALBEBEXConfigNew
             {
                 if (MessageVersion == 0x0100)
                 {
-                    return COMMANDID.CMDID_EM_CONFIG_SET_SINGLE_PORT_DATA_MODE;
+                    return COMMANDID.SETDATAMODEV1;
                 }
                 else
                 {
-                    return COMMANDID.CMDID_EM_CONFIG_SET_SINGLE_PORT_DATA_MODE_EXTENDED;
+                    return COMMANDID.SETDATAMODE;
                 }
             }
         }

@@ -75,7 +75,7 @@ namespace JALBEBEXConfigNew
         }
         public int ParseDataBlob(int index, SelfMarshalledStruct dataStruct, byte[] rawData)
         {
-            ParseDataBlob(rawData);
+            base.ParseDataBlob(rawData, 0);
             //NextEvent
             m_NextEvent = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_NextEvent));
             //ID

@@ -157,7 +157,7 @@ namespace JALBEBEXConfigNew
         {
             int i;
 
-            ParseDataBlob(rawData);
+            base.ParseDataBlob(rawData, 0);
             //NextPort
             m_NextPort = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_NextPort));
 

@@ -185,7 +185,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return (JALBEBEXConfigBase.COMMANDID)COMMANDID.GET_GRP_SINGLEPORTMBUSSLAVEINFO;
+                return (JALBEBEXConfigBase.COMMANDID)COMMANDID.GetMbusSlaveModeEx;
             }
         }
 
@@ -193,7 +193,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return (JALBEBEXConfigBase.COMMANDID)COMMANDID.SET_GRP_SINGLEPORTMBUSSLAVEINFO;
+                return (JALBEBEXConfigBase.COMMANDID)COMMANDID.SetMbusSlaveModeEx;
             }
         }
         public override int GetQueryDataBlob(byte[] dataBuffer)

@@ -141,7 +141,7 @@ namespace JALBEBEXConfigNew
             }
             if ((m_NextPort + 0x38) != dataStruct.Current)
             {
-                SelbeVex.SelnoviaLog.WriteLog(SelbeVex.MsgLevel.errors, "NextPort index invalid " + this.ToString());
+                SelbeVex.SelnoviaLog.WriteLog(SelbeVex.MsgLevel.Error, "NextPort index invalid " + this.ToString());
                 return -1;
             }
 

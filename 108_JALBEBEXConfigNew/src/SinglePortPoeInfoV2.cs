@@ -158,7 +158,7 @@ namespace JALBEBEXConfigNew
             if (m_NextPort + 56 + PoEConfReserveSize != dataStruct.Current)
             {
                 /* parse buffer data pointer is invalid */
-                SelbeVex.SelnoviaLog.WriteLog(SelbeVex.MsgLevel.errors, "NextPort index invalid " + this.ToString());
+                SelbeVex.SelnoviaLog.WriteLog(SelbeVex.MsgLevel.Error, "NextPort index invalid " + this.ToString());
                 return -1;
             }
 

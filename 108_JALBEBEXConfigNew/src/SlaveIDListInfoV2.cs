@@ -43,7 +43,7 @@ namespace JALBEBEXConfigNew
 
         public override COMMANDID QueryCommandID
         {
-            get { return COMMANDID.UART_LIST_SLAVEID; }
+            get { return COMMANDID.GETMBUSSLAVEID; }
         }
 
         // Reserved for parse slave id result, but do not download data
@@ -76,8 +76,8 @@ namespace JALBEBEXConfigNew
             }
             catch (System.Exception e)
             {
-                SelnoviaLog.WriteLog(MsgLevel.error, e.Source + ":" + e.Message, this.ToString());
-                SelnoviaLog.WriteLog(MsgLevel.error, e.StackTrace);
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.Source + ":" + e.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.StackTrace);
             }
 
             return dataStruct.Current;

@@ -229,12 +229,12 @@ namespace JALBEBEXConfigNew
         
         public override JALBEBEXConfigBase.COMMANDID QueryCommandID
         {
-            get { return JALBEBEXConfigBase.COMMANDID.GQI_SNMP; }
+            get { return JALBEBEXConfigBase.COMMANDID.GetSnmpConf; }
         }
 
         public override JALBEBEXConfigBase.COMMANDID UpdateCommandID
         {
-            get { return JALBEBEXConfigBase.COMMANDID.GCI_SNMP; }
+            get { return JALBEBEXConfigBase.COMMANDID.SetSnmpConf; }
         }
 
         //Gets the updating data blob associated with this config instance.<br />
@@ -436,7 +436,7 @@ namespace JALBEBEXConfigNew
             }
             catch (System.IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.LEVEL_ERROR, ex.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, this.ToString());
                 return -1;
             }
             catch (Exception e)
@@ -581,7 +581,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException outofindex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.LEVEL_ERROR, outofindex.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, outofindex.Message, this.ToString());
                 return -1;
             }
             catch (Exception e)

@@ -377,7 +377,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.COMMANDID_GetSysInfo;
+                return COMMANDID.DEVICEQUERY;
             }
         }
 
@@ -388,7 +388,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return COMMANDID.COMMANDID_SetSysInfo;
+                return COMMANDID.SETSYSYCONF;
             }
         }
 
@@ -631,7 +631,7 @@ namespace JALBEBEXConfigNew
                     for (int i = 0; i < 2; ++i)
                     {
                         marshal.Serialize(m_MACAddress[i]);
-                        marshal.Serialize(m_EthID[i]);
+                        marshal.Serialize(SelnoviaNetUtil.hton(m_EthID[i]));
                         marshal.Serialize(m_IPAddress[i]);
                         marshal.Serialize(m_SubnetMask[i]);
                         marshal.Serialize(m_DefaultGateway[i]);

@@ -123,7 +123,7 @@ namespace JALBEBEXConfigNew
         /// <value>The query command ID.</value>
         public override JALBEBEXConfigBase.COMMANDID QueryCommandID
         {
-            get { return JALBEBEXConfigBase.COMMANDID.QUERY_TIMEOPTION; }
+            get { return JALBEBEXConfigBase.COMMANDID.GetTimeConf; }
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace JALBEBEXConfigNew
         /// <value>The update command ID.</value>
         public override JALBEBEXConfigBase.COMMANDID UpdateCommandID
         {
-            get { return JALBEBEXConfigBase.COMMANDID.SET_TIMEOPTION; }
+            get { return JALBEBEXConfigBase.COMMANDID.SetTimeConf; }
         }
         #endregion
 

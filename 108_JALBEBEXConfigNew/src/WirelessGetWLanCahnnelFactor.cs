@@ -37,7 +37,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                if (m_band == EnumWirelessBand.BAND_2d4G)
+                if (m_band == EnumWirelessBand.BAND_2GHz)
                 {
                     return COMMANDID.WirelessChannelFavoriteFactors24;
                 }
@@ -59,20 +59,20 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, (int)QueryHeader.Header_Length);
+                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 xmsStream.Seek(0);
 
                 xmsStream.Serialize(m_fixed_data);
 
-                int nResult = xmsStream.Current + (int)QueryHeader.Header_Length;
+                int nResult = xmsStream.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)xmsStream.Current;
                 base.GetQueryDataBlob(dataBuffer);
                 return nResult;
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)
@@ -93,7 +93,7 @@ namespace JALBEBEXConfigNew
             {
                 base.ParseDataBlob(data, 0);
                 SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(data, offset);
-                xmsStream.Seek((int)QueryHeader.Header_Length);
+                xmsStream.Seek(HEADER_SIZE);
 
                 m_channel_count = SelnoviaNetUtil.ntoh(xmsStream.Deserilize(m_channel_count));
                 m_reserved = xmsStream.Deserilize(m_reserved);
@@ -116,7 +116,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)

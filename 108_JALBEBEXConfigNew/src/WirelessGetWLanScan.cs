@@ -70,7 +70,7 @@ namespace JALBEBEXConfigNew
         public WirelessGetWLanScan(EnumWirelessBand band)
         {
             m_band = band;
-            m_fixed_data = m_band == EnumWirelessBand.BAND_2d4G ? 1 : 40;
+            m_fixed_data = m_band == EnumWirelessBand.BAND_2GHz ? 1 : 40;
         }
 
         public override COMMANDID QueryCommandID
@@ -88,20 +88,20 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, (int)QueryHeader.Header_Length);
+                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 xmsStream.Seek(0);
 
                 xmsStream.Serialize(m_fixed_data);
 
-                int nResult = xmsStream.Current + (int)QueryHeader.Header_Length;
+                int nResult = xmsStream.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)xmsStream.Current;
                 base.GetQueryDataBlob(dataBuffer);
                 return nResult;
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)
@@ -122,7 +122,7 @@ namespace JALBEBEXConfigNew
             {
                 base.ParseDataBlob(data, 0);
                 SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(data, offset);
-                xmsStream.Seek((int)QueryHeader.Header_Length);
+                xmsStream.Seek(HEADER_SIZE);
 
                 m_reply_data = new WirelessApList();
                 m_reply_data.ApListcount = SelnoviaNetUtil.ntoh(xmsStream.Deserilize(m_reply_data.ApListcount));
@@ -146,7 +146,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)

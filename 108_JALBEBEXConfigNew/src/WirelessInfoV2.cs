@@ -587,7 +587,7 @@ namespace JALBEBEXConfigNew
                 if (m_Header != WirelessInfoV2.NETCONFEX_HEADER)
                 {
                     string msg = "Invalid wireless configuration message header";
-                    SelnoviaLog.WriteLog(MsgLevel.Fatal, msg);
+                    SelnoviaLog.WriteLog(MsgLevel.Error, msg);
                     throw new Exception(msg);
                 }
 

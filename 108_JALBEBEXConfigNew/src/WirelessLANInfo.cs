@@ -848,7 +848,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return (m_Index == 1) ? COMMANDID.GET_GRP_WIRELESSLAN2INFO : COMMANDID.GET_GRP_WIRELESSLAN1INFO;
+                return (m_Index == 1) ? COMMANDID.GETWILAN1 : COMMANDID.GETWILAN0;
             }
         }
 
@@ -856,7 +856,7 @@ namespace JALBEBEXConfigNew
         {
             get
             {
-                return (m_Index == 1) ? COMMANDID.SET_GRP_WIRELESSLAN2INFO : COMMANDID.SET_GRP_WIRELESSLAN1INFO;
+                return (m_Index == 1) ? COMMANDID.SETWILAN1 : COMMANDID.SETWILAN0;
             }
         }
 
@@ -909,7 +909,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException e)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Critical, e.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.Message, this.ToString());
                 return -1;
             }
             catch (System.Exception ex)
@@ -969,7 +969,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException e)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Critical, e.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, e.Message, this.ToString());
                 return -1;
             }
             catch (System.Exception ex)

@@ -30,7 +30,7 @@ namespace JALBEBEXConfigNew
             WLAN1PRIVEKEYFILECONF = 0x210
         }
 
-        JALBEBEXConfigBase.COMMANDID m_CAOptMode = JALBEBEXConfigBase.COMMANDID.WLAN0CAFILECONF;
+        JALBEBEXConfigBase.COMMANDID m_CAOptMode = (JALBEBEXConfigBase.COMMANDID)UpdateCA_Mode.WLAN0CAFILECONF;
         public JALBEBEXConfigBase.COMMANDID CAOptMode
         {
             get { return m_CAOptMode; }

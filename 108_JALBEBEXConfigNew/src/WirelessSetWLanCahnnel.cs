@@ -52,7 +52,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, (int)QueryHeader.Header_Length);
+                SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 xmsStream.Seek(0);
 
@@ -62,14 +62,14 @@ namespace JALBEBEXConfigNew
                 xmsStream.Serialize(m_channel_2);
                 xmsStream.Serialize(m_channel_3);
 
-                int nResult = xmsStream.Current + (int)QueryHeader.Header_Length;
+                int nResult = xmsStream.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)xmsStream.Current;
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return nResult;
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)
@@ -85,7 +85,7 @@ namespace JALBEBEXConfigNew
             {
                 base.ParseDataBlob(data, 0);
                 SelfMarshalledStruct xmsStream = new SelfMarshalledStruct(data, offset);
-                xmsStream.Seek((int)QueryHeader.Header_Length);
+                xmsStream.Seek(HEADER_SIZE);
 
                 m_best_channel = SelnoviaNetUtil.ntoh(xmsStream.Deserilize(m_best_channel));
                 base.ParseDataBlob(data, 0);
@@ -95,7 +95,7 @@ namespace JALBEBEXConfigNew
             }
             catch (IndexOutOfRangeException ex)
             {
-                SelnoviaLog.WriteLog(MsgLevel.err_msg, ex.Message, ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Error, ex.Message, ToString());
                 return -1;
             }
             catch (Exception ex)

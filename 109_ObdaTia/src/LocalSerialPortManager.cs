@@ -517,7 +517,7 @@ namespace ObdaTia
         /// rebootRequired is assigned before delegating to the enumerator, and the tree is not
         /// reloaded here.
         /// </summary>
-        public bool MapComPort(HostComPortInfo portInfo, out bool rebootRequired)
+        public bool MapComPort(HostComPortInfo portInfo, ref bool rebootRequired)
         {
             rebootRequired = false;
             return m_HostComPortEnum.AddJALBEBEXComPort(portInfo, rebootRequired);

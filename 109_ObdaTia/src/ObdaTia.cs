@@ -18,7 +18,8 @@ namespace ObdaTia
 		DeviceSever = 0,
         Proview = 1,
 		ProtocolSwitch = 2,
-		WirelessAPClient = 4
+		WirelessAPClient = 4,
+		JALBEBEXSeriesDeviceGroup = 8
 	}
 
 	//

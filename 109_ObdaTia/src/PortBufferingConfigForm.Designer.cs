@@ -50,7 +50,7 @@ namespace ObdaTia
             this.mtbSize.Enabled = false;
             this.mtbSize.EventOnEnter = false;
             this.mtbSize.Location = new System.Drawing.Point(3, 106);
-            this.mtbSize.Masked = SelbeVex.DataMask.DecimalUser;
+            this.mtbSize.Masked = SelbeVex.DataMask.Integer;
             this.mtbSize.MaximumValue = ((int)(2147483647));
             this.mtbSize.MinimumValue = 0;
             this.mtbSize.Name = "mtbSize";

@@ -102,21 +102,21 @@ namespace ObdaTia
 
                 if (rabNone.Checked)
                 {
-                    if (configType != BufferingModeType.None)
+                    if (configType != BufferingModeType.NONE)
                     {
                         return true;
                     }
                 }
                 else if (rabRAM.Checked)
                 {
-                    if (configType != BufferingModeType.Buffering_MEM)
+                    if (configType != BufferingModeType.RAM)
                     {
                         return true;
                     }
                 }
                 else if (rabSD.Checked)
                 {
-                    if (configType != BufferingModeType.Buffering_SD)
+                    if (configType != BufferingModeType.FLASH)
                     {
                         return true;
                     }
@@ -145,7 +145,7 @@ namespace ObdaTia
                 }
                 else if (rabOverwrite.Checked)
                 {
-                    if (coverMethod != BufferingFullType.AllowOverwrite)
+                    if (coverMethod != BufferingFullType.OverWrite)
                     {
                         return true;
                     }
@@ -245,7 +245,7 @@ namespace ObdaTia
         public override void OnResetFormData()
         {
 
-            bool flag = ((m_ActivePortInfo.BufferingModeFlag & (uint)BufferingModeType.Buffering_SD) != 0) ? true : false;
+            bool flag = ((m_ActivePortInfo.BufferingModeFlag & (uint)BufferingModeType.FLASH) != 0) ? true : false;
 
 
             labSizeTitile.Enabled = mtbSize.Enabled = rabSD.Enabled = flag && controlStatus;
@@ -256,13 +256,13 @@ namespace ObdaTia
 
             switch ((BufferingModeType)m_ActivePortInfo.BufferingMode)
             {
-                case BufferingModeType.None:
+                case BufferingModeType.NONE:
                     rabNone.Checked = true;
                     break;
-                case BufferingModeType.Buffering_MEM:
+                case BufferingModeType.RAM:
                     rabRAM.Checked = true;
                     break;
-                case BufferingModeType.Buffering_SD:
+                case BufferingModeType.FLASH:
                     mtbSize.Text = m_ActivePortInfo.BufferingSize.ToString();
                     rabSD.Checked = true;
                     break;
@@ -275,7 +275,7 @@ namespace ObdaTia
                 case BufferingFullType.Stop:
                     rabStop.Checked = true;
                     break;
-                case BufferingFullType.AllowOverwrite:
+                case BufferingFullType.OverWrite:
                     rabOverwrite.Checked = true;
                     break;
                 default:
@@ -289,7 +289,7 @@ namespace ObdaTia
         {
             if (!mediaGroupBox.Enabled)
             {
-                m_ActivePortInfo.BufferingMode = (byte)BufferingModeType.None;
+                m_ActivePortInfo.BufferingMode = (byte)BufferingModeType.NONE;
                 m_ActivePortInfo.BufferingFull = (byte)BufferingFullType.Stop;
                 m_ActivePortInfo.BufferingSize = 0;
                 return;
@@ -297,20 +297,20 @@ namespace ObdaTia
 
             if (rabRAM.Checked)
             {
-                m_ActivePortInfo.BufferingMode = (byte)BufferingModeType.Buffering_MEM;
+                m_ActivePortInfo.BufferingMode = (byte)BufferingModeType.RAM;
             }
             else if (rabSD.Checked)
             {
-                m_ActivePortInfo.BufferingMode = (byte)BufferingModeType.Buffering_SD;
+                m_ActivePortInfo.BufferingMode = (byte)BufferingModeType.FLASH;
             }
             else
             {
-                m_ActivePortInfo.BufferingMode = (byte)BufferingModeType.None;
+                m_ActivePortInfo.BufferingMode = (byte)BufferingModeType.NONE;
             }
 
             if (rabOverwrite.Checked)
             {
-                m_ActivePortInfo.BufferingFull = (byte)BufferingFullType.AllowOverwrite;
+                m_ActivePortInfo.BufferingFull = (byte)BufferingFullType.OverWrite;
             }
             else
             {
@@ -318,7 +318,7 @@ namespace ObdaTia
             }
 
 
-            if (m_ActivePortInfo.BufferingMode == (byte)BufferingModeType.Buffering_SD)
+            if (m_ActivePortInfo.BufferingMode == (byte)BufferingModeType.FLASH)
             {
                 m_ActivePortInfo.BufferingSize = uint.Parse(mtbSize.Text);
             }
@@ -339,7 +339,7 @@ namespace ObdaTia
 
         public void SetAllStatus(bool flag)
         {
-            bool sdCardSupport = ((m_ActivePortInfo.BufferingModeFlag & (uint)BufferingModeType.Buffering_SD) != 0) ? true : false;
+            bool sdCardSupport = ((m_ActivePortInfo.BufferingModeFlag & (uint)BufferingModeType.FLASH) != 0) ? true : false;
 
             controlStatus = flag;
             mediaGroupBox.Enabled = flag;

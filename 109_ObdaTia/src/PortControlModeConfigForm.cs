@@ -102,7 +102,7 @@ namespace ObdaTia
             this.mtbGuardTime.DefaultValue = "1000";
             this.mtbGuardTime.EventOnEnter = false;
             this.mtbGuardTime.Location = new System.Drawing.Point(6, 103);
-            this.mtbGuardTime.Masked = SelbeVex.DataMask.DecimalUser;
+            this.mtbGuardTime.Masked = SelbeVex.DataMask.Integer;
             this.mtbGuardTime.MaximumValue = ((int)(65535));
             this.mtbGuardTime.MaxLength = 5;
             this.mtbGuardTime.MinimumValue = ((int)(100));

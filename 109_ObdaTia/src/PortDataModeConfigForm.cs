@@ -118,7 +118,7 @@ namespace ObdaTia
             m_TabPackageCaption = m_LanguageDataNode["m_TabPackageCaption"].GetString(m_TabPackageCaption);
             m_TabBufferingCaption = m_LanguageDataNode["m_TabBufferingCaption"].GetString(m_TabBufferingCaption);
 
-            this.AdjustLocation(this.comboBox1, this.label1, LocationOffset.AdjustAbove, 6);
+            this.AdjustLocation(this.comboBox1, this.label1, LocationOffset.Right, 6);
         }
 
         #region virtual member

@@ -158,7 +158,7 @@ namespace ObdaTia
             this.mtbASCIICharTO.DefaultValue = "1000";
             this.mtbASCIICharTO.EventOnEnter = false;
             this.mtbASCIICharTO.Location = new System.Drawing.Point(169, 11);
-            this.mtbASCIICharTO.Masked = SelbeVex.DataMask.Numeric;
+            this.mtbASCIICharTO.Masked = SelbeVex.DataMask.Integer;
             this.mtbASCIICharTO.MaximumValue = 65535;
             this.mtbASCIICharTO.MaxLength = 5;
             this.mtbASCIICharTO.MinimumValue = 10;

@@ -74,7 +74,7 @@ namespace ObdaTia
 
             btnAdd.Text = m_Message6;
 
-            AdjustLocation(btnDelete, btnAdd, LocationOffset.VerticalRight, 6);
+            AdjustLocation(btnDelete, btnAdd, LocationOffset.Right, 6);
         }
 
 
@@ -394,8 +394,8 @@ namespace ObdaTia
             }
 
             ShowProgressForm(this, EventArgs.Empty);
-            m_MbusAutoScanResult.ScanStatus = MbusAutoScanStatus.SlaveIDAutoScanning;
-            MbusAutoScanEventArgs args = new MbusAutoScanEventArgs((ushort)m_PortIndex, MbusAutoScanCommand.SlaveIDAutoScan, (ushort)int.Parse(mtbResponseTimeout.Text), 0, 256);
+            m_MbusAutoScanResult.ScanStatus = MbusAutoScanStatus.Scanning;
+            MbusAutoScanEventArgs args = new MbusAutoScanEventArgs((ushort)m_PortIndex, MbusAutoScanCommand.Scan, (ushort)int.Parse(mtbResponseTimeout.Text), 0, 256);
             if (MbusAutoScanEvent != null)
             {
                 MbusAutoScanEvent.Invoke(this, args);
@@ -420,7 +420,7 @@ namespace ObdaTia
 
                 switch (m_MbusAutoScanResult.ScanStatus)
                 {
-                    case MbusAutoScanStatus.SlaveIDAutoScanning:
+                    case MbusAutoScanStatus.Scanning:
                         m_StartSlaveId = m_MbusAutoScanResult.StartSlaveId;
                         m_EndSlaveId = m_MbusAutoScanResult.EndSlaveId;
                         m_CurrentSlaveId = m_MbusAutoScanResult.CurrentSlaveId;
@@ -428,7 +428,7 @@ namespace ObdaTia
                         Thread.Sleep(100);
                         if (response < maxSlaveNum)
                         {
-                            args = new MbusAutoScanEventArgs((ushort)m_PortIndex, MbusAutoScanCommand.QueryScanningStatus, 0, 0, 0);
+                            args = new MbusAutoScanEventArgs((ushort)m_PortIndex, MbusAutoScanCommand.Get, 0, 0, 0);
                             if (MbusAutoScanEvent != null)
                             {
                                 MbusAutoScanEvent.Invoke(this, args);
@@ -597,7 +597,7 @@ namespace ObdaTia
 
         protected void ProgressForm_OnUserCanceled(object sender, EventArgs e)
         {
-            MbusAutoScanEventArgs args = new MbusAutoScanEventArgs((ushort)m_PortIndex, MbusAutoScanCommand.SlaveIDAutoScanAbort, 0, 0, 0);
+            MbusAutoScanEventArgs args = new MbusAutoScanEventArgs((ushort)m_PortIndex, MbusAutoScanCommand.Cancel, 0, 0, 0);
             if (MbusAutoScanEvent != null)
             {
                 MbusAutoScanEvent.Invoke(this, args);

@@ -572,7 +572,7 @@ namespace ObdaTia
             this.mtbFrameBreak.DefaultValue = "100";
             this.mtbFrameBreak.EventOnEnter = false;
             this.mtbFrameBreak.Location = new System.Drawing.Point(155, 89);
-            this.mtbFrameBreak.Masked = SelbeVex.DataMask.ValidMaskedNumber;
+            this.mtbFrameBreak.Masked = SelbeVex.DataMask.Integer;
             this.mtbFrameBreak.MaximumValue = 65535;
             this.mtbFrameBreak.MaxLength = 5;
             this.mtbFrameBreak.MinimumValue = 10;
@@ -601,7 +601,7 @@ namespace ObdaTia
             this.mtbResponseTimeout.DefaultValue = "100";
             this.mtbResponseTimeout.EventOnEnter = false;
             this.mtbResponseTimeout.Location = new System.Drawing.Point(155, 42);
-            this.mtbResponseTimeout.Masked = SelbeVex.DataMask.ValidMaskedNumber;
+            this.mtbResponseTimeout.Masked = SelbeVex.DataMask.Integer;
             this.mtbResponseTimeout.MaximumValue = 65535;
             this.mtbResponseTimeout.MaxLength = 5;
             this.mtbResponseTimeout.MinimumValue = 100;
@@ -648,7 +648,7 @@ namespace ObdaTia
             this.mtbHostIdle.DefaultValue = "100";
             this.mtbHostIdle.EventOnEnter = false;
             this.mtbHostIdle.Location = new System.Drawing.Point(155, 67);
-            this.mtbHostIdle.Masked = SelbeVex.DataMask.ValidMaskedNumber;
+            this.mtbHostIdle.Masked = SelbeVex.DataMask.Integer;
             this.mtbHostIdle.MaximumValue = 65535;
             this.mtbHostIdle.MaxLength = 5;
             this.mtbHostIdle.MinimumValue = 1;

@@ -258,7 +258,7 @@ namespace ObdaTia
             mtbDataIdle.DefaultValue = "90";
             mtbDataIdle.EventOnEnter = false;
             mtbDataIdle.Location = new System.Drawing.Point(3, 46);
-            mtbDataIdle.Masked = DataMask.NumbericWithoutShortcuts;
+            mtbDataIdle.Masked = DataMask.Integer;
             mtbDataIdle.MaximumValue = 65535;
             mtbDataIdle.MaxLength = 5;
             mtbDataIdle.MinimumValue = 1;

@@ -81,7 +81,7 @@ namespace ObdaTia
             this.mtbEndChar.EventOnEnter = false;
             this.mtbEndChar.ImeMode = System.Windows.Forms.ImeMode.Disable;
             this.mtbEndChar.Location = new System.Drawing.Point(158, 20);
-            this.mtbEndChar.Masked = SelbeVex.DataMask.ASCII;
+            this.mtbEndChar.Masked = SelbeVex.DataMask.None;
             this.mtbEndChar.MaximumValue = 65536;
             this.mtbEndChar.MaxLength = 2;
             this.mtbEndChar.MinimumValue = 0;
@@ -131,7 +131,7 @@ namespace ObdaTia
             this.mtbPackByInterval.DefaultValue = "1000";
             this.mtbPackByInterval.EventOnEnter = false;
             this.mtbPackByInterval.Location = new System.Drawing.Point(221, 47);
-            this.mtbPackByInterval.Masked = SelbeVex.DataMask.Numeric;
+            this.mtbPackByInterval.Masked = SelbeVex.DataMask.Integer;
             this.mtbPackByInterval.MaximumValue = 60000;
             this.mtbPackByInterval.MaxLength = 5;
             this.mtbPackByInterval.MinimumValue = 1;
@@ -160,7 +160,7 @@ namespace ObdaTia
             this.mtbPackBySize.DefaultValue = "1024";
             this.mtbPackBySize.EventOnEnter = false;
             this.mtbPackBySize.Location = new System.Drawing.Point(221, 19);
-            this.mtbPackBySize.Masked = SelbeVex.DataMask.Numeric;
+            this.mtbPackBySize.Masked = SelbeVex.DataMask.Integer;
             this.mtbPackBySize.MaximumValue = 1024;
             this.mtbPackBySize.MaxLength = 4;
             this.mtbPackBySize.MinimumValue = 1;

@@ -85,7 +85,7 @@ namespace ObdaTia
                 rbASCII.Checked = true;
 
                 mtbEndChar.MaxLength = 1;
-                mtbEndChar.Masked = SelbeVex.DataMask.ASCII;
+                mtbEndChar.Masked = SelbeVex.DataMask.None;
                 mtbEndChar.Text = Convert.ToChar(m_ActiveDataModeInfo.PackChars[0]).ToString();
             }
             else
@@ -93,7 +93,7 @@ namespace ObdaTia
                 rbHEX.Checked = true;
 
                 mtbEndChar.MaxLength = 2;
-                mtbEndChar.Masked = SelbeVex.DataMask.HexString;
+                mtbEndChar.Masked = SelbeVex.DataMask.Hexadecimal;
                 mtbEndChar.Text = m_ActiveDataModeInfo.PackChars[0].ToString("X2");
             }
 
@@ -327,7 +327,7 @@ namespace ObdaTia
             byte curEndChar = EndCharAscToByte(false);
 
             mtbEndChar.MaxLength = 1;
-            mtbEndChar.Masked = SelbeVex.DataMask.ASCII;
+            mtbEndChar.Masked = SelbeVex.DataMask.None;
 
             //如果原来是HEX不可见字符, 之后选择ASCII, 则该字符会被清除
             if (curEndChar < 32 || curEndChar > 126)
@@ -352,7 +352,7 @@ namespace ObdaTia
             byte curEndChar = EndCharAscToByte(true);
 
             mtbEndChar.MaxLength = 2;
-            mtbEndChar.Masked = SelbeVex.DataMask.HexString;
+            mtbEndChar.Masked = SelbeVex.DataMask.Hexadecimal;
             mtbEndChar.Text = curEndChar.ToString("X2");
 
             mtbEndChar.Focus();

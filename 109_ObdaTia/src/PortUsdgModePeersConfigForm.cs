@@ -453,7 +453,7 @@ namespace ObdaTia
             this.maskedTextBox2.DefaultValue = "";
             this.maskedTextBox2.EventOnEnter = false;
             this.maskedTextBox2.Location = new System.Drawing.Point(321, 17);
-            this.maskedTextBox2.Masked = SelbeVex.DataMask.OnlyNumber;
+            this.maskedTextBox2.Masked = SelbeVex.DataMask.Integer;
             this.maskedTextBox2.MaximumValue = 2147483647;
             this.maskedTextBox2.MaxLength = 5;
             this.maskedTextBox2.MinimumValue = -2147483648;
@@ -470,7 +470,7 @@ namespace ObdaTia
             this.maskedTextBox1.DefaultValue = "";
             this.maskedTextBox1.EventOnEnter = false;
             this.maskedTextBox1.Location = new System.Drawing.Point(171, 17);
-            this.maskedTextBox1.Masked = SelbeVex.DataMask.IPAddress;
+            this.maskedTextBox1.Masked = SelbeVex.DataMask.PeerIpAddress;
             this.maskedTextBox1.MaximumValue = 2147483647;
             this.maskedTextBox1.MinimumValue = -2147483648;
             this.maskedTextBox1.Name = "maskedTextBox1";
@@ -486,7 +486,7 @@ namespace ObdaTia
             this.maskedTextBox3.DefaultValue = "";
             this.maskedTextBox3.EventOnEnter = false;
             this.maskedTextBox3.Location = new System.Drawing.Point(65, 17);
-            this.maskedTextBox3.Masked = SelbeVex.DataMask.OnlyNumber;
+            this.maskedTextBox3.Masked = SelbeVex.DataMask.Integer;
             this.maskedTextBox3.MaximumValue = 2147483647;
             this.maskedTextBox3.MaxLength = 5;
             this.maskedTextBox3.MinimumValue = -2147483648;

@@ -82,7 +82,7 @@ namespace ObdaTia
             this.mtbFrameBreak.DefaultValue = "1000";
             this.mtbFrameBreak.EventOnEnter = false;
             this.mtbFrameBreak.Location = new System.Drawing.Point(201, 19);
-            this.mtbFrameBreak.Masked = SelbeVex.DataMask.Digit;
+            this.mtbFrameBreak.Masked = SelbeVex.DataMask.Integer;
             this.mtbFrameBreak.MaximumValue = 65535;
             this.mtbFrameBreak.MaxLength = 5;
             this.mtbFrameBreak.MinimumValue = 10;
@@ -122,7 +122,7 @@ namespace ObdaTia
             this.mtbResponseTimeout.DefaultValue = "100";
             this.mtbResponseTimeout.EventOnEnter = false;
             this.mtbResponseTimeout.Location = new System.Drawing.Point(201, 18);
-            this.mtbResponseTimeout.Masked = SelbeVex.DataMask.Digit;
+            this.mtbResponseTimeout.Masked = SelbeVex.DataMask.Integer;
             this.mtbResponseTimeout.MaximumValue = 65535;
             this.mtbResponseTimeout.MaxLength = 5;
             this.mtbResponseTimeout.MinimumValue = 100;

@@ -80,7 +80,7 @@ namespace ObdaTia
             this.mtbFrameBreak.DefaultValue = "1000";
             this.mtbFrameBreak.EventOnEnter = false;
             this.mtbFrameBreak.Location = new System.Drawing.Point(176, 47);
-            this.mtbFrameBreak.Masked = SelbeVex.DataMask.UInt16;
+            this.mtbFrameBreak.Masked = SelbeVex.DataMask.Integer;
             this.mtbFrameBreak.MaximumValue = 65535;
             this.mtbFrameBreak.MaxLength = 5;
             this.mtbFrameBreak.MinimumValue = 10;
@@ -109,7 +109,7 @@ namespace ObdaTia
             this.mtbResponseTimeout.DefaultValue = "1000";
             this.mtbResponseTimeout.EventOnEnter = false;
             this.mtbResponseTimeout.Location = new System.Drawing.Point(176, 15);
-            this.mtbResponseTimeout.Masked = SelbeVex.DataMask.UInt16;
+            this.mtbResponseTimeout.Masked = SelbeVex.DataMask.Integer;
             this.mtbResponseTimeout.MaximumValue = 65535;
             this.mtbResponseTimeout.MaxLength = 5;
             this.mtbResponseTimeout.MinimumValue = 100;

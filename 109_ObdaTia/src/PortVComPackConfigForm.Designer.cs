@@ -78,7 +78,7 @@ namespace ObdaTia
 			this.PackByIntervalTextBox.EventOnEnter = false;
 			this.PackByIntervalTextBox.ImeMode = System.Windows.Forms.ImeMode.Disable;
 			this.PackByIntervalTextBox.Location = new System.Drawing.Point(212, 58);
-			this.PackByIntervalTextBox.Masked = SelbeVex.DataMask.Numeric;
+			this.PackByIntervalTextBox.Masked = SelbeVex.DataMask.Integer;
 			this.PackByIntervalTextBox.MaximumValue = 60000;
 			this.PackByIntervalTextBox.MaxLength = 5;
 			this.PackByIntervalTextBox.MinimumValue = 1;
@@ -110,7 +110,7 @@ namespace ObdaTia
 			this.PackBySizeTextBox.EventOnEnter = false;
 			this.PackBySizeTextBox.ImeMode = System.Windows.Forms.ImeMode.Disable;
 			this.PackBySizeTextBox.Location = new System.Drawing.Point(212, 31);
-			this.PackBySizeTextBox.Masked = SelbeVex.DataMask.Numeric;
+			this.PackBySizeTextBox.Masked = SelbeVex.DataMask.Integer;
 			this.PackBySizeTextBox.MaximumValue = 1024;
 			this.PackBySizeTextBox.MaxLength = 4;
 			this.PackBySizeTextBox.MinimumValue = 1;

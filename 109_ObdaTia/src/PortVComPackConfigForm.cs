@@ -117,19 +117,19 @@ namespace ObdaTia
 
 			switch (vcomInfo.PackMode)
 			{
-				case PackStyles.NoPacking:
+				case PackStyles.None:
 					NonePackRadioButton.Checked = true;
 					break;
 
-				case PackStyles.PackBySize:
+				case PackStyles.Size:
 					PackBySizeRadioButton.Checked = true;
 					break;
 
-				case PackStyles.PackByInterval:
+				case PackStyles.Interval:
 					PackByIntervalRadioButton.Checked = true;
 					break;
 
-				case PackStyles.PackByEndChar:
+				case PackStyles.EndChar:
 					PackByEndCharRadioButton.Checked = true;
 					break;
 
@@ -150,7 +150,7 @@ namespace ObdaTia
 		{
 			if (NonePackRadioButton.Checked)
 			{
-				vcomInfo.PackMode = PackStyles.NoPacking;
+				vcomInfo.PackMode = PackStyles.None;
 			}
 			else if (PackBySizeRadioButton.Checked)
 			{
@@ -162,7 +162,7 @@ namespace ObdaTia
 				}
 
 				vcomInfo.PackSize = value;
-				vcomInfo.PackMode = PackStyles.PackBySize;
+				vcomInfo.PackMode = PackStyles.Size;
 			}
 			else if (PackByIntervalRadioButton.Checked)
 			{
@@ -174,7 +174,7 @@ namespace ObdaTia
 				}
 
 				vcomInfo.PackInterval = value;
-				vcomInfo.PackMode = PackStyles.PackByInterval;
+				vcomInfo.PackMode = PackStyles.Interval;
 			}
 			else if (PackByEndCharRadioButton.Checked)
 			{
@@ -183,7 +183,7 @@ namespace ObdaTia
 
 				vcomInfo.PackChars[0] = tChar;
 				vcomInfo.IsPackDisplayASC = EndCharAsciiRadioButton.Checked;
-				vcomInfo.PackMode = PackStyles.PackByEndChar;
+				vcomInfo.PackMode = PackStyles.EndChar;
 			}
 		}
 
@@ -283,14 +283,14 @@ namespace ObdaTia
 			{
 				if (NonePackRadioButton.Checked)
 				{
-					if ( vcomInfo.PackMode != PackStyles.NoPacking)
+					if ( vcomInfo.PackMode != PackStyles.None)
 					{
 						return true;
 					}
 				}
 				else if (PackBySizeRadioButton.Checked)
 				{
-					if ( vcomInfo.PackMode != PackStyles.PackBySize )
+					if ( vcomInfo.PackMode != PackStyles.Size )
 					{
 						return true;
 					}
@@ -308,7 +308,7 @@ namespace ObdaTia
 				}
 				else if (PackByIntervalRadioButton.Checked)
 				{
-					if ( vcomInfo.PackMode != PackStyles.PackByInterval )
+					if ( vcomInfo.PackMode != PackStyles.Interval )
 					{
 						return true;
 					}
@@ -326,7 +326,7 @@ namespace ObdaTia
 				}
 				else if (PackByEndCharRadioButton.Checked)
 				{
-					if ( vcomInfo.PackMode != PackStyles.PackByEndChar )
+					if ( vcomInfo.PackMode != PackStyles.EndChar )
 					{
 						return true;
 					}

@@ -54,7 +54,7 @@ namespace ObdaTia
             this.PackByEndCharTextBox.EventOnEnter = false;
             this.PackByEndCharTextBox.ImeMode = System.Windows.Forms.ImeMode.Disable;
             this.PackByEndCharTextBox.Location = new System.Drawing.Point(164, 18);
-            this.PackByEndCharTextBox.Masked = SelbeVex.DataMask.ASCII;
+            this.PackByEndCharTextBox.Masked = SelbeVex.DataMask.None;
             this.PackByEndCharTextBox.MaximumValue = 65536;
             this.PackByEndCharTextBox.MaxLength = 2;
             this.PackByEndCharTextBox.MinimumValue = 0;
@@ -73,7 +73,7 @@ namespace ObdaTia
             this.PackByIntervalTextBox.EventOnEnter = false;
             this.PackByIntervalTextBox.ImeMode = System.Windows.Forms.ImeMode.Disable;
             this.PackByIntervalTextBox.Location = new System.Drawing.Point(212, 31);
-            this.PackByIntervalTextBox.Masked = SelbeVex.DataMask.NON_NEGATIVE_NUMBER;
+            this.PackByIntervalTextBox.Masked = SelbeVex.DataMask.Integer;
             this.PackByIntervalTextBox.MaximumValue = 60000;
             this.PackByIntervalTextBox.MaxLength = 5;
             this.PackByIntervalTextBox.MinimumValue = 1;
@@ -105,7 +105,7 @@ namespace ObdaTia
             this.PackBySizeTextBox.EventOnEnter = false;
             this.PackBySizeTextBox.ImeMode = System.Windows.Forms.ImeMode.Disable;
             this.PackBySizeTextBox.Location = new System.Drawing.Point(212, 3);
-            this.PackBySizeTextBox.Masked = SelbeVex.DataMask.NON_NEGATIVE_NUMBER;
+            this.PackBySizeTextBox.Masked = SelbeVex.DataMask.Integer;
             this.PackBySizeTextBox.MaximumValue = 1024;
             this.PackBySizeTextBox.MaxLength = 4;
             this.PackBySizeTextBox.MinimumValue = 1;

@@ -71,14 +71,14 @@ namespace ObdaTia
             {
                 this.EndCharAsciiRadioButton.Checked = true;
                 this.PackByEndCharTextBox.MaxLength = 1;
-                this.PackByEndCharTextBox.Masked = DataMask.ASCII;
+                this.PackByEndCharTextBox.Masked = DataMask.None;
                 this.PackByEndCharTextBox.Text = Convert.ToChar(this.vcomInfo.PackChars[0]).ToString();
             }
             else
             {
                 this.EndCharHexRadioButton.Checked = true;
                 this.PackByEndCharTextBox.MaxLength = 2;
-                this.PackByEndCharTextBox.Masked = DataMask.HEX_NUMBER;
+                this.PackByEndCharTextBox.Masked = DataMask.Hexadecimal;
                 this.PackByEndCharTextBox.Text = this.vcomInfo.PackChars[0].ToString("X2");
             }
             this.preEndCharMode = this.EndCharAsciiRadioButton.Checked;
@@ -338,7 +338,7 @@ namespace ObdaTia
                 byte value = this.EndCharAscToByte(false);
 
                 this.PackByEndCharTextBox.MaxLength = 1;
-                this.PackByEndCharTextBox.Masked = DataMask.ASCII;
+                this.PackByEndCharTextBox.Masked = DataMask.None;
                 if ((value < 0x20) || (value > 0x7E))
                 {
                     this.PackByEndCharTextBox.Text = String.Empty;
@@ -359,7 +359,7 @@ namespace ObdaTia
                 byte value = this.EndCharAscToByte(true);
 
                 this.PackByEndCharTextBox.MaxLength = 2;
-                this.PackByEndCharTextBox.Masked = DataMask.HEX_NUMBER;
+                this.PackByEndCharTextBox.Masked = DataMask.Hexadecimal;
                 this.PackByEndCharTextBox.Text = value.ToString("X2");
                 this.preEndCharMode = !this.EndCharHexRadioButton.Checked;
                 this.PackByEndCharTextBox.Focus();

@@ -89,7 +89,7 @@ namespace ObdaTia
 
             // 設定所有文字訊息
             m_EthModeStaticString = m_LanguageDataNode["m_EthModeStaticString"].GetString(m_EthModeStaticString);
-            if (device.DeviceGroup == DeviceGroups.JALBEBEXSeriesDeviceGroup)
+            if (device.DeviceGroup == (ushort)DeviceGroups.JALBEBEXSeriesDeviceGroup)
             {
                 m_EthModeDhcpString = "DHCP";
                 m_EthModeBootpString = "Bootp";
@@ -565,12 +565,12 @@ namespace ObdaTia
                 this.gbDns.Visible = true;
                 if (m_Device.SupportIPv6 == true)
                 {
-                    ipboxIP.Masked = DataMask.IpAdder;
+                    ipboxIP.Masked = DataMask.IpAddress;
                     ipboxIP.MaxLength = 15;
                 }
                 else
                 {
-                    ipboxIP.Masked = DataMask.IpAdder;
+                    ipboxIP.Masked = DataMask.IpAddress;
                     ipboxIP.MaxLength = 15;
                 }
             }
@@ -578,12 +578,12 @@ namespace ObdaTia
             {
                 if (m_Device.SupportIPv6 == true)
                 {
-                    ipboxIP.Masked = DataMask.IpAdder;
+                    ipboxIP.Masked = DataMask.IpAddress;
                     ipboxIP.MaxLength = 15;
                 }
                 else
                 {
-                    ipboxIP.Masked = DataMask.IpAdder;
+                    ipboxIP.Masked = DataMask.IpAddress;
                     ipboxIP.MaxLength = 15;
                 }
             }
@@ -892,7 +892,7 @@ namespace ObdaTia
             this.ipboxIP.EventOnEnter = false;
             this.ipboxIP.Font = new System.Drawing.Font("PMingLiU", 9F);
             this.ipboxIP.Location = new System.Drawing.Point(127, 86);
-            this.ipboxIP.Masked = DataMask.IpAdder;
+            this.ipboxIP.Masked = DataMask.IpAddress;
             this.ipboxIP.MaximumValue = int.MaxValue;
             this.ipboxIP.MaxLength = 15;
             this.ipboxIP.MinimumValue = int.MinValue;
@@ -932,7 +932,7 @@ namespace ObdaTia
             this.ipboxGateway.EventOnEnter = false;
             this.ipboxGateway.Font = new System.Drawing.Font("PMingLiU", 9F);
             this.ipboxGateway.Location = new System.Drawing.Point(127, 143);
-            this.ipboxGateway.Masked = DataMask.IpAdder;
+            this.ipboxGateway.Masked = DataMask.IpAddress;
             this.ipboxGateway.MaximumValue = int.MaxValue;
             this.ipboxGateway.MaxLength = 15;
             this.ipboxGateway.MinimumValue = int.MinValue;
@@ -950,7 +950,7 @@ namespace ObdaTia
             this.tbMAC.EventOnEnter = false;
             this.tbMAC.Font = new System.Drawing.Font("PMingLiU", 9F);
             this.tbMAC.Location = new System.Drawing.Point(127, 32);
-            this.tbMAC.Masked = DataMask.MacAdder;
+            this.tbMAC.Masked = DataMask.MacAddress;
             this.tbMAC.MaximumValue = int.MaxValue;
             this.tbMAC.MaxLength = 17;
             this.tbMAC.MinimumValue = int.MinValue;
@@ -1004,7 +1004,7 @@ namespace ObdaTia
             this.mtbDns2.DefaultValue = "";
             this.mtbDns2.EventOnEnter = false;
             this.mtbDns2.Location = new System.Drawing.Point(141, 78);
-            this.mtbDns2.Masked = DataMask.DnsAdder;
+            this.mtbDns2.Masked = DataMask.DnsAddress;
             this.mtbDns2.MaximumValue = int.MaxValue;
             this.mtbDns2.MinimumValue = int.MinValue;
             this.mtbDns2.Name = "mtbDns2";
@@ -1031,7 +1031,7 @@ namespace ObdaTia
             this.mtbDns1.DefaultValue = "";
             this.mtbDns1.EventOnEnter = false;
             this.mtbDns1.Location = new System.Drawing.Point(141, 50);
-            this.mtbDns1.Masked = DataMask.DnsAdder;
+            this.mtbDns1.Masked = DataMask.DnsAddress;
             this.mtbDns1.MaximumValue = int.MaxValue;
             this.mtbDns1.MinimumValue = int.MinValue;
             this.mtbDns1.Name = "mtbDns1";
@@ -1083,7 +1083,7 @@ namespace ObdaTia
             this.mtbDhcpTimeout.DefaultValue = "180";
             this.mtbDhcpTimeout.EventOnEnter = false;
             this.mtbDhcpTimeout.Location = new System.Drawing.Point(155, 15);
-            this.mtbDhcpTimeout.Masked = DataMask.UnsignedInteger;
+            this.mtbDhcpTimeout.Masked = DataMask.Integer;
             this.mtbDhcpTimeout.MaximumValue = 255;
             this.mtbDhcpTimeout.MinimumValue = 5;
             this.mtbDhcpTimeout.Name = "mtbDhcpTimeout";

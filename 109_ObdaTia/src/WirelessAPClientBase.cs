@@ -10,7 +10,7 @@ using JALBEBEXConfigUint32 = System.UInt32;
 using JALBEBEXConfigByte = System.Byte;
 using JALBEBEXConfigSByte = System.SByte;
 using JALBEBEXConfigNew;
-using ipXconfig;
+using ipxconfig;
 using static System.Windows.Forms.LinkLabel;
 using JALBEBEXConfigBase;
 
@@ -491,7 +491,7 @@ namespace ObdaTia
             if (!this.SupportWirelessConfig || this.m_WirelessLanInfo[band] == null) {
                 return 0;
             }
-            if (band == (int)EnumWirelessBand.Band2Dot4G) {
+            if (band == (int)EnumWirelessBand.BAND_2GHz) {
                 return this.m_WirelessLanInfo[band].Channel2GCapability;
             } else { 
                 return this.m_WirelessLanInfo[band].Channel5GCapability;

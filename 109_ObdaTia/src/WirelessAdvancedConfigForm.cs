@@ -483,7 +483,7 @@ namespace ObdaTia
         {
             if (textBox != null)
             {
-                textBox.Masked = DataMask.Digital;
+                textBox.Masked = DataMask.Integer;
                 textBox.MaxLength = MaxValue.ToString().Length;
                 textBox.MaximumValue = MaxValue;
                 textBox.MinimumValue = MinValue;

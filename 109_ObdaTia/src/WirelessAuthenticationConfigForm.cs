@@ -211,12 +211,12 @@ namespace ObdaTia
             
             {
                 case (uint)Format.ASCII: 
-                    mtbKey.Masked = DataMask.NoMask;
+                    mtbKey.Masked = DataMask.None;
                     m_KeyLengthMutilpex = 1;
                     break;
 
                 case (uint)Format.Hexadecimal: 
-                    mtbKey.Masked = DataMask.Ascii;
+                    mtbKey.Masked = DataMask.Hexadecimal;
                     m_KeyLengthMutilpex = 2;
                     break;
 
@@ -622,7 +622,7 @@ namespace ObdaTia
 		    this.mtbKey.DefaultValue = "";
 		    this.mtbKey.EventOnEnter = false;
 		    this.mtbKey.Location = new System.Drawing.Point(109, 107);
-		    this.mtbKey.Masked = SelbeVex.DataMask.NoMask;
+		    this.mtbKey.Masked = SelbeVex.DataMask.None;
 		    this.mtbKey.MaximumValue = 2147483647;
 		    this.mtbKey.MaxLength = 5;
 		    this.mtbKey.MinimumValue = -2147483648;

@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Threading;
+using JALBEBEXConfigBase;
+using SelbeVex;
+using Xunit;
+
+namespace SelvoNix.Tests
+{
+    // Discovery through the program's own DeviceDetector and DeviceSeeker against the device stand-in,
+    // started as a process that plays two new devices and one old device on 127.0.0.2x. The detector's
+    // query goes only to those addresses (setting DetectionAddresses), so nothing leaves the machine.
+    public class StandInFixture : IDisposable
+    {
+        public const string Eki = "127.0.0.21", Adam = "127.0.0.22", AdamOld = "127.0.0.23";
+        readonly Process m_StandIn;
+
+        public StandInFixture()
+        {
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
+            string args = Eki + ",0x1521,00-D0-C9-15-21-21,EKI-1521,1.20,eth=2,com=1 "
+                + Adam + ",0x4571,00-D0-C9-45-71-22,ADAM-4571,1.20 "
+                + AdamOld + ",0x4571,00-D0-C9-45-71-23,ADAM-4571,1.10,old";
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            ProcessStartInfo psi = new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            m_StandIn = Process.Start(psi);
+            string line;
+            while ((line = m_StandIn.StandardOutput.ReadLine()) != null && !line.Contains("ready"))
+            {
+            }
+            if (line == null)
+                throw new InvalidOperationException("device stand-in did not start");
+            m_StandIn.BeginOutputReadLine();
+        }
+
+        public void Dispose()
+        {
+            if (!m_StandIn.HasExited)
+                m_StandIn.Kill();
+        }
+    }
+
+    public class DiscoveryTests : IClassFixture<StandInFixture>
+    {
+        const string Eki = StandInFixture.Eki, Adam = StandInFixture.Adam, AdamOld = StandInFixture.AdamOld;
+
+        // Every reply that reaches the handler, as (device type, node id low, source port).
+        class Found
+        {
+            public readonly List<string> Replies = new List<string>();
+
+            public void Handle(ref byte[] reply, IPEndPoint remote, IPAddress bindingIP)
+            {
+                ConfigDataBase header = new ConfigDataBase();
+                header.ParseDataBlob(reply, 0);
+                string entry = header.DeviceType.ToString("X4") + " " + header.NodeIdLow.ToString("X6") + " " + remote.Port;
+                lock (Replies)
+                {
+                    if (!Replies.Contains(entry))
+                        Replies.Add(entry);
+                }
+            }
+
+            public bool WaitFor(int count, int seconds)
+            {
+                for (int i = 0; i < seconds * 10; i++)
+                {
+                    lock (Replies)
+                    {
+                        if (Replies.Count >= count)
+                            return true;
+                    }
+                    Thread.Sleep(100);
+                }
+                return false;
+            }
+        }
+
+        [Fact]
+        public void Detector_FindsTheDevicesAtItsAddresses_NewOnes5058_OldOne5048()
+        {
+            SelnoviaDataNode settings = new SelnoviaDataNode();
+            settings["DetectionAddresses"].Text = Eki + " " + Adam + " " + AdamOld;
+            settings["StartDetectorDelay"].Text = "1";
+            DeviceDetector detector = new DeviceDetector(settings);
+            Found found = new Found();
+            detector.DeviceFound += found.Handle;
+            try
+            {
+                found.WaitFor(3, 15);
+            }
+            finally
+            {
+                detector.Stop();
+            }
+
+            Assert.Contains("1521 152121 5058", found.Replies);
+            Assert.Contains("4571 457122 5058", found.Replies);
+            Assert.Contains("4571 457123 5048", found.Replies);
+            Assert.Equal(3, found.Replies.Count);
+        }
+
+        [Fact]
+        public void Seeker_FindsTheOneDeviceAtTheGivenAddress()
+        {
+            Found found = new Found();
+            DeviceSeeker seeker = new DeviceSeeker(IPAddress.Parse(Adam));
+            seeker.DeviceFound += found.Handle;
+            seeker.Start();
+
+            Assert.True(found.WaitFor(1, 15));
+            Thread.Sleep(500);
+            Assert.Equal(new[] { "4571 457122 5058" }, found.Replies.ToArray());
+        }
+    }
+}

@@ -1,0 +1,143 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using JALBEBEXConfigBase;
+using JALBEBEXConfigNew;
+using ObdaTia;
+using Xunit;
+
+namespace SelvoNix.Tests
+{
+	// The device pages edit the configuration blocks that the device sends: an edit goes into the
+	// block's update message, and an entry the device could not take is refused before that.
+	public class SystemPagesTests
+	{
+		/// <summary>
+		/// A model with two Ethernet ports, one serial port and the web service.
+		/// </summary>
+		class TestDevice : DeviceBase
+		{
+			public override string DeviceTypeName { get { return "EKI-1521"; } }
+			public override ushort DeviceType { get { return 0x1521; } }
+			public override ushort DeviceGroup { get { return 0; } }
+			public override ushort ComPortAmount { get { return 1; } }
+			public override ushort EthPortAmount { get { return 2; } }
+			public override ushort EthRealAmount { get { return 2; } }
+			public override ushort ComboPortAmount { get { return 0; } }
+			public override ushort SFPPortAmount { get { return 0; } }
+			public override ushort FiberPortAmount { get { return 0; } }
+			public override bool SupportWebService { get { return true; } }
+			public override bool SupportIPv6 { get { return true; } }
+			public override TreeNode TypeNode { get { return null; } }
+			public override Bitmap NodeIcon { get { return null; } }
+			public override Bitmap PinPicture { get { return null; } }
+			public override DeviceBase FactoryMethod() { return new TestDevice(); }
+			public override Control GetTypeForm() { return null; }
+		}
+
+		static T Find<T>(Control form, string name) where T : Control
+		{
+			return (T)form.Controls.Find(name, true)[0];
+		}
+
+		static string Blob(ConfigDataBase data)
+		{
+			byte[] buffer = new byte[1500];
+			int length = data.GetUpdateDataBlob(buffer, new byte[32]);
+			Assert.True(length > 0);
+			return Encoding.ASCII.GetString(buffer, 0, length);
+		}
+
+		/// <summary>
+		/// A system reply (version 265) as the device sends it: two NICs, up to 4 accessible IPs of
+		/// which 192.168.1.100 is set, name "EKI-01".
+		/// </summary>
+		static SysInfoV2 SysInfo()
+		{
+			List<byte> b = new List<byte>();
+			Action<int> u16 = v => { b.Add((byte)(v >> 8)); b.Add((byte)v); };
+			Action<uint> u32 = v => { u16((int)(v >> 16)); u16((int)(v & 0xFFFF)); };
+			Action<string> ip = s => b.AddRange(IPAddress.Parse(s).GetAddressBytes());
+			u32(ConfigDataBase.CFGMSG_HDRMAGIC); u32(1); u16(265); u16(0x1521); u32(0xD0C9); u32(0x123456);
+			b.AddRange(new byte[32]); u16(0x8000); int lengthAt = b.Count; u16(0);
+			u16(1); u16(40); u16(2); u16(0);
+			for (int nic = 0; nic < 2; nic++)
+			{
+				b.AddRange(new byte[] { 0, 0xD0, 0xC9, 0x12, 0x34, (byte)(0x56 + nic) }); u16(nic);
+				ip("192.168.1." + (10 + nic)); ip("255.255.255.0"); ip("0.0.0.0");
+			}
+			b.AddRange(new byte[32]); b.Add(0); b.Add(0); u16(4); u16(1); b.Add(1); b.Add(0);
+			u32(0); u32(6); u32(4); u32(0); u32(10); u16(30); u16(30);
+			ip("192.168.1.100"); b.AddRange(Encoding.ASCII.GetBytes("EKI-01"));
+			int payload = b.Count - lengthAt - 2;
+			b[lengthAt] = (byte)(payload >> 8); b[lengthAt + 1] = (byte)payload;
+
+			SysInfoV2 sys = new SysInfoV2(2);
+			Assert.NotEqual(-1, sys.ParseDataBlob(b.ToArray(), 0));
+			return sys;
+		}
+
+		[Fact]
+		public void SystemPage_NameAndWebServiceGoIntoTheBlocksSent()
+		{
+			SysInfoV2 sys = SysInfo();
+			ServiceInfoV2 service = new ServiceInfoV2();
+			DeviceSysConfigForm form = new DeviceSysConfigForm(new TestDevice());
+			form.SetFormData(sys, service);
+			Assert.Equal("EKI-01", Find<TextBox>(form, "tbName").Text);
+			Assert.False(form.IsDirty);
+
+			Find<TextBox>(form, "tbName").Text = "Line-7";
+			Find<CheckBox>(form, "cbWeb").Checked = true;
+			Assert.True(form.IsDirty);
+			form.UpdateConfigData();
+
+			Assert.Contains("Line-7", Blob(sys));
+			Assert.True(service.EnableWeb);
+			Assert.False(form.IsDirty);
+		}
+
+		[Fact]
+		public void AccessiblePage_AddedAddressGoesIntoTheSystemBlock()
+		{
+			SysInfoV2 sys = SysInfo();
+			DeviceAccessibleConfigForm form = new DeviceAccessibleConfigForm(new TestDevice());
+			form.SetFormData(sys);
+			Assert.True(Find<RadioButton>(form, "radioButton2").Checked);
+
+			Find<SelbeVex.MaskedTextBox>(form, "maskedTextBox1").Text = "10.0.0.5";
+			Find<Button>(form, "btAdd").PerformClick();
+			Assert.True(form.IsDirty);
+			form.UpdateConfigData();
+
+			Assert.Equal(2, sys.wAccessibleNum);
+			Assert.Equal("10.0.0.5", sys.GetAccessibleIP(1).ToString());
+			byte[] buffer = new byte[1500];
+			int length = sys.GetUpdateDataBlob(buffer, new byte[32]);
+			byte[] sent = new byte[4];
+			Array.Copy(buffer, length - 6 - 4, sent, 0, 4);                 // last list entry, before the name
+			Assert.Equal("10.0.0.5", new IPAddress(sent).ToString());
+		}
+
+		[Fact]
+		public void EthernetPage_RefusesMalformedAddress_AndSendsAValidOne()
+		{
+			SysInfoV2 sys = SysInfo();
+			EthernetBaseInfoV2 eth = new EthernetBaseInfoV2(2);
+			SingleEthernetConfigForm form = new SingleEthernetConfigForm(new TestDevice());
+			form.SetFormData(sys, eth, null, 0);
+			SelbeVex.MaskedTextBox ip = Find<SelbeVex.MaskedTextBox>(form, "ipboxIP");
+
+			ip.Text = "192.168.1";
+			Assert.False(form.CheckUserInputValidate());
+
+			ip.Text = "192.168.1.20";
+			Assert.True(form.CheckUserInputValidate());
+			form.UpdateConfigData();
+			Assert.Contains("192.168.1.20", Blob(eth));
+		}
+	}
+}
