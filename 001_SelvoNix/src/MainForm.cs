@@ -7,6 +7,7 @@
  */
 using System;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 
 using SelbeVex;
@@ -62,19 +63,15 @@ namespace SelvoNix
             m_Caption = m_LanguageDataNode["m_Caption"].GetString(m_Caption);
             m_MsgReady = m_LanguageDataNode["m_MsgReady"].GetString(m_MsgReady);
             this.Text = m_Caption;
-            this.statusLabel.Text = m_MsgReady;
 
             m_SettingsNode = settingsNode;
             m_TreeViewManager = new SelnoviaTreeViewManager(this.treeView);
 
-            // The manager adds its menus, toolbar buttons and tree nodes and loads the plug-ins
-            // before the window is shown.
             m_DeviceManager = new DeviceManager(m_SettingsNode);
             m_DeviceManager.StatusMessage += new StringEventHandler(this.UpdateStatusBarMessage);
             m_DeviceManager.SplashMessage += new StringEventHandler(this.UpdateStatusBarMessage);
             m_DeviceManager.ToolTipsMessage += new StringEventHandler(this.HandleToolTipsMessage);
             m_DeviceManager.SystemHardwareChanged += new NoArgsEventHandler(LocalSerialPortManager.GetInstance().Reload);
-            m_DeviceManager.Initiate(this);
         }
         #endregion
 
@@ -276,6 +273,23 @@ namespace SelvoNix
             form.Dispose();
         }
 
+        private void MainForm_Shown(object sender, EventArgs e)
+        {
+            // Initiate waits until every plug-in is loaded, and meanwhile the manager hands its
+            // menus, buttons and nodes to the window's thread, so it runs beside that thread
+            // while the status bar shows its progress.
+            Thread thread = new Thread(new ThreadStart(InitiateDeviceManager));
+            thread.Name = "MainFormInitiateThread";
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        private void InitiateDeviceManager()
+        {
+            m_DeviceManager.Initiate(this);
+            UpdateStatusBarMessage(this, new StringEventArgs(m_MsgReady));
+        }
+
         private void miExit_Click(object sender, EventArgs e)
         {
             this.Close();
@@ -439,7 +453,7 @@ namespace SelvoNix
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(900, 600);
+            this.ClientSize = new System.Drawing.Size(780, 540);
             this.Controls.Add(this.mainPanel);
             this.Controls.Add(this.splitter);
             this.Controls.Add(this.leftPanel);
@@ -449,6 +463,7 @@ namespace SelvoNix
             this.Name = "MainForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "SelvoNix";
+            this.Shown += new System.EventHandler(this.MainForm_Shown);
             this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.MainForm_FormClosed);
             this.leftPanel.ResumeLayout(false);
             this.statusStrip.ResumeLayout(false);

@@ -35,11 +35,6 @@ namespace SelbeVex
 			get { return m_MessageID; }
 		}
 
-		public int Timeout
-		{
-			get { return m_Timeout; }
-		}
-
 		/// <summary>
 		/// The reply; null until it came.
 		/// </summary>

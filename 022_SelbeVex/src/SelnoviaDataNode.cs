@@ -76,11 +76,6 @@ namespace SelbeVex
             }
         }
 
-        public SelnoviaDataNode Parent
-        {
-            get { return m_Parent; }
-        }
-
         /// <summary>
         /// Topmost node of the tree this node belongs to.
         /// </summary>

@@ -164,7 +164,11 @@ namespace SelbeVex
 				treeView.Invoke(new MethodInvoker(delegate { RemoveNode(parent, node); }));
 				return;
 			}
-			for (TreeNode p = node.Parent; p != null || parent == null; p = p.Parent) {
+			if (parent == null) {
+				node.Remove();
+				return;
+			}
+			for (TreeNode p = node.Parent; p != null; p = p.Parent) {
 				if (p == parent) {
 					node.Remove();
 					return;

@@ -29,11 +29,6 @@ namespace SelbeVex
 			get { return (ArrayList)m_Values.Clone(); }
 		}
 
-		public int Count
-		{
-			get { return m_Keys.Count; }
-		}
-
 		/// <summary>
 		/// Value of key; null when the key is not in the list. Setting a new key adds it at the end.
 		/// </summary>

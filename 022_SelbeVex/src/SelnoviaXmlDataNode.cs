@@ -136,7 +136,7 @@ namespace SelbeVex
                     }
                 }
             }
-            catch (IOException e) {
+            catch (Exception e) {
                 SelnoviaLog.WriteLog(MsgLevel.Warning, filename + ": " + e.Message, ToString());
                 return false;
             }

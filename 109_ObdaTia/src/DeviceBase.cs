@@ -146,7 +146,7 @@ namespace ObdaTia
         protected DeviceSummaryForm m_SummaryForm;
         protected DeviceSysConfigForm m_SysInfoForm;
         protected DeviceAccessibleConfigForm m_AccessibleForm;
-        protected ConfigDataBaseForm m_MonitorForm;
+        protected DeviceMonitorForm m_MonitorForm;
         protected SingleComPortConfigContainerForm[] m_SingleComPortForms;
         protected SingleEthernetConfigContainerForm[] m_SingleEthPortForms;
         protected SingleEthernetConfigForm[] m_EthBasicForm;

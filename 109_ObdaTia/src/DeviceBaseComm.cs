@@ -316,6 +316,9 @@ namespace ObdaTia
             {
                 PrepareHeader(data);
                 uint msgID = data.GenRandomMessageID();
+                // The block still holds the length of the last reply it parsed; a query carries
+                // no payload (the 4-byte argument form sets its own length).
+                data.ExtraDataLength = 0;
                 int len = (param >= 0) ? data.GetQueryDataBlob(m_SendingBuffer, param) : data.GetQueryDataBlob(m_SendingBuffer);
 
                 byte[] reply = SendAndWait(msgID, len, Math.Max(timeout, (int)TcpRecvTimeout));

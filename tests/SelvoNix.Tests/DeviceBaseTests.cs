@@ -98,7 +98,9 @@ namespace SelvoNix.Tests
 					{
 					}
 					Assert.NotNull(line);
-					standIn.BeginOutputReadLine();
+					Thread drain = new Thread(delegate() { while (standIn.StandardOutput.ReadLine() != null) { } });
+					drain.IsBackground = true;
+					drain.Start();
 
 					byte[] reply;
 					IPEndPoint remote = new IPEndPoint(IPAddress.Any, 0);

@@ -35,7 +35,10 @@ namespace SelvoNix.Tests
             }
             if (line == null)
                 throw new InvalidOperationException("device stand-in did not start");
-            m_StandIn.BeginOutputReadLine();
+            // keep reading what it prints, so that it never blocks on a full pipe
+            Thread drain = new Thread(() => { while (m_StandIn.StandardOutput.ReadLine() != null) { } });
+            drain.IsBackground = true;
+            drain.Start();
         }
 
         public void Dispose()

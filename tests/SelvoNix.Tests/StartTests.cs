@@ -119,11 +119,24 @@ namespace SelvoNix.Tests
             dmNode["StartDetectorDelay"].Text = "-1";
             dmNode["DetectionAddresses"].Text = "127.0.0.1";
 
-            StartTestDeviceManager dm = new StartTestDeviceManager(settings, RelativePath(Application.StartupPath, folder));
+            string relative = RelativePath(Application.StartupPath, folder);
+            // DeviceManager joins Application.StartupPath and the folder with a backslash, which
+            // Mono maps only with MONO_IOMAP=all.
+            Assert.True(Directory.Exists(Application.StartupPath + "\\" + relative), "plug-in folder not reachable; run the tests with MONO_IOMAP=all");
+
+            StartTestDeviceManager dm = new StartTestDeviceManager(settings, relative);
             StartTestMainForm form = new StartTestMainForm();
             try
             {
-                dm.Initiate(form);
+                // As in the program: the window exists and Initiate runs beside the window's thread,
+                // which carries out the menu, toolbar and tree work handed to it.
+                form.CreateControl();
+                IntPtr handle = form.TreeView.Handle;
+                System.Threading.Thread thread = new System.Threading.Thread(() => dm.Initiate(form));
+                thread.Start();
+                while (!thread.Join(10))
+                    Application.DoEvents();
+                Application.DoEvents();
 
                 Assert.True(dm.IsDeviceTypeSupport(DeviceManager.OldConfigServerPort, StartTestDevice.TypeID));
                 Assert.False(dm.IsDeviceTypeSupport(DeviceManager.NewConfigServerPort, StartTestDevice.TypeID));
