@@ -13,10 +13,10 @@ if ! grep -q DetectionAddresses SelvoNix.xml 2>/dev/null; then
 fi
 exec unshare -n sh -c 'ip link set lo up
 mono DeviceStandIn.exe \
-    127.0.0.2,0x1521,00-D0-C9-15-21-01,EKI-1521,1.20,eth=2,com=1 \
-    127.0.0.3,0x4571,00-D0-C9-45-71-01,ADAM-4571,1.20,eth=1,com=1 \
-    127.0.0.4,0x4571,00-D0-C9-45-71-02,ADAM-4571,1.10,old,eth=1,com=1 &
+    127.0.0.2,0x1521,02-00-00-15-21-01,EKI-1521,1.20,eth=2,com=1 \
+    127.0.0.3,0x4571,02-00-00-45-71-01,ADAM-4571,1.20,eth=1,com=1 \
+    127.0.0.4,0x4571,02-00-00-45-71-02,ADAM-4571,1.10,old,eth=1,com=1 &
 STANDIN=$!
+trap "kill $STANDIN" EXIT INT TERM
 sleep 1
-MONO_IOMAP=all xvfb-run -a mono SelvoNix.exe "$@"
-kill $STANDIN' run-with-stand-in "$@"
+MONO_IOMAP=all xvfb-run -a mono SelvoNix.exe "$@"' run-with-stand-in "$@"

@@ -97,6 +97,7 @@ namespace SelvoNix
             m_DataNode["DeviceTrackerMaxFailCount"].Text = ((int)this.nudDeviceTrackerMaxFailCount.Value).ToString();
             m_DataNode["StartDetectorDelay"].Text = ((int)this.nudStartDetectorDelay.Value).ToString();
             m_DataNode["DetectionPeriod"].Text = ((int)this.nudDetectionPeriod.Value).ToString();
+            m_DataNode.Root.Save();
         }
         #endregion
 
@@ -142,7 +143,7 @@ namespace SelvoNix
             // cbGroupingMethod
             // 
             this.cbGroupingMethod.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-            this.cbGroupingMethod.Location = new System.Drawing.Point(200, 12);
+            this.cbGroupingMethod.Location = new System.Drawing.Point(230, 12);
             this.cbGroupingMethod.Name = "cbGroupingMethod";
             this.cbGroupingMethod.Size = new System.Drawing.Size(150, 20);
             this.cbGroupingMethod.TabIndex = 0;
@@ -180,7 +181,7 @@ namespace SelvoNix
             // 
             // nudDeviceTrackerPeriod
             // 
-            this.nudDeviceTrackerPeriod.Location = new System.Drawing.Point(200, 118);
+            this.nudDeviceTrackerPeriod.Location = new System.Drawing.Point(230, 118);
             this.nudDeviceTrackerPeriod.Maximum = new decimal(new int[] { 3600, 0, 0, 0 });
             this.nudDeviceTrackerPeriod.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.nudDeviceTrackerPeriod.Name = "nudDeviceTrackerPeriod";
@@ -197,7 +198,7 @@ namespace SelvoNix
             // 
             // nudDeviceTrackerMaxFailCount
             // 
-            this.nudDeviceTrackerMaxFailCount.Location = new System.Drawing.Point(200, 146);
+            this.nudDeviceTrackerMaxFailCount.Location = new System.Drawing.Point(230, 146);
             this.nudDeviceTrackerMaxFailCount.Maximum = new decimal(new int[] { 100, 0, 0, 0 });
             this.nudDeviceTrackerMaxFailCount.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.nudDeviceTrackerMaxFailCount.Name = "nudDeviceTrackerMaxFailCount";
@@ -214,7 +215,7 @@ namespace SelvoNix
             // 
             // nudStartDetectorDelay
             // 
-            this.nudStartDetectorDelay.Location = new System.Drawing.Point(200, 174);
+            this.nudStartDetectorDelay.Location = new System.Drawing.Point(230, 174);
             this.nudStartDetectorDelay.Maximum = new decimal(new int[] { 3600, 0, 0, 0 });
             this.nudStartDetectorDelay.Minimum = new decimal(new int[] { 1, 0, 0, -2147483648 });
             this.nudStartDetectorDelay.Name = "nudStartDetectorDelay";
@@ -230,7 +231,7 @@ namespace SelvoNix
             // 
             // nudDetectionPeriod
             // 
-            this.nudDetectionPeriod.Location = new System.Drawing.Point(200, 202);
+            this.nudDetectionPeriod.Location = new System.Drawing.Point(230, 202);
             this.nudDetectionPeriod.Maximum = new decimal(new int[] { 3600, 0, 0, 0 });
             this.nudDetectionPeriod.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.nudDetectionPeriod.Name = "nudDetectionPeriod";

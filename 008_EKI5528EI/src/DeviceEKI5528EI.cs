@@ -451,9 +451,9 @@ namespace EKI5528EI
                 return;
             }
 
-            // Both conditions must hold for the warning. For example, firmware 1.5 against device
-            // 2.7 gives 1 <= 2 and 5 < 7, so the user is asked, and answering No stops the update.
-            if (m_FirmwareMajorVersion <= m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor)
+            // An older file (lower major, or same major and lower minor) is warned about. For example,
+            // firmware 1.5 against device 2.7 asks the user, and answering No stops the update.
+            if (m_FirmwareMajorVersion < m_SysInfo.wFWVMajor || (m_FirmwareMajorVersion == m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor))
             {
                 if (System.Windows.Forms.MessageBox.Show(DeviceBase.m_Message62, DeviceBase.m_Message63, System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.No)
                 {

@@ -137,7 +137,16 @@ namespace SelbeVex
 			EnumWinCallBack callBack = new EnumWinCallBack( EnumWinProc );
 			while( !searchFinish )
 			{
-				EnumWindows( callBack, 0 );
+				try
+				{
+					EnumWindows( callBack, 0 );
+				}
+				catch (Exception e) when (e is DllNotFoundException || e is EntryPointNotFoundException)
+				{
+					// No user32 on this system, hence no installer dialog to answer.
+					SelnoviaLog.WriteLog(MsgLevel.Debug, e.Message, "SelbeVex.SelnoviaInstallDriver");
+					return;
+				}
 				Thread.Sleep( 100 );
 			}
 		}

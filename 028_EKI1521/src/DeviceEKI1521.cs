@@ -1130,8 +1130,8 @@ namespace EKI1521
             }
 
             // Warns before an older file and lets the user stop. For example, device 1.40 with
-            // file 1.30 gives 1 <= 1 and 30 < 40, so the question is shown.
-            if (m_FirmwareMajorVersion <= m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor)
+            // file 1.30 is older, so the question is shown.
+            if (m_FirmwareMajorVersion < m_SysInfo.wFWVMajor || (m_FirmwareMajorVersion == m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor))
             {
                 if (MessageBox.Show(m_Message62, m_Message63, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)
                 {

@@ -872,7 +872,7 @@ namespace ADAM4571
                 return;
 
             // 加入固件主副版本号比较
-            if (m_FirmwareMajorVersion <= m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor)
+            if (m_FirmwareMajorVersion < m_SysInfo.wFWVMajor || (m_FirmwareMajorVersion == m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor))
             {
                 if (MessageBox.Show(m_Message62, m_Message63, MessageBoxButtons.YesNo,
                     MessageBoxIcon.Warning) == DialogResult.No)

@@ -54,7 +54,7 @@ namespace SelviRo
             if (m_WirelessInfoV1 == null)
                 return;
 
-            if (this.tbSSID.Text != m_WirelessInfoV1.StationSSID)
+            if (this.tbSSID.Text != (m_WirelessInfoV1.StationSSID ?? string.Empty))
                 m_WirelessInfoV1.StationSSID = this.tbSSID.Text;
             if (this.cbRegion.SelectedItem != null && SelectedRegion != m_WirelessInfoV1.Region)
                 m_WirelessInfoV1.Region = SelectedRegion;

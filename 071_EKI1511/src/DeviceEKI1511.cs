@@ -584,7 +584,7 @@ namespace EKI1511
             {
                 return;
             }
-            if (m_FirmwareMajorVersion <= m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor)
+            if (m_FirmwareMajorVersion < m_SysInfo.wFWVMajor || (m_FirmwareMajorVersion == m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor))
             {
                 if (MessageBox.Show(m_Message62, m_Message63, MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
                     return;

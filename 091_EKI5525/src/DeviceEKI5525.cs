@@ -565,11 +565,10 @@ namespace EKI5525
             if (m_eCosUpdateFileName == null || m_eCosUpdateFileName.Length == 0)
                 return;
 
-            // A warning is shown when both conditions hold. For example, with device firmware 1.8
-            // and a 1.7 file, 1 <= 1 and 7 < 8, so the user must confirm with Yes or nothing is
-            // sent.
-            if ((m_FirmwareMajorVersion <= m_SysInfo.wFWVMajor) &&
-                (m_FirmwareMinorVersion < m_SysInfo.wFWVMinor))
+            // A warning is shown for an older file. For example, with device firmware 1.8 and a 1.7
+            // file, the user must confirm with Yes or nothing is sent.
+            if ((m_FirmwareMajorVersion < m_SysInfo.wFWVMajor) ||
+                (m_FirmwareMajorVersion == m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor))
             {
                 if (MessageBox.Show(m_Message62, m_Message63,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.No)

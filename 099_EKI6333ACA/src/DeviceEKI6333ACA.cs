@@ -413,11 +413,10 @@ namespace EKI6333ACA
                 || m_eCosUpdateFileName.Length == 0)
                 return;
 
-            // Asks for confirmation when the file's major version is not above the running one and
-            // its minor version is lower. For example, running 1.5 and file 1.3 prompts, while
-            // file 2.3 does not.
-            if (m_FirmwareMajorVersion <= m_SysInfo.wFWVMajor
-                && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor)
+            // Asks for confirmation when the file is older than the running firmware. For example,
+            // running 1.5 and file 1.3 prompts, while file 2.3 does not.
+            if (m_FirmwareMajorVersion < m_SysInfo.wFWVMajor
+                || (m_FirmwareMajorVersion == m_SysInfo.wFWVMajor && m_FirmwareMinorVersion < m_SysInfo.wFWVMinor))
             {
                 if (MessageBox.Show(m_Message62, m_Message63,
                     MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)

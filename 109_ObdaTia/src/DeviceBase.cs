@@ -386,7 +386,7 @@ namespace ObdaTia
             }
         }
 
-        public int MessageVersion
+        public ushort MessageVersion
         {
             get
             {
@@ -556,8 +556,8 @@ namespace ObdaTia
         public virtual bool SupportPortEvent { get { return false; } }
         public virtual bool SupportMailAlart { get { return false; } }
         public virtual bool SupportNewMonitor { get { return false; } }
-        public virtual bool SupportEth1Down { get { return false; } }
-        public virtual bool SupportEth2Down { get { return false; } }
+        public virtual bool SupportEth1Down { get { return true; } }
+        public virtual bool SupportEth2Down { get { return true; } }
         public virtual bool SupportLLDP { get { return false; } }
         public virtual bool SupportLoopDetect { get { return false; } }
         public virtual bool SupportBC { get { return false; } }

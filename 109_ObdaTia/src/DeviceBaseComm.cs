@@ -424,7 +424,16 @@ namespace ObdaTia
         {
             if (Status == EnumStatus.Updating)
                 return true;
-            return TryQueryWithDirectConnect();
+            ConfigDataBase alive = CheckAliveCommand;
+            if (alive == null)
+                return TryQueryWithDirectConnect();
+
+            // A bare header with the alive block's query: the reply is not parsed into the block,
+            // so pages being edited are not filled again by every check.
+            ConfigDataBase probe = new ConfigDataBase();
+            probe.MessageVersion = alive.MessageVersion;
+            probe.Command = (alive.QueryCommandID == COMMANDID.UnkownCommand) ? alive.Command : (ushort)alive.QueryCommandID;
+            return OnRequestQuery(probe, (int)TcpRecvTimeout, -1);
         }
 
         /// <summary>
@@ -466,7 +475,8 @@ namespace ObdaTia
         /// </summary>
         protected byte[] GetActiveHeader()
         {
-            byte[] header = new byte[ConfigDataBase.HEADER_SIZE];
+            // room for the extra data length the header declares, which the blocks' ParseDataBlob copies
+            byte[] header = new byte[ConfigDataBase.HEADER_SIZE + m_ActiveDataBase.ExtraDataLength];
             m_ActiveDataBase.GetQueryDataBlob(header);
             return header;
         }

@@ -366,14 +366,6 @@ namespace ObdaTia
             ResetForms();
         }
 
-        /// <summary>
-        /// Apply on the DeviceBaseForm: checks and saves every page and sends the changed blocks.
-        /// </summary>
-        protected void HandleDeviceFormApply(object sender, EventArgs e)
-        {
-            ApplyFormData();
-        }
-
         protected void ResetForms()
         {
             if (m_MainForm != null && m_MainForm.InvokeRequired)
@@ -388,8 +380,8 @@ namespace ObdaTia
         }
 
         /// <summary>
-        /// Validates and saves every page into its blocks and sends each changed block to the
-        /// device; reports the result through UpdateComplete.
+        /// Apply on the DeviceBaseForm: validates and saves every page into its blocks and sends
+        /// each changed block to the device; reports the result through UpdateComplete.
         /// </summary>
         public virtual bool ApplyFormData()
         {

@@ -103,6 +103,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_EventInfos == null)
+                return;
+
             for (int i = 0; i < PortEventInfoV2.MaxEventAmount; i++)
             {
                 SinglePortEventInfoV2 info = m_EventInfos.BaseInfo[i];
@@ -128,6 +131,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_EventInfos == null)
+                    return false;
+
                 for (int i = 0; i < PortEventInfoV2.MaxEventAmount; i++)
                 {
                     SinglePortEventInfoV2 info = m_EventInfos.BaseInfo[i];
@@ -147,6 +153,9 @@ namespace ObdaTia
         /// </summary>
         public override bool CheckUserInputValidate()
         {
+            if (m_EventInfos == null)
+                return true;
+
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 

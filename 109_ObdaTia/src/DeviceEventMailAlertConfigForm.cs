@@ -71,7 +71,7 @@ namespace ObdaTia
             m_SnmpInfo = snmpInfo;
 
             // The login is part of the block only on devices whose mail server needs one.
-            this.tbLoginName.Enabled = this.tbLoginPassword.Enabled = m_SnmpInfo.SupportMailServerLogin;
+            this.tbLoginName.Enabled = this.tbLoginPassword.Enabled = (m_SnmpInfo != null) && m_SnmpInfo.SupportMailServerLogin;
 
             OnResetFormData();
 
@@ -98,6 +98,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_SnmpInfo == null)
+                return;
+
             if (m_SnmpInfo.MailServer != this.tbMailServer.Text)
                 m_SnmpInfo.MailServer = this.tbMailServer.Text;
 
@@ -121,6 +124,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_SnmpInfo == null)
+                    return false;
+
                 if (this.tbMailServer.Text != (m_SnmpInfo.MailServer ?? string.Empty)
                     || this.tbFromAddress.Text != (m_SnmpInfo.FromAddress ?? string.Empty))
                     return true;
@@ -144,6 +150,9 @@ namespace ObdaTia
         /// </summary>
         public override bool CheckUserInputValidate()
         {
+            if (m_SnmpInfo == null)
+                return true;
+
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 

@@ -88,6 +88,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_SnmpInfo == null)
+                return;
+
             if (m_SnmpInfo.TrapServer != this.tbTrapServer.Text)
                 m_SnmpInfo.TrapServer = this.tbTrapServer.Text;
 
@@ -102,6 +105,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_SnmpInfo == null)
+                    return false;
+
                 return this.tbTrapServer.Text != (m_SnmpInfo.TrapServer ?? string.Empty)
                     || this.tbTrapName.Text != (m_SnmpInfo.TrapName ?? string.Empty)
                     || (this.cbTrapVersion.SelectedIndex >= 0 && m_SnmpInfo.TrapVersion != (ushort)this.cbTrapVersion.SelectedIndex);
@@ -114,6 +120,9 @@ namespace ObdaTia
         /// </summary>
         public override bool CheckUserInputValidate()
         {
+            if (m_SnmpInfo == null)
+                return true;
+
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 

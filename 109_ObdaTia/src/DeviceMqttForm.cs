@@ -148,6 +148,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_MqttInfo == null)
+                return;
+
             if (m_MqttInfo.EnableMQTT != this.cbEnable.Checked)
                 m_MqttInfo.EnableMQTT = this.cbEnable.Checked;
             if (m_MqttInfo.Interval != this.tbInterval.Text.Trim())
@@ -185,6 +188,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_MqttInfo == null)
+                    return false;
+
                 if (m_MqttInfo.EnableMQTT != this.cbEnable.Checked
                     || m_MqttInfo.Interval != this.tbInterval.Text.Trim()
                     || (this.cbMode.SelectedIndex >= 0 && m_MqttInfo.Mode != (byte)this.cbMode.SelectedIndex)
@@ -210,6 +216,9 @@ namespace ObdaTia
         /// </summary>
         public override bool CheckUserInputValidate()
         {
+            if (m_MqttInfo == null)
+                return true;
+
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 

@@ -82,6 +82,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_PoEInfos == null)
+                return;
+
             for (int i = 0; i < m_EnableBoxes.Length; i++)
             {
                 if (m_PoEInfos.PoEInfos[i].EnablePoE != m_EnableBoxes[i].Checked)
@@ -93,6 +96,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_PoEInfos == null)
+                    return false;
+
                 for (int i = 0; i < m_EnableBoxes.Length; i++)
                 {
                     if (m_PoEInfos.PoEInfos[i].EnablePoE != m_EnableBoxes[i].Checked)

@@ -96,6 +96,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_SnmpInfo == null)
+                return;
+
             for (int i = 0; i < m_PortAmount; i++)
             {
                 ushort dcd = GetEditedValue(m_SnmpInfo.GetDcdChange(i), m_DcdMailBoxes[i], m_DcdTrapBoxes[i]);
@@ -112,6 +115,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_SnmpInfo == null)
+                    return false;
+
                 for (int i = 0; i < m_PortAmount; i++)
                 {
                     if (GetEditedValue(m_SnmpInfo.GetDcdChange(i), m_DcdMailBoxes[i], m_DcdTrapBoxes[i]) != m_SnmpInfo.GetDcdChange(i)

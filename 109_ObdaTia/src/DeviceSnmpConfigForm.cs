@@ -78,6 +78,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_SnmpInfo == null)
+                return;
+
             if (m_SnmpInfo.Contact != this.tbContact.Text)
                 m_SnmpInfo.Contact = this.tbContact.Text;
 
@@ -95,6 +98,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_SnmpInfo == null)
+                    return false;
+
                 return this.tbContact.Text != (m_SnmpInfo.Contact ?? string.Empty)
                     || this.tbLocation.Text != (m_SnmpInfo.Location ?? string.Empty)
                     || this.tbRoCommunity.Text != (m_SnmpInfo.RoCommunityName ?? string.Empty)
@@ -108,6 +114,9 @@ namespace ObdaTia
         /// </summary>
         public override bool CheckUserInputValidate()
         {
+            if (m_SnmpInfo == null)
+                return true;
+
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 

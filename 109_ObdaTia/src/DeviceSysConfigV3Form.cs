@@ -122,9 +122,12 @@ namespace ObdaTia
                 {
                     if (m_ServiceInfo.EnableBC != this.cbBC.Checked)
                         m_ServiceInfo.EnableBC = this.cbBC.Checked;
-                    uint rate = uint.Parse(this.tbBCRate.Text.Trim());
-                    if (m_ServiceInfo.BCRate != rate)
-                        m_ServiceInfo.BCRate = rate;
+                    if (this.cbBC.Checked)
+                    {
+                        uint rate = uint.Parse(this.tbBCRate.Text.Trim());
+                        if (m_ServiceInfo.BCRate != rate)
+                            m_ServiceInfo.BCRate = rate;
+                    }
                 }
             }
 
@@ -132,9 +135,12 @@ namespace ObdaTia
             {
                 if (m_LLDPInfo.EnableLLDP != this.cbLLDP.Checked)
                     m_LLDPInfo.EnableLLDP = this.cbLLDP.Checked;
-                ushort interval = ushort.Parse(this.tbLLDPInterval.Text.Trim());
-                if (m_LLDPInfo.LLDPInterval != interval)
-                    m_LLDPInfo.LLDPInterval = interval;
+                if (this.cbLLDP.Checked)
+                {
+                    ushort interval = ushort.Parse(this.tbLLDPInterval.Text.Trim());
+                    if (m_LLDPInfo.LLDPInterval != interval)
+                        m_LLDPInfo.LLDPInterval = interval;
+                }
             }
         }
 
@@ -150,31 +156,31 @@ namespace ObdaTia
                         || (this.cbEEE.Visible && m_ServiceInfo.EnableEnergyEfficientEthernet != this.cbEEE.Checked)
                         || (this.cbVIPPort.Visible && m_ServiceInfo.EnableVIPPort != this.cbVIPPort.Checked)
                         || (this.cbLoopDetect.Visible && m_ServiceInfo.EnableLoopDetect != this.cbLoopDetect.Checked)
-                        || (this.cbBC.Visible && (m_ServiceInfo.EnableBC != this.cbBC.Checked || this.tbBCRate.Text.Trim() != m_ServiceInfo.BCRate.ToString()))))
+                        || (this.cbBC.Visible && (m_ServiceInfo.EnableBC != this.cbBC.Checked || (this.cbBC.Checked && this.tbBCRate.Text.Trim() != m_ServiceInfo.BCRate.ToString())))))
                     return true;
 
                 return m_LLDPInfo != null
-                    && (m_LLDPInfo.EnableLLDP != this.cbLLDP.Checked || this.tbLLDPInterval.Text.Trim() != m_LLDPInfo.LLDPInterval.ToString());
+                    && (m_LLDPInfo.EnableLLDP != this.cbLLDP.Checked || (this.cbLLDP.Checked && this.tbLLDPInterval.Text.Trim() != m_LLDPInfo.LLDPInterval.ToString()));
             }
         }
 
         /// <summary>
-        /// The broadcast rate lies between 1 and the device's maximum (BCRateMaximum), the LLDP
-        /// interval between 5 and 32768 seconds.
+        /// An enabled broadcast limit has a rate between 1 and the device's maximum (BCRateMaximum),
+        /// an enabled LLDP an interval between 5 and 32768 seconds.
         /// </summary>
         public override bool CheckUserInputValidate()
         {
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 
-            if (m_ServiceInfo != null && this.cbBC.Visible)
+            if (m_ServiceInfo != null && this.cbBC.Visible && this.cbBC.Checked)
             {
                 uint rate;
                 if (!uint.TryParse(this.tbBCRate.Text.Trim(), out rate) || rate < 1 || rate > m_Device.BCRateMaximum)
                     SetInvalid(this.tbBCRate, m_Message1.Replace("%MAX%", m_Device.BCRateMaximum.ToString()));
             }
 
-            if (m_LLDPInfo != null)
+            if (m_LLDPInfo != null && this.cbLLDP.Checked)
             {
                 int interval;
                 if (!int.TryParse(this.tbLLDPInterval.Text.Trim(), out interval) || interval < MinLLDPInterval || interval > MaxLLDPInterval)

@@ -98,6 +98,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_SnmpInfo == null)
+                return;
+
             ushort[] values = GetValues();
             ushort[] edited = GetEditedValues();
 
@@ -114,6 +117,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_SnmpInfo == null)
+                    return false;
+
                 ushort[] values = GetValues();
                 ushort[] edited = GetEditedValues();
                 for (int i = 0; i < EventAmount; i++)

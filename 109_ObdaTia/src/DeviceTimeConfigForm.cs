@@ -104,6 +104,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_TimeInfo == null)
+                return;
+
             short timeZone = short.Parse(this.tbTimeZone.Text.Trim());
             if (m_TimeInfo.TimeZone != timeZone)
                 m_TimeInfo.TimeZone = timeZone;
@@ -143,6 +146,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_TimeInfo == null)
+                    return false;
+
                 if (this.tbTimeZone.Text.Trim() != m_TimeInfo.TimeZone.ToString()
                     || this.dtpDateTime.Value != m_ShownDateTime
                     || this.tbNtpServer.Text != (m_TimeInfo.NtpServer ?? string.Empty)
@@ -163,6 +169,9 @@ namespace ObdaTia
         /// </summary>
         public override bool CheckUserInputValidate()
         {
+            if (m_TimeInfo == null)
+                return true;
+
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 

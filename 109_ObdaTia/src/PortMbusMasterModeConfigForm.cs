@@ -127,6 +127,9 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
+            if (m_ActiveMbusMasterInfo == null)
+                return;
+
             ushort proto = (ushort)((this.cbMode.SelectedIndex == 1) ? EnumModbusProtocol.ASCII : EnumModbusProtocol.RTU);
             if (m_ActivePortBaseInfo.UsdgProto != proto)
                 m_ActivePortBaseInfo.UsdgProto = proto;
@@ -173,6 +176,9 @@ namespace ObdaTia
         {
             get
             {
+                if (m_ActiveMbusMasterInfo == null)
+                    return false;
+
                 ushort proto = (ushort)((this.cbMode.SelectedIndex == 1) ? EnumModbusProtocol.ASCII : EnumModbusProtocol.RTU);
                 return m_ActivePortBaseInfo.UsdgProto != proto
                     || this.tbTimeout.Text.Trim() != m_ActiveMbusMasterInfo.MasterTimeout.ToString()
@@ -188,6 +194,9 @@ namespace ObdaTia
         /// </summary>
         public override bool CheckUserInputValidate()
         {
+            if (m_ActiveMbusMasterInfo == null)
+                return true;
+
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 

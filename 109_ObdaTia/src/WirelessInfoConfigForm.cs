@@ -113,7 +113,7 @@ namespace ObdaTia
             if (m_WirelessInfo == null)
                 return;
 
-            if (this.tbSSID.Text != m_WirelessInfo.StationSSID)
+            if (this.tbSSID.Text != (m_WirelessInfo.StationSSID ?? string.Empty))
                 m_WirelessInfo.StationSSID = this.tbSSID.Text;
             if (this.cbRegion.SelectedItem != null && SelectedRegion != m_WirelessInfo.Region)
                 m_WirelessInfo.Region = SelectedRegion;

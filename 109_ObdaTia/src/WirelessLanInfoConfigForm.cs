@@ -98,7 +98,7 @@ namespace ObdaTia
             this.cbEnable.Checked = m_WirelessLanInfo.Enable;
             if (m_WirelessLanInfo.OPMode < this.cbOPMode.Items.Count)
                 this.cbOPMode.SelectedIndex = m_WirelessLanInfo.OPMode;
-            this.tbSSID.Text = m_WirelessLanInfo.SSID;
+            this.tbSSID.Text = m_WirelessLanInfo.SSID ?? string.Empty;
             this.tbBSSID.Text = m_WirelessLanInfo.BSSID;
             if (m_WirelessLanInfo.Country < this.cbCountry.Items.Count)
                 this.cbCountry.SelectedIndex = m_WirelessLanInfo.Country;
@@ -131,7 +131,7 @@ namespace ObdaTia
                 m_WirelessLanInfo.Enable = this.cbEnable.Checked;
             if (this.cbOPMode.SelectedIndex >= 0 && m_WirelessLanInfo.OPMode != this.cbOPMode.SelectedIndex)
                 m_WirelessLanInfo.OPMode = (byte)this.cbOPMode.SelectedIndex;
-            if (m_WirelessLanInfo.SSID != this.tbSSID.Text)
+            if ((m_WirelessLanInfo.SSID ?? string.Empty) != this.tbSSID.Text)
                 m_WirelessLanInfo.SSID = this.tbSSID.Text;
             if (this.cbCountry.SelectedIndex >= 0 && m_WirelessLanInfo.Country != this.cbCountry.SelectedIndex)
                 m_WirelessLanInfo.Country = (byte)this.cbCountry.SelectedIndex;
@@ -161,7 +161,7 @@ namespace ObdaTia
 
                 return this.cbEnable.Checked != m_WirelessLanInfo.Enable
                     || (this.cbOPMode.SelectedIndex >= 0 && this.cbOPMode.SelectedIndex != m_WirelessLanInfo.OPMode)
-                    || this.tbSSID.Text != m_WirelessLanInfo.SSID
+                    || this.tbSSID.Text != (m_WirelessLanInfo.SSID ?? string.Empty)
                     || (this.cbCountry.SelectedIndex >= 0 && this.cbCountry.SelectedIndex != m_WirelessLanInfo.Country)
                     || (bandWidth >= 0 && bandWidth != m_WirelessLanInfo.BandWidth)
                     || GetSelectedChannel() != GetChannel();

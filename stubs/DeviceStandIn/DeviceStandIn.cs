@@ -10,7 +10,7 @@
  *
  * Usage: mono DeviceStandIn.exe [-f file] [device ...]
  *   device = address,type,MAC,name,firmware[,old][,eth=N][,com=N][,ver=0xNNNN]
- *   e.g.     127.0.0.2,0x1521,00-D0-C9-15-21-01,EKI-1521,1.20,eth=2,com=1
+ *   e.g.     127.0.0.2,0x1521,02-00-00-15-21-01,EKI-1521,1.20,eth=2,com=1
  *   A file holds one device a line in the same form ('#' starts a comment). Without arguments the
  *   file DeviceStandIn.txt beside the program is read.
  */
@@ -172,8 +172,12 @@ namespace DeviceStandIn
                 try { n = udp.ReceiveFrom(buf, ref from); }
                 catch (SocketException) { continue; }
                 byte[] reply = Handle(buf, n, "UDP " + from);
-                if (reply != null)
-                    udp.SendTo(reply, from);
+                try
+                {
+                    if (reply != null)
+                        udp.SendTo(reply, from);
+                }
+                catch (SocketException) { }
             }
         }
 
@@ -257,9 +261,9 @@ namespace DeviceStandIn
                         Array.Copy(q, 20, auth, 0, 32);
                         answer = Old ? CommandV1(cmd, payload) : Command(cmd, ver, payload, auth);
                     }
-                    catch (IndexOutOfRangeException ex)
+                    catch (Exception ex)
                     {
-                        Program.Print(Tag + "   malformed: " + ex.Message);
+                        Program.Print(Tag + "   malformed request: " + ex.Message);
                         answer = Result(2);
                     }
                 }

@@ -84,7 +84,7 @@ namespace SelvoNix.Tests
 		public void DeviceMadeFromDiscoveryReplyCarriesTheReplysIdentity()
 		{
 			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-			string args = StandInAddress + ",0x1521,00-D0-C9-15-21-31,EKI-1521-Test,1.40,eth=2,com=1";
+			string args = StandInAddress + ",0x1521,02-00-00-15-21-31,EKI-1521-Test,1.40,eth=2,com=1";
 			bool mono = Type.GetType("Mono.Runtime") != null;
 			ProcessStartInfo psi = new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args);
 			psi.UseShellExecute = false;
@@ -122,7 +122,7 @@ namespace SelvoNix.Tests
 
 						Assert.Equal(true, initialized);
 						Assert.Equal(StandInAddress, device.GetIPAddress(0));
-						Assert.Equal("00-D0-C9-15-21-31", device.GetMACAddress(0).ToString().Replace(':', '-').ToUpper());
+						Assert.Equal("02-00-00-15-21-31", device.GetMACAddress(0).ToString().Replace(':', '-').ToUpper());
 						Assert.Equal("EKI-1521-Test", device.DeviceName);
 						Assert.Equal("1.40", device.Firmware);
 						Assert.True(device.ContainNodeId(0x00D0C9, 0x152131));

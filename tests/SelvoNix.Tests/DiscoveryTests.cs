@@ -10,7 +10,7 @@ using Xunit;
 
 namespace SelvoNix.Tests
 {
-    // Discovery through the program's own DeviceDetector and DeviceSeeker against the device stand-in,
+    // Discovery through the program's own DeviceManager, DeviceDetector and DeviceSeeker against the device stand-in,
     // started as a process that plays two new devices and one old device on 127.0.0.2x. The detector's
     // query goes only to those addresses (setting DetectionAddresses), so nothing leaves the machine.
     public class StandInFixture : IDisposable
@@ -21,9 +21,9 @@ namespace SelvoNix.Tests
         public StandInFixture()
         {
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-            string args = Eki + ",0x1521,00-D0-C9-15-21-21,EKI-1521,1.20,eth=2,com=1 "
-                + Adam + ",0x4571,00-D0-C9-45-71-22,ADAM-4571,1.20 "
-                + AdamOld + ",0x4571,00-D0-C9-45-71-23,ADAM-4571,1.10,old";
+            string args = Eki + ",0x1521,02-00-00-15-21-21,EKI-1521,1.20,eth=2,com=1 "
+                + Adam + ",0x4571,02-00-00-45-71-22,ADAM-4571,1.20 "
+                + AdamOld + ",0x4571,02-00-00-45-71-23,ADAM-4571,1.10,old";
             bool mono = Type.GetType("Mono.Runtime") != null;
             ProcessStartInfo psi = new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args);
             psi.UseShellExecute = false;
@@ -84,41 +84,61 @@ namespace SelvoNix.Tests
             }
         }
 
-        [Fact]
-        public void Detector_FindsTheDevicesAtItsAddresses_NewOnes5058_OldOne5048()
+        // The manager as the program builds it, with the one handler that every reply enters replaced by a recorder.
+        class RecordingManager : DeviceManager
         {
-            SelnoviaDataNode settings = new SelnoviaDataNode();
-            settings["DetectionAddresses"].Text = Eki + " " + Adam + " " + AdamOld;
-            settings["StartDetectorDelay"].Text = "1";
-            DeviceDetector detector = new DeviceDetector(settings);
-            Found found = new Found();
-            detector.DeviceFound += found.Handle;
-            try
+            public readonly Found Found = new Found();
+
+            public RecordingManager(SelnoviaDataNode settings) : base(settings) { }
+
+            protected override void HandleDeviceFound(ref byte[] reply, IPEndPoint remote, IPAddress bindingIP)
             {
-                found.WaitFor(3, 15);
-            }
-            finally
-            {
-                detector.Stop();
+                Found.Handle(ref reply, remote, bindingIP);
             }
 
-            Assert.Contains("1521 152121 5058", found.Replies);
-            Assert.Contains("4571 457122 5058", found.Replies);
-            Assert.Contains("4571 457123 5048", found.Replies);
-            Assert.Equal(3, found.Replies.Count);
+            public void StopDetector() { m_DeviceDetector.Stop(); }
+        }
+
+        static SelnoviaDataNode Settings(string addresses)
+        {
+            SelnoviaDataNode root = new SelnoviaDataNode();
+            SelnoviaDataNode node = root["SelvoNix_Tests_DiscoveryTests+RecordingManager"];
+            node["DetectionAddresses"].Text = addresses;
+            node["StartDetectorDelay"].Text = "1";
+            return root;
         }
 
         [Fact]
-        public void Seeker_FindsTheOneDeviceAtTheGivenAddress()
+        public void Detection_FindsTheDevicesAtTheSetAddresses_NewOnes5058_OldOne5048()
         {
-            Found found = new Found();
-            DeviceSeeker seeker = new DeviceSeeker(IPAddress.Parse(Adam));
-            seeker.DeviceFound += found.Handle;
-            seeker.Start();
+            RecordingManager manager = new RecordingManager(Settings(Eki + " " + Adam + " " + AdamOld));
+            manager.ExtraInit();
+            try
+            {
+                manager.Found.WaitFor(3, 15);
+            }
+            finally
+            {
+                manager.StopDetector();
+            }
 
-            Assert.True(found.WaitFor(1, 15));
+            Assert.Contains("1521 152121 5058", manager.Found.Replies);
+            Assert.Contains("4571 457122 5058", manager.Found.Replies);
+            Assert.Contains("4571 457123 5048", manager.Found.Replies);
+            Assert.Equal(3, manager.Found.Replies.Count);
+        }
+
+        [Fact]
+        public void AddSpecificIP_SeeksTheOneDeviceAtTheAddress_AndRefusesLoopback()
+        {
+            RecordingManager manager = new RecordingManager(Settings(""));
+
+            Assert.False(manager.AddSpecificIP(IPAddress.Loopback));
+            Assert.True(manager.AddSpecificIP(IPAddress.Parse(Adam)));
+
+            Assert.True(manager.Found.WaitFor(1, 15));
             Thread.Sleep(500);
-            Assert.Equal(new[] { "4571 457122 5058" }, found.Replies.ToArray());
+            Assert.Equal(new[] { "4571 457122 5058" }, manager.Found.Replies.ToArray());
         }
     }
 }

@@ -151,7 +151,8 @@ namespace SelvoNix.Tests
             }
             finally
             {
-                dm.Dispose();
+                // dm is not disposed: DeviceManager.Dispose ends the process-wide SocketDispatcher,
+                // which the other tests of this process go on using.
                 form.Dispose();
             }
         }

@@ -38,6 +38,17 @@ namespace SelvoNix.Tests
 			public override Control GetTypeForm() { return null; }
 		}
 
+		/// <summary>
+		/// The same model with its serial port data; the mode pages themselves are left out.
+		/// </summary>
+		class ModeDevice : TestDevice
+		{
+			public ModeDevice(PortBaseInfoV2 ports) { m_PortInfos = ports; }
+			public static string VCom { get { return m_OperationModeVComStr; } }
+			public static string Usdg { get { return m_OperationModeUsdgStr; } }
+			public override ConfigDataBaseForm GetComPortOperationForm(int index, string mode) { return null; }
+		}
+
 		static T Find<T>(Control form, string name) where T : Control
 		{
 			return (T)form.Controls.Find(name, true)[0];
@@ -138,6 +149,28 @@ namespace SelvoNix.Tests
 			Assert.True(form.CheckUserInputValidate());
 			form.UpdateConfigData();
 			Assert.Contains("192.168.1.20", Blob(eth));
+		}
+
+		[Fact]
+		public void OperationModePage_ChosenModeGoesIntoThePortBlock()
+		{
+			PortBaseInfoV2 ports = new PortBaseInfoV2(1);
+			ports.BaseInfo[0].PortMode = (ushort)BasicPortMode.VCOM;
+			PortOperationConfigForm form = new PortOperationConfigForm(new ModeDevice(ports));
+			form.AddMode(ModeDevice.VCom);
+			form.AddMode(ModeDevice.Usdg);
+			form.SetFormData(ports, 0);
+			ComboBox mode = Find<ComboBox>(form, "cbMode");
+			Assert.Equal(ModeDevice.VCom, mode.SelectedItem);
+			Assert.False(form.IsDirty);
+
+			mode.SelectedItem = ModeDevice.Usdg;
+			Assert.True(form.IsDirty);
+			form.UpdateConfigData();
+
+			Assert.Equal((ushort)BasicPortMode.USDG, ports.BaseInfo[0].PortMode);
+			Assert.True(ports.IsDirty);
+			Assert.False(form.IsDirty);
 		}
 	}
 }
