@@ -3084,12 +3084,13 @@ namespace SelvoNix
         public void TreeViewKeyUp(object sender, System.Windows.Forms.KeyEventArgs e, TreeNode hitNode)
         {
             // Each key release made while exactly Ctrl and Alt are held is compared with the next
-            // character of m_Secret. KeyValue is the upper-case code for letter keys. A wrong key
+            // character of m_Secret. KeyCode is the upper-case code for letter keys (Mono's KeyValue
+            // also carries the modifier bits). A wrong key
             // with Ctrl and Alt held restarts the count; keys without them neither advance nor
             // reset it.
             if (!m_EnableSecretMode && e.Modifiers == (Keys.Control|Keys.Alt) )
             {
-                if (e.KeyValue == m_Secret.ToCharArray()[m_SecretIndex])
+                if ((int)e.KeyCode == m_Secret.ToCharArray()[m_SecretIndex])
                 {
                     m_SecretIndex++;
                     if (m_SecretIndex == m_Secret.Length)

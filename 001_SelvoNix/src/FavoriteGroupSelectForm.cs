@@ -13,7 +13,7 @@ namespace SelvoNix
         protected static SelnoviaDataNode m_LayoutDataNode = null;
         protected static SelnoviaDataNode m_ResourceDataNode = null;
 
-        private static string m_Message1 = "Add device %IPAddress% to group:";
+        private static string m_Message1 = "Favorite group for the device found on %IPAddress%:";
 
         #region Window Form Designer code
         private System.ComponentModel.IContainer components = null;

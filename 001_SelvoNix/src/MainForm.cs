@@ -164,7 +164,7 @@ namespace SelvoNix
                 return;
             }
             this.helpRichTextBox.Text = e.StringValue;
-            this.statusLabel.Text = e.StringValue.Replace("\n", " ").Trim();
+            this.statusLabel.Text = string.Join(" ", e.StringValue.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         private void ShowControl(Control control)

@@ -290,7 +290,7 @@ namespace ElteRa
             m_ComPort.DataBits = databits;
             m_ComPort.StopBits = stopbits;
             m_ComPort.Handshake = Handshake.None;
-            m_ComPort.DiscardNull = false;
+            // DiscardNull stays at its default, false: Mono's SerialPort throws on setting it.
             m_ComPort.WriteTimeout = WAIT_TIMEOUT;
             m_ComPort.ReadTimeout = 1000;
             
@@ -339,7 +339,7 @@ namespace ElteRa
                         m_ComPort.DataBits = databits;
                         m_ComPort.StopBits = stopbits;
                         m_ComPort.Handshake = Handshake.None;
-                        m_ComPort.DiscardNull = false;
+                        // DiscardNull stays at its default, false: Mono's SerialPort throws on setting it.
                         m_ComPort.WriteTimeout = WAIT_TIMEOUT;
                         m_ComPort.ReadTimeout = 1000;
                         Thread.Sleep(100);

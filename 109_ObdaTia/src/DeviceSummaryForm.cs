@@ -65,6 +65,10 @@ namespace ObdaTia
         {
             m_MonitorInfos = monitorInfos;
 
+            // The firmware version is kept in the device's own system data, which this page
+            // does not get; only the V1 page (DeviceSummaryFormV1) fills the box.
+            this.label3.Visible = this.tbVersion.Visible = false;
+
             OnResetFormData();
 
             SubscribeConfigDataChange(m_MonitorInfos);

@@ -15,6 +15,9 @@ namespace ObdaTia
         #region Private fields
         private SysInfoV2 m_SysInfo;
         private ServiceInfoV2 m_ServiceInfo;
+        private bool m_WebSupported;
+        private bool m_TelnetSupported;
+        private bool m_SnmpSupported;
 
         #region For Skin Support
         private static SelnoviaDataNode m_LanguageDataNode = null;
@@ -50,13 +53,14 @@ namespace ObdaTia
             m_SysInfo = sysInfo;
             m_ServiceInfo = serviceInfo;
 
-            this.gbService.Visible = (m_ServiceInfo != null);
-            if (m_ServiceInfo != null)
-            {
-                this.cbWeb.Visible = m_Device.SupportWebService;
-                this.cbTelnet.Visible = m_Device.SupportTelnet;
-                this.cbSnmp.Visible = m_Device.SupportSnmpAgent;
-            }
+            // Only the services the device supports are shown and stored.
+            m_WebSupported = (m_ServiceInfo != null) && m_Device.SupportWebService;
+            m_TelnetSupported = (m_ServiceInfo != null) && m_Device.SupportTelnet;
+            m_SnmpSupported = (m_ServiceInfo != null) && m_Device.SupportSnmpAgent;
+            this.cbWeb.Visible = m_WebSupported;
+            this.cbTelnet.Visible = m_TelnetSupported;
+            this.cbSnmp.Visible = m_SnmpSupported;
+            this.gbService.Visible = m_WebSupported || m_TelnetSupported || m_SnmpSupported;
 
             OnResetFormData();
 
@@ -94,17 +98,14 @@ namespace ObdaTia
             if (m_SysInfo.Description != this.tbDesc.Text)
                 m_SysInfo.Description = this.tbDesc.Text;
 
-            if (m_ServiceInfo != null)
-            {
-                if (this.cbWeb.Visible && m_ServiceInfo.EnableWeb != this.cbWeb.Checked)
-                    m_ServiceInfo.EnableWeb = this.cbWeb.Checked;
+            if (m_WebSupported && m_ServiceInfo.EnableWeb != this.cbWeb.Checked)
+                m_ServiceInfo.EnableWeb = this.cbWeb.Checked;
 
-                if (this.cbTelnet.Visible && m_ServiceInfo.EnableTelnet != this.cbTelnet.Checked)
-                    m_ServiceInfo.EnableTelnet = this.cbTelnet.Checked;
+            if (m_TelnetSupported && m_ServiceInfo.EnableTelnet != this.cbTelnet.Checked)
+                m_ServiceInfo.EnableTelnet = this.cbTelnet.Checked;
 
-                if (this.cbSnmp.Visible && m_ServiceInfo.EnableSnmp != this.cbSnmp.Checked)
-                    m_ServiceInfo.EnableSnmp = this.cbSnmp.Checked;
-            }
+            if (m_SnmpSupported && m_ServiceInfo.EnableSnmp != this.cbSnmp.Checked)
+                m_ServiceInfo.EnableSnmp = this.cbSnmp.Checked;
         }
 
         public override bool IsDirty
@@ -114,15 +115,9 @@ namespace ObdaTia
                 if (this.tbName.Text != m_SysInfo.Name || this.tbDesc.Text != m_SysInfo.Description)
                     return true;
 
-                if (m_ServiceInfo != null)
-                {
-                    if ((this.cbWeb.Visible && this.cbWeb.Checked != m_ServiceInfo.EnableWeb)
-                        || (this.cbTelnet.Visible && this.cbTelnet.Checked != m_ServiceInfo.EnableTelnet)
-                        || (this.cbSnmp.Visible && this.cbSnmp.Checked != m_ServiceInfo.EnableSnmp))
-                        return true;
-                }
-
-                return false;
+                return (m_WebSupported && this.cbWeb.Checked != m_ServiceInfo.EnableWeb)
+                    || (m_TelnetSupported && this.cbTelnet.Checked != m_ServiceInfo.EnableTelnet)
+                    || (m_SnmpSupported && this.cbSnmp.Checked != m_ServiceInfo.EnableSnmp);
             }
         }
         #endregion

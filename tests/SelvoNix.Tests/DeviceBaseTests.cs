@@ -125,7 +125,7 @@ namespace SelvoNix.Tests
 						Assert.Equal("02-00-00-15-21-31", device.GetMACAddress(0).ToString().Replace(':', '-').ToUpper());
 						Assert.Equal("EKI-1521-Test", device.DeviceName);
 						Assert.Equal("1.40", device.Firmware);
-						Assert.True(device.ContainNodeId(0x00D0C9, 0x152131));
+						Assert.True(device.ContainNodeId(0x00D0C9, 0x152131), "node id " + BitConverter.ToString(reply, 8, 12) + " " + device.NodeIdHigh.ToString("X") + "/" + device.NodeIdLow.ToString("X") + " mac1 " + device.GetMACAddress(1));
 					}
 					finally
 					{

@@ -71,7 +71,7 @@ namespace SelvoNix.Tests
                 lock (Application.OpenForms)
                 {
                     forms = new Form[Application.OpenForms.Count];
-                    Application.OpenForms.CopyTo(forms, 0);
+                    ((ICollection)Application.OpenForms).CopyTo(forms, 0);
                 }
                 foreach (Form form in forms)
                 {
