@@ -279,6 +279,7 @@ namespace SelvoNix
 
                 MenuItem menuFavoriteClear = new MenuItem("Clear Favorites", new EventHandler(HandleContextMenuFavoriteClear));
                 m_ContextMenu.MenuItems.Add(menuFavoriteClear);
+                m_ContextMenu.MenuItems.Add("Favorite Group Manager", new EventHandler(HandleContextMenuFavoriteGroupManager));
 
                 SelnoviaLangMenu.LoadMenuItem("DeviceFavoriteMenu", m_ContextMenu);
             }
@@ -688,10 +689,11 @@ namespace SelvoNix
         /// <param name="e">Event arguments</param>
         protected virtual void HandleContextMenuFavoriteGroupManager(object sender, EventArgs e)
         {
-            // Opens the group manager dialog on the stored FavoriteGroups data; the tree is not
-            // rebuilt here afterwards.
+            // Opens the group manager dialog on the stored FavoriteGroups data, then rebuilds the
+            // tree from it, so that the next save does not write the old groups back.
             FavoriteGroupManagerForm advfgm = new FavoriteGroupManagerForm(m_DataNode["FavoriteGroups"]);
             advfgm.ShowDialog();
+            Refresh();
         }
 
         /// <summary>

@@ -562,6 +562,14 @@ namespace ElteRa
             }
         }
 
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            // btExit is the CancelButton, so its click asks to close; while a test runs it only
+            // cancels the test, and the form stays until the test thread has finished with it.
+            e.Cancel = !btExit.Text.Equals(m_btExitText1);
+            base.OnFormClosing(e);
+        }
+
         private void btSave_Click(object sender, EventArgs e)
         {
             if (this.saveFileDialog1.ShowDialog() == DialogResult.Cancel) return;

@@ -73,12 +73,10 @@ namespace JALBEBEXConfigOld
                 int NameLengthFlag = dataStruct.Current;
                 int NameOffsetValue = 0;
                 dataStruct.Serialize(SelnoviaNetUtil.hton(NameOffsetValue));
-                if (m_Desc.Length==0)
-                {
-                    m_Desc = " ";
-                }
-                int DescMaddingLen = (4 - m_Desc.Length % 4) % 4;
-                dataStruct.Serialize(SelnoviaNetUtil.hton(m_Desc.Length + DescMaddingLen));
+                // the device takes no empty description: a blank goes out, the value kept stays empty
+                string desc = (m_Desc.Length == 0) ? " " : m_Desc;
+                int DescMaddingLen = (4 - desc.Length % 4) % 4;
+                dataStruct.Serialize(SelnoviaNetUtil.hton(desc.Length + DescMaddingLen));
                 int DescLengthFlag = dataStruct.Current;
                 int DescOffsetValue = 0;
                 dataStruct.Serialize(SelnoviaNetUtil.hton(DescOffsetValue));
@@ -95,7 +93,7 @@ namespace JALBEBEXConfigOld
                 dataStruct.Serialize(new byte[MaddingLen]);
 
                 DescOffsetValue = dataStruct.Current - CurrEndPoint;
-                dataStruct.Serialize(m_Desc);
+                dataStruct.Serialize(desc);
                 dataStruct.Serialize(new byte[DescMaddingLen]);
 
                 UserOffsetValue = dataStruct.Current - CurrEndPoint;

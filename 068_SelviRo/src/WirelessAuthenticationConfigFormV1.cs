@@ -333,6 +333,24 @@ namespace SelviRo
 		//----------------------------------------------------------------------
 		//- Form Control
 		//----------------------------------------------------------------------
+		/// <summary>
+		/// A key that is entered must have the length of the chosen WEP mode and format; an empty
+		/// key leaves the device's key as it is.
+		/// </summary>
+		public override bool CheckUserInputValidate()
+		{
+			return !mtbKey.Enabled || mtbKey.Text.Length == 0 || mtbKey.Text.Length == mtbKey.MaxLength;
+		}
+
+		public override void FocusOnInvalidControl()
+		{
+			if (!CheckUserInputValidate())
+			{
+				m_ErrorProvider.SetError(mtbKey, m_Message1);
+				mtbKey.Focus();
+			}
+		}
+
 		public override void LockForm()
 		{
 			if (this.InvokeRequired == true)

@@ -526,6 +526,12 @@ namespace EKI5525
                 m_LLDPInfos = new LLDPInfoV2();
                 m_ConfigData.Add(m_LLDPInfos);
             }
+            // The MQTT page (models whose firmware supports it) reads and sends this block.
+            if (SupportMqtt)
+            {
+                m_MqttInfo = new MQTTInfoV2();
+                m_ConfigData.Add(m_MqttInfo);
+            }
 
             // The base step runs last, after this model's data objects and flags are in place.
             base.PostInitConfigData();

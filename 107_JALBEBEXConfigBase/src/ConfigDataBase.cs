@@ -281,7 +281,7 @@ namespace JALBEBEXConfigBase
         }
 
         /// <summary>
-        /// Builds the same header but always with Command, ignoring QueryCommandID, and appends one
+        /// Builds the same header (QueryCommandID, else Command) and appends one
         /// int in network order; m_ExtraDataLength becomes 4 and stays 4, so the result is 56 + 4 =
         /// 60 bytes.
         /// </summary>
@@ -296,7 +296,7 @@ namespace JALBEBEXConfigBase
             smr.Serialize(SelnoviaNetUtil.hton(m_NodeIdHigh));
             smr.Serialize(SelnoviaNetUtil.hton(m_NodeIdLow));
             smr.Serialize(m_UserSession);
-            smr.Serialize(SelnoviaNetUtil.hton(m_Command));
+            smr.Serialize(SelnoviaNetUtil.hton(QueryCommandID == COMMANDID.UnkownCommand ? m_Command : (UInt16)QueryCommandID));
             m_ExtraDataLength = sizeof(int);
             smr.Serialize(SelnoviaNetUtil.hton(m_ExtraDataLength));
             smr.Serialize(SelnoviaNetUtil.hton(data));

@@ -52,6 +52,7 @@ namespace ObdaTia
         protected static string m_TabComPortOperationCaption = "Operation Mode";
         protected static string m_OperationModeVComStr = "Virtual COM Mode";
         protected static string m_OperationModeUsdgStr = "USDG Mode";
+        protected static string m_OperationModeRfc2217Str = "RFC2217 Mode";
 
         protected static string m_MenuRefreshCaption = "Refresh";
         protected static string m_MenuResetCaption = "Reset Device";
@@ -155,6 +156,7 @@ namespace ObdaTia
         protected PortVComConfigForm[] m_PortVComForm;
         protected PortDataModeConfigForm[] m_PortDataModeForm;
         protected PortControlModeConfigForm[] m_PortControlModeForm;
+        protected PortRfc2217ModeConfigForm[] m_PortRfc2217Form;
 
         protected JALBEBEXConfigNew.SysInfoV2 m_SysInfo;
         protected JALBEBEXConfigNew.EthernetBaseInfoV2 m_EthInfos;
@@ -238,6 +240,7 @@ namespace ObdaTia
             m_TabComPortOperationCaption = m_LanguageDataNode["TabComPortOperationCaption"].GetString(m_TabComPortOperationCaption);
             m_OperationModeVComStr = m_LanguageDataNode["OperationModeVComStr"].GetString(m_OperationModeVComStr);
             m_OperationModeUsdgStr = m_LanguageDataNode["OperationModeUsdgStr"].GetString(m_OperationModeUsdgStr);
+            m_OperationModeRfc2217Str = m_LanguageDataNode["OperationModeRfc2217Str"].GetString(m_OperationModeRfc2217Str);
 
             m_MenuRefreshCaption = m_LanguageDataNode["MenuRefreshCaption"].GetString(m_MenuRefreshCaption);
             m_MenuResetCaption = m_LanguageDataNode["MenuResetCaption"].GetString(m_MenuResetCaption);
@@ -395,6 +398,9 @@ namespace ObdaTia
                 return ConfigDataBase.CFGMSG_VERSION;
             }
         }
+
+        /// <summary>Firmware version as major.minor (e.g. 1.82); empty before the system information is read.</summary>
+        public string FirmwareVersion { get { return (m_SysInfo != null) ? m_SysInfo.wFWVMajor + "." + m_SysInfo.wFWVMinor.ToString("D2") : string.Empty; } }
 
         // Time-outs in milliseconds for the connection to the device
         public virtual uint TcpRecvTimeout { get { return 5000; } }
@@ -728,6 +734,7 @@ namespace ObdaTia
             m_PortVComForm = new PortVComConfigForm[ComPortAmount];
             m_PortDataModeForm = new PortDataModeConfigForm[ComPortAmount];
             m_PortControlModeForm = new PortControlModeConfigForm[ComPortAmount];
+            m_PortRfc2217Form = new PortRfc2217ModeConfigForm[ComPortAmount];
 
             // Models fill these in InitConfigData or PostInitConfigData, one block per 8 ports.
             m_PortNameInfos = new PortNameInfoV2[(ComPortAmount + 7) / 8];
@@ -987,6 +994,8 @@ namespace ObdaTia
         {
             if (GetComPortOperationMode(index) == BasicPortMode.VCOM)
                 return m_OperationModeVComStr;
+            if (GetComPortOperationMode(index) == BasicPortMode.RFC2217)
+                return m_OperationModeRfc2217Str;
             return m_OperationModeUsdgStr;
         }
 
@@ -996,6 +1005,8 @@ namespace ObdaTia
                 SetComPortOperationMode(index, BasicPortMode.VCOM);
             else if (mode == m_OperationModeUsdgStr)
                 SetComPortOperationMode(index, BasicPortMode.USDG);
+            else if (mode == m_OperationModeRfc2217Str)
+                SetComPortOperationMode(index, BasicPortMode.RFC2217);
         }
 
         public virtual EnumPortType GetComPortType(int index)

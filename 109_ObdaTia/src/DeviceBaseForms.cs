@@ -298,6 +298,8 @@ namespace ObdaTia
                         m_PortOperationConfigForm[index].AddMode(m_OperationModeVComStr);
                     if (SupportUSDG)
                         m_PortOperationConfigForm[index].AddMode(m_OperationModeUsdgStr);
+                    if (SupportRfc2217 && m_PortRfc2217Infos != null)
+                        m_PortOperationConfigForm[index].AddMode(m_OperationModeRfc2217Str);
                     m_PortOperationConfigForm[index].SetFormData(m_PortInfos, index);
                     m_ConfigForms.Add(m_PortOperationConfigForm[index]);
                 }
@@ -327,6 +329,16 @@ namespace ObdaTia
                     m_ConfigForms.Add(m_PortDataModeForm[index]);
                 }
                 return m_PortDataModeForm[index];
+            }
+            else if (mode == m_OperationModeRfc2217Str && m_PortRfc2217Infos != null)
+            {
+                if (m_PortRfc2217Form[index] == null)
+                {
+                    m_PortRfc2217Form[index] = new PortRfc2217ModeConfigForm(this);
+                    m_PortRfc2217Form[index].SetFormData(m_PortRfc2217Infos, index);
+                    m_ConfigForms.Add(m_PortRfc2217Form[index]);
+                }
+                return m_PortRfc2217Form[index];
             }
             return null;
         }

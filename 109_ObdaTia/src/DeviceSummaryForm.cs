@@ -65,10 +65,6 @@ namespace ObdaTia
         {
             m_MonitorInfos = monitorInfos;
 
-            // The firmware version is kept in the device's own system data, which this page
-            // does not get; only the V1 page (DeviceSummaryFormV1) fills the box.
-            this.label3.Visible = this.tbVersion.Visible = false;
-
             OnResetFormData();
 
             SubscribeConfigDataChange(m_MonitorInfos);
@@ -80,6 +76,7 @@ namespace ObdaTia
 
             this.tbName.Text = m_Device.DeviceName;
             this.tbType.Text = m_Device.DeviceTypeName;
+            this.tbVersion.Text = m_Device.FirmwareVersion;
 
             // Ethernet Data
             this.lvEthernet.Items.Clear();

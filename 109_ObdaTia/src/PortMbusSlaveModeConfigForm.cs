@@ -473,8 +473,9 @@ namespace ObdaTia
                 lvSlaveID.Items.Clear();
                 if (queryResult)
                 {
-                    for (int i = 1; i < slaveIDListInfo.SlaveNum; i++)
+                    for (int k = 0; k < slaveIDListInfo.SlaveNum && k < slaveIDListInfo.SlaveIDs.Length; k++)
                     {
+                        int i = (int)(slaveIDListInfo.SlaveIDs[k] & 0xFF);
                         if (lvSlaveID.Items.Count >= maxSlaveNum)
                         {
                             break;

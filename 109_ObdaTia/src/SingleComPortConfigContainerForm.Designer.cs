@@ -60,6 +60,7 @@ namespace ObdaTia
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScroll = true;
+            this.Size = new System.Drawing.Size(592, 399);
             this.Controls.Add(this.btnApplyAll);
             this.Controls.Add(this.tabControl1);
             this.Name = "SingleComPortConfigContainerForm";

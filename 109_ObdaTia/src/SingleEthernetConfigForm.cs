@@ -89,7 +89,7 @@ namespace ObdaTia
 
             // 設定所有文字訊息
             m_EthModeStaticString = m_LanguageDataNode["m_EthModeStaticString"].GetString(m_EthModeStaticString);
-            if (device.DeviceGroup == (ushort)DeviceGroups.JALBEBEXSeriesDeviceGroup)
+            if (device != null && device.DeviceGroup == (ushort)DeviceGroups.JALBEBEXSeriesDeviceGroup)
             {
                 m_EthModeDhcpString = "DHCP";
                 m_EthModeBootpString = "Bootp";
@@ -102,7 +102,7 @@ namespace ObdaTia
                 m_EthModeDhcpString = m_LanguageDataNode["m_EthModeDhcpString"].GetString(m_EthModeDhcpString);
                 m_EthModeBootpString = m_LanguageDataNode["m_EthModeBootpString"].GetString(m_EthModeBootpString);
             }
-            if (device.SupportWan == true)
+            if (device != null && device.SupportWan == true)
             {
                 label4.Visible = false;
                 ipboxGateway.Visible = false;
@@ -345,7 +345,7 @@ namespace ObdaTia
             }
             else
             {
-                cbEthMode.Enabled = m_SysInfo.SupportDHCP;
+                cbEthMode.Enabled = m_SysInfo != null && m_SysInfo.SupportDHCP;
                 this.ipboxIP.Enabled = true;
                 this.ipboxSubnetMask.Enabled = true;
                 this.ipboxGateway.Enabled = true;

@@ -585,5 +585,120 @@ namespace ObdaTia
         {
             
         }
+
+        #region Pages
+        /// <summary>
+        /// Client-side WLAN settings shown on the WLAN basic page, and the access points its site
+        /// survey finds (kept outside m_ConfigData, filled on demand).
+        /// </summary>
+        protected WirelessInfoV2 m_WirelessInfo;
+        protected AccessPointListInfoV2 m_WirelessAPListInfo;
+        /// <summary>Caption of each band's WLAN tab; %Band% is the band's key in ChannelTableList.</summary>
+        protected static string m_TabWlanBandCaption = "WLAN %Band%";
+
+        protected override void LoadLanguage()
+        {
+            base.LoadLanguage();
+            SelnoviaDataNode languageDataNode = SelnoviaLanguage.GetDataNode("DeviceBaseWLAN");
+            m_TabWlanBasicCaption = languageDataNode["TabWlanBasicCaption"].GetString(m_TabWlanBasicCaption);
+            m_TabWlanBandCaption = languageDataNode["TabWlanBandCaption"].GetString(m_TabWlanBandCaption);
+        }
+
+        protected string GetWlanBandCaption(int band)
+        {
+            return m_TabWlanBandCaption.Replace("%Band%", band == (int)EnumWirelessBand.BAND_2GHz ? "2.4G" : "5G");
+        }
+
+        /// <summary>
+        /// The Ethernet port's container: the WAN page, the WLAN basic page with its site survey,
+        /// and one WLAN tab (basic and security) per wireless band.
+        /// </summary>
+        public override ConfigDataBaseForm GetEthPortForm(int index)
+        {
+            if (FormLocked || index < 0 || index >= EthPortAmount)
+                return null;
+
+            if (m_SingleEthPortForms[index] == null)
+            {
+                SingleEthernetConfigContainerForm form = new SingleEthernetConfigContainerForm(this);
+                form.AddTabPage(m_TabEthPortBasicCaption);
+                form.AddTabPage(m_TabWlanBasicCaption);
+                for (int band = 0; band < WirelessBandAmount; band++)
+                    form.AddTabPage(GetWlanBandCaption(band));
+                m_SingleEthPortForms[index] = form;
+                form.SetFormData(index);
+            }
+            return m_SingleEthPortForms[index];
+        }
+
+        public override ConfigDataBaseForm GetEthPortFormTabPage(string caption, int index)
+        {
+            if (caption == m_TabEthPortBasicCaption && index == 0)
+            {
+                if (m_WanBasicForm == null)
+                {
+                    m_WanBasicForm = new SingleWanConfigForm(this);
+                    m_WanBasicForm.SetFormData(m_SysInfo, m_EthInfos, null, index);
+                    m_ConfigForms.Add(m_WanBasicForm);
+                }
+                return m_WanBasicForm;
+            }
+            if (caption == m_TabWlanBasicCaption)
+            {
+                if (m_WlanBasicForm[index] == null)
+                {
+                    m_WlanBasicForm[index] = new WirelessInfoConfigForm(this);
+                    m_WlanBasicForm[index].SetFormData(m_WirelessInfo, index);
+                    m_WlanBasicForm[index].RefreshSiteSurvey += new NumericEventHandler(HandleRequestSiteSurvey);
+                    m_ConfigForms.Add(m_WlanBasicForm[index]);
+                }
+                return m_WlanBasicForm[index];
+            }
+            for (int band = 0; band < WirelessBandAmount; band++)
+            {
+                if (caption == GetWlanBandCaption(band))
+                {
+                    if (m_WlanConfigurationForms[band] == null)
+                    {
+                        m_WlanConfigurationForms[band] = new WirelessLanConfigContainerForm(this);
+                        m_WlanConfigurationForms[band].SetFormData(m_WirelessLanInfo[band], band);
+                        m_ConfigForms.Add(m_WlanConfigurationForms[band]);
+                    }
+                    return m_WlanConfigurationForms[band];
+                }
+            }
+            return base.GetEthPortFormTabPage(caption, index);
+        }
+
+        protected override void InitConfigData()
+        {
+            base.InitConfigData();
+            m_EthInfos = new EthernetBaseInfoV2((uint)EthPortAmount);
+            m_ConfigData.Add(m_EthInfos);
+            m_MonitorInfos = new PortMonitorInfoV2((uint)ComPortAmount);
+            m_ConfigData.Add(m_MonitorInfos);
+            m_WirelessInfo = new WirelessInfoV2();
+            m_ConfigData.Add(m_WirelessInfo);
+            m_WirelessAPListInfo = new AccessPointListInfoV2();
+
+            m_WirelessLanInfo = new WirelessLanInfo[WirelessBandAmount];
+            for (int band = 0; band < WirelessBandAmount; band++)
+            {
+                m_WirelessLanInfo[band] = new WirelessLanInfo(band);
+                m_ConfigData.Add(m_WirelessLanInfo[band]);
+            }
+            m_WlanBasicForm = new WirelessInfoConfigForm[EthPortAmount];
+            m_WlanConfigurationForms = new WirelessLanConfigContainerForm[WirelessBandAmount];
+        }
+
+        private void HandleRequestSiteSurvey(object sender, NumericEventArgs e)
+        {
+            if (OnRequestQuery(m_WirelessAPListInfo, (ushort)WirelessOperationType.SITE_SURVEY_REQUEST, -1)
+                && m_WlanBasicForm[e.NumericValue] != null)
+            {
+                m_WlanBasicForm[e.NumericValue].OnSiteSurveyListRefreshed(m_WirelessAPListInfo);
+            }
+        }
+        #endregion
     }
 }

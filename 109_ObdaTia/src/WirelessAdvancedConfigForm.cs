@@ -302,7 +302,7 @@ namespace ObdaTia
                     break;
 
                 case 4:
-                    this.SetTextBoxLimit((MaskedTextBox) this.GetControlByName(Name), 0x100, 0x926, "2346");
+                    this.SetTextBoxLimit((MaskedTextBox) this.GetControlByName(Name), 0x100, 0x92A, "2346");
                     break;
 
                 case 0x1000:

@@ -395,6 +395,29 @@ namespace ObdaTia
             }
         }
 
+        /// <summary>
+        /// A key that is entered must fit the chosen security mode: the exact length of the WEP
+        /// mode and format, or at least 8 characters (16 hexadecimal digits) of a WPA key; an
+        /// empty key leaves the device's key as it is.
+        /// </summary>
+        public override bool CheckUserInputValidate()
+        {
+            if (!mtbKey.Enabled || mtbKey.Text.Length == 0)
+                return true;
+            if (cbType.SelectedIndex < 3)
+                return mtbKey.Text.Length == mtbKey.MaxLength;
+            return mtbKey.Text.Length >= 8 * m_KeyLengthMutilpex;
+        }
+
+        public override void FocusOnInvalidControl()
+        {
+            if (!CheckUserInputValidate())
+            {
+                m_ErrorProvider.SetError(this.mtbKey, m_Message12);
+                this.mtbKey.Focus();
+            }
+        }
+
         public override void LockForm()
         {
             if (this.InvokeRequired)

@@ -106,6 +106,26 @@ namespace ObdaTia
 			}
 		}
 
+		public override bool CheckUserInputValidate()
+		{
+			return (m_WlanBasicForm == null || m_WlanBasicForm.CheckUserInputValidate())
+				&& (m_WlanSecurityForm == null || m_WlanSecurityForm.CheckUserInputValidate());
+		}
+
+		public override void FocusOnInvalidControl()
+		{
+			if (m_WlanBasicForm != null && !m_WlanBasicForm.CheckUserInputValidate())
+			{
+				tabControl1.SelectedTab = tpWlanBasic;
+				m_WlanBasicForm.FocusOnInvalidControl();
+			}
+			else if (m_WlanSecurityForm != null && !m_WlanSecurityForm.CheckUserInputValidate())
+			{
+				tabControl1.SelectedTab = tpWlanSecurity;
+				m_WlanSecurityForm.FocusOnInvalidControl();
+			}
+		}
+
 		public void SetFormData(WirelessLanInfo wirelessLanInfo, int index)
 		{
 			m_WirelessLanInfo = wirelessLanInfo;

@@ -95,6 +95,7 @@ namespace DeviceStandIn
                 m_DataModes[i].ATPort = (ushort)(5001 + i);
             }
             m_Blocks = new Dictionary<ushort, byte[]>();
+            m_Wlan = new WlanConfig();
             m_LockHash = null;
         }
 
@@ -136,6 +137,19 @@ namespace DeviceStandIn
                 case 0x4042: Note("get data mode"); return DataModeV2(ver);
                 case 0x0200:
                 case 0x0042: SetDataModeV2(ver, p); return Result(0);
+                case 0x4080:
+                case 0x4100: Note("get port names"); return PortNamesV2(cmd == 0x4080 ? 0 : 8);
+                case 0x0080:
+                case 0x0100: SetPortNamesV2(p); return Result(0);
+                case 0x4038: return MbusSlaveV3(ver, new Reader(p).I32());
+                case 0x0038:
+                    m_Blocks[(ushort)(0x4038 + (new Reader(p).U16() << 8))] = p;
+                    Note("SET Modbus slave (V3) port " + new Reader(p).U16() + ": " + MbusSlaveV3Text(ver, p));
+                    return Result(0);
+                case 0x4880: return SlaveIdList(new Reader(p).I32());
+                case 0x4881: return AutoScan(p);
+                case 0x0400: case 0x0203: case 0x0204: SetWireless(cmd, p); return Result(0);
+                case 0x0101: case 0x0102: case 0x0104: case 0x0105: case 0x0107: case 0x0109: case 0x010B: case 0x0004: SetSystemBlock(cmd, ver, p); return Result(0);
                 case 0x0010: m_Locating = true; Note("LOCATE: LED blinking"); return Result(0);
                 case 0x1010: m_Locating = false; Note("STOP LOCATE: LED normal"); return Result(0);
                 case 0x0020:
@@ -212,7 +226,21 @@ namespace DeviceStandIn
                     });
                 case 0x4022: // control mode: data idle 60 s, guard 1000 ms, hang-up "+"
                     return PerPort(ver, (w, i) => w.U16(60).U16(1000).Bytes(new byte[] { (byte)'+', 0, 0, 0 }));
+                case 0x4028: // Modbus master: response timeout 1000 ms, no TCP slaves of 32, ASCII char timeout 100 ms
+                    return PerPort(ver, (w, i) =>
+                    {
+                        w.U16(1000).U16(0).U16(MbusMaxPeers).U16(100);
+                        if (ver >= 0x0108) return;                // then one 12-byte record per slave
+                        if (ver >= 0x0104) w.Bytes(new byte[2 * MbusMaxPeers]); // ID offsets
+                        w.U32(0).U32(0);                          // IP offset, ID offset (0 IPs)
+                    });
+                case 0x4018: // Modbus slave: timeout 1000 ms, TCP port 502+i, no slave of 32, scan time 3000 ms
+                    return PerPort(ver, (w, i) => w.U16(1000).U16(502 + i).U16(0).U16(MbusMaxPeers).U32(3000).U32(0));
+                case 0x4106: // RFC2217: listen 4001+i, idle 0, response 0, frame break 0
+                    return PerPort(ver, (w, i) => w.U16(4001 + i).U16(0).U16(0).U16(0));
             }
+            if (WirelessDefaultBlock(cmd, ver) is byte[] wlan) return wlan;
+            if (SystemDefaultBlock(cmd, ver) is byte[] sys) return sys;
             return null;
         }
 
@@ -228,6 +256,89 @@ namespace DeviceStandIn
                 w.PutU16(start, w.Pos);
             }
             return w.ToArray();
+        }
+
+        const int MbusMaxPeers = 32;
+
+        /// <summary>Names of ports first..first+7: next (0 after the 8th), id, padded length, name.</summary>
+        byte[] PortNamesV2(int first)
+        {
+            Writer w = new Writer();
+            for (int i = first; i < first + 8; i++)
+            {
+                string name = i < ComCount ? m_Ports[i].Name : "";
+                int start = w.Pos, padded = (name.Length + 3) / 4 * 4;
+                w.U16(0).U16(i).U32((uint)padded).Str(name, padded);
+                w.PutU16(start, i % 8 == 7 ? 0 : w.Pos);
+            }
+            return w.ToArray();
+        }
+
+        void SetPortNamesV2(byte[] p)
+        {
+            Reader r = new Reader(p);
+            for (int k = 0; k < 8 && r.Left > 0; k++)
+            {
+                r.U16();
+                int id = r.U16();
+                string name = r.Str(r.I32());
+                if (id >= ComCount) continue;
+                m_Ports[id].Name = name;
+                Note("SET port name " + id + ": '" + name + "'");
+            }
+        }
+
+        /// <summary>Modbus slave mode (V3) of one port: port, TCP port, timeout, max, count, delay, IDs, descriptions, ID map.</summary>
+        byte[] MbusSlaveV3(ushort ver, int port)
+        {
+            byte[] block;
+            if (m_Blocks.TryGetValue((ushort)(0x4038 + (port << 8)), out block))
+            {
+                Note("get Modbus slave (V3) port " + port + ": as last set");
+                return block;
+            }
+            Note("get Modbus slave (V3) port " + port + ": factory default");
+            Writer w = new Writer().U16(port).U16(502 + port).U16(1000).U16(MbusMaxPeers).U16(0).U16(0);
+            w.Bytes(new byte[2 * MbusMaxPeers]).Bytes(new byte[32 * MbusMaxPeers]);
+            if (ver >= 0x0104) w.Bytes(new byte[2 * MbusMaxPeers]);
+            return w.ToArray();
+        }
+
+        string MbusSlaveV3Text(ushort ver, byte[] p)
+        {
+            Reader r = new Reader(p);
+            r.U16();
+            int tcp = r.U16(), timeout = r.U16(), max = r.U16(), n = r.U16(), delay = r.U16();
+            string ids = "";
+            for (int i = 0; i < max; i++) { ushort id = r.U16(); if (i < n) ids += " " + id; }
+            r.Bytes(32 * max);
+            if (ver >= 0x0104)
+                for (int i = 0; i < n; i++) ids += (i == 0 ? ", map" : "") + " " + r.U16();
+            return string.Format("TCP port {0} timeout {1} delay {2}, slaves{3}", tcp, timeout, delay, n > 0 ? ids : " none");
+        }
+
+        /// <summary>Scan of a port's serial line: the Modbus slaves present there (option mbus=).</summary>
+        byte[] SlaveIdList(int port)
+        {
+            Note("SCAN slave IDs on port " + port + ": found " + (MbusSlaves.Count > 0 ? string.Join(" ", MbusSlaves) : "none"));
+            Writer w = new Writer().U16(port).U16(MbusMaxPeers).U16(Math.Min(MbusSlaves.Count, MbusMaxPeers)).U16(0);
+            for (int i = 0; i < Math.Min(MbusSlaves.Count, MbusMaxPeers); i++)
+                w.U32(MbusSlaves[i]);
+            return w.ToArray();
+        }
+
+        /// <summary>Auto scan (V3): Scan probes start..end at once, Get reports, Cancel stops; one status byte per ID.</summary>
+        byte[] AutoScan(byte[] p)
+        {
+            Reader r = new Reader(p);
+            ushort port = r.U16(), command = r.U16(), status = r.U16(), timeout = r.U16(), start = r.U16(), end = r.U16();
+            byte[] found = new byte[256];
+            if (command == 1 || command == 2)
+                for (int id = start; id <= end && id < 256; id++)
+                    found[id] = (byte)(MbusSlaves.Contains((uint)id) ? 1 : 2);
+            Note(string.Format("AUTO SCAN port {0} command {1} IDs {2}-{3} timeout {4}: found {5}", port, command, start, end, timeout,
+                string.Join(" ", MbusSlaves.FindAll(id => id >= start && id <= end))));
+            return new Writer().U16(port).U16(command).U16(command == 3 ? 2 : 0).U16(timeout).U16(start).U16(end).U16(end).U16(0).Bytes(found).ToArray();
         }
 
         byte[] SysInfoV2(ushort ver)
@@ -413,7 +524,7 @@ namespace DeviceStandIn
                 SerialPort s = m_Ports[i];
                 int start = w.Pos;
                 w.U16(0).U16(i);
-                w.U16(0x0003).U16(0x0007).U16(0x001E).U16(0x001F).U16(0x0007).U16(0x000F).U16(0x0003).U16(0x0003);
+                w.U16(0x001F).U16(0x0007).U16(0x001E).U16(0x001F).U16(0x0007).U16(0x000F).U16(0x0003).U16(0x0003);
                 w.U32(921600).U32(50);
                 w.U16(s.State).U16(s.Mode).U16(s.Type).U16(s.Databits).U16(s.Parity).U16(s.Stopbits).U16(s.Flow);
                 w.U16(s.UsdgMode).U16(s.UsdgProto).U16(s.Enable).U32(s.Baud);
@@ -451,6 +562,7 @@ namespace DeviceStandIn
         #region Old protocol
         byte[] CommandV1(ushort cmd, byte[] p)
         {
+            if (WirelessCommandV1(cmd, p) is byte[] wlan) return wlan;
             switch (cmd)
             {
                 case 0x4000: SetSysInfoV1(p); return Result(0);

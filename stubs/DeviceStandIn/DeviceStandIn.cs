@@ -9,7 +9,7 @@
  * locate and stop locate. It prints every request it receives with the values it decoded.
  *
  * Usage: mono DeviceStandIn.exe [-f file] [device ...]
- *   device = address,type,MAC,name,firmware[,old][,eth=N][,com=N][,ver=0xNNNN]
+ *   device = address,type,MAC,name,firmware[,old][,eth=N][,com=N][,ver=0xNNNN][,mbus=ID/ID...]
  *   e.g.     127.0.0.2,0x1521,02-00-00-15-21-01,EKI-1521,1.20,eth=2,com=1
  *   A file holds one device a line in the same form ('#' starts a comment). Without arguments the
  *   file DeviceStandIn.txt beside the program is read.
@@ -65,7 +65,7 @@ namespace DeviceStandIn
             catch (Exception ex)
             {
                 Console.Error.WriteLine("DeviceStandIn: " + ex.Message);
-                Console.Error.WriteLine("usage: DeviceStandIn.exe [-f file] [address,type,MAC,name,firmware[,old][,eth=N][,com=N][,ver=0xNNNN] ...]");
+                Console.Error.WriteLine("usage: DeviceStandIn.exe [-f file] [address,type,MAC,name,firmware[,old][,eth=N][,com=N][,ver=0xNNNN][,mbus=ID/ID...] ...]");
                 return 1;
             }
             Print("ready: " + devices.Count + " device(s)");
@@ -92,6 +92,8 @@ namespace DeviceStandIn
         public bool Old;
         public int EthCount = 1, ComCount = 1;
         public ushort Version = 0x0103;
+        /// <summary>Modbus slave IDs present on the serial lines (option mbus=1/5/17), found by a slave-ID scan.</summary>
+        public List<uint> MbusSlaves = new List<uint>();
 
         byte[] m_Session;
 
@@ -120,6 +122,7 @@ namespace DeviceStandIn
                 if (o == "old") { d.Old = true; d.Version = 0x0100; }
                 else if (o.StartsWith("eth=")) d.EthCount = int.Parse(o.Substring(4));
                 else if (o.StartsWith("com=")) d.ComCount = int.Parse(o.Substring(4));
+                else if (o.StartsWith("mbus=")) d.MbusSlaves = new List<string>(o.Substring(5).Split('/')).ConvertAll(uint.Parse);
                 else if (o.StartsWith("ver=")) d.Version = Convert.ToUInt16(o.Substring(4).Replace("0x", ""), 16);
                 else throw new ArgumentException("unknown option " + o);
             }

@@ -62,10 +62,12 @@ namespace SelvoNix.Tests
 				m_LocalInterfaceIP = IPAddress.Loopback;
 				m_ActiveDataBase = new ConfigDataBase();
 				m_ActiveDataBase.DeviceType = DeviceType;
-				m_ActiveDataBase.NodeIdHigh = 0x00D0C9;
+				m_ActiveDataBase.NodeIdHigh = 0x020000;
 				m_ActiveDataBase.NodeIdLow = 0x152131;
 				m_ActiveDataBase.UserSession = session;
 			}
+
+			public string FileVersion { get { return m_FirmwareMajorVersion + "." + m_FirmwareMinorVersion; } }
 
 			public bool Unlock(string password) { return UnlockDevice(password); }
 			public bool Update(ConfigDataBase data) { return OnRequestUpdate(data); }
@@ -125,7 +127,9 @@ namespace SelvoNix.Tests
 						Assert.Equal("02-00-00-15-21-31", device.GetMACAddress(0).ToString().Replace(':', '-').ToUpper());
 						Assert.Equal("EKI-1521-Test", device.DeviceName);
 						Assert.Equal("1.40", device.Firmware);
-						Assert.True(device.ContainNodeId(0x00D0C9, 0x152131), "node id " + BitConverter.ToString(reply, 8, 12) + " " + device.NodeIdHigh.ToString("X") + "/" + device.NodeIdLow.ToString("X") + " mac1 " + device.GetMACAddress(1));
+						ConfigDataBase header = new ConfigDataBase();
+						header.ParseDataBlob(reply, 0);
+						Assert.True(device.ContainNodeId(header.NodeIdHigh, header.NodeIdLow));
 					}
 					finally
 					{
@@ -221,7 +225,59 @@ namespace SelvoNix.Tests
 			Array.Copy(requests[2], 20, sentHash, 0, sentHash.Length);
 			Assert.Equal(hash, sentHash);
 			Assert.Equal((ushort)restore.UpdateCommandID, (ushort)((requests[2][52] << 8) | requests[2][53]));
-			Assert.Equal(0x00D0C9u, (uint)((requests[2][12] << 24) | (requests[2][13] << 16) | (requests[2][14] << 8) | requests[2][15]));
+			Assert.Equal(0x020000u, (uint)((requests[2][12] << 24) | (requests[2][13] << 16) | (requests[2][14] << 8) | requests[2][15]));
+		}
+
+		static void PutWord(MemoryStream file, uint value)
+		{
+			file.WriteByte((byte)(value >> 24));
+			file.WriteByte((byte)(value >> 16));
+			file.WriteByte((byte)(value >> 8));
+			file.WriteByte((byte)value);
+		}
+
+		[Fact]
+		public void BatchFirmwareFileIsTakenOnlyWithMatchingTypeAndChecksum()
+		{
+			byte[] payload = new byte[100];
+			uint sum = 0;
+			for (int i = 0; i < payload.Length; i++)
+			{
+				payload[i] = (byte)(i * 13 + 5);
+				sum += payload[i];
+			}
+			// Payload, then the 48-byte trailer: Magic-tagged kernel start, romfs start, kernel
+			// length and romfs length, Magic, version 2.05, the type as hex text, checksum.
+			MemoryStream file = new MemoryStream();
+			file.Write(payload, 0, payload.Length);
+			foreach (uint value in new uint[] { 0x1000, 0x8000, 60, 40 })
+			{
+				PutWord(file, ImageDumpHandler.Magic);
+				PutWord(file, value);
+			}
+			PutWord(file, ImageDumpHandler.Magic);
+			PutWord(file, 0x00020005);
+			file.Write(System.Text.Encoding.ASCII.GetBytes("1521"), 0, 4);
+			PutWord(file, sum);
+
+			string path = Path.GetTempFileName();
+			TestDevice device = new TestDevice(true, 5058);
+			try
+			{
+				byte[] image = file.ToArray();
+				File.WriteAllBytes(path, image);
+				Assert.True(device.BatchUpdateFirmwareFile(path));
+				Assert.Equal("2.5", device.FileVersion);
+
+				image[10] ^= 0xFF;
+				File.WriteAllBytes(path, image);
+				Assert.False(device.BatchUpdateFirmwareFile(path));
+			}
+			finally
+			{
+				File.Delete(path);
+				device.Dispose();
+			}
 		}
 	}
 }

@@ -172,5 +172,88 @@ namespace SelvoNix.Tests
 			Assert.True(ports.IsDirty);
 			Assert.False(form.IsDirty);
 		}
+			[Fact]
+		public void TimePage_RefusesNonNumericZone_AndSendsZoneAndNtpServer()
+		{
+			TimeInfoV2 time = new TimeInfoV2();
+			DeviceTimeConfigForm form = new DeviceTimeConfigForm(new TestDevice());
+			form.SetForm(time);
+			Find<TextBox>(form, "tbNtpServer").Text = "ntp.lan";
+
+			Find<TextBox>(form, "tbTimeZone").Text = "+8h";
+			Assert.False(form.CheckUserInputValidate());
+
+			Find<TextBox>(form, "tbTimeZone").Text = "8";
+			Assert.True(form.CheckUserInputValidate());
+			form.UpdateConfigData();
+			Assert.Equal(8, time.TimeZone);
+			Assert.Contains("ntp.lan", Blob(time));
+		}
+
+		[Fact]
+		public void SnmpPage_RefusesNonAsciiText_AndSendsTheContact()
+		{
+			SnmpInfoV2 snmp = new SnmpInfoV2();
+			DeviceSnmpConfigForm form = new DeviceSnmpConfigForm(new TestDevice());
+			form.SetFormData(snmp);
+
+			Find<TextBox>(form, "tbContact").Text = "Müller";
+			Assert.False(form.CheckUserInputValidate());
+
+			Find<TextBox>(form, "tbContact").Text = "Rack 7";
+			Assert.True(form.CheckUserInputValidate());
+			form.UpdateConfigData();
+			Assert.Contains("Rack 7", Blob(snmp));
+		}
+
+		[Fact]
+		public void PoePage_UncheckedPortGoesIntoThePoeBlock()
+		{
+			PortPoeInfoV2 poe = new PortPoeInfoV2(5);
+			DevicePoeForm form = new DevicePoeForm(new TestDevice());
+			form.SetFormData(poe);
+			Find<CheckBox>(form, "cbPoE2").Checked = !poe.PoEInfos[2].EnablePoE;
+			Assert.True(form.IsDirty);
+			form.UpdateConfigData();
+
+			byte[] buffer = new byte[1500];
+			Assert.True(poe.GetUpdateDataBlob(buffer, new byte[32]) > 0);
+			int enable = 56 + 16 + 2 * 38 + 4;                                  // third port: next, id, then the switch
+			Assert.Equal(poe.PoEInfos[2].EnablePoE ? 1 : 0, buffer[enable] << 8 | buffer[enable + 1]);
+			Assert.False(form.IsDirty);
+		}
+
+		[Fact]
+		public void MqttPage_RefusesMalformedBroker_AndSendsAValidOne()
+		{
+			MQTTInfoV2 mqtt = new MQTTInfoV2();
+			DeviceMqttForm form = new DeviceMqttForm(new TestDevice());
+			form.SetFormData(mqtt);
+			foreach (string name in new string[] { "tbServer0", "tbServer1", "tbServer2" })
+				Find<TextBox>(form, name).Text = "10.0.0.1";
+
+			Find<TextBox>(form, "tbServer1").Text = "10.0.0.300";
+			Assert.False(form.CheckUserInputValidate());
+
+			Find<TextBox>(form, "tbServer1").Text = "10.0.0.3";
+			Assert.True(form.CheckUserInputValidate());
+			form.UpdateConfigData();
+			Assert.Equal("10.0.0.3", mqtt.ServerInfos[1].Server);
+			Assert.Contains(Encoding.ASCII.GetString(new byte[] { 10, 0, 0, 3 }), Blob(mqtt));
+		}
+
+		[Fact]
+		public void OldDevicePages_EthernetOpens_AndEmptyDescriptionIsNotDirtyAfterSending()
+		{
+			SelviRo.SingleEthernetConfigFormV1 eth = new SelviRo.SingleEthernetConfigFormV1(new TestDevice());
+			eth.SetFormData(new JALBEBEXConfigOld.EthInfoV1());
+			Assert.False(eth.IsDirty);
+
+			JALBEBEXConfigOld.SysInfoV1 sys = new JALBEBEXConfigOld.SysInfoV1(true);
+			SelviRo.DeviceSysConfigFormV1 form = new SelviRo.DeviceSysConfigFormV1(new TestDevice());
+			form.SetFormData(sys);
+			Assert.Contains(" \0\0\0", Blob(sys));                              // a blank goes out for no description
+			Assert.False(form.IsDirty);
+		}
 	}
 }
