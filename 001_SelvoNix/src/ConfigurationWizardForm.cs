@@ -26,6 +26,7 @@ namespace SelvoNix
         private static string m_Message2 = "Mapping COM %SystemPort% to device port %DevicePort% failed";
         private static string m_Message3 = "The system have to reboot before using the mapped COM ports";
         private static string m_Message4 = "Configuration is done.";
+        private static string m_Message5 = "Updating the device failed.";
 
         private LocalSerialPortManager m_LSPM = LocalSerialPortManager.GetInstance();
         private DeviceManager m_DeviceManager;
@@ -59,6 +60,7 @@ namespace SelvoNix
             m_Message2 = m_LanguageDataNode["Message2"].GetString(m_Message2);
             m_Message3 = m_LanguageDataNode["Message3"].GetString(m_Message3);
             m_Message4 = m_LanguageDataNode["Message4"].GetString(m_Message4);
+            m_Message5 = m_LanguageDataNode["Message5"].GetString(m_Message5);
             m_AutomaticAnswerInstallation = automaticAnswerInstallation;
 
             m_ChooseDevicePage = new WizardFormChooseDevice();
@@ -122,9 +124,11 @@ namespace SelvoNix
         }
 
         /// <summary>
-        /// Writes name, serial port type and Ethernet addresses into the device.
+        /// Writes name, serial port type and Ethernet addresses into the device and sends them to
+        /// it; the device's open pages are first refilled from these values, so that sending
+        /// does not put the pages' older entries back.
         /// </summary>
-        private void ApplyDeviceConfig()
+        private bool ApplyDeviceConfig()
         {
             if (m_ActiveDevice.SupportSystemForm)
             {
@@ -141,6 +145,8 @@ namespace SelvoNix
                 m_ActiveDevice.SetSubnetMask(i, config.SubnetMask);
                 m_ActiveDevice.SetDefaultGateway(i, config.Gateway);
             }
+            m_ActiveDevice.ResetForms();
+            return m_ActiveDevice.ApplyFormData();
         }
 
         /// <summary>
@@ -237,9 +243,9 @@ namespace SelvoNix
         private void btFinish_Click(object sender, EventArgs e)
         {
             this.Cursor = Cursors.WaitCursor;
-            ApplyDeviceConfig();
+            string errors = ApplyDeviceConfig() ? string.Empty : m_Message5 + "\n";
             bool rebootRequired = false;
-            string errors = MapPorts(ref rebootRequired);
+            errors += MapPorts(ref rebootRequired);
             this.Cursor = Cursors.Default;
             string msg = (errors.Length > 0) ? errors : m_Message4;
             if (rebootRequired)

@@ -2751,15 +2751,15 @@ namespace SelvoNix
             {
                 return;
             }
+			m_TreeViewManager.RemoveNode(m_Node, device.GetNode());
 			// With empty type nodes hidden, the type node goes together with its last device.
 			if (!m_ShowEmptyTypeNode)
 			{
-				if (device.TypeNode.Nodes.Count == 1)
+				if (device.TypeNode.Nodes.Count == 0)
 				{
 					m_TreeViewManager.RemoveNode(m_Node, device.TypeNode);
 				}
 			}
-			m_TreeViewManager.RemoveNode(m_Node, device.GetNode());
             m_FoundDevices.Remove(device);
             m_NodeToDevice.Remove(device.GetNode());
 

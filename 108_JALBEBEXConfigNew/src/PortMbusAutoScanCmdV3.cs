@@ -104,6 +104,7 @@ namespace JALBEBEXConfigNew
             marshaled.Serialize(m_SlaveStatus);
             m_UserSession = hashedPassword;
             int totalLength = marshaled.Current;
+            ExtraDataLength = (ushort)(totalLength - HEADER_SIZE);
             base.GetQueryDataBlob(dataBuffer);
             return totalLength;
         }

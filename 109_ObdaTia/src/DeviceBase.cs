@@ -154,7 +154,7 @@ namespace ObdaTia
         protected PortOperationConfigForm[] m_PortOperationConfigForm;
         protected PortBasicConfigForm[] m_PortBasicForm;
         protected PortVComConfigForm[] m_PortVComForm;
-        protected PortDataModeConfigForm[] m_PortDataModeForm;
+        protected PortUsdgModeConfigForm[] m_PortDataModeForm;
         protected PortControlModeConfigForm[] m_PortControlModeForm;
         protected PortRfc2217ModeConfigForm[] m_PortRfc2217Form;
 
@@ -732,7 +732,7 @@ namespace ObdaTia
             m_PortOperationConfigForm = new PortOperationConfigForm[ComPortAmount];
             m_PortBasicForm = new PortBasicConfigForm[ComPortAmount];
             m_PortVComForm = new PortVComConfigForm[ComPortAmount];
-            m_PortDataModeForm = new PortDataModeConfigForm[ComPortAmount];
+            m_PortDataModeForm = new PortUsdgModeConfigForm[ComPortAmount];
             m_PortControlModeForm = new PortControlModeConfigForm[ComPortAmount];
             m_PortRfc2217Form = new PortRfc2217ModeConfigForm[ComPortAmount];
 

@@ -191,17 +191,10 @@ namespace ObdaTia
         #endregion
 
         #region Firmware update
-        private void HandleContextMenuUpdateFirmwareClick(object sender, EventArgs e)
-        {
-            Thread t = new Thread(delegate() { HandleContextMenuUpdateFirmware(sender, e); });
-            t.Name = "DeviceFirmwareUpdateThread";
-            t.IsBackground = true;
-            t.Start();
-        }
-
         /// <summary>
         /// Asks for the file, lets the device accept the new version, resets it and hands the
-        /// image to its boot loader. Runs off the UI thread (the file dialog is marshalled).
+        /// image to its boot loader. Runs on the UI thread, like the plug-ins' overrides, which catch
+        /// the file check's exceptions around AskForRedbootUpdateFile; the transfer has its own thread.
         /// </summary>
         protected virtual void HandleContextMenuUpdateFirmware(object sender, EventArgs e)
         {

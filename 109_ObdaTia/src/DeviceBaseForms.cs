@@ -320,12 +320,13 @@ namespace ObdaTia
                 }
                 return m_PortVComForm[index];
             }
-            else if (mode == m_OperationModeUsdgStr && m_DataModeInfos != null)
+            else if (mode == m_OperationModeUsdgStr && m_DataModeInfos != null && m_VComInfos != null && m_ControlModeInfos != null)
             {
                 if (m_PortDataModeForm[index] == null)
                 {
-                    m_PortDataModeForm[index] = new PortDataModeConfigForm(this);
-                    m_PortDataModeForm[index].SetFormData(m_PortInfos, m_DataModeInfos, index);
+                    m_PortDataModeForm[index] = new PortUsdgModeConfigForm(this);
+                    m_PortDataModeForm[index].UsdgScanEvent += HandleUsdgScanEvent;
+                    m_PortDataModeForm[index].SetFormData(m_PortInfos, m_VComInfos, m_DataModeInfos, m_ControlModeInfos, index);
                     m_ConfigForms.Add(m_PortDataModeForm[index]);
                 }
                 return m_PortDataModeForm[index];
@@ -341,6 +342,28 @@ namespace ObdaTia
                 return m_PortRfc2217Form[index];
             }
             return null;
+        }
+
+        /// <summary>
+        /// A peer's local port (e.m_maskedTextBox3, 0 = any) is taken when another port already
+        /// uses it, in its data mode page or in its data mode block.
+        /// </summary>
+        protected bool HandleUsdgScanEvent(object sender, UsdgAutoScanEventArgs e)
+        {
+            for (int i = 0; i < ComPortAmount; i++)
+            {
+                if (i == e.m_Index || m_DataModeInfos == null)
+                    continue;
+                if (m_PortDataModeForm[i] != null && m_PortDataModeForm[i].IsPeerExist(e.m_maskedTextBox3))
+                    return true;
+                SinglePortDataModeInfoV2 other = m_DataModeInfos.DataModeInfos[i];
+                for (int j = 0; j < other.PeerAmount; j++)
+                {
+                    if (other.LocalPorts[j] != 0 && other.LocalPorts[j].ToString() == e.m_maskedTextBox3)
+                        return true;
+                }
+            }
+            return false;
         }
         #endregion
 
@@ -378,7 +401,7 @@ namespace ObdaTia
             ResetForms();
         }
 
-        protected void ResetForms()
+        public void ResetForms()
         {
             if (m_MainForm != null && m_MainForm.InvokeRequired)
             {

@@ -58,7 +58,7 @@ namespace ObdaTia
                     miLockDevice = NewMenuItem("miLockDevice", m_MenuLockCaption, HandleContextMenuLockDevice);
                     miUnlockDevice = NewMenuItem("miUnlockDevice", m_MenuUnlockCaption, HandleContextMenuUnlockDevice);
                     miChangePassword = NewMenuItem("miChangePassword", m_MenuChangePasswordCaption, HandleContextMenuChangePassword);
-                    miUpdateFirmware = NewMenuItem("miUpdateFirmware", m_MenuUpdateFirmwareCaption, HandleContextMenuUpdateFirmwareClick);
+                    miUpdateFirmware = NewMenuItem("miUpdateFirmware", m_MenuUpdateFirmwareCaption, HandleContextMenuUpdateFirmware);
                     miFavoriteLine = NewMenuItem("miFavoriteLine", "-", null);
                     miAddFavorite = NewMenuItem("miAddFavorite", m_MenuAddFavoriteCaption, HandleContextMenuAddFavorite);
                     miRemoveFavorite = NewMenuItem("miRemoveFavorite", m_MenuRemoveFavoriteCaption, HandleContextMenuRemoveFavorite);

@@ -34,8 +34,9 @@ namespace ObdaTia
                 cell.Location = new Point(left, top);
                 if (cell is CheckBox)
                 {
-                    cell.Size = new Size(ColumnWidth - 4, 20);
-                    left += ColumnWidth;
+                    // a column wide enough for the box's text
+                    cell.Size = new Size(System.Math.Max(ColumnWidth - 4, TextRenderer.MeasureText(cell.Text, cell.Font).Width + 24), 20);
+                    left += cell.Width + 4;
                 }
                 else
                 {
@@ -43,6 +44,8 @@ namespace ObdaTia
                 }
                 parent.Controls.Add(cell);
             }
+            if (parent.Width < left + 4)
+                parent.Width = left + 4;
 
             return parent;
         }

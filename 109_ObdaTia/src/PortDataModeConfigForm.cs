@@ -456,7 +456,7 @@ namespace ObdaTia
 
         public virtual bool IsPeerExist(string ip)
         {
-            return this.m_PeersForm.IsPeerExist(ip);
+            return this.m_PeersForm != null && this.m_PeersForm.IsPeerExist(ip);
         }
         #endregion
 

@@ -337,7 +337,7 @@ namespace ObdaTia
 
         public virtual bool IsPeerExist(string IPAddress)
         {
-            return m_PortDataModeConfigForm.IsPeerExist(IPAddress);
+            return m_PortDataModeConfigForm != null && m_PortDataModeConfigForm.IsPeerExist(IPAddress);
         }
 
         private bool HandleUsdgScanEvent(object sender, UsdgAutoScanEventArgs e)

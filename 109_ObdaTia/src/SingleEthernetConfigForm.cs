@@ -668,7 +668,14 @@ namespace ObdaTia
         /// <param name="e">訊息</param>
         private void btLaunch_Click(object sender, System.EventArgs e)
         {
-            Process.Start(@"http://" + m_Device.GetIPAddress(m_Index).ToString());
+            try
+            {
+                Process.Start(@"http://" + m_Device.GetIPAddress(m_Index).ToString());
+            }
+            catch (Exception ex)
+            {
+                SelnoviaLog.LogException(ex, ToString());
+            }
         }
 
         #region Combo及Text的Changed事件要求表單重新整理

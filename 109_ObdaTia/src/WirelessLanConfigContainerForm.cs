@@ -12,6 +12,7 @@ namespace ObdaTia
 	{
 		#region data members
 		protected JALBEBEXConfigNew.WirelessLanInfo m_WirelessLanInfo;			// wireless lan configuration data object
+		protected int m_Band;													// band of the data object: 0 = 2.4 GHz, 1 = 5 GHz
 		protected WirelessLanInfoConfigForm m_WlanBasicForm = null;			// WLAN basic configuration form
 		protected WirelessLanSecurityConfigForm m_WlanSecurityForm = null;	// WLAN security configuration form
 		private static SelnoviaDataNode m_LanguageDataNode;
@@ -129,6 +130,7 @@ namespace ObdaTia
 		public void SetFormData(WirelessLanInfo wirelessLanInfo, int index)
 		{
 			m_WirelessLanInfo = wirelessLanInfo;
+			m_Band = index;
 
 			tabControl1_SelectedIndexChanged(this, null);
 		}
@@ -142,7 +144,7 @@ namespace ObdaTia
 				if(m_WlanBasicForm == null)
 				{
 					m_WlanBasicForm = new WirelessLanInfoConfigForm(m_Device);
-					m_WlanBasicForm.SetFormData(m_WirelessLanInfo, 0);
+					m_WlanBasicForm.SetFormData(m_WirelessLanInfo, m_Band);
 					tpWlanBasic.Controls.Add(m_WlanBasicForm);
 					m_WlanBasicForm.FormDataChanged += new EventHandler(HandleFormDataChanged);
 				}

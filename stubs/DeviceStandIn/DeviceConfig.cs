@@ -21,8 +21,8 @@ namespace DeviceStandIn
 
         public override string ToString()
         {
-            return string.Format("type {0} state {1} mode {2} baud {3} {4}-{5}-{6} flow {7} name '{8}'",
-                Type, State, Mode, Baud, Databits, Parity, Stopbits, Flow, Name);
+            return string.Format("type {0} state {1} mode {2} (USDG mode {9} protocol {10}) baud {3} {4}-{5}-{6} flow {7} name '{8}'",
+                Type, State, Mode, Baud, Databits, Parity, Stopbits, Flow, Name, UsdgMode, UsdgProto);
         }
     }
 
@@ -134,7 +134,7 @@ namespace DeviceStandIn
                 case 0x4003: Note("get Ethernet"); return EthernetV2();
                 case 0x4008: Note("get port status"); return MonitorV2();
                 case 0x4200:
-                case 0x4042: Note("get data mode"); return DataModeV2(ver);
+                case 0x4042: Note("get data mode"); return DataModeV2(ver, p.Length >= 4 ? new Reader(p).I32() : -1);
                 case 0x0200:
                 case 0x0042: SetDataModeV2(ver, p); return Result(0);
                 case 0x4080:
@@ -175,15 +175,57 @@ namespace DeviceStandIn
                     return Result(0);
                 case 0x1002:
                 case 0x1080:
-                case 0x10A0:
-                    Note("image dump / firmware / certificate transfer: not supported here, refused");
-                    return Result(1);
+                case 0x10A0: return Transfer(cmd, p);
             }
             if ((cmd & 0x4000) != 0)
                 return Get(cmd, ver);
             m_Blocks[(ushort)(cmd | 0x4000)] = p;
             Note(string.Format("set block 0x{0:X4} stored: {1}", cmd | 0x4000, Hex(p)));
+            if (cmd == 0x0028 || cmd == 0x0018 || cmd == 0x0106 || cmd == 0x0022)
+                ForEachPort(p, (r, id) => Note(string.Format("  port {0}: {1}", id, cmd == 0x0028 ? MbusMasterText(ver, r) : cmd == 0x0018 ? MbusSlaveText(r) :
+                    cmd == 0x0022 ? string.Format("control mode idle {0} guard time {1} hang-up '{2}'", r.U16(), r.U16(), r.Str(4)) :
+                    string.Format("RFC2217 listen port {0} idle {1} response {2} frame break {3}", r.U16(), r.U16(), r.U16(), r.U16()))));
             return Result(0);
+        }
+
+        /// <summary>Calls show with a reader at the fields of each port record (after next and port id).</summary>
+        static void ForEachPort(byte[] p, Action<Reader, int> show)
+        {
+            for (int start = 0; start + 4 <= p.Length; )
+            {
+                Reader r = new Reader(p);
+                r.Pos = start;
+                int next = r.U16(), id = r.U16();
+                show(r, id);
+                if (next <= start) break;
+                start = next;
+            }
+        }
+
+        static string MbusMasterText(ushort ver, Reader r)
+        {
+            int timeout = r.U16(), n = r.U16(), max = r.U16(), ascii = r.U16();
+            string slaves = "";
+            if (ver >= 0x0108)
+                for (int i = 0; i < n; i++) { slaves += string.Format(" {0}:{1} id {2} offset {3}", r.Ip(), r.U16(), r.U16(), (short)r.U16()); r.U16(); }
+            else
+            {
+                if (ver >= 0x0104) r.Bytes(2 * max);
+                r.U32(); r.U32();
+                IPAddress[] ips = new IPAddress[n];
+                for (int i = 0; i < n; i++) ips[i] = r.Ip();
+                for (int i = 0; i < n; i++) { slaves += " " + ips[i] + " id " + r.U16(); r.U16(); }
+            }
+            return string.Format("Modbus master timeout {0} ASCII char timeout {1}, slaves{2}", timeout, ascii, n > 0 ? slaves : " none");
+        }
+
+        static string MbusSlaveText(Reader r)
+        {
+            int timeout = r.U16(), tcp = r.U16(), n = r.U16();
+            r.U16(); uint scan = r.U32(); r.U32();
+            string ids = "";
+            for (int i = 0; i < n; i++) { ids += " " + (r.U32() & 0xFF); r.Bytes(32); } // ID (description length above), 32-byte description
+            return string.Format("Modbus slave timeout {0} TCP port {1} scan time {2}, slaves{3}", timeout, tcp, scan, n > 0 ? ids : " none");
         }
 
         byte[] Get(ushort cmd, ushort ver)
@@ -327,18 +369,25 @@ namespace DeviceStandIn
             return w.ToArray();
         }
 
-        /// <summary>Auto scan (V3): Scan probes start..end at once, Get reports, Cancel stops; one status byte per ID.</summary>
+        int m_ScanStart, m_ScanEnd;
+
+        /// <summary>
+        /// Auto scan (V3): Scan starts probing start..end (status Scanning), Get reports the
+        /// finished scan (status Idle, one status byte per ID: 1 found, 2 timed out), Cancel stops it.
+        /// </summary>
         byte[] AutoScan(byte[] p)
         {
             Reader r = new Reader(p);
             ushort port = r.U16(), command = r.U16(), status = r.U16(), timeout = r.U16(), start = r.U16(), end = r.U16();
+            if (command == 1) { m_ScanStart = start; m_ScanEnd = Math.Min((int)end, 255); }
             byte[] found = new byte[256];
-            if (command == 1 || command == 2)
-                for (int id = start; id <= end && id < 256; id++)
+            if (command == 2)
+                for (int id = m_ScanStart; id <= m_ScanEnd; id++)
                     found[id] = (byte)(MbusSlaves.Contains((uint)id) ? 1 : 2);
-            Note(string.Format("AUTO SCAN port {0} command {1} IDs {2}-{3} timeout {4}: found {5}", port, command, start, end, timeout,
-                string.Join(" ", MbusSlaves.FindAll(id => id >= start && id <= end))));
-            return new Writer().U16(port).U16(command).U16(command == 3 ? 2 : 0).U16(timeout).U16(start).U16(end).U16(end).U16(0).Bytes(found).ToArray();
+            Note(string.Format("AUTO SCAN port {0} {1} IDs {2}-{3}{4}", port, command == 1 ? "start, timeout " + timeout : command == 2 ? "get" : "cancel",
+                m_ScanStart, m_ScanEnd, command == 2 ? ": found " + string.Join(" ", MbusSlaves.FindAll(id => id >= m_ScanStart && id <= m_ScanEnd)) : ""));
+            return new Writer().U16(port).U16(command).U16(command == 1 ? 1 : command == 3 ? 2 : 0).U16(timeout)
+                .U16(m_ScanStart).U16(m_ScanEnd).U16(command == 1 ? m_ScanStart : m_ScanEnd).U16(0).Bytes(found).ToArray();
         }
 
         byte[] SysInfoV2(ushort ver)
@@ -392,12 +441,17 @@ namespace DeviceStandIn
                 Note("(the stand-in keeps listening on " + Address + ")");
         }
 
-        /// <summary>The get layout has the peer limit after the peer count; the set has a reserved word at the end instead.</summary>
-        byte[] DataModeV2(ushort ver)
+        /// <summary>
+        /// The get layout has the peer limit after the peer count; the set has a reserved word at the end instead.
+        /// A get naming a port (only >= 0) answers with that port's record alone.
+        /// </summary>
+        byte[] DataModeV2(ushort ver, int only)
         {
             Writer w = new Writer();
             for (int i = 0; i < ComCount; i++)
             {
+                if (only >= 0 && i != only)
+                    continue;
                 DataMode d = m_DataModes[i];
                 int start = w.Pos, n = d.PeerIps.Count;
                 w.U16(0).U16(i).U16(d.Idle).U16(d.DataPort).U16(d.ATPort).U16(n).U16(DataMode.MaxPeers);
@@ -670,7 +724,7 @@ namespace DeviceStandIn
                 s.Baud = r.U32();
                 r.U32();
                 s.Name = r.Str(r.I32());
-                Note("SET serial port " + id + ": " + s);
+                Note("SET serial port " + id + ": " + s + string.Format(" (state: host idle timeout {0} min {1})", s.State & 0xFF, s.State >> 12 == 1 ? "on" : "off"));
                 if (next == 0)
                     break;
                 r.Pos = next;

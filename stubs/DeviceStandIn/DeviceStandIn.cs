@@ -6,7 +6,7 @@
  * the port they listen on. Each device answers the discovery query with its system information,
  * keeps its configuration blocks (factory defaults until a set changes them), answers a get with
  * what it holds and a set by storing it, and acknowledges lock, unlock, reset, restore default,
- * locate and stop locate. It prints every request it receives with the values it decoded.
+ * locate and stop locate, and takes firmware and CA files and sends its image (Transfers.cs). It prints every request it receives with the values it decoded.
  *
  * Usage: mono DeviceStandIn.exe [-f file] [device ...]
  *   device = address,type,MAC,name,firmware[,old][,eth=N][,com=N][,ver=0xNNNN][,mbus=ID/ID...]
@@ -191,7 +191,7 @@ namespace DeviceStandIn
             byte[] buf = new byte[HeaderSize + 0x10000];
             try
             {
-                while (ReadFull(c, buf, 0, HeaderSize))
+                while (ReadFull(c, buf, 0, 4) && !ReceiveImage(c, buf) && ReadFull(c, buf, 4, HeaderSize - 4))
                 {
                     int n = buf[54] << 8 | buf[55];
                     if (!ReadFull(c, buf, HeaderSize, n))

@@ -56,6 +56,7 @@ namespace DeviceStandIn
                         string ntp = "pool.ntp.org";
                         if (m_Blocks.TryGetValue(0x0104, out set))
                         {
+                            Note("clock: as last set, running on since");
                             Reader r = new Reader(set);
                             zone = (short)r.U16();
                             DateTime was = new DateTime(r.U16(), r.U16(), r.U16(), r.U16(), r.U16(), r.U16());

@@ -4,7 +4,8 @@
  * get 0x0060 / set 0x4060: one layout for both, with the capability flags only in the get) are held
  * as values; the site survey (new 0x4800, old 0x0070) lists the access points the device "sees":
  * those of the file AccessPoints.txt beside the program (SSID,MAC,channel,type,encrypted,signal a
- * line), else a small built-in list. The access points' own WLAN blocks (0x4203/0x4204, same layout
+ * line), else a small built-in list. The old wireless models take the addresses of an Ethernet set
+ * (0x4010) byte-reversed. The access points' own WLAN blocks (0x4203/0x4204, same layout
  * both ways) start from factory defaults and are then kept as last set.
  */
 using System;
@@ -82,6 +83,13 @@ namespace DeviceStandIn
                 case 0x0060: Note("get WLAN settings"); return WlanInfo();
                 case 0x4060: SetWlanInfo(p); return Result(0);
                 case 0x0070: return SiteSurvey();
+                case 0x4010:
+                    // the wireless models (ADAM-4571W 0xC571, ADAM-4570W 0xC570) take the addresses of an
+                    // Ethernet set in reversed byte order; turned round here, the set goes on as usual
+                    if (Type == 0xC571 || Type == 0xC570)
+                        for (int i = 16; i + 4 <= Math.Min(p.Length, 28); i += 4)
+                            Array.Reverse(p, i, 4);
+                    break;
             }
             return null;
         }

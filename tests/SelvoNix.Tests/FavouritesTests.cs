@@ -92,7 +92,7 @@ namespace SelvoNix.Tests
             device["NodeIdLow"].Text = "007E5709";
             device["JALBEBEXConfigNew_SysInfoV2"]["m_Name"].Text = "Bench";
             device["JALBEBEXConfigNew_SysInfoV2"]["m_IPAddress0"].Text = "127.0.0.9";
-            groups["Office"].Text = null;
+            SelnoviaDataNode office = groups["Office"];
 
             StartTestMainForm formA = new StartTestMainForm();
             StartTestMainForm formB = new StartTestMainForm();
@@ -121,6 +121,8 @@ namespace SelvoNix.Tests
                 formA.Dispose();
                 formB.Dispose();
                 File.Delete(file);
+                // InitDevice started the process-wide tracker; stop it as DeviceTrackerTests do.
+                DeviceTracker.Instance.Dispose();
             }
         }
 

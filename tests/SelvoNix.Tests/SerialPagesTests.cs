@@ -263,6 +263,22 @@ namespace SelvoNix.Tests
 			Assert.Equal(3, At(sent, 8));
 			Assert.Equal(17, At(sent, 20 + 2 * 36 + 2));
 		}
+
+		[Fact]
+		public void ModbusSlaveV3_PortQueryAndAutoScanCarryTheirCommandAndPayload()
+		{
+			byte[] buffer = new byte[1500];
+			Assert.Equal(60, new SinglePortMbusSlaveInfoV3(1).GetQueryDataBlob(buffer));
+			Assert.Equal(0x4038, At(buffer, 52));
+			Assert.Equal(1, At(buffer, 58));
+
+			PortMbusAutoScanCmdV3 scan = new PortMbusAutoScanCmdV3();
+			scan.ScanCommand = MbusAutoScanCommand.Scan;
+			int length = scan.GetQueryDataBlob(buffer, new byte[32]);
+			Assert.Equal(0x4881, At(buffer, 52));
+			Assert.Equal(length - 56, At(buffer, 54));
+			Assert.Equal(1, At(buffer, 58));
+		}
 	}
 
 	static class ListViewItems

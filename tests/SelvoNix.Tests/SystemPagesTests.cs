@@ -193,7 +193,8 @@ namespace SelvoNix.Tests
 		[Fact]
 		public void SnmpPage_RefusesNonAsciiText_AndSendsTheContact()
 		{
-			SnmpInfoV2 snmp = new SnmpInfoV2();
+			SnmpInfoV2 snmp = new SnmpInfoV2 { MailServer = "", MailLoginName = "", MailLoginPassword = "", FromAddress = "",
+				TrapServer = "", TrapName = "public", Contact = "", Location = "", RoCommunityName = "public", RwCommunityName = "private" };
 			DeviceSnmpConfigForm form = new DeviceSnmpConfigForm(new TestDevice());
 			form.SetFormData(snmp);
 

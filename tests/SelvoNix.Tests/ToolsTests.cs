@@ -78,7 +78,7 @@ namespace SelvoNix.Tests
                 dm.ApplySettings();
                 Assert.Same(typeNode, deviceNode.Parent);
                 Assert.Same(groupNode, typeNode.Parent);
-                Assert.Equal(1, groupNode.Nodes.Count);
+                Assert.Single(groupNode.Nodes);
             }
         }
     }
