@@ -232,6 +232,7 @@ namespace ObdaTia
         {
             if (sender is MenuItem)
             {
+                HandleContextMenuUnlockDevice(sender, e);
                 Thread t = new Thread(new ThreadStart(ResetDeviceThread));
                 t.Name = "DeviceResetThread";
                 t.IsBackground = true;

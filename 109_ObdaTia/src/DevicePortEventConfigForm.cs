@@ -161,6 +161,7 @@ namespace ObdaTia
             }
             this.groupBox1.Height = DeviceFormLayout.GroupHeight(portAmount);
             this.Height = this.groupBox1.Height + 10;
+            this.Width = Math.Max(this.Width, this.groupBox1.Right + 10);
             this.groupBox1.ResumeLayout(false);
         }
 

@@ -149,6 +149,7 @@ namespace DeviceStandIn
                 case 0x4880: return SlaveIdList(new Reader(p).I32());
                 case 0x4881: return AutoScan(p);
                 case 0x0400: case 0x0203: case 0x0204: SetWireless(cmd, p); return Result(0);
+                case 0x4400: case 0x4800: return WirelessDefaultBlock(cmd, ver);
                 case 0x0101: case 0x0102: case 0x0104: case 0x0105: case 0x0107: case 0x0109: case 0x010B: case 0x0004: SetSystemBlock(cmd, ver, p); return Result(0);
                 case 0x0010: m_Locating = true; Note("LOCATE: LED blinking"); return Result(0);
                 case 0x1010: m_Locating = false; Note("STOP LOCATE: LED normal"); return Result(0);

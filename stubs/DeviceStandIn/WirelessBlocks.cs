@@ -62,7 +62,7 @@ namespace DeviceStandIn
         static readonly List<AccessPoint> s_AccessPoints = AccessPoint.Load();
         WlanConfig m_Wlan;
 
-        /// <summary>Factory defaults and current values of the wireless blocks (null: not a wireless block).</summary>
+        /// <summary>The WLAN settings and site survey as they are now, an access point's WLAN factory default (null: not a wireless block).</summary>
         byte[] WirelessDefaultBlock(ushort cmd, ushort ver)
         {
             switch (cmd)

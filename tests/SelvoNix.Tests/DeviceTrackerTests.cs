@@ -95,6 +95,8 @@ namespace SelvoNix.Tests
 					Interlocked.Increment(ref lostCount);
 				};
 				DeviceTracker tracker = DeviceTracker.Instance;
+				// Earlier tests may have left the shared tracker waiting out a longer period.
+				tracker.Dispose();
 				tracker.TrackPeriod = 1;
 				tracker.MaxFailCount = 3;
 				try

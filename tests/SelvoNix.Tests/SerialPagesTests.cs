@@ -256,7 +256,10 @@ namespace SelvoNix.Tests
 			form.SetFormData(ports, slave, master, 0);
 			form.OnScanSlaveIDListRefreshed(scanned, true);
 			ListView ids = Find<ListView>(form, "lvSlaveID");
-			Assert.Equal(new[] { "1", "5", "17" }, new List<ListViewItem>(ids.Items.Cast()).ConvertAll(i => i.Text).ToArray());
+			string[] shown = new string[ids.Items.Count];
+			for (int i = 0; i < shown.Length; i++)
+				shown[i] = ids.Items[i].Text;
+			Assert.Equal(new[] { "1", "5", "17" }, shown);
 
 			form.UpdateConfigData();
 			byte[] sent = Sent(slave);
@@ -278,15 +281,6 @@ namespace SelvoNix.Tests
 			Assert.Equal(0x4881, At(buffer, 52));
 			Assert.Equal(length - 56, At(buffer, 54));
 			Assert.Equal(1, At(buffer, 58));
-		}
-	}
-
-	static class ListViewItems
-	{
-		public static IEnumerable<ListViewItem> Cast(this ListView.ListViewItemCollection items)
-		{
-			foreach (ListViewItem item in items)
-				yield return item;
 		}
 	}
 }

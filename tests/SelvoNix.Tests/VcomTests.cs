@@ -175,19 +175,5 @@ namespace SelvoNix.Tests
             lspm.Reload();
             Assert.Equal(string.Empty, Describe(lspm));
         }
-
-        [Fact]
-        public void ScratchIniImport()
-        {
-            NewStore();
-            LocalSerialPortManager lspm;
-            VcomTestDeviceManager dm = NewManager(out lspm);
-            string file = Path.Combine(Path.GetTempPath(), "VcomTests-" + Guid.NewGuid().ToString("N") + ".cpm");
-            File.WriteAllText(file, "[JALBEBEX COMPORT MAPPING]\nVersion=1.00\n[COM5]\nModel=7E57\nIP Address=127.0.0.2\nPort=1\nAutoReconn=1\n");
-            dm.ProgressForm = new ProgressCountingForm();
-            SetFileName(dm, file);
-            RunWorker(dm, "ThreadImportMapping", "JALBEBEXPortImportForm", "btImport_Click");
-            Assert.Equal("x", Describe(lspm));
-        }
     }
 }
