@@ -122,10 +122,14 @@ namespace DeviceStandIn
                     {
                         ushort[] head = new ushort[8];
                         for (int i = 0; i < 8; i++) head[i] = r.U16();
-                        r.Bytes(128);
+                        ushort[] lines = new ushort[64];                // DCD of 16 ports, reserved, DSR of 16 ports, reserved
+                        for (int i = 0; i < 64; i++) lines[i] = r.U16();
                         string[] s = StringsOf(r, SnmpStrings);
+                        string ports = "";
+                        for (int i = 0; i < 16; i++)
+                            if (lines[i] != 0 || lines[32 + i] != 0) ports += string.Format("; port {0} DCD alert {1} DSR alert {2}", i + 1, lines[i], lines[32 + i]);
                         text = string.Format("trap v{0}, alerts cold {1} warm {2} auth {3} IP {4} password {5} eth1 {6} eth2 {7}; mail server '{8}' login '{9}' from '{10}' to '{11}' '{12}' '{13}' '{14}'; trap server '{15}' name '{16}'; contact '{17}' location '{18}' read community '{19}' write community '{20}'",
-                            head[0], head[1], head[2], head[3], head[4], head[5], head[6], head[7], s[0], s[1], s[3], s[4], s[5], s[6], s[7], s[8], s[9], s[10], s[11], s[12], s[13]);
+                            head[0], head[1], head[2], head[3], head[4], head[5], head[6], head[7], s[0], s[1], s[3], s[4], s[5], s[6], s[7], s[8], s[9], s[10], s[11], s[12], s[13]) + ports;
                         break;
                     }
                 case 0x0102:
