@@ -1,7 +1,7 @@
 #!/bin/sh
 # Runs the program against the device stand-in (DeviceStandIn/) inside a fresh network namespace
 # that has only the loopback interface, so that nothing can send a datagram off this machine.
-# The stand-in plays two new devices of different types and one old device on 127.0.0.2-4; the
+# The stand-in plays the devices listed in DeviceStandIn.txt beside it, on 127.0.0.x; the
 # program's settings file (SelvoNix.xml beside it) points the detector at those addresses.
 # BIN names the build folder (default: bin at the root of the checkout).
 set -e
@@ -12,10 +12,7 @@ if ! grep -q DetectionAddresses SelvoNix.xml 2>/dev/null; then
     cp "$HERE/DeviceStandIn/SelvoNix.xml" SelvoNix.xml
 fi
 exec unshare -n sh -c 'ip link set lo up
-mono DeviceStandIn.exe \
-    127.0.0.2,0x1521,02-00-00-15-21-01,EKI-1521,1.20,eth=2,com=1 \
-    127.0.0.3,0x4571,02-00-00-45-71-01,ADAM-4571,1.20,eth=1,com=1 \
-    127.0.0.4,0x4571,02-00-00-45-71-02,ADAM-4571,1.10,old,eth=1,com=1 &
+mono DeviceStandIn.exe &
 STANDIN=$!
 trap "kill $STANDIN" EXIT INT TERM
 sleep 1

@@ -165,8 +165,7 @@ namespace DeviceStandIn
                             Note("UNLOCK: wrong password, stays locked");
                             return Result(1);
                         }
-                        m_LockHash = null;
-                        Note("UNLOCK: unlocked");
+                        Note(m_LockHash != null ? "UNLOCK: password right, the device stays locked and takes changes that carry it" : "UNLOCK: not locked");
                         return Result(0);
                     }
                 case 0x1040: Note("RESET: rebooting (configuration kept)"); return Result(0);
