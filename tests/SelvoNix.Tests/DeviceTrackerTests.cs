@@ -8,6 +8,9 @@ using JALBEBEXConfigBase;
 using ObdaTia;
 using Xunit;
 
+// The program's SocketDispatcher and DeviceTracker are process-wide: tests that use them run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace SelvoNix.Tests
 {
 	public class DeviceTrackerTests

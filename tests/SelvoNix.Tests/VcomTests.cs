@@ -65,8 +65,11 @@ namespace SelvoNix.Tests
             Thread thread = new Thread(() => typeof(DeviceManager).GetMethod(worker, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dm, null));
             thread.Start();
             ArrayList answered = new ArrayList();
+            // The test thread stands for the program's UI thread: it carries out the tree work
+            // that the worker hands to it.
             while (!thread.Join(200))
             {
+                Application.DoEvents();
                 Form[] forms;
                 lock (Application.OpenForms)
                 {
