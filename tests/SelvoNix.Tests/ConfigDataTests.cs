@@ -15,8 +15,8 @@ namespace SelvoNix.Tests
     {
         const uint MsgId = 0x11223344;
         const ushort DevType = 0x1521;
-        static readonly byte[] Mac0 = { 0x00, 0xD0, 0xC9, 0x12, 0x34, 0x56 };
-        static readonly byte[] Mac1 = { 0x00, 0xD0, 0xC9, 0x12, 0x34, 0x57 };
+        static readonly byte[] Mac0 = { 0x02, 0x00, 0x00, 0x12, 0x34, 0x56 };
+        static readonly byte[] Mac1 = { 0x02, 0x00, 0x00, 0x12, 0x34, 0x57 };
 
         class Wire
         {
@@ -32,7 +32,7 @@ namespace SelvoNix.Tests
         static byte[] Reply(ushort version, ushort command, Wire payload)
         {
             Wire w = new Wire().U32(ConfigDataBase.CFGMSG_HDRMAGIC).U32(MsgId).U16(version).U16(DevType)
-                .U32(0x0000D0C9).U32(0x00123456).Raw(new byte[32]).U16(command | 0x8000).U16(payload.B.Count);
+                .U32(0x00020000).U32(0x00123456).Raw(new byte[32]).U16(command | 0x8000).U16(payload.B.Count);
             w.Raw(payload.B.ToArray());
             return w.B.ToArray();
         }
@@ -60,9 +60,9 @@ namespace SelvoNix.Tests
             Assert.Equal("192.168.1.1", eth.EthInfo[0].Gateway.ToString());
             Assert.Equal(45, eth.EthInfo[0].DHCPtimeout);
             Assert.Equal(EthernetIpRetrieveModes.Dhcp, eth.EthInfo[0].Mode);
-            Assert.Equal("00:D0:C9:12:34:57", eth.EthInfo[1].MAC.ToString());
+            Assert.Equal("02:00:00:12:34:57", eth.EthInfo[1].MAC.ToString());
             Assert.Equal("0.0.0.0", eth.EthInfo[1].Gateway.ToString());   // 255.255.255.255 means none
-            Assert.True(eth.CompareTo(0x0000D0C9, 0x00123457));
+            Assert.True(eth.CompareTo(0x00020000, 0x00123457));
 
             eth.EthInfo[1].RemoteAddr = "10.0.0.99";
             eth.EthInfo[1].SubnetMask = IPAddress.Parse("255.255.0.0");
@@ -114,7 +114,7 @@ namespace SelvoNix.Tests
             Assert.Equal("192.168.1.100", sys.GetAccessibleIP(0).ToString());
             Assert.Equal("0.0.0.0", sys.GetDefaultGateway(1).ToString());
             Assert.Equal(25, sys.GetDhcpTimeout(1));
-            Assert.True(sys.CompareTo(0x0000D0C9, 0x00123456));
+            Assert.True(sys.CompareTo(0x00020000, 0x00123456));
 
             sys.SetIPAddress(1, IPAddress.Parse("10.0.0.77"));
             sys.SetDhcpTimeout(0, 90);

@@ -88,7 +88,7 @@ namespace SelvoNix.Tests
             device["TypeID"].Text = StartTestDevice.TypeID.ToString("X4");
             device["MsgVersion"].Text = "0103";
             device["IPAddress"].Text = "127.0.0.9";
-            device["NodeIdHigh"].Text = "0000D0C9";
+            device["NodeIdHigh"].Text = "00020000";
             device["NodeIdLow"].Text = "007E5709";
             device["JALBEBEXConfigNew_SysInfoV2"]["m_Name"].Text = "Bench";
             device["JALBEBEXConfigNew_SysInfoV2"]["m_IPAddress0"].Text = "127.0.0.9";
@@ -111,7 +111,7 @@ namespace SelvoNix.Tests
                 DeviceBase back = (DeviceBase)b.DeviceList[0];
                 Assert.IsType<FavouritesTestDevice>(back);
                 Assert.True(back.IsFavorite);
-                Assert.True(back.ContainNodeId(0x0000D0C9, 0x007E5709));
+                Assert.True(back.ContainNodeId(0x00020000, 0x007E5709));
                 Assert.Equal("127.0.0.9", back.GetIPAddress(0));
                 Assert.Equal("Lab", ((TreeNode)b.DeviceToGroupTable[back]).Text);
                 b.Dispose();

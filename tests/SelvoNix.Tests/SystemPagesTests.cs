@@ -72,7 +72,7 @@ namespace SelvoNix.Tests
 			Action<int> u16 = v => { b.Add((byte)(v >> 8)); b.Add((byte)v); };
 			Action<uint> u32 = v => { u16((int)(v >> 16)); u16((int)(v & 0xFFFF)); };
 			Action<string> ip = s => b.AddRange(IPAddress.Parse(s).GetAddressBytes());
-			u32(ConfigDataBase.CFGMSG_HDRMAGIC); u32(1); u16(265); u16(0x1521); u32(0xD0C9); u32(0x123456);
+			u32(ConfigDataBase.CFGMSG_HDRMAGIC); u32(1); u16(265); u16(0x1521); u32(0x20000); u32(0x123456);
 			b.AddRange(new byte[32]); u16(0x8000); int lengthAt = b.Count; u16(0);
 			u16(1); u16(40); u16(2); u16(0);
 			for (int nic = 0; nic < 2; nic++)

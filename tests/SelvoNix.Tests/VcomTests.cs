@@ -114,7 +114,7 @@ namespace SelvoNix.Tests
         {
             HostComPortInfo p = new HostComPortInfo("COM" + index, index);
             p.Model = StartTestDevice.TypeID;
-            p.Mac1 = MACAddress.Parse("00:D0:C9:12:34:" + index.ToString("X2"));
+            p.Mac1 = MACAddress.Parse("02:00:00:12:34:" + index.ToString("X2"));
             p.Addr1 = addr1;
             p.Addr2 = addr2;
             p.Port = devicePort;
