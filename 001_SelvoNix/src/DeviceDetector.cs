@@ -218,13 +218,16 @@ namespace SelvoNix
 
         public void ReInitDeviceDetector()
         {
-            SocketDispatcher.Instance.ClearSocket();
             m_SocketToBindingIP.Clear();
 
+            // only the detector's own sockets: the devices' and seekers' sockets stay with the dispatcher
             for (int i = 0; i < m_addrListCount; i++)
             {
                 if (m_Sockets[i] != null)
+                {
                     SocketDispatcher.Instance.DelSocket(m_Sockets[i]);
+                    m_Sockets[i].Close();
+                }
             }
 
             // one socket per interface
@@ -425,6 +428,11 @@ namespace SelvoNix
             try
             {
                 data.s.EndReceiveFrom(ar, ref remote);
+            }
+            catch (ObjectDisposedException)
+            {
+                // ReInitDeviceDetector closed the socket (Clear Device List and Search Again): this receive ends quietly
+                return;
             }
             catch (SocketException ex)
             {

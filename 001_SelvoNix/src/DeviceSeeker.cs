@@ -135,7 +135,6 @@ namespace SelvoNix
                 seeker.BindingIP = hip;
                 seeker.Sock = new Socket(hip.AddressFamily, SocketType.Stream, ProtocolType.Tcp);
 
-                SocketDispatcher.Instance.AddSocket(seeker.Sock, this);
                 lock (seekLock)
                 {
                     seekInfos.Add(seeker);
@@ -152,6 +151,8 @@ namespace SelvoNix
                     seeker.Sock.Connect(remoteIPEP);
                     if (!seeker.Sock.Connected)
                         continue;
+                    // selected only once connected: an unconnected socket selects readable and would be dropped
+                    SocketDispatcher.Instance.AddSocket(seeker.Sock, this);
 
                     seeker.confData.Command = 0;
                     seeker.confData.DeviceType = 0xFFFF;

@@ -140,5 +140,50 @@ namespace SelvoNix.Tests
             Thread.Sleep(500);
             Assert.Equal(new[] { "4571 457122 5058" }, manager.Found.Replies.ToArray());
         }
+
+        // Clear Device List and Search Again closes the detector's sockets (ReInitDeviceDetector) while receives wait on them;
+        // each such receive must end quietly, not log "Cannot access a disposed object" (thousands of them filled the thread pool).
+        [Fact]
+        public void ReInit_EndsTheWaitingReceiveQuietly()
+        {
+            string log = Path.GetTempFileName();
+            SelnoviaLog.GetInstance().LogToFile(log);
+            SelnoviaDataNode node = new SelnoviaDataNode();
+            node["DetectionAddresses"].Text = "127.0.0.1";
+            node["StartDetectorDelay"].Text = "-1";
+            DeviceDetector detector = new DeviceDetector(node);
+            foreach (System.Collections.DictionaryEntry de in SocketDispatcher.Instance.SocketToDeviceHashtable)
+                if (de.Value == detector)
+                    Assert.True(detector.OnDataArrive((System.Net.Sockets.Socket)de.Key));
+            detector.ReInitDeviceDetector();
+            detector.Stop();
+            Thread.Sleep(1500);
+            SelnoviaLog.GetInstance().CloseLogFile();
+            string text = File.ReadAllText(log);
+            Assert.DoesNotContain("DeviceDetector: Cannot access a disposed object", text);
+        }
+
+        // Search Again re-creates the detector's sockets only; the sockets of found devices (here another owner's) stay open.
+        [Fact]
+        public void ReInit_LeavesOtherOwnersSocketsOpen()
+        {
+            SelnoviaDataNode node = new SelnoviaDataNode();
+            node["StartDetectorDelay"].Text = "-1";
+            DeviceDetector other = new DeviceDetector(node);
+            DeviceDetector detector = new DeviceDetector(node);
+            System.Collections.ArrayList others = new System.Collections.ArrayList();
+            foreach (System.Collections.DictionaryEntry de in SocketDispatcher.Instance.SocketToDeviceHashtable)
+                if (de.Value == other)
+                    others.Add(de.Key);
+
+            detector.ReInitDeviceDetector();
+
+            Assert.NotEmpty(others);
+            foreach (System.Net.Sockets.Socket s in others)
+            {
+                Assert.True(SocketDispatcher.Instance.SocketList.Contains(s));
+                Assert.NotNull(s.LocalEndPoint);
+            }
+        }
     }
 }
