@@ -146,9 +146,10 @@ namespace SelbeVex
 				// Substring(2) drops the level digit and the space after it, so file lines begin
 				// with the timestamp.
 				Byte[] info = Encoding.UTF8.GetBytes(msg.Substring(2));
-				// The write is asynchronous; OnFileWriteComplete adds the line break after it
-				// finishes.
-				fileStream.BeginWrite(info, 0, info.Length, new AsyncCallback(OnFileWriteComplete), null);
+				// Written synchronously: a BeginWrite on this stream waits for the previous write's
+				// pool thread, so callers on pool threads starved each other's socket completions.
+				lock (fileStream)
+					OnFileWriteComplete(info);
 			}
 		}
 
@@ -302,13 +303,13 @@ namespace SelbeVex
 			}
 		}
 
-		private static void OnFileWriteComplete(IAsyncResult ar)
+		private static void OnFileWriteComplete(byte[] info)
 		{
 			try
 			{
-				// Completes the write and appends CRLF. Errors, such as those from a stream
+				// Writes the line and appends CRLF. Errors, such as those from a stream
 				// already closed, are ignored.
-				fileStream.EndWrite(ar);
+				fileStream.Write(info, 0, info.Length);
 				fileStream.WriteByte((byte)'\r');
 				fileStream.WriteByte((byte)'\n');
 			}
