@@ -25,10 +25,10 @@ namespace SelvoNix
         public static void Main()
         {
             Application.EnableVisualStyles();
-            SelnoviaLog.GetInstance().LogToFile(Application.StartupPath + "\\" + LogFileName);
+            SelnoviaLog.GetInstance().LogToFile(System.IO.Path.Combine(Application.StartupPath, LogFileName));
 
             SelnoviaXmlDataNode settingsNode = new SelnoviaXmlDataNode();
-            string settingsFile = Application.StartupPath + "\\" + SettingsFileName;
+            string settingsFile = System.IO.Path.Combine(Application.StartupPath, SettingsFileName);
             // A missing or unreadable file leaves an empty node; every setting then takes its
             // default and the file is written on exit.
             if (!settingsNode.LoadFromXMLFile(settingsFile))
