@@ -163,26 +163,7 @@ namespace SelvoNix
                     installer = new SelnoviaInstallDriver();
                     installer.Start();
                 }
-                HostComPortInfo comPort = new HostComPortInfo("COM" + data.SystemPort, (uint)data.SystemPort);
-                comPort.Model = (uint)m_ActiveDevice.DeviceType;
-                comPort.TcpRecvTimeout = m_ActiveDevice.TcpRecvTimeout;
-                comPort.ConnDelay = m_ActiveDevice.ConnDelay;
-                comPort.ConnTimeout = m_ActiveDevice.ConnTimeout;
-                comPort.InitDelay = m_ActiveDevice.InitDelay;
-                comPort.CloseDelay = m_ActiveDevice.CloseDelay;
-                comPort.BaudRate = m_ActiveDevice.DefBaudrate;
-                comPort.Parity = m_ActiveDevice.DefParity;
-                comPort.DataBits = m_ActiveDevice.DefDataBits;
-                comPort.StopBits = m_ActiveDevice.DefStopBits;
-                comPort.FlowControl = m_ActiveDevice.DefFlowControl;
-                comPort.IgnorePurge = 0;
-                comPort.AutoConnect = 1;
-                comPort.Port = (uint)data.DevicePort;
-                comPort.Mac1 = data.Mac1;
-                comPort.Mac2 = data.Mac2;
-                comPort.Addr1 = data.Addr1;
-                comPort.Addr2 = data.Addr2;
-                comPort.Mode = data.Mode;
+                HostComPortInfo comPort = JALBEBEXPortMapManualForm.NewComPortInfo(m_ActiveDevice, data);
                 bool reboot = false;
                 bool res = m_LSPM.MapComPort(comPort, ref reboot);
                 if (m_AutomaticAnswerInstallation)

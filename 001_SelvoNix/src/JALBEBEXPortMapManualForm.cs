@@ -241,6 +241,35 @@ namespace SelvoNix
             OnResetFormData();
         }
 
+        /// <summary>
+        /// The virtual port for one mapping: the device's model, timings and default serial
+        /// settings, and the device port, addresses and mode of the mapping.
+        /// </summary>
+        internal static HostComPortInfo NewComPortInfo(DeviceBase device, PortMapData data)
+        {
+            HostComPortInfo comPort = new HostComPortInfo("COM" + data.SystemPort, (uint)data.SystemPort);
+            comPort.Model = (uint)device.DeviceType;
+            comPort.TcpRecvTimeout = device.TcpRecvTimeout;
+            comPort.ConnDelay = device.ConnDelay;
+            comPort.ConnTimeout = device.ConnTimeout;
+            comPort.InitDelay = device.InitDelay;
+            comPort.CloseDelay = device.CloseDelay;
+            comPort.BaudRate = device.DefBaudrate;
+            comPort.Parity = device.DefParity;
+            comPort.DataBits = device.DefDataBits;
+            comPort.StopBits = device.DefStopBits;
+            comPort.FlowControl = device.DefFlowControl;
+            comPort.IgnorePurge = 0;
+            comPort.AutoConnect = 1;
+            comPort.Port = (uint)data.DevicePort;
+            comPort.Mac1 = data.Mac1;
+            comPort.Mac2 = data.Mac2;
+            comPort.Addr1 = data.Addr1;
+            comPort.Addr2 = data.Addr2;
+            comPort.Mode = data.Mode;
+            return comPort;
+        }
+
         private void MapThread()
         {
             foreach (PortMapData data in m_PortMapDatas)
@@ -252,26 +281,7 @@ namespace SelvoNix
                     installer.Start();
                 }
 
-                HostComPortInfo comPort = new HostComPortInfo("COM" + data.SystemPort, (uint)data.SystemPort);
-                comPort.Model = (uint)m_Device.DeviceType;
-                comPort.TcpRecvTimeout = m_Device.TcpRecvTimeout;
-                comPort.ConnDelay = m_Device.ConnDelay;
-                comPort.ConnTimeout = m_Device.ConnTimeout;
-                comPort.InitDelay = m_Device.InitDelay;
-                comPort.CloseDelay = m_Device.CloseDelay;
-                comPort.BaudRate = m_Device.DefBaudrate;
-                comPort.Parity = m_Device.DefParity;
-                comPort.DataBits = m_Device.DefDataBits;
-                comPort.StopBits = m_Device.DefStopBits;
-                comPort.FlowControl = m_Device.DefFlowControl;
-                comPort.IgnorePurge = 0;
-                comPort.AutoConnect = 1;
-                comPort.Port = (uint)data.DevicePort;
-                comPort.Mac1 = data.Mac1;
-                comPort.Mac2 = data.Mac2;
-                comPort.Addr1 = data.Addr1;
-                comPort.Addr2 = data.Addr2;
-                comPort.Mode = data.Mode;
+                HostComPortInfo comPort = NewComPortInfo(m_Device, data);
                 bool rebootRequired = false;
                 bool res = m_LSPM.MapComPort(comPort, ref rebootRequired);
                 if (m_AutomaticAnswerInstallation)
