@@ -2679,13 +2679,13 @@ namespace SelvoNix
             
             DeviceBase device = sender as DeviceBase;
             TreeNode hitNode = device.GetNode();
-            // The type node is removed when this device is its only child, before the device node
-            // itself goes.
-            if (device.TypeNode.Nodes.Count == 1)
+            // The device node goes first (a device sent here from HandleDeviceInitialComplete was
+            // never in the tree), then the type node when it is left empty.
+            m_TreeViewManager.RemoveNodeSelf(hitNode);
+            if (device.TypeNode.Nodes.Count == 0)
             {
                 m_TreeViewManager.RemoveNodeSelf(device.TypeNode);
             }
-            m_TreeViewManager.RemoveNodeSelf(hitNode);
 
             // Detaching every handler subscribed in HandleDeviceInitialComplete stops this manager
             // from reacting to a device the favorite manager now owns. Removing a newly built

@@ -40,10 +40,9 @@ namespace SelvoNix
         {
             InitializeComponent();
             LoadDataNode("DeviceManagerSettingForm");
-            foreach (string name in Enum.GetNames(typeof(GroupingMethod)))
-            {
-                this.cbGroupingMethod.Items.Add(name);
-            }
+            // Only the methods that DeviceManager.AddDeviceNode places devices for.
+            this.cbGroupingMethod.Items.Add(GroupingMethod.None.ToString());
+            this.cbGroupingMethod.Items.Add(GroupingMethod.ByType.ToString());
             LoadSettings();
         }
         #endregion

@@ -165,6 +165,11 @@ namespace SelvoNix
             {
                 components.Dispose();
             }
+            if (disposing && this.deviceManager != null)
+            {
+                this.deviceManager.DeviceAttached -= new EventHandler(HandleDeviceManagerDeviceAttached);
+                this.deviceManager.DeviceDetached -= new EventHandler(HandleDeviceManagerDeviceDetached);
+            }
             base.Dispose(disposing);
         }
 

@@ -3,8 +3,8 @@
  * child node, and the text of an element the node's text. Node names that are not legal XML names
  * (group names with spaces, ...) are encoded with XmlConvert and decoded again on load. A node
  * without text is written as an empty element (<Name />) and reads back as a node without text,
- * while an empty text is written as <Name></Name>. It also reads INI-style files ([Section] and
- * key=value lines), such as older mapping files.
+ * while an empty text is written as <Name></Name>. It also takes over INI-style files ([Section]
+ * and key=value lines, such as older mapping files) from SelnoviaIniDataNode.
  */
 using System;
 using System.IO;
@@ -95,50 +95,29 @@ namespace SelbeVex
         }
 
         /// <summary>
-        /// Reads an INI-style file: each [Section] becomes a child node and each key=value line a
-        /// child of the current section (of this node before the first section); lines starting
-        /// with ';' or '/' are comments. False when the file is missing or unreadable.
+        /// Reads an INI-style file through SelnoviaIniDataNode and takes over its nodes: each
+        /// [Section] becomes a child node and each key=value line a child of the current section
+        /// (of this node before the first section). False when the file is missing or unreadable.
         /// </summary>
         public bool LoadFromINIFile(string filename)
         {
             this.FileName = filename;
-            if (!File.Exists(filename)) {
-                return false;
-            }
-
+            SelnoviaIniDataNode ini = new SelnoviaIniDataNode();
             try {
-                using (StreamReader sr = new StreamReader(filename)) {
-                    lock (this) {
-                        Clear();
-                        if (this.NodeName == null) {
-                            this.NodeName = "root";
-                        }
-                        SelnoviaDataNode parentNode = this;
-                        string inputline;
-                        while ((inputline = sr.ReadLine()) != null) {
-                            inputline = inputline.Trim();
-                            if (inputline.Length == 0 || inputline.StartsWith(";") || inputline.StartsWith("/")) {
-                                continue;
-                            }
-
-                            if (inputline.StartsWith("[") && inputline.Contains("]")) {
-                                string section = inputline.Substring(1, inputline.IndexOf(']') - 1).Trim();
-                                parentNode = CreateNewNode(SelnoviaString.GetLegalString(section));
-                                this.AddNode(parentNode);
-                            }
-                            else if (inputline.Contains("=")) {
-                                string[] pair = inputline.Split(new char[] { '=' }, 2);
-                                SelnoviaDataNode node = CreateNewNode(SelnoviaString.GetLegalString(pair[0].Trim()));
-                                node.Text = pair[1].Trim();
-                                parentNode.AddNode(node);
-                            }
-                        }
-                    }
+                if (!ini.LoadFile(filename)) {
+                    return false;
                 }
             }
             catch (Exception e) {
                 SelnoviaLog.WriteLog(MsgLevel.Warning, filename + ": " + e.Message, ToString());
                 return false;
+            }
+
+            lock (this) {
+                if (this.NodeName == null) {
+                    this.NodeName = "root";
+                }
+                this.ChildNodes = ini.ChildNodes;
             }
             return true;
         }

@@ -634,7 +634,7 @@ namespace EKI5525
                 MessageBox.Show(ObdaTia.DeviceBase.m_Message65);
                 return;
             }
-            CaUpdateInfoV2 tCaUpdateInfo = new CaUpdateInfoV2(tSender.ServerNo, 0, System.IO.Path.GetFileName(tCaUpdateFileName));
+            CaUpdateInfoV2 tCaUpdateInfo = new CaUpdateInfoV2((byte)(tSender.ServerNo + 1), 0, System.IO.Path.GetFileName(tCaUpdateFileName));
             tCaUpdateInfo.NodeIdHigh = m_ActiveDataBase.NodeIdHigh;
             tCaUpdateInfo.NodeIdLow = m_ActiveDataBase.NodeIdLow;
             tCaUpdateInfo.MessageVersion = m_ActiveDataBase.MessageVersion;

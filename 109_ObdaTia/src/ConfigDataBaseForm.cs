@@ -29,6 +29,11 @@ namespace ObdaTia
         /// </summary>
         private ArrayList m_SubscribedConfigData = new ArrayList();
 
+        /// <summary>
+        /// Text of each masked entry of the page as OnResetFormData last showed it from the data.
+        /// </summary>
+        private Hashtable m_ShownTexts = new Hashtable();
+
         private System.ComponentModel.IContainer components = null;
         #endregion
 
@@ -78,6 +83,8 @@ namespace ObdaTia
         /// </summary>
         public virtual void OnResetFormData()
         {
+            m_ShownTexts.Clear();
+            RememberShownTexts(this);
             OnFormDataChanged();
         }
 
@@ -90,8 +97,8 @@ namespace ObdaTia
 
         /// <summary>
         /// Checks the entries before UpdateConfigData; false when one of them is not valid. The
-        /// base checks every masked entry of the page that is in use (shown and enabled) against
-        /// its mask: an empty one passes only where it allows no value.
+        /// base checks every masked entry of the page that is in use (shown and enabled) and that
+        /// the user changed against its mask: an empty one passes only where it allows no value.
         /// </summary>
         public virtual bool CheckUserInputValidate()
         {
@@ -106,7 +113,23 @@ namespace ObdaTia
             SelbeVex.MaskedTextBox entry = FindInvalidEntry(this);
             if (entry != null)
             {
+                BringForward(entry);
                 entry.Focus();
+            }
+        }
+
+        /// <summary>
+        /// Selects every tab page that holds the control, so that it shows.
+        /// </summary>
+        public static void BringForward(Control control)
+        {
+            for (Control parent = control; parent != null; parent = parent.Parent)
+            {
+                TabPage page = parent as TabPage;
+                if (page != null && page.Parent is TabControl)
+                {
+                    ((TabControl)page.Parent).SelectedTab = page;
+                }
             }
         }
 
@@ -144,9 +167,10 @@ namespace ObdaTia
 
         #region Private methods
         /// <summary>
-        /// First masked entry of this page below parent that does not hold a valid value. While the
-        /// page itself is not shown (its tab is not selected) every entry reports itself hidden, so
-        /// then only the enabled state counts.
+        /// First masked entry of this page below parent that the user changed and that does not
+        /// hold a valid value. While the page itself is not shown (its tab is not selected) every
+        /// entry reports itself hidden, so then only the enabled state counts; an entry hidden by
+        /// the page keeps the text it was shown with.
         /// </summary>
         private SelbeVex.MaskedTextBox FindInvalidEntry(Control parent)
         {
@@ -161,8 +185,9 @@ namespace ObdaTia
                 SelbeVex.MaskedTextBox entry = control as SelbeVex.MaskedTextBox;
                 if (entry != null)
                 {
+                    bool changed = !m_ShownTexts.ContainsKey(entry) || (string)m_ShownTexts[entry] != entry.Text;
                     bool valid = (entry.Text.Length == 0) ? entry.AllowNullValue : entry.IsValid();
-                    if (!valid)
+                    if (changed && !valid)
                     {
                         return entry;
                     }
@@ -177,6 +202,21 @@ namespace ObdaTia
                 }
             }
             return null;
+        }
+
+        private void RememberShownTexts(Control parent)
+        {
+            foreach (Control control in parent.Controls)
+            {
+                if (control is SelbeVex.MaskedTextBox)
+                {
+                    m_ShownTexts[control] = control.Text;
+                }
+                else if (!(control is ConfigDataBaseForm))
+                {
+                    RememberShownTexts(control);
+                }
+            }
         }
         #endregion
 

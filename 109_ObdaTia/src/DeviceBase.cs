@@ -124,6 +124,8 @@ namespace ObdaTia
         protected static string m_Message64 = "Can not connect to the device, the CA file can not be updated.";
         protected static string m_Message65 = "The CA file name must not be longer than 20 characters.";
         protected static string m_Message66 = "Select the CA file";
+        protected static string m_Message67 = "The CA file has been uploaded to the device.";
+        protected static string m_Message68 = "Upload of the CA file failed.";
         #endregion
 
         #region Member variables
@@ -312,6 +314,8 @@ namespace ObdaTia
             m_Message64 = m_LanguageDataNode["Message64"].GetString(m_Message64);
             m_Message65 = m_LanguageDataNode["Message65"].GetString(m_Message65);
             m_Message66 = m_LanguageDataNode["Message66"].GetString(m_Message66);
+            m_Message67 = m_LanguageDataNode["Message67"].GetString(m_Message67);
+            m_Message68 = m_LanguageDataNode["Message68"].GetString(m_Message68);
         }
         #endregion
 

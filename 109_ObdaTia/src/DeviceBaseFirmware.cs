@@ -430,12 +430,12 @@ namespace ObdaTia
             CloseSocket();
             FirmwareUpdateHandlerV2 handler = new FirmwareUpdateHandlerV2(m_MainForm, this, m_LocalInterfaceIP, m_IPEndPoint,
                 0, 0, 0, 0, 0, 0, content);
-            handler.UpdateFirmwareMode = FirmwareUpdateMode.STANDARD;
+            handler.UpdateFirmwareMode = FirmwareUpdateMode.BATCH_STANDARD;
             handler.BeginUpdate(new AsyncCallback(delegate(IAsyncResult ar)
             {
                 FirmwareUpdateResult result = handler.EndUpdate(ar);
                 m_eCaUpdateFileName = null;
-                OnUpdateComplete(result == FirmwareUpdateResult.Success);
+                OnNotifyMessage(result == FirmwareUpdateResult.Success ? m_Message67 : m_Message68);
             }));
         }
         #endregion

@@ -415,21 +415,31 @@ namespace ObdaTia
         }
 
         /// <summary>
+        /// Checks the entries of every page; the first page that refuses one is brought forward
+        /// with the focus on it and the user is told that nothing was sent.
+        /// </summary>
+        private bool CheckFormsInput()
+        {
+            foreach (ConfigDataBaseForm form in m_ConfigForms)
+            {
+                if (!form.CheckUserInputValidate())
+                {
+                    ConfigDataBaseForm.BringForward(form);
+                    form.FocusOnInvalidControl();
+                    OnNotifyMessage(m_Message5);
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Apply on the DeviceBaseForm: validates and saves every page into its blocks and sends
         /// each changed block to the device; reports the result through UpdateComplete.
         /// </summary>
         public virtual bool ApplyFormData()
         {
-            int errCount = 0;
-            foreach (ConfigDataBaseForm form in m_ConfigForms)
-            {
-                if (!form.CheckUserInputValidate())
-                {
-                    errCount++;
-                    form.FocusOnInvalidControl();
-                }
-            }
-            if (errCount > 0)
+            if (!CheckFormsInput())
                 return false;
 
             try
@@ -472,16 +482,7 @@ namespace ObdaTia
         /// </summary>
         protected virtual void HandleApplyAllPorts(object sender, NumericEventArgs e)
         {
-            int errCount = 0;
-            foreach (ConfigDataBaseForm form in m_ConfigForms)
-            {
-                if (!form.CheckUserInputValidate())
-                {
-                    errCount++;
-                    form.FocusOnInvalidControl();
-                }
-            }
-            if (errCount > 0)
+            if (!CheckFormsInput())
                 return;
 
             try

@@ -672,8 +672,7 @@ namespace ObdaTia
             try
             {
                 SelnoviaXmlDataNode root = new SelnoviaXmlDataNode();
-                root.NodeName = serialPorts ? SerialSettingNode : DeviceSettingNode;
-                if (!root.LoadFromXMLFile(fileName))
+                if (!root.LoadFromXMLFile(fileName) || root.NodeName != (serialPorts ? SerialSettingNode : DeviceSettingNode))
                     throw new Exception(m_Message22);
                 ushort type = root["DeviceType"].GetUInt16InHex(0);
                 if (type != DeviceType)

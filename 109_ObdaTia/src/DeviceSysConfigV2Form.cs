@@ -96,10 +96,10 @@ namespace ObdaTia
             if (m_ServiceInfo == null)
                 return;
 
-            if (this.cbSlaveMapping.Visible && m_ServiceInfo.EnableMbusSlaveMapping != this.cbSlaveMapping.Checked)
+            if (m_Device.SupportMbusSlaveMapping && m_ServiceInfo.EnableMbusSlaveMapping != this.cbSlaveMapping.Checked)
                 m_ServiceInfo.EnableMbusSlaveMapping = this.cbSlaveMapping.Checked;
 
-            if (this.tbIdleTime.Visible)
+            if (m_Device.SupportMbusHostIdleTime)
             {
                 uint idleTime = uint.Parse(this.tbIdleTime.Text.Trim());
                 if (m_ServiceInfo.MbusIdleTime != idleTime)
@@ -117,8 +117,8 @@ namespace ObdaTia
                 if (m_ServiceInfo == null)
                     return false;
 
-                return (this.cbSlaveMapping.Visible && m_ServiceInfo.EnableMbusSlaveMapping != this.cbSlaveMapping.Checked)
-                    || (this.tbIdleTime.Visible && this.tbIdleTime.Text.Trim() != m_ServiceInfo.MbusIdleTime.ToString());
+                return (m_Device.SupportMbusSlaveMapping && m_ServiceInfo.EnableMbusSlaveMapping != this.cbSlaveMapping.Checked)
+                    || (m_Device.SupportMbusHostIdleTime && this.tbIdleTime.Text.Trim() != m_ServiceInfo.MbusIdleTime.ToString());
             }
         }
 
@@ -126,7 +126,7 @@ namespace ObdaTia
         {
             m_ErrorProvider.Clear();
 
-            if (m_ServiceInfo != null && this.tbIdleTime.Visible)
+            if (m_ServiceInfo != null && m_Device.SupportMbusHostIdleTime)
             {
                 uint idleTime;
                 if (!uint.TryParse(this.tbIdleTime.Text.Trim(), out idleTime)

@@ -112,13 +112,13 @@ namespace ObdaTia
             {
                 if (m_ServiceInfo.EnableMbusSlaveMapping != this.cbBouns.Checked)
                     m_ServiceInfo.EnableMbusSlaveMapping = this.cbBouns.Checked;
-                if (this.cbEEE.Visible && m_ServiceInfo.EnableEnergyEfficientEthernet != this.cbEEE.Checked)
+                if (m_Device.SupportEnergyEfficientEthernet && m_ServiceInfo.EnableEnergyEfficientEthernet != this.cbEEE.Checked)
                     m_ServiceInfo.EnableEnergyEfficientEthernet = this.cbEEE.Checked;
-                if (this.cbVIPPort.Visible && m_ServiceInfo.EnableVIPPort != this.cbVIPPort.Checked)
+                if (m_Device.SupportVIPPort && m_ServiceInfo.EnableVIPPort != this.cbVIPPort.Checked)
                     m_ServiceInfo.EnableVIPPort = this.cbVIPPort.Checked;
-                if (this.cbLoopDetect.Visible && m_ServiceInfo.EnableLoopDetect != this.cbLoopDetect.Checked)
+                if (m_Device.SupportLoopDetect && m_ServiceInfo.EnableLoopDetect != this.cbLoopDetect.Checked)
                     m_ServiceInfo.EnableLoopDetect = this.cbLoopDetect.Checked;
-                if (this.cbBC.Visible)
+                if (m_Device.SupportBC)
                 {
                     if (m_ServiceInfo.EnableBC != this.cbBC.Checked)
                         m_ServiceInfo.EnableBC = this.cbBC.Checked;
@@ -153,10 +153,10 @@ namespace ObdaTia
 
                 if (m_ServiceInfo != null
                     && (m_ServiceInfo.EnableMbusSlaveMapping != this.cbBouns.Checked
-                        || (this.cbEEE.Visible && m_ServiceInfo.EnableEnergyEfficientEthernet != this.cbEEE.Checked)
-                        || (this.cbVIPPort.Visible && m_ServiceInfo.EnableVIPPort != this.cbVIPPort.Checked)
-                        || (this.cbLoopDetect.Visible && m_ServiceInfo.EnableLoopDetect != this.cbLoopDetect.Checked)
-                        || (this.cbBC.Visible && (m_ServiceInfo.EnableBC != this.cbBC.Checked || (this.cbBC.Checked && this.tbBCRate.Text.Trim() != m_ServiceInfo.BCRate.ToString())))))
+                        || (m_Device.SupportEnergyEfficientEthernet && m_ServiceInfo.EnableEnergyEfficientEthernet != this.cbEEE.Checked)
+                        || (m_Device.SupportVIPPort && m_ServiceInfo.EnableVIPPort != this.cbVIPPort.Checked)
+                        || (m_Device.SupportLoopDetect && m_ServiceInfo.EnableLoopDetect != this.cbLoopDetect.Checked)
+                        || (m_Device.SupportBC && (m_ServiceInfo.EnableBC != this.cbBC.Checked || (this.cbBC.Checked && this.tbBCRate.Text.Trim() != m_ServiceInfo.BCRate.ToString())))))
                     return true;
 
                 return m_LLDPInfo != null
@@ -173,7 +173,7 @@ namespace ObdaTia
             m_ErrorProvider.Clear();
             m_InvalidControl = null;
 
-            if (m_ServiceInfo != null && this.cbBC.Visible && this.cbBC.Checked)
+            if (m_ServiceInfo != null && m_Device.SupportBC && this.cbBC.Checked)
             {
                 uint rate;
                 if (!uint.TryParse(this.tbBCRate.Text.Trim(), out rate) || rate < 1 || rate > m_Device.BCRateMaximum)

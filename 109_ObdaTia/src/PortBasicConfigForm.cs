@@ -673,7 +673,7 @@ namespace ObdaTia
                     return true;
                 }
 
-                if (cbType.SelectedItem.ToString().CompareTo(m_PortTypeString[m_PortBaseInfo.PortType]) != 0)
+                if (Convert.ToString(cbType.SelectedItem).CompareTo(m_PortTypeString[m_PortBaseInfo.PortType]) != 0)
                 {
                     return true;
                 }

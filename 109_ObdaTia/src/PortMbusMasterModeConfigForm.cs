@@ -1,7 +1,8 @@
 /*
  * Modbus master mode page of a serial port: the Modbus protocol of the port (RTU or ASCII, in the
- * port's UsdgProto), the master's response timeout, the ASCII character timeout and the slaves on
- * the network that the port's requests go to (address, TCP port, slave ID and ID offset), up to the
+ * port's UsdgProto), the master's response timeout, the ASCII character timeout (on the hosted
+ * PortMbusASCIITimeoutConfigForm) and the slaves on the network that the port's requests go to
+ * (address, TCP port, slave ID and ID offset, as far as the device's block carries them), up to the
  * number the device allows (SinglePortMbusMasterInfoV2).
  */
 using System;
@@ -18,10 +19,8 @@ namespace ObdaTia
         #region translatable string
         private static string m_ModeStr = "Modbus Mode";
         private static string m_TimeoutStr = "Response Timeout (ms)";
-        private static string m_CharTimeoutStr = "Character Timeout (ms)";
         private static string m_SlaveStr = "Slave";
         private static string m_Message1 = "Invalid number";
-        private static string m_Message2 = "The character timeout must be between %MIN% and %MAX%";
         private static string m_Message3 = "Invalid IP address";
         private static string m_Message4 = "The slave ID must be between 1 and 247";
         #endregion
@@ -41,6 +40,7 @@ namespace ObdaTia
         private TextBox[] m_PeerPortBoxes = new TextBox[0];
         private TextBox[] m_PeerIDBoxes = new TextBox[0];
         private TextBox[] m_PeerOffsetBoxes = new TextBox[0];
+        private PortMbusASCIITimeoutConfigForm m_ASCIITimeoutForm;
         private ErrorProvider m_ErrorProvider = new ErrorProvider();
         private Control m_InvalidControl;
 
@@ -63,10 +63,8 @@ namespace ObdaTia
             LoadDataNode("PortMbusMasterModeConfigForm");
             m_ModeStr = m_LanguageDataNode["ModeStr"].GetString(m_ModeStr);
             m_TimeoutStr = m_LanguageDataNode["TimeoutStr"].GetString(m_TimeoutStr);
-            m_CharTimeoutStr = m_LanguageDataNode["CharTimeoutStr"].GetString(m_CharTimeoutStr);
             m_SlaveStr = m_LanguageDataNode["SlaveStr"].GetString(m_SlaveStr);
             m_Message1 = m_LanguageDataNode["Message1"].GetString(m_Message1);
-            m_Message2 = m_LanguageDataNode["Message2"].GetString(m_Message2);
             m_Message3 = m_LanguageDataNode["Message3"].GetString(m_Message3);
             m_Message4 = m_LanguageDataNode["Message4"].GetString(m_Message4);
 
@@ -90,6 +88,7 @@ namespace ObdaTia
             m_PortIndex = index;
             m_ActivePortBaseInfo = m_PortInfos.BaseInfo[m_PortIndex];
             m_ActiveMbusMasterInfo = m_MbusMasterInfos.MbusMasterInfos[m_PortIndex];
+            m_ASCIITimeoutForm.SetFormData(m_MbusMasterInfos, m_PortIndex);
 
             OnResetFormData();
 
@@ -104,20 +103,24 @@ namespace ObdaTia
 
             this.cbMode.SelectedIndex = (m_ActivePortBaseInfo.UsdgProto == (ushort)EnumModbusProtocol.ASCII) ? 1 : 0;
             this.tbTimeout.Text = m_ActiveMbusMasterInfo.MasterTimeout.ToString();
-            this.tbCharTimeout.Text = m_ActiveMbusMasterInfo.ASCIICharTimeout.ToString();
+            m_ASCIITimeoutForm.OnResetFormData();
 
             // The slave rows follow the number the device allows, which it reports with the data.
+            // The block carries the slaves' TCP ports from message version 264 and their ID offsets
+            // from 260; a column it lacks is not shown and keeps the 0 of the data.
+            bool withPorts = m_ActiveMbusMasterInfo.MessageVersion >= 264;
+            bool withOffsets = m_ActiveMbusMasterInfo.MessageVersion >= 260;
             if (m_PeerIPBoxes.Length != m_ActiveMbusMasterInfo.MaxPeerSlaveAmount)
-                CreatePeerRows(m_ActiveMbusMasterInfo.MaxPeerSlaveAmount);
+                CreatePeerRows(m_ActiveMbusMasterInfo.MaxPeerSlaveAmount, withPorts, withOffsets);
 
             for (int i = 0; i < m_PeerIPBoxes.Length; i++)
             {
                 bool used = i < m_ActiveMbusMasterInfo.PeerSlaveAmount;
                 IPAddress address = used ? m_ActiveMbusMasterInfo.PeerSalveIPs[i] : null;
                 m_PeerIPBoxes[i].Text = (address != null) ? address.ToString() : string.Empty;
-                m_PeerPortBoxes[i].Text = used ? m_ActiveMbusMasterInfo.PeerSalvePorts[i].ToString() : string.Empty;
+                m_PeerPortBoxes[i].Text = (used || !withPorts) ? m_ActiveMbusMasterInfo.PeerSalvePorts[i].ToString() : string.Empty;
                 m_PeerIDBoxes[i].Text = used ? m_ActiveMbusMasterInfo.PeerSalveIDs[i].ToString() : string.Empty;
-                m_PeerOffsetBoxes[i].Text = used ? m_ActiveMbusMasterInfo.PeerIDOffset[i].ToString() : string.Empty;
+                m_PeerOffsetBoxes[i].Text = (used || !withOffsets) ? m_ActiveMbusMasterInfo.PeerIDOffset[i].ToString() : string.Empty;
             }
             HandleModeChanged(this, EventArgs.Empty);
             m_ErrorProvider.Clear();
@@ -138,12 +141,8 @@ namespace ObdaTia
             if (m_ActiveMbusMasterInfo.MasterTimeout != timeout)
                 m_ActiveMbusMasterInfo.MasterTimeout = timeout;
 
-            if (this.cbMode.SelectedIndex == 1)
-            {
-                ushort charTimeout = ushort.Parse(this.tbCharTimeout.Text.Trim());
-                if (m_ActiveMbusMasterInfo.ASCIICharTimeout != charTimeout)
-                    m_ActiveMbusMasterInfo.ASCIICharTimeout = charTimeout;
-            }
+            if (this.cbMode.SelectedIndex == 1 && m_ASCIITimeoutForm.IsDirty)
+                m_ASCIITimeoutForm.UpdateConfigData();
 
             if (!IsPeerListDirty())
                 return;
@@ -182,14 +181,14 @@ namespace ObdaTia
                 ushort proto = (ushort)((this.cbMode.SelectedIndex == 1) ? EnumModbusProtocol.ASCII : EnumModbusProtocol.RTU);
                 return m_ActivePortBaseInfo.UsdgProto != proto
                     || this.tbTimeout.Text.Trim() != m_ActiveMbusMasterInfo.MasterTimeout.ToString()
-                    || (this.cbMode.SelectedIndex == 1 && this.tbCharTimeout.Text.Trim() != m_ActiveMbusMasterInfo.ASCIICharTimeout.ToString())
+                    || (this.cbMode.SelectedIndex == 1 && m_ASCIITimeoutForm.IsDirty)
                     || IsPeerListDirty();
             }
         }
 
         /// <summary>
-        /// Timeouts and TCP ports are 16-bit numbers, the ASCII character timeout lies within the
-        /// device's limits, and every filled slave row has an IPv4 address, a port, a slave ID of 1
+        /// The response timeout and TCP ports are 16-bit numbers, the ASCII character timeout page
+        /// checks its own entry, and every filled slave row has an IPv4 address, a port, a slave ID of 1
         /// to 247 and a numeric ID offset (empty means 0).
         /// </summary>
         public override bool CheckUserInputValidate()
@@ -203,14 +202,6 @@ namespace ObdaTia
             ushort value;
             if (!ushort.TryParse(this.tbTimeout.Text.Trim(), out value))
                 SetInvalid(this.tbTimeout, m_Message1);
-
-            if (this.cbMode.SelectedIndex == 1)
-            {
-                if (!ushort.TryParse(this.tbCharTimeout.Text.Trim(), out value)
-                    || value < m_MbusMasterInfos.MinASCIICharTimeout || value > m_MbusMasterInfos.MaxASCIICharTimeout)
-                    SetInvalid(this.tbCharTimeout, m_Message2.Replace("%MIN%", m_MbusMasterInfos.MinASCIICharTimeout.ToString())
-                        .Replace("%MAX%", m_MbusMasterInfos.MaxASCIICharTimeout.ToString()));
-            }
 
             for (int i = 0; i < m_PeerIPBoxes.Length; i++)
             {
@@ -230,13 +221,15 @@ namespace ObdaTia
                     SetInvalid(m_PeerOffsetBoxes[i], m_Message1);
             }
 
-            return m_InvalidControl == null;
+            return m_InvalidControl == null && (this.cbMode.SelectedIndex != 1 || m_ASCIITimeoutForm.CheckUserInputValidate());
         }
 
         public override void FocusOnInvalidControl()
         {
             if (m_InvalidControl != null)
                 m_InvalidControl.Focus();
+            else
+                m_ASCIITimeoutForm.FocusOnInvalidControl();
         }
         #endregion
 
@@ -280,7 +273,7 @@ namespace ObdaTia
             return row != m_ActiveMbusMasterInfo.PeerSlaveAmount;
         }
 
-        private void CreatePeerRows(int amount)
+        private void CreatePeerRows(int amount, bool withPorts, bool withOffsets)
         {
             m_PeerIPBoxes = new TextBox[amount];
             m_PeerPortBoxes = new TextBox[amount];
@@ -295,9 +288,10 @@ namespace ObdaTia
                 m_PeerPortBoxes[i] = NewTextBox("tbPeerPort" + i, 50);
                 m_PeerIDBoxes[i] = NewTextBox("tbPeerID" + i, 40);
                 m_PeerOffsetBoxes[i] = NewTextBox("tbPeerOffset" + i, 40);
-                DeviceFormLayout.AddRow(this.gbSlave, i, m_SlaveStr + " " + (i + 1).ToString(),
-                    m_PeerIPBoxes[i], m_PeerPortBoxes[i], m_PeerIDBoxes[i], m_PeerOffsetBoxes[i]);
+                DeviceFormLayout.AddRow(this.gbSlave, i, m_SlaveStr + " " + (i + 1).ToString(), Array.FindAll(
+                    new Control[] { m_PeerIPBoxes[i], withPorts ? m_PeerPortBoxes[i] : null, m_PeerIDBoxes[i], withOffsets ? m_PeerOffsetBoxes[i] : null }, c => c != null));
             }
+            this.gbSlave.Text = "Slaves (IP" + (withPorts ? ", TCP Port" : "") + ", ID" + (withOffsets ? ", ID Offset" : "") + ")";
             this.gbSlave.Height = DeviceFormLayout.GroupHeight(amount);
             this.Height = this.gbSlave.Bottom + 10;
             this.gbSlave.ResumeLayout(false);
@@ -321,7 +315,7 @@ namespace ObdaTia
 
         private void HandleModeChanged(object sender, EventArgs e)
         {
-            this.tbCharTimeout.Enabled = (this.cbMode.SelectedIndex == 1);
+            this.m_ASCIITimeoutForm.Enabled = (this.cbMode.SelectedIndex == 1);
             OnFormDataChanged();
         }
 
@@ -335,7 +329,6 @@ namespace ObdaTia
         private System.Windows.Forms.GroupBox gbMaster;
         private System.Windows.Forms.ComboBox cbMode;
         private System.Windows.Forms.TextBox tbTimeout;
-        private System.Windows.Forms.TextBox tbCharTimeout;
         private System.Windows.Forms.GroupBox gbSlave;
 
         private void InitializeComponent()
@@ -343,7 +336,7 @@ namespace ObdaTia
             this.gbMaster = new System.Windows.Forms.GroupBox();
             this.cbMode = new System.Windows.Forms.ComboBox();
             this.tbTimeout = NewTextBox("tbTimeout", 60);
-            this.tbCharTimeout = NewTextBox("tbCharTimeout", 60);
+            this.m_ASCIITimeoutForm = new PortMbusASCIITimeoutConfigForm(m_Device);
             this.gbSlave = new System.Windows.Forms.GroupBox();
             this.gbMaster.SuspendLayout();
             this.SuspendLayout();
@@ -366,7 +359,12 @@ namespace ObdaTia
             this.gbMaster.Text = "Modbus Master";
             DeviceFormLayout.AddRow(this.gbMaster, 0, m_ModeStr, this.cbMode);
             DeviceFormLayout.AddRow(this.gbMaster, 1, m_TimeoutStr, this.tbTimeout);
-            DeviceFormLayout.AddRow(this.gbMaster, 2, m_CharTimeoutStr, this.tbCharTimeout);
+            // 
+            // m_ASCIITimeoutForm
+            // 
+            this.m_ASCIITimeoutForm.Location = new System.Drawing.Point(5, 57);
+            this.m_ASCIITimeoutForm.FormDataChanged += new EventHandler(this.HandleFormDataChanged);
+            this.gbMaster.Controls.Add(this.m_ASCIITimeoutForm);
             // 
             // gbSlave
             // 

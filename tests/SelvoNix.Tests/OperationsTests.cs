@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -13,7 +14,8 @@ using Xunit;
 namespace SelvoNix.Tests
 {
 	// Device operations through DeviceBase and a real plug-in class (loaded from DeviceNew as the
-	// program loads it): lock and unlock against the device stand-in, and the firmware file checks.
+	// program loads it): lock and unlock and the settings import against the device stand-in, and
+	// the firmware file checks.
 	public class OperationsTests
 	{
 		static DeviceBase Plugin(string dll, string type)
@@ -26,44 +28,54 @@ namespace SelvoNix.Tests
 			return (DeviceBase)Activator.CreateInstance(Assembly.LoadFrom(Path.Combine(folder, dll)).GetType(type));
 		}
 
-		[Fact]
-		public void LockedDeviceIsUnlockedOnlyWithItsPassword()
+		/// <summary>
+		/// Starts the device stand-in with one EKI-1521 at the address and attaches the plug-in's
+		/// device to it, as discovery does; the stand-in's printout lines go into requests.
+		/// </summary>
+		static Process AttachEki1521(string address, string args, List<string> requests, out DeviceBase device)
 		{
-			const string address = "127.0.0.41";
+			device = null;
 			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceStandIn.exe");
-			string args = address + ",0x1521,02-00-00-15-21-41,EKI-1521-Lock,1.40,eth=2,com=1";
+			args = address + ",0x1521," + args + ",eth=2,com=1";
 			bool mono = Type.GetType("Mono.Runtime") != null;
 			ProcessStartInfo psi = new ProcessStartInfo(mono ? "mono" : exe, mono ? "\"" + exe + "\" " + args : args);
 			psi.UseShellExecute = false;
 			psi.RedirectStandardOutput = true;
-			using (Process standIn = Process.Start(psi))
+			Process standIn = Process.Start(psi);
+			string line;
+			while ((line = standIn.StandardOutput.ReadLine()) != null && !line.Contains("ready"))
 			{
-				DeviceBase device = null;
+			}
+			Assert.NotNull(line);
+			Thread drain = new Thread(delegate() { string l; while ((l = standIn.StandardOutput.ReadLine()) != null) lock (requests) requests.Add(l); });
+			drain.IsBackground = true;
+			drain.Start();
+
+			ConfigDataBase probe = new ConfigDataBase();
+			probe.MessageVersion = 0x0100;
+			byte[] query = new byte[ConfigDataBase.HEADER_SIZE];
+			probe.GetQueryDataBlob(query);
+			byte[] reply;
+			IPEndPoint remote = new IPEndPoint(IPAddress.Any, 0);
+			using (UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
+			{
+				udp.Client.ReceiveTimeout = 3000;
+				udp.Send(query, query.Length, new IPEndPoint(IPAddress.Parse(address), 5058));
+				reply = udp.Receive(ref remote);
+			}
+			device = Plugin("EKI1521.dll", "EKI1521.DeviceEKI1521").FactoryMethod();
+			Assert.True(device.InitDevice(null, reply, remote, IPAddress.Loopback, null, null, null));
+			return standIn;
+		}
+
+		[Fact]
+		public void LockedDeviceIsUnlockedOnlyWithItsPassword()
+		{
+			DeviceBase device = null;
+			using (Process standIn = AttachEki1521("127.0.0.41", "02-00-00-15-21-41,EKI-1521-Lock,1.40", new List<string>(), out device))
+			{
 				try
 				{
-					string line;
-					while ((line = standIn.StandardOutput.ReadLine()) != null && !line.Contains("ready"))
-					{
-					}
-					Assert.NotNull(line);
-					Thread drain = new Thread(delegate() { while (standIn.StandardOutput.ReadLine() != null) { } });
-					drain.IsBackground = true;
-					drain.Start();
-
-					ConfigDataBase probe = new ConfigDataBase();
-					probe.MessageVersion = 0x0100;
-					byte[] query = new byte[ConfigDataBase.HEADER_SIZE];
-					probe.GetQueryDataBlob(query);
-					byte[] reply;
-					IPEndPoint remote = new IPEndPoint(IPAddress.Any, 0);
-					using (UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0)))
-					{
-						udp.Client.ReceiveTimeout = 3000;
-						udp.Send(query, query.Length, new IPEndPoint(IPAddress.Parse(address), 5058));
-						reply = udp.Receive(ref remote);
-					}
-					device = Plugin("EKI1521.dll", "EKI1521.DeviceEKI1521").FactoryMethod();
-					Assert.True(device.InitDevice(null, reply, remote, IPAddress.Loopback, null, null, null));
 					Assert.False(device.IsDeviceLocked());
 
 					MethodInfo lockDevice = typeof(DeviceBase).GetMethod("LockDevice", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -85,10 +97,46 @@ namespace SelvoNix.Tests
 				}
 				finally
 				{
-					if (device != null)
-						device.Dispose();
+					device.Dispose();
 					if (!standIn.HasExited)
 						standIn.Kill();
+				}
+			}
+		}
+
+		[Fact]
+		public void ImportRefusesSettingsFileOfTheOtherKindAndSendsNothing()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "OperationsTests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			List<string> requests = new List<string>();
+			DeviceBase device = null;
+			using (Process standIn = AttachEki1521("127.0.0.51", "02-00-00-15-21-51,EKI-1521-Import,1.40", requests, out device))
+			{
+				try
+				{
+					string deviceFile = Path.Combine(dir, "device.xml"), serialFile = Path.Combine(dir, "serial.xml");
+					Assert.True(device.ExportSetting(deviceFile, false));
+					Assert.True(device.ExportSetting(serialFile, true));
+					Thread.Sleep(300);
+					lock (requests) requests.Clear();
+
+					Assert.False(device.ImportSetting(deviceFile, true));
+					Assert.False(device.ImportSetting(serialFile, false));
+					Thread.Sleep(300);
+					lock (requests) Assert.Empty(requests);
+
+					// The file of the right kind goes through and is sent.
+					Assert.True(device.ImportSetting(serialFile, true));
+					Thread.Sleep(300);
+					lock (requests) Assert.Contains(requests, r => r.Contains("command 0x0002"));
+				}
+				finally
+				{
+					device.Dispose();
+					if (!standIn.HasExited)
+						standIn.Kill();
+					Directory.Delete(dir, true);
 				}
 			}
 		}

@@ -115,6 +115,14 @@ namespace SelvoNix.Tests
 			Assert.Equal(19200, At(sent, 16) << 16 | At(sent, 18));
 			Assert.Equal(19200, At(sent, second + 16) << 16 | At(sent, second + 18));
 			Assert.Equal("Line-A", ports.BaseInfo[0].Name);
+
+			// Reset shows the data again while the device asks the page IsDirty on every change.
+			bool dirty = true;
+			form.FormDataChanged += delegate { dirty = form.IsDirty; };
+			Find<TextBox>(form, "tbDesc").Text = "Line-B";
+			form.OnResetFormData();
+			Assert.Equal("Line-A", Find<TextBox>(form, "tbDesc").Text);
+			Assert.False(dirty);
 		}
 
 		[Fact]
@@ -208,7 +216,8 @@ namespace SelvoNix.Tests
 
 			timeout.Text = "1500";
 			TextBox[] row = SlaveRow(form);
-			row[0].Text = "300.1.1.1"; row[1].Text = "502"; row[2].Text = "3";
+			Assert.Equal(2, row.Length); // version 0x0103 carries neither TCP ports nor ID offsets
+			row[0].Text = "300.1.1.1"; row[1].Text = "3";
 			Assert.False(form.CheckUserInputValidate());
 			row[0].Text = "127.0.0.9";
 			Assert.True(form.CheckUserInputValidate());
@@ -220,20 +229,20 @@ namespace SelvoNix.Tests
 			Assert.Equal("7F-00-00-09-00-03", BitConverter.ToString(sent, 20, 6));
 		}
 
-		/// <summary>The first slave row of the master page: IP, TCP port, ID, ID offset.</summary>
+		/// <summary>The first slave row of the master page: IP, [TCP port,] ID[, ID offset].</summary>
 		static TextBox[] SlaveRow(Control form)
 		{
 			List<TextBox> row = new List<TextBox>();
 			Collect(form, row);
 			row.Sort((a, b) => a.Top != b.Top ? a.Top.CompareTo(b.Top) : a.Left.CompareTo(b.Left));
-			return row.FindAll(t => t.Top == row[2].Top).ToArray();
+			return row.FindAll(t => t.Top == row[0].Top).ToArray();
 		}
 
 		static void Collect(Control parent, List<TextBox> boxes)
 		{
 			foreach (Control c in parent.Controls)
 			{
-				if (c is TextBox && c.Name != "tbTimeout" && c.Name != "tbCharTimeout")
+				if (c is TextBox && c.Name != "tbTimeout" && c.Name != "mtbASCIICharTO")
 					boxes.Add((TextBox)c);
 				Collect(c, boxes);
 			}

@@ -49,6 +49,14 @@ namespace SelvoNix.Tests
 			public override ConfigDataBaseForm GetComPortOperationForm(int index, string mode) { return null; }
 		}
 
+		/// <summary>
+		/// The same model with the pages the test gives it, as the device's forms hold them.
+		/// </summary>
+		class PagesDevice : TestDevice
+		{
+			public void AddPage(ConfigDataBaseForm page) { m_ConfigForms.Add(page); }
+		}
+
 		static T Find<T>(Control form, string name) where T : Control
 		{
 			return (T)form.Controls.Find(name, true)[0];
@@ -109,6 +117,27 @@ namespace SelvoNix.Tests
 			Assert.Contains("Line-7", Blob(sys));
 			Assert.True(service.EnableWeb);
 			Assert.False(form.IsDirty);
+		}
+
+		[Fact]
+		public void Apply_IsNotBlockedByAnUnchangedEntryOfAPageNotShowing_ButByAChangedOne()
+		{
+			SysInfoV2 sys = SysInfo();
+			PagesDevice device = new PagesDevice();
+			DeviceSysConfigForm system = new DeviceSysConfigForm(device);
+			system.SetFormData(sys, new ServiceInfoV2());
+			// Only the listed hosts may connect: the page's add box is in use and empty.
+			DeviceAccessibleConfigForm accessible = new DeviceAccessibleConfigForm(device);
+			accessible.SetFormData(sys);
+			device.AddPage(system);
+			device.AddPage(accessible);
+
+			Find<TextBox>(system, "tbName").Text = "Line-7";
+			Assert.True(device.ApplyFormData());
+			Assert.Contains("Line-7", Blob(sys));
+
+			Find<SelbeVex.MaskedTextBox>(accessible, "maskedTextBox1").Text = "10.0";
+			Assert.False(device.ApplyFormData());
 		}
 
 		[Fact]
