@@ -327,6 +327,7 @@ namespace SelviRo
                 UpdateGroupBoxText();
                 #endregion
             }
+            RememberShownTexts();
         }
 
         public override void UpdateConfigData()

@@ -64,6 +64,7 @@ namespace SelviRo
             {
                 UnlockForm();
             }
+            RememberShownTexts();
         }
 
         public override void UpdateConfigData()

@@ -109,6 +109,7 @@ namespace SelviRo
 			{
 				UnlockForm();
 			}
+			RememberShownTexts();
 		}
 
 

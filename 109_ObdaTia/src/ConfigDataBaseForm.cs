@@ -83,9 +83,18 @@ namespace ObdaTia
         /// </summary>
         public virtual void OnResetFormData()
         {
+            RememberShownTexts();
+            OnFormDataChanged();
+        }
+
+        /// <summary>
+        /// Takes the text each masked entry shows now as the one shown from the data. Pages that
+        /// fill their controls without the OnResetFormData of this class call it themselves.
+        /// </summary>
+        protected void RememberShownTexts()
+        {
             m_ShownTexts.Clear();
             RememberShownTexts(this);
-            OnFormDataChanged();
         }
 
         /// <summary>

@@ -141,6 +141,27 @@ namespace SelvoNix.Tests
 		}
 
 		[Fact]
+		public void Apply_OnOldDevicePages_IsNotBlockedByAnUntouchedEntry_ButByAChangedOne()
+		{
+			PagesDevice device = new PagesDevice();
+			JALBEBEXConfigOld.SysInfoV1 sys = new JALBEBEXConfigOld.SysInfoV1(true);
+			SelviRo.DeviceSysConfigFormV1 system = new SelviRo.DeviceSysConfigFormV1(device);
+			system.SetFormData(sys);
+			// Shows the address 0.0.0.0, which its mask refuses, and an empty DHCP timeout box.
+			SelviRo.SingleEthernetConfigFormV1 eth = new SelviRo.SingleEthernetConfigFormV1(device);
+			eth.SetFormData(new JALBEBEXConfigOld.EthInfoV1());
+			device.AddPage(system);
+			device.AddPage(eth);
+
+			Find<TextBox>(system, "tbDesc").Text = "Line-7";
+			Assert.True(device.ApplyFormData());
+			Assert.Contains("Line-7", Blob(sys));
+
+			Find<SelbeVex.MaskedTextBox>(eth, "ipboxIP").Text = "300.1.1.1";
+			Assert.False(device.ApplyFormData());
+		}
+
+		[Fact]
 		public void AccessiblePage_AddedAddressGoesIntoTheSystemBlock()
 		{
 			SysInfoV2 sys = SysInfo();
