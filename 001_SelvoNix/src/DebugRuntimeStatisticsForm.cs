@@ -505,10 +505,10 @@ namespace SelvoNix
 			// from the table's value.
 			int index = int.Parse(currLvi.SubItems[1].Text);
 
-			// An index of 0 or below loads nothing, so the picture box keeps its previous image.
-			// For example, selecting a row showing "3" previews image 3, while a row showing "0"
-			// changes nothing.
-			if (index <= 0)
+			// A negative index loads nothing, so the picture box keeps its previous image.
+			// For example, selecting a row showing "3" previews image 3, and a row showing "0"
+			// previews image 0.
+			if (index < 0)
 			{
 				return;
 			}
