@@ -743,7 +743,10 @@ namespace SelvoNix
             if (dlg.ShowDialog() == DialogResult.OK)
             {
                 if (dlg.InputString == null || dlg.InputString.Length == 0)
+                {
+                    dlg.Dispose();
                     return;
+                }
 
                 if (char.IsNumber(dlg.InputString, 0))
                 {
@@ -1067,6 +1070,7 @@ namespace SelvoNix
             JALBEBEXPortMapAutoForm pmf = new JALBEBEXPortMapAutoForm(m_AutomaticAnswerInstallation);
             pmf.SetFormData(device);
             pmf.ShowDialog();
+            pmf.Dispose();
         }
 
         /// <summary>
@@ -1082,6 +1086,7 @@ namespace SelvoNix
             JALBEBEXPortMapManualForm pmf = new JALBEBEXPortMapManualForm(m_AutomaticAnswerInstallation);
             pmf.SetFormData(device);
             pmf.ShowDialog();
+            pmf.Dispose();
         }
         #endregion
 
@@ -1100,8 +1105,24 @@ namespace SelvoNix
             // the group under its new name.
             StringInputForm dlg = new StringInputForm();
             dlg.InputString = m_ActiveGroupNode.Text;
+            dlg.AllowSpace = false;
             if (dlg.ShowDialog(m_MainForm) == DialogResult.Cancel)
             {
+                m_ActiveGroupNode = null;
+                dlg.Dispose();
+                return;
+            }
+
+            if (dlg.InputString == null || dlg.InputString.Length == 0)
+            {
+                m_ActiveGroupNode = null;
+                dlg.Dispose();
+                return;
+            }
+
+            if (char.IsNumber(dlg.InputString, 0))
+            {
+                MessageBox.Show(m_Message6);
                 m_ActiveGroupNode = null;
                 dlg.Dispose();
                 return;
