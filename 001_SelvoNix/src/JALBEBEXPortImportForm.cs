@@ -289,7 +289,8 @@ namespace SelvoNix
 
                     if (row.Index != e.RowIndex && inValue == row.Cells[3].Value.ToString())
                     {
-                        dgv.CancelEdit();
+                        cell.ErrorText = m_ErrorText2;
+                        dataGridView1.Refresh();
                         return;
                     }
                 }
@@ -314,6 +315,7 @@ namespace SelvoNix
 
             if(CheckErrorExisted())
             {
+                btImport.Enabled = false;
                 return;
             }
 
