@@ -166,6 +166,16 @@ namespace SelvoNix
         {
             btMap.Enabled = listView1.CheckedItems.Count > 0;
             string text = (string)cbStartPortIndex.SelectedItem;
+            if (text == null)
+            {
+                foreach (ListViewItem li in listView1.Items)
+                {
+                    li.Checked = false;
+                    li.SubItems[4].Text = String.Empty;
+                }
+                btMap.Enabled = false;
+                return;
+            }
             uint startIndex = uint.Parse(text.Substring(3, text.Length - 3));
             foreach (ListViewItem item in listView1.Items)
             {
@@ -248,7 +258,7 @@ namespace SelvoNix
                 mac2 = new MACAddress();
                 addr1 = m_Device.GetIPAddress(0);
                 addr2 = string.Empty;
-                devicePort = int.Parse(item.SubItems[3].Text.Substring(5));
+                devicePort = int.Parse(item.SubItems[3].Text.Substring(m_Port.Length));
                 systemPort = int.Parse(item.SubItems[4].Text.Substring(4));
                 mode = chMode.Checked ? 1u : 0u;
                 if (m_Device.EthPortAmount > 1)
