@@ -245,6 +245,10 @@ namespace SelvoNix
                     {
                         m_Mac2 = MACAddress.Parse(this.mtbMac2.Text);
                     }
+                    else
+                    {
+                        m_Mac2 = new MACAddress();
+                    }
                 }
                 else
                 {
@@ -252,6 +256,10 @@ namespace SelvoNix
                     if (this.mtbIP2.Text.Length != 0)
                     {
                         m_Addr2 = this.mtbIP2.Text.ToString();
+                    }
+                    else
+                    {
+                        m_Addr2 = string.Empty;
                     }
                 }
 
@@ -391,12 +399,12 @@ namespace SelvoNix
 
             this.SetControl(this, new SetControlEventArgs(this.btMap, ControlAttributes.Enabled, enable));
             this.SetControl(this, new SetControlEventArgs(this.cbDeviceType, ControlAttributes.Enabled, enable));
-            this.SetControl(this, new SetControlEventArgs(this.mtbIP1, ControlAttributes.Enabled, enable));
-            this.SetControl(this, new SetControlEventArgs(this.mtbMac1, ControlAttributes.Enabled, enable));
+            this.SetControl(this, new SetControlEventArgs(this.mtbIP1, ControlAttributes.Enabled, enable && !this.cbMode.Checked));
+            this.SetControl(this, new SetControlEventArgs(this.mtbMac1, ControlAttributes.Enabled, enable && this.cbMode.Checked));
             if (d.EthPortAmount > 1)
             {
-                this.SetControl(this, new SetControlEventArgs(this.mtbIP2, ControlAttributes.Enabled, enable));
-                this.SetControl(this, new SetControlEventArgs(this.mtbMac2, ControlAttributes.Enabled, enable));
+                this.SetControl(this, new SetControlEventArgs(this.mtbIP2, ControlAttributes.Enabled, enable && !this.cbMode.Checked));
+                this.SetControl(this, new SetControlEventArgs(this.mtbMac2, ControlAttributes.Enabled, enable && this.cbMode.Checked));
             }
             this.SetControl(this, new SetControlEventArgs(this.cbDevicePort, ControlAttributes.Enabled, enable));
             this.SetControl(this, new SetControlEventArgs(this.cbSystemPort, ControlAttributes.Enabled, enable));
@@ -508,12 +516,12 @@ namespace SelvoNix
 
             OnResetFormData();
 
-            string tempMsg = string.Empty;
+            string tempMsg = success ? string.Empty : m_Message2;
             if (success)
             {
                 tempMsg = m_Message4.Replace("%SystemPort%", m_SystemPort.ToString());
                 tempMsg = tempMsg.Replace("%DeviceName%", m_DeviceManager.GetTypeNameByID(m_DeviceType));
-                tempMsg = tempMsg.Replace("%IPAddress1%", m_Addr1.ToString());
+                tempMsg = tempMsg.Replace("%IPAddress1%", item.Mode == 1 ? m_Mac1.ToString() : m_Addr1.ToString());
                 if (m_Addr2.Length != 0)
                 {
                     tempMsg = tempMsg + m_Message5.Replace("%IPAddress2%", m_Addr2);
