@@ -127,7 +127,7 @@ namespace SelvoNix
                 MACAddress address2 = new MACAddress();
                 string str = item.SubItems[0].Text;
                 string str2 = string.Empty;
-                int num = int.Parse(item.SubItems[2].Text.Substring(5));
+                int num = int.Parse(item.SubItems[2].Text.Substring(m_Port.Length));
                 int num2 = int.Parse(item.SubItems[3].Text.Substring(4));
                 uint rvcomMode = (uint)(this.cbMode.Checked ? 1 : 0);
                 if (this.device.EthPortAmount > 1)
@@ -150,6 +150,15 @@ namespace SelvoNix
         private void listView1_ItemChecked(object sender, ItemCheckedEventArgs e)
         {
             string str = this.cbStartPort.SelectedItem as string;
+            if (str == null)
+            {
+                foreach (ListViewItem li in this.listView1.Items)
+                {
+                    li.Checked = false;
+                    li.SubItems[3].Text = string.Empty;
+                }
+                return;
+            }
             uint num = uint.Parse(str.Substring(3, str.Length - 3));
             foreach (ListViewItem item in this.listView1.Items)
             {
