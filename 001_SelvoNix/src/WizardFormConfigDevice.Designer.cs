@@ -128,10 +128,7 @@ namespace SelvoNix
 				return;
 
 			this.device = device;
-			if (this.device.EthPortAmount <= 1)
-			{
-				groupBox2.Visible = false;
-			}
+			groupBox2.Visible = this.device.EthPortAmount > 1;
 			// device name
 			this.tbDeviceName.Text = this.device.DeviceName;
 			if (!this.device.SupportSystemForm)
