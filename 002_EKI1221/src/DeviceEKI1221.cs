@@ -404,6 +404,7 @@ namespace EKI1221
                 SelnoviaLog.LogException(ex, this.ToString());
                 OnUpdateComplete(false);
                 HandleContextMenuRefreshData(this, EventArgs.Empty);
+                return;
             }
 
             UpdateDeviceTreeNode();
