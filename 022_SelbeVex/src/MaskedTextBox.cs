@@ -105,7 +105,8 @@ namespace SelbeVex
 
         private void InitializeComponent()
         {
-            this.errorProvider1 = new System.Windows.Forms.ErrorProvider();
+            this.components = new System.ComponentModel.Container();
+            this.errorProvider1 = new System.Windows.Forms.ErrorProvider(this.components);
             this.errorProvider1.BlinkStyle = System.Windows.Forms.ErrorBlinkStyle.NeverBlink;
 
             this.KeyDown += new KeyEventHandler(OnKeyDown);
@@ -298,8 +299,8 @@ namespace SelbeVex
                 if (m_AutoResetDefaultValue == false)
                     return;
                 
-                int current;
-                if ((int.TryParse(this.Text, out current) == false) || (current > m_MaxValue))
+                double current;
+                if ((double.TryParse(this.Text, out current) == false) || (current > m_MaxValue))
                     this.Text = m_DefaultValue;
             }
         
@@ -327,8 +328,8 @@ namespace SelbeVex
                 if (m_AutoResetDefaultValue == false)
                     return;
 
-                int current;
-                if ((int.TryParse(this.Text, out current) == false) || (current < m_MinValue))
+                double current;
+                if ((double.TryParse(this.Text, out current) == false) || (current < m_MinValue))
                     this.Text = m_DefaultValue;
             }
         
@@ -617,6 +618,15 @@ namespace SelbeVex
 			if ((System.Net.IPAddress.TryParse(this.Text, out addr) == false))
 			{
 				this.errorProvider1.SetError(this, m_Message5);
+				return false;
+			}
+
+			byte[] maskBytes = addr.GetAddressBytes();
+			uint maskBits = ((uint)maskBytes[0] << 24) | ((uint)maskBytes[1] << 16) | ((uint)maskBytes[2] << 8) | (uint)maskBytes[3];
+			uint hostBits = ~maskBits;
+			if ((hostBits & unchecked(hostBits + 1)) != 0)
+			{
+				this.errorProvider1.SetError(this, m_Message18);
 				return false;
 			}
 
@@ -921,9 +931,9 @@ namespace SelbeVex
         private void HandleMacAddressAfterTextChanged(Object sender, EventArgs e)
         {
 			int selectionStart = SelectionStart;
-			if (this.Text.Contains(".."))
+			if (this.Text.Contains("::"))
 			{
-				this.Text = this.Text.Replace("..", ".");
+				this.Text = this.Text.Replace("::", ":");
 				if (selectionStart > this.Text.Length)
 					this.SelectionStart = this.Text.Length;
 				else
@@ -1062,6 +1072,18 @@ namespace SelbeVex
 			if (Double.TryParse(this.Text, out value) == false)
 			{
 				errorProvider1.SetError(this, m_Message14);
+				return false;
+			}
+
+			if (value > this.MaximumValue)
+			{
+				errorProvider1.SetError(this, m_Message11.Replace("%MaximumValue%", this.MaximumValue.ToString()));
+				return false;
+			}
+
+			if (value < this.MinimumValue)
+			{
+				errorProvider1.SetError(this, m_Message12.Replace("%MinimumValue%", this.MinimumValue.ToString()));
 				return false;
 			}
 

@@ -78,6 +78,19 @@ namespace SelvoNix.Tests
         }
 
         [Fact]
+        public void DecimalEntryRefusesValueOutsideItsRange()
+        {
+            MaskedTextBox box = new MaskedTextBox();
+            box.Masked = DataMask.Decimal;
+            box.MinimumValue = 1;
+            box.MaximumValue = 1024;
+            box.Text = "2000";
+            Assert.False(box.IsValid());
+            box.Text = "1024";
+            Assert.True(box.IsValid());
+        }
+
+        [Fact]
         public void PasswordHashDependsOnSessionAndPassword()
         {
             byte[] session1 = new byte[SelnoviaCrypto.USERSESSIONLENGTH];
