@@ -74,6 +74,8 @@ namespace SelbeVex
 
 			int xv = 0;
 			int yv = 0;
+			if ((xt.Length < this.comPortNamePerfix.Length) || (yt.Length < this.comPortNamePerfix.Length))
+				return 0;
 			if (false == int.TryParse(xt.Substring(this.comPortNamePerfix.Length, xt.Length - this.comPortNamePerfix.Length), out xv))
 				return 0;
 			if (false == int.TryParse(yt.Substring(this.comPortNamePerfix.Length, yt.Length - this.comPortNamePerfix.Length), out yv))
