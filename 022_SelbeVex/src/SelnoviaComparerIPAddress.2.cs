@@ -50,7 +50,7 @@ namespace SelbeVex
 
 			byte[] xbyte = xip.GetAddressBytes ();
 			byte[] ybyte = yip.GetAddressBytes ();
-			for (int i = 0; i < xbyte.Length; i++)
+			for (int i = 0; i < Math.Min (xbyte.Length, ybyte.Length); i++)
 			{
 				if (xbyte [i] != ybyte [i])
 				{
@@ -69,6 +69,13 @@ namespace SelbeVex
 							return -1;
 					}
 				}
+			}
+			if (xbyte.Length != ybyte.Length)
+			{
+				if ((xbyte.Length < ybyte.Length) == (this.sorting == SortOrder.Ascending))
+					return -1;
+				else
+					return 1;
 			}
 			return 0;
 		}
