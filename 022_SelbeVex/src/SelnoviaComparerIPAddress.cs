@@ -60,6 +60,11 @@ namespace SelbeVex
 			byte[] xByte    = xIPAddress.GetAddressBytes();
 			byte[] yByte    = yIPAddress.GetAddressBytes();
 
+			if ( xByte.Length != yByte.Length ){
+				int lengthOrder = xByte.Length > yByte.Length ? 1 : -1;
+				return _sorting == System.Windows.Forms.SortOrder.Ascending ? lengthOrder : -lengthOrder;
+			}
+
 			for ( int index = 0 ; index < xByte.Length ; index ++ ){
 				if( xByte[index] != yByte[index]){
 					if ( _sorting == System.Windows.Forms.SortOrder.Ascending ){
