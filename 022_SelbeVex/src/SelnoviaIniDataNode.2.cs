@@ -55,7 +55,7 @@ namespace SelbeVex
 					if (line.Contains (@"="))
 					{
 						char [] separator = { '=' };
-						string [] sections = line.Split (separator);
+						string [] sections = line.Split (separator, 2);
 						SelnoviaIniDataNode node = new SelnoviaIniDataNode ();
 						node.FileName = this.FileName;
 						node.NodeName = SelnoviaString.GetLegalString (sections [0].Trim ());
@@ -76,7 +76,27 @@ namespace SelbeVex
 			{
 				foreach (SelnoviaIniDataNode node in ChildNodes)
 				{
-					file.WriteLine (node.NodeName + "=" + node.Text);
+					bool hasChildren = false;
+					foreach (SelnoviaIniDataNode child in node.ChildNodes)
+					{
+						hasChildren = true;
+						break;
+					}
+					if (!hasChildren)
+						file.WriteLine (node.NodeName + "=" + node.Text);
+				}
+				foreach (SelnoviaIniDataNode node in ChildNodes)
+				{
+					bool header = false;
+					foreach (SelnoviaIniDataNode child in node.ChildNodes)
+					{
+						if (!header)
+						{
+							file.WriteLine ("[" + node.NodeName + "]");
+							header = true;
+						}
+						file.WriteLine (child.NodeName + "=" + child.Text);
+					}
 				}
 				file.Close ();
 			}
