@@ -63,7 +63,17 @@ namespace SelbeVex
             this.FileName = filename;
             using (StreamWriter sw = new StreamWriter(this.FileName)) {
                 foreach (SelnoviaIniDataNode node in this.ChildNodes) {
-                    sw.WriteLine(node.NodeName+"="+node.Text);
+                    if (node.ChildNodes.Count == 0) {
+                        sw.WriteLine(node.NodeName+"="+node.Text);
+                    }
+                }
+                foreach (SelnoviaIniDataNode node in this.ChildNodes) {
+                    if (node.ChildNodes.Count > 0) {
+                        sw.WriteLine("["+node.NodeName+"]");
+                        foreach (SelnoviaIniDataNode child in node.ChildNodes) {
+                            sw.WriteLine(child.NodeName+"="+child.Text);
+                        }
+                    }
                 }
                 sw.Close();
             }
