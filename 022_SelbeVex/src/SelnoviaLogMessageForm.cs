@@ -150,17 +150,18 @@ namespace SelbeVex
 
 			msg = msg.Substring(2); //strip Msg type
 
-			e.Graphics.DrawString(msg,
-				ListBox1.Font, new SolidBrush(color[msgLevel]), e.Bounds);
+			using (SolidBrush brush = new SolidBrush(color[msgLevel]))
+				e.Graphics.DrawString(msg,
+					ListBox1.Font, brush, e.Bounds);
 		}
 
 		private void ListBox1_MeasureItem(object sender, MeasureItemEventArgs e)
 		{
 			string text = ListBox1.Items[e.Index] as string;
-			SizeF size = e.Graphics.MeasureString(text, ListBox1.Font);
-
 			// strip Msg type and keep the real message for display
 			text = text.Substring(2);
+
+			SizeF size = e.Graphics.MeasureString(text, ListBox1.Font);
 
 			e.ItemHeight = (int)size.Height;
 			e.ItemWidth = (int)size.Width;
