@@ -36,7 +36,7 @@ namespace SelbeVex
 
 		public void AddMenuItem(string groupText, string caption, EventHandler onClick)
 		{
-			if (0 == groupList.Count)
+			if (!groupList.Contains(groupText))
 			{
 				groupList.Add(groupText);
 				menu.MenuItems.Add(caption, onClick);
