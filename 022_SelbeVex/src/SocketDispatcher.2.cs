@@ -43,7 +43,7 @@ namespace SelbeVex
 		/// </summary>
 		public ArrayList SocketList
 		{
-			get{ return (ArrayList)socketsList.Clone();}
+			get{ lock (m_SockLock) { return (ArrayList)socketsList.Clone(); } }
 		}
 
 		/// <summary>
@@ -72,13 +72,13 @@ namespace SelbeVex
 			{
 				socketsList.Add(socket);
 				socketToDeviceHashtable.Add(socket, device);
-			}
 
-			if (socketThread == null)
-			{
-				socketThread = new Thread(new ThreadStart(SocketSelectThread));
-				socketThread.Name = "SocketDispatcherSelectThread";
-				socketThread.Start();
+				if (socketThread == null)
+				{
+					socketThread = new Thread(new ThreadStart(SocketSelectThread));
+					socketThread.Name = "SocketDispatcherSelectThread";
+					socketThread.Start();
+				}
 			}
 
 			OnSocketAttached();
@@ -174,15 +174,23 @@ namespace SelbeVex
 			selectCounter = 0;
 
 			//Begin polling
-			while (socketsList.Count > 0 && !socketEOS)
+			while (true)
 			{
+				lock (m_SockLock)
+				{
+					if (socketsList.Count == 0 || socketEOS)
+					{
+						socketThread = null;
+						break;
+					}
+				}
 				selectCounter++;
 				OnSocketSeletcting();
 
 				try
 				{
-					ArrayList readList = (ArrayList)socketsList.Clone();
-					ArrayList exceptionList = (ArrayList)socketsList.Clone();
+					ArrayList readList = SocketList;
+					ArrayList exceptionList = SocketList;
 
 					Socket.Select(readList, null, exceptionList, 500000);
                     
@@ -234,7 +242,7 @@ namespace SelbeVex
 				{
 					SelnoviaLog.LogException(sex, ToString());
 					
-					foreach (Socket sock in (ArrayList)socketsList.Clone())
+					foreach (Socket sock in SocketList)
 					{
 						try
 						{
@@ -255,7 +263,8 @@ namespace SelbeVex
 					if(m_Once==false)
 					{
 						m_Once = true;
-						ISocketDispatch d = (ISocketDispatch) socketToDeviceHashtable[SocketList[0]];
+						ArrayList list = SocketList;
+						ISocketDispatch d = list.Count > 0 ? (ISocketDispatch) socketToDeviceHashtable[list[0]] : null;
 
 						if(d!=null) 
 							d.OnSocketInitError();
@@ -270,7 +279,6 @@ namespace SelbeVex
 					Thread.Sleep(0);
 			}
 
-			socketThread = null;
 			SelnoviaLog.WriteLog(MsgLevel.Log, "SocketDispatcher Thread exiting...", ToString());
 		}
 		static bool m_Once = false;
