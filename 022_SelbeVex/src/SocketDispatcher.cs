@@ -40,7 +40,7 @@ namespace SelbeVex
 		// For thread safe
 		private static object m_SockLock = new object();
 		/// <summary>
-		/// Set by AddSocket when it starts the worker and cleared by the worker as it exits, so
+		/// Set whenever a worker is started and cleared by the worker as it exits, so
 		/// null means no select loop is running.
 		/// </summary>
 		private Thread socketThread = null;
@@ -138,7 +138,10 @@ namespace SelbeVex
 			{
 				// Returns a shallow copy, so callers can enumerate or change it without touching
 				// the worker's list; the Socket objects themselves are shared.
-				return (ArrayList)this.socketsList.Clone();
+				lock ( m_SockLock )
+				{
+					return (ArrayList)this.socketsList.Clone();
+				}
 			}
 		}
 
@@ -176,7 +179,6 @@ namespace SelbeVex
 			{
 				this.socketsList.Add( socket );
                 this.socketToDeviceHashtable.Add(socket, device);
-			}
             // Only one worker runs at a time; it sets socketThread back to null when its list
             // empties, so adding after that starts a new thread with the counter reset to zero.
             if (socketThread == null)
@@ -187,6 +189,7 @@ namespace SelbeVex
                 // strarting thread
                 this.socketThread.Start();
             }
+			}
 			// Send socket attached event
 			OnSocketAttached();
 		}
@@ -297,8 +300,8 @@ namespace SelbeVex
 				{
 					// Select removes sockets that are not ready from the lists it is given, so
 					// each pass works on fresh copies and the master list stays whole.
-					ArrayList rSockList = (ArrayList)this.socketsList.Clone();
-					ArrayList eSockList = (ArrayList)this.socketsList.Clone();
+					ArrayList rSockList = this.SocketList;
+					ArrayList eSockList = this.SocketList;
 					// The timeout is in microseconds, so 500000 is half a second; afterwards
 					// rSockList holds sockets with data or a closed connection, and eSockList
 					// holds those with errors.
@@ -361,7 +364,7 @@ namespace SelbeVex
                     SelnoviaLog.LogException( sockex, this.ToString() );
 
                     // check ourself socket if error socket existed. Not safe, but have chance to remove error socket from list
-                    foreach ( Socket s in (ArrayList)this.socketsList.Clone() )
+                    foreach ( Socket s in this.SocketList )
                     {
                         try
                         {
@@ -379,10 +382,11 @@ namespace SelbeVex
 					SelnoviaLog.WriteLog( MsgLevel.Error, ex.Message, this.ToString() );
 					// Only the first unexpected error in the process reaches a device: the device
 					// mapped to the first registered socket gets OnSocketInitError.
-					if (!m_Once)
+					ArrayList currentList = this.SocketList;
+					if (!m_Once && currentList.Count > 0)
 					{
 						m_Once = true;
-						ISocketDispatch socketdev = (ISocketDispatch)this.socketToDeviceHashtable[this.SocketList[0]];
+						ISocketDispatch socketdev = (ISocketDispatch)this.socketToDeviceHashtable[currentList[0]];
 						if ( socketdev != null )
 						{
 							socketdev.OnSocketInitError();
@@ -410,7 +414,19 @@ namespace SelbeVex
 				}
 			}
 			// Clear Object
-			this.socketThread = null;
+			lock ( m_SockLock )
+			{
+				if ( this.socketsList.Count > 0 && !this.socketEOS )
+				{
+					this.socketThread = new Thread(new ThreadStart(SocketSelectThread));
+					this.socketThread.Name = "SocketDispatcherSelectThread";
+					this.socketThread.Start();
+				}
+				else
+				{
+					this.socketThread = null;
+				}
+			}
 			SelnoviaLog.WriteLog( MsgLevel.Log, "SocketDispatcher Thread exiting...", this.ToString() );
 		}
 		
