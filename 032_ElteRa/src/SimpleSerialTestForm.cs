@@ -450,7 +450,7 @@ namespace ElteRa
                             foreach (int databit in m_DataBits)
                             {
                                 if (databit == 5 && stopbit == StopBits.Two) continue;
-                                if (stopbit == StopBits.OnePointFive && databit <= 5) continue;
+                                if (stopbit == StopBits.OnePointFive && databit > 5) continue;
                                 foreach (Parity parity in m_Paritys.Keys)
                                 {
                                     foreach (int baudrate in m_BaudRates)
@@ -608,7 +608,7 @@ namespace ElteRa
 
             if (e.Index >= 0)
             {
-                e.Graphics.DrawString(lbLog.Items[e.Index].ToString(), lbLog.Font, new SolidBrush(Color.Black), e.Bounds);
+                e.Graphics.DrawString(lbLog.Items[e.Index].ToString(), lbLog.Font, Brushes.Black, e.Bounds);
             }
         }
 
