@@ -908,7 +908,7 @@ namespace ElteRa
             string message = (string)lbLog.Items[e.Index];
             e.Graphics.DrawString(message,
                 lbLog.Font,
-                new SolidBrush(Color.Black),
+                Brushes.Black,
                  e.Bounds);
         }
 
@@ -1051,7 +1051,7 @@ namespace ElteRa
             // btExit
             // 
             this.btExit.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.btExit.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btExit.DialogResult = System.Windows.Forms.DialogResult.None;
             this.btExit.Location = new System.Drawing.Point(476, 303);
             this.btExit.Name = "btExit";
             this.btExit.Size = new System.Drawing.Size(75, 23);
