@@ -320,6 +320,7 @@ namespace EKI1322
             // has no payload and is rejected.
             fileSize -= 48;
 
+            Stream fstream = null;
             try
             {
                 if (fileSize <= 0)
@@ -329,7 +330,7 @@ namespace EKI1322
                     this.m_AskFileNameEvent.Set();
                     throw new Exception(m_Message39);
                 }
-                Stream fstream = new FileStream(this.m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
+                fstream = new FileStream(this.m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
                 Byte[] checksum = new Byte[4];
                 int offset = -1 * 4;
                 fstream.Seek(offset, SeekOrigin.End);
@@ -428,9 +429,17 @@ namespace EKI1322
             }
             catch (Exception ex)
             {
+                this.m_eCosUpdateFileName = null;
                 SelnoviaLog.LogException(ex, this.ToString());
                 this.OnNotifyMessage(ex.Message);
                 return false;
+            }
+            finally
+            {
+                if (fstream != null)
+                {
+                    fstream.Close();
+                }
             }
 
             return true;
@@ -536,8 +545,9 @@ namespace EKI1322
                 this.m_AskFileNameEvent.Set();
                 throw new Exception(DeviceBase.m_Message10);
             }
-            this.m_eCosUpdateFileName = openFileDlg.FileName;
-            FileInfo fInfo = new FileInfo(this.m_eCosUpdateFileName);
+            this.m_eCosUpdateFileName = null;
+            String fileName = openFileDlg.FileName;
+            FileInfo fInfo = new FileInfo(fileName);
             Int64 fileSize = fInfo.Length;
             fileSize -= 48;
             if (fileSize <= 0)
@@ -545,7 +555,8 @@ namespace EKI1322
                 this.m_AskFileNameEvent.Set();
                 throw new Exception(m_Message39);
             }
-            Stream fstream = new FileStream(this.m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
+            using (Stream fstream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+            {
             Byte[] checksum = new Byte[4];
             int offset = -1 * 4;
             fstream.Seek(offset, SeekOrigin.End);
@@ -626,6 +637,8 @@ namespace EKI1322
                 this.m_AskFileNameEvent.Set();
                 throw new Exception(m_Message41);
             }
+            }
+            this.m_eCosUpdateFileName = fileName;
             this.m_AskFileNameEvent.Set();
         }
         protected override void ThreadUpdateViaRedboot()
@@ -664,7 +677,8 @@ namespace EKI1322
             int retry = 0;
             while (retry++ < 10)
             {
-                Ping pingSender = new Ping();
+                using (Ping pingSender = new Ping())
+                {
                 try
                 {
                     PingReply reply = pingSender.Send(this.m_IPEndPoint.Address);
@@ -682,6 +696,7 @@ namespace EKI1322
                 {
                     SelnoviaLog.LogException(ex, this.ToString());
                     break;
+                }
                 }
             }
 

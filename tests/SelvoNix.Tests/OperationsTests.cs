@@ -172,6 +172,25 @@ namespace SelvoNix.Tests
 		}
 
 		[Fact]
+		public void PluginFirmwareCheckLetsGoOfTheFile()
+		{
+			DeviceBase device = Plugin("EKI1322.dll", "EKI1322.DeviceEKI1322");
+			string path = Path.GetTempFileName();
+			try
+			{
+				File.WriteAllBytes(path, FirmwareFile("1322", 1));
+				Assert.False(device.BatchUpdateFirmwareFile(path));
+				File.WriteAllBytes(path, FirmwareFile("1322", 0));
+				Assert.True(device.BatchUpdateFirmwareFile(path));
+			}
+			finally
+			{
+				File.Delete(path);
+				device.Dispose();
+			}
+		}
+
+		[Fact]
 		public void PluginFirmwareCheckRefusesOtherTypeAndWrongChecksum()
 		{
 			DeviceBase device = Plugin("EKI1322.dll", "EKI1322.DeviceEKI1322");
@@ -179,7 +198,6 @@ namespace SelvoNix.Tests
 			Directory.CreateDirectory(dir);
 			try
 			{
-				// The plug-in's check leaves each file open, so every case gets its own file.
 				File.WriteAllBytes(Path.Combine(dir, "ok.bin"), FirmwareFile("1322", 0));
 				File.WriteAllBytes(Path.Combine(dir, "type.bin"), FirmwareFile("1521", 0));
 				File.WriteAllBytes(Path.Combine(dir, "sum.bin"), FirmwareFile("1322", 1));
