@@ -132,14 +132,14 @@ namespace JALBEBEXConfigOld
         {
             SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, 56);
             ss.Seek(0);
-            ss.Serialize(m_EthSpeed);
-            ss.Serialize(m_EthMode);
+            ss.Serialize(SelnoviaNetUtil.hton(m_EthSpeed));
+            ss.Serialize(SelnoviaNetUtil.hton(m_EthMode));
             ss.Serialize(m_MAC);
 
             ushort reserved = 0;
             ss.Serialize(reserved);
 
-            ss.Serialize(m_NetConfigProtocol);
+            ss.Serialize(SelnoviaNetUtil.hton(m_NetConfigProtocol));
             if (m_BuggyNetOrder)
             {
                 ss.Serialize(SelnoviaNetUtil.hton(SelnoviaNetUtil.IPAddressToAddress(m_IP)));

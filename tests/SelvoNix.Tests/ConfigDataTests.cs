@@ -142,5 +142,20 @@ namespace SelvoNix.Tests
             Assert.Equal(-1, sys.ParseDataBlob(Reply(265, 0x0000, SysInfoPayload(4000)), 0));
             Assert.Equal(string.Empty, sys.Name);
         }
+
+        [Fact]
+        public void EthInfoV1_SetCarriesSpeedModeAndProtocolBigEndian()
+        {
+            JALBEBEXConfigOld.EthInfoV1 eth = new JALBEBEXConfigOld.EthInfoV1();
+            eth.EthSpeed = 2;
+            eth.EthMode = 1;
+            eth.NetConfigProtocol = 3;
+            byte[] buf = new byte[1500];
+            eth.GetUpdateDataBlob(buf, new byte[32]);
+
+            Assert.Equal(2, Be16(buf, 56));
+            Assert.Equal(1, Be16(buf, 58));
+            Assert.Equal(3, Be32(buf, 68));
+        }
     }
 }
