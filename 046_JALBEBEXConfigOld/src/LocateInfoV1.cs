@@ -95,7 +95,7 @@ namespace JALBEBEXConfigOld
         {
             SelfMarshalledStruct ss = new SelfMarshalledStruct(data, 0);
 
-            ss.Seek(base.ParseDataBlob(data, 0));
+            ss.Seek(base.ParseDataBlob(data, offset));
 
             return ss.Current;
         }
