@@ -96,6 +96,7 @@ namespace JALBEBEXConfigOld
                 {
                     m_PortState &= 0x0FFF;
                 }
+                m_IsDirty = true;
             }
         }
 
