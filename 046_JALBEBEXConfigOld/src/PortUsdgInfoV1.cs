@@ -162,6 +162,8 @@ namespace JALBEBEXConfigOld
             {
                 if (m_IsDirty)
                     return true;
+                if (m_SinglePortUsdgInfos == null)
+                    return false;
                 foreach (SinglePortUsdgInfoV1 si in m_SinglePortUsdgInfos)
                 {
                     if (si.IsDirty)
