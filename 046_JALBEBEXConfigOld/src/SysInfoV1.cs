@@ -180,7 +180,14 @@ namespace JALBEBEXConfigOld
                     DescLength = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(DescLength));
                 }
                 int DescOffset=0;
-                DescOffset = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(DescOffset));
+                if (m_BigEndian)
+                {
+                    DescOffset = dataStruct.Deserilize(DescOffset);
+                }
+                else
+                {
+                    DescOffset = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(DescOffset));
+                }
 
                 int OriOffset = dataStruct.Current;
                 if (NameLength > 0)
