@@ -433,7 +433,7 @@ namespace JALBEBEXConfigOld
                 msgBuffer.Seek(0);
 
                 msgBuffer.Serialize(m_Header);
-                msgBuffer.Serialize(m_Version);
+                msgBuffer.Serialize(SelnoviaNetUtil.hton(m_Version));
                 ushort pad = 0;
                 msgBuffer.Serialize(pad); // padding
 
