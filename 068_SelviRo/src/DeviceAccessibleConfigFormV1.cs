@@ -131,6 +131,9 @@ namespace SelviRo
                 #region Reset the ConfigHostIP
                 if (m_DevInfoV1.ConfigHostIP.ToString().Equals("0.0.0.0"))
                 {
+                    cbIP.Checked = false;
+                    cbIP.Enabled = true;
+
                     if (m_Device.LocalIP != null)
                         cbIP.Text = m_Device.LocalIP.ToString();
                     else
@@ -231,6 +234,9 @@ namespace SelviRo
                 #region Reset configuration bind IP
                 if (m_PortUsdgInfoV1.ConfigHostIP.ToString().Equals("0.0.0.0"))
                 {
+                    cbIP.Checked = false;
+                    cbIP.Enabled = true;
+
                     if (m_Device.LocalIP != null)
                         cbIP.Text = m_Device.LocalIP.ToString();
                     else
