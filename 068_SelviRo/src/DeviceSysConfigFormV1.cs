@@ -39,9 +39,11 @@ namespace SelviRo
             tbFWVersion.Text = m_SysInfo.wFWVMajor.ToString() + "." + m_SysInfo.wFWVMinor.ToString("d2");
 
             tbName.Text = m_SysInfo.Name;
+            tbName.TextChanged -= HandleFormDataChanged;
             tbName.TextChanged += HandleFormDataChanged;
 
             tbDesc.Text = m_SysInfo.Description;
+            tbDesc.TextChanged -= HandleFormDataChanged;
             tbDesc.TextChanged += HandleFormDataChanged;
  
             // We will lock form automatically if the device is locked.
