@@ -66,7 +66,9 @@ namespace SelviRo
             cbParity.SelectedItem = m_ParityString[m_SinglePortBaseInfoV1.Parity];
             cbStopbits.SelectedItem = m_StopbitString[m_SinglePortBaseInfoV1.StopBits];
             cbFlowControl.SelectedItem = m_FlowControlStirng[m_SinglePortBaseInfoV1.FlowControl];
+            Image oldPinImage = PinPictureBox.Image;
             PinPictureBox.Image = m_Device.PinPicture != null ? (Image)m_Device.PinPicture.Clone() : null;
+            if (oldPinImage != null) { oldPinImage.Dispose(); }
             if (PinPictureBox.Image != null) { PinPictureBox.Visible = true; }
             else{PinPictureBox.Visible = false;}
             if (m_Device.FormLocked) { LockForm(); }
