@@ -92,7 +92,7 @@ namespace SelviRo
             { numDataIdle.Value = m_ActivePortUsdgInfoV1.DataIdleSecond; }
             cbDataIdle_CheckedChanged(this, EventArgs.Empty);
             tbHangupChar.Text = ((Char)m_ActivePortUsdgInfoV1.HangupCharacter).ToString();
-            numGuardTime.Value = m_ActivePortUsdgInfoV1.EscGuardSecond;
+            numGuardTime.Value = Math.Max(numGuardTime.Minimum, Math.Min(numGuardTime.Maximum, (decimal)m_ActivePortUsdgInfoV1.EscGuardSecond));
             base.OnResetFormData();
         }
 
