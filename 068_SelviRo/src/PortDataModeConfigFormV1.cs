@@ -243,6 +243,14 @@ namespace SelviRo
             {
                 components.Dispose();
             }
+            if (disposing && (m_PortDataTCPModeConfigFormV1 != null))
+            {
+                m_PortDataTCPModeConfigFormV1.Dispose();
+            }
+            if (disposing && (m_PortDataUDPModeConfigFormV1 != null))
+            {
+                m_PortDataUDPModeConfigFormV1.Dispose();
+            }
             base.Dispose(disposing);
         }
 
