@@ -53,7 +53,8 @@ namespace SelviRo
                     return true;
                 }
 
-                if (!mtbPeerIP.Text.Equals(this.m_ActivePortUsdgInfoV1.MasterTxDestination.ToString()))
+                string peerIP = (mtbPeerIP.Text == String.Empty) ? "0.0.0.0" : mtbPeerIP.Text;
+                if (!peerIP.Equals(this.m_ActivePortUsdgInfoV1.MasterTxDestination.ToString()))
                     return true;
 
                 if (!mtbPeerPort.Text.Equals(this.m_ActivePortUsdgInfoV1.MasterTxDestinationTCPPort.ToString()))
@@ -120,7 +121,7 @@ namespace SelviRo
                 this.m_ActivePortUsdgInfoV1.DataIdleSecond = (ushort)numDataIdle.Value;
             }
 
-            if (!mtbPeerIP.Text.Equals(m_ActivePortUsdgInfoV1.MasterTxDestination.ToString()))
+            if (!((mtbPeerIP.Text == String.Empty) ? "0.0.0.0" : mtbPeerIP.Text).Equals(m_ActivePortUsdgInfoV1.MasterTxDestination.ToString()))
             {
                 if (mtbPeerIP.Text == String.Empty)
                     mtbPeerIP.Text = "0.0.0.0";
