@@ -40,8 +40,8 @@ namespace SelviRo
         #region new tcp port
         private void mtbTCPPort_TextChanged(object sender, EventArgs e)
         {
-            ushort port = 0;
-            if (!UInt16.TryParse(mtbTCPPort.Text, out port))
+            int port = 0;
+            if (!Int32.TryParse(mtbTCPPort.Text, out port))
                 return;
 
             if (port == 0)
@@ -363,6 +363,7 @@ namespace SelviRo
             this.rbAscii.TabIndex = 4;
             this.rbAscii.Text = "Convert to Modbus/ASCII frame anyway";
             this.rbAscii.UseVisualStyleBackColor = true;
+            this.rbAscii.CheckedChanged += new System.EventHandler(this.cbAscii_CheckedChanged);
             // 
             // rbRetail
             // 
