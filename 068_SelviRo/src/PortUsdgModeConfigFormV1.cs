@@ -228,6 +228,13 @@ namespace SelviRo
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                if (m_PortDataModeConfigFormV1 != null)
+                    m_PortDataModeConfigFormV1.Dispose();
+                if (m_PortControlModeConfigFormV1 != null)
+                    m_PortControlModeConfigFormV1.Dispose();
+            }
             base.Dispose(disposing);
         }
         #endregion
