@@ -18,7 +18,7 @@ namespace SelviRo
         private SelnoviaUnsortedList m_ConfigParameter = new SelnoviaUnsortedList();
         private Hashtable m_ConfigParameterControl = new Hashtable();
         private ErrorProvider m_ErrorProvide = new ErrorProvider();
-        private static Type maskTextBoxType = MaskedTextBox.GetType();
+        private static Type maskTextBoxType = typeof(MaskedTextBox);
         private static Type textboxType = System.Type.GetType(
             "System.Windows.Forms.TextBox, System.Windows.Forms, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089",
             true, true);
@@ -130,8 +130,8 @@ namespace SelviRo
             AddParameterControlMapping((uint)ConfigParameter.FragThreshold, m_Message3, maskTextBoxType);
             AddParameterControlMapping((uint)ConfigParameter.LongRetryLimit, m_Message4, maskTextBoxType);
             AddParameterControlMapping((uint)ConfigParameter.ShortRetryLimit, m_Message5, maskTextBoxType);
-            AddParameterControlMapping((uint)ConfigParameter.ListenInterval, m_Message6, maskTextBoxType);
-            AddParameterControlMapping((uint)ConfigParameter.DtimWindow, m_Message7, maskTextBoxType);
+            AddParameterControlMapping((uint)ConfigParameter.ListenInterval, m_Message7, maskTextBoxType);
+            AddParameterControlMapping((uint)ConfigParameter.DtimWindow, m_Message6, maskTextBoxType);
             AddParameterControlMapping((uint)ConfigParameter.AtimWindow, m_Message8, maskTextBoxType);
             AddParameterControlMapping((uint)ConfigParameter.ActiveScanTimer, m_Message9, maskTextBoxType);
             AddParameterControlMapping((uint)ConfigParameter.PassiveScanTimer, m_Message10, maskTextBoxType);
@@ -265,7 +265,7 @@ namespace SelviRo
                 SizeF size = e.Graphics.MeasureString(e.Item.Text, this.Font);
                 float yPos = (e.Bounds.Size.Height - size.Height) / 2.0f;
                 e.Graphics.DrawString(e.Item.Text, this.Font, 
-                    new SolidBrush(System.Drawing.Color.Black),
+                    System.Drawing.Brushes.Black,
                     new System.Drawing.RectangleF(new PointF(e.Bounds.Location.X, e.Bounds.Location.Y + yPos),
                     new SizeF(e.Bounds.Size.Width, e.Bounds.Size.Height)));
             }
@@ -280,7 +280,7 @@ namespace SelviRo
             float yPos = (e.Bounds.Size.Height - size.Height) / 2.0f;
             float xPos = (e.Bounds.Size.Width - size.Width) / 2.0f;
             e.Graphics.DrawString(e.Header.Text, this.Font,
-                new SolidBrush(System.Drawing.Color.Black),
+                System.Drawing.Brushes.Black,
                 new System.Drawing.RectangleF(new PointF(e.Bounds.Location.X + xPos, e.Bounds.Location.Y + yPos),
                 new SizeF(e.Bounds.Size.Width, e.Bounds.Size.Height)));
         }
