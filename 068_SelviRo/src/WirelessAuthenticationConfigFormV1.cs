@@ -293,7 +293,7 @@ namespace SelviRo
 
 			if (cbIndex.SelectedIndex != m_WirelessInfo.WepKeySelected)
 			{
-				m_WirelessInfo.WepKeySelected = (ushort)cbIndex.SelectedIndex;
+				m_WirelessInfo.WepKeySelected = (cbIndex.SelectedIndex < 0) ? (ushort)255 : (ushort)cbIndex.SelectedIndex;
 			}
 
 			if (mtbKey.Text.Length == 0)
@@ -316,6 +316,10 @@ namespace SelviRo
 				else
 				{
 					value = System.Text.Encoding.ASCII.GetBytes(mtbKey.Text);
+					if (System.Text.Encoding.ASCII.GetString(value) != mtbKey.Text)
+					{
+						return;
+					}
 				}
 
 				if (m_KeyLengthBase == 5)
@@ -419,6 +423,8 @@ namespace SelviRo
 		{
 			if (disposing && components != null)
 				components.Dispose();
+			if (disposing && m_ErrorProvider != null)
+				m_ErrorProvider.Dispose();
 			
 			base.Dispose(disposing);
 		}
