@@ -49,6 +49,7 @@ namespace ADAM4577Old
 
         public DeviceADAM4577()
         {
+            m_PortUsdgConfigForms = new PortUsdgModeConfigFormV1[ComPortAmount];
         }
 
         public override UInt16 DeviceGroup
