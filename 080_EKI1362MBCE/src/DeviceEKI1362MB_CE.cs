@@ -197,21 +197,23 @@ namespace EKI1362MB_CE
             // Stored before any check, so the handler waiting on m_AskFileNameEvent can read it
             // once released.
             m_eCosUpdateFileName = filename;
-
-            FileInfo fi = new FileInfo(m_eCosUpdateFileName);
-            Int64 fileLengh = fi.Length;
+            FileStream fs = null;
 
             try
             {
+                FileInfo fi = new FileInfo(m_eCosUpdateFileName);
+                Int64 fileLengh = fi.Length;
+
                 if (fileLengh <= 0)
                 {
                     // Sets the event before throwing, so the waiting handler is released; the
                     // throw is caught below, so the method returns false.
+                    m_eCosUpdateFileName = null;
                     m_AskFileNameEvent.Set();
                     throw new Exception(DeviceBase.m_Message39);
                 }
 
-                FileStream fs = new FileStream(m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
+                fs = new FileStream(m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
                 // Zero versions mean the later permission request is sent with version 0.0.
                 m_FirmwareMinorVersion = 0;
                 m_FirmwareMajorVersion = 0;
@@ -228,9 +230,18 @@ namespace EKI1362MB_CE
             }
             catch (Exception e)
             {
+                m_eCosUpdateFileName = null;
+                m_AskFileNameEvent.Set();
                 SelnoviaLog.LogException(e, this.ToString());
                 this.OnNotifyMessage(e.Message);
                 return false;
+            }
+            finally
+            {
+                if (fs != null)
+                {
+                    fs.Close();
+                }
             }
 
             return true;
