@@ -43,7 +43,7 @@ namespace JALBEBEXConfigNew
             set
             {
                 Array.Clear(m_CaFileName, 0, 20);
-                System.Text.Encoding.ASCII.GetBytes(value, 0, value.Length, m_CaFileName, 0);
+                System.Text.Encoding.ASCII.GetBytes(value, 0, Math.Min(value.Length, 20), m_CaFileName, 0);
                 m_IsDirty = true;
             }
         }
