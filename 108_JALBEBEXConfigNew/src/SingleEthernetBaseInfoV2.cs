@@ -185,7 +185,7 @@ namespace JALBEBEXConfigNew
             m_DHCPtimeout = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_DHCPtimeout));
             m_DHCPFlag = dataStruct.Deserilize(m_DHCPFlag);
             Byte reserved = 0;
-            dataStruct.Serialize(reserved);
+            reserved = dataStruct.Deserilize(reserved);
             return m_NextEth;
         }
 
@@ -217,7 +217,7 @@ namespace JALBEBEXConfigNew
         {
             string ethCount = (m_EthID + 1).ToString();
             node["ip" + ethCount].Text = m_RemoteAddr.ToString();
-            if (m_SubnetMask == IPAddress.Any || m_SubnetMask == IPAddress.IPv6Any)
+            if (IPAddress.Any.Equals(m_SubnetMask) || IPAddress.IPv6Any.Equals(m_SubnetMask))
             {
                 node["subnet" + ethCount].Text = string.Empty;
             }
@@ -225,7 +225,7 @@ namespace JALBEBEXConfigNew
             {
                 node["subnet" + ethCount].Text = m_SubnetMask.ToString();
             }
-            if (m_Gateway == IPAddress.Any || m_Gateway == IPAddress.IPv6Any)
+            if (IPAddress.Any.Equals(m_Gateway) || IPAddress.IPv6Any.Equals(m_Gateway))
             {
                 node["gw" + ethCount].Text = string.Empty;
             }
