@@ -495,15 +495,21 @@ namespace JALBEBEXConfigNew
         public override int ParseDataBlob(byte[] data, int offset)
         {
             SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(data, 0);
+            bool parsed = false;
             try
             {
                 dataStruct.Seek(base.ParseDataBlob(data, 0));
-                ParseDataBlob(dataStruct, data);
+                parsed = ParseDataBlob(dataStruct, data) >= 0;
             }
             catch (Exception e)
             {
                 SelnoviaLog.WriteLog(MsgLevel.Error, e.Source + ":" + e.Message);
                 SelnoviaLog.WriteLog(MsgLevel.Error, e.StackTrace);
+            }
+
+            if (!parsed)
+            {
+                return -1;
             }
 
             OnDataUpdated(this);
@@ -785,6 +791,14 @@ namespace JALBEBEXConfigNew
 			#endregion
 
 			#region local port; peer port; peer ip
+			if (m_PeerIPs == null || m_PeerIPs.Length < m_MaxPeerNum
+				|| m_PeerPorts == null || m_PeerPorts.Length < m_MaxPeerNum
+				|| m_LocalPorts == null || m_LocalPorts.Length < m_MaxPeerNum)
+			{
+				m_PeerIPs = new IPAddress[m_MaxPeerNum];
+				m_PeerPorts = new ushort[m_MaxPeerNum];
+				m_LocalPorts = new ushort[m_MaxPeerNum];
+			}
 			for (int i = 0; i < m_MaxPeerNum; i++)
 			{
 				if (i < m_PeerNum)
@@ -911,15 +925,16 @@ namespace JALBEBEXConfigNew
 
 			PackSize = e.PackSize;
 			PackInterval = e.PackInterval;
-			PackChars = e.PackChars;
+			PackChars = e.PackChars == null ? null : (byte[])e.PackChars.Clone();
 
 			#endregion
 
 			#region TCP ClientMode
 
-			PeerIPs = e.PeerIPs;
-			PeerPorts = e.PeerPorts;
-			LocalPorts = e.LocalPorts;
+			PeerAmount = e.PeerAmount;
+			PeerIPs = e.PeerIPs == null ? null : (IPAddress[])e.PeerIPs.Clone();
+			PeerPorts = e.PeerPorts == null ? null : (ushort[])e.PeerPorts.Clone();
+			LocalPorts = e.LocalPorts == null ? null : (ushort[])e.LocalPorts.Clone();
 
 			#endregion
 

@@ -172,6 +172,24 @@ namespace SelvoNix.Tests
 		}
 
 		[Fact]
+		public void DataModeApplyAll_CopiesThePeers_AndEachPortKeepsItsOwn()
+		{
+			PortDataModeInfoV2 data = Parsed(new PortDataModeInfoV2(2, false), Reply(0x4200, (b, i) =>
+			{
+				foreach (int v in new[] { 0, 4001 + i, 5001 + i, 1 - i, 8, 0, 0, 0, 0, 0 }) U16(b, v);
+				U32(b, 0); U32(b, (uint)(4 - 4 * i));
+				if (i == 0) { b.AddRange(new byte[] { 127, 0, 0, 9 }); U16(b, 4001); U16(b, 0); }
+			}));
+			data.SetAllPorts(data.DataModeInfos[0]);
+			data.DataModeInfos[0].PeerIPs[0] = IPAddress.Parse("127.0.0.8");
+
+			byte[] sent = Sent(data);
+			int second = At(sent, 0);
+			Assert.Equal(1, At(sent, second + 10));
+			Assert.Equal("7F-00-00-09", BitConverter.ToString(sent, second + 32, 4));
+		}
+
+		[Fact]
 		public void ControlModePage_GuardTimeGoesIntoTheControlBlock()
 		{
 			PortBaseInfoV2 ports = Ports(BasicPortMode.USDG);
