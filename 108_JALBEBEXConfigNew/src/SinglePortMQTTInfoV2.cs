@@ -58,7 +58,7 @@ namespace JALBEBEXConfigNew
             set
             {
                 Array.Clear(m_Username, 0, 16);
-                System.Text.Encoding.ASCII.GetBytes(value, 0, value.Length, m_Username, 0);
+                System.Text.Encoding.ASCII.GetBytes(value, 0, Math.Min(value.Length, m_Username.Length), m_Username, 0);
                 m_IsDirty = true;
             }
         }
@@ -70,7 +70,7 @@ namespace JALBEBEXConfigNew
             set
             {
                 Array.Clear(m_Password, 0, 16);
-                System.Text.Encoding.ASCII.GetBytes(value, 0, value.Length, m_Password, 0);
+                System.Text.Encoding.ASCII.GetBytes(value, 0, Math.Min(value.Length, m_Password.Length), m_Password, 0);
                 m_IsDirty = true;
             }
         }
