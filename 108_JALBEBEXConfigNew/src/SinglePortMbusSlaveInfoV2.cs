@@ -101,13 +101,13 @@ namespace JALBEBEXConfigNew
             dataStruct.Seek(next3);
             for (int i = 0; i < m_SlaveNum; i++)
             {
-                ushort id_desc_len = (ushort)(m_IDDesc[i].Length);
+                ushort id_desc_len = (ushort)Math.Min(m_IDDesc[i].Length, 32);
                 uint slave_id = (uint)((id_desc_len << 16) & 0xffff0000) | ((uint)m_SlaveIDs[i] & 0xffff);
                 dataStruct.Serialize(SelnoviaNetUtil.hton(slave_id));
                 int pad_len = 32 - id_desc_len;
                 if (id_desc_len > 0)
                 {
-                    dataStruct.Serialize(m_IDDesc[i]);
+                    dataStruct.Serialize(m_IDDesc[i].Substring(0, id_desc_len));
                 }
                 byte[] padd = new byte[pad_len];
                 dataStruct.Serialize(padd);
@@ -161,7 +161,7 @@ namespace JALBEBEXConfigNew
                 uint id_desc_len = (m_SlaveIDs[i] >> 16) & 0x000000ff;
                 uint pad_len = 32u - id_desc_len;
                 string[] tmpPad = new string[1];
-                m_SlaveIDs[i] = m_SlaveIDs[i] & 0x000000ff;
+                m_SlaveIDs[i] = m_SlaveIDs[i] & 0x0000ffff;
                 m_IDDesc[i] = dataStruct.Deserilize(m_IDDesc[i], (int)id_desc_len);
                 if (pad_len != 0)
                 {
