@@ -217,10 +217,11 @@ namespace JALBEBEXConfigNew
                 smash.Serialize(SelnoviaNetUtil.hton(m_SlaveIDs[i]));
             for (int i = 0; i < m_MaxSlaveNum; ++i)
             {
-                ushort strLength = (ushort)(m_IDDesc[i].Length);
+                string desc = m_IDDesc[i].Length > MAX_MBUS_SLAVE_DESC ? m_IDDesc[i].Substring(0, MAX_MBUS_SLAVE_DESC) : m_IDDesc[i];
+                ushort strLength = (ushort)(desc.Length);
                 int nremained = MAX_MBUS_SLAVE_DESC - strLength;
                 if (strLength > 0)
-                    smash.Serialize(m_IDDesc[i]);
+                    smash.Serialize(desc);
                 if (nremained > 0)
                 {
                     byte[] zeroArray = new byte[nremained];
