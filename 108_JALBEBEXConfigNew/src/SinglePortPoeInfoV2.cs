@@ -122,7 +122,6 @@ namespace JALBEBEXConfigNew
             /* pack Poe data */
             dataStruct.Serialize(SelbeVex.SelnoviaNetUtil.hton(m_EnPoE));
             dataStruct.Serialize(m_Reserve);
-            dataStruct.Seek(dataStruct.Current + PoEConfReserveSize);
 
             return Convert.ToUInt16(offset + 22);
         }

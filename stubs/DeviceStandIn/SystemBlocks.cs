@@ -162,14 +162,14 @@ namespace DeviceStandIn
                 case 0x0107:
                     text = string.Format("LLDP {0}, interval {1} s", r.U16(), r.U16());
                     break;
-                case 0x0109: // set: next, id, enabled, 16 reserved bytes, 16 skipped bytes a port
+                case 0x0109: // set: next, id, enabled, 16 reserved bytes a port
                     text = "";
                     w.Bytes(r.Bytes(16));
-                    while (r.Left >= 38)
+                    while (r.Left >= 22)
                     {
                         r.U16();
                         int id = r.U16(), on = r.U16();
-                        r.Bytes(32);
+                        r.Bytes(16);
                         text += "port " + id + " PoE " + (on != 0 ? "on" : "off") + "; ";
                         w.U16(w.Pos + 26).U16(id).U16(on).U16(0).U16(0).U16(0).U16(25).Bytes(new byte[28]);
                     }

@@ -269,7 +269,7 @@ namespace SelvoNix.Tests
 
 			byte[] buffer = new byte[1500];
 			Assert.True(poe.GetUpdateDataBlob(buffer, new byte[32]) > 0);
-			int enable = 56 + 16 + 2 * 38 + 4;                                  // third port: next, id, then the switch
+			int enable = 56 + 16 + 2 * 22 + 4;                                  // third port: next, id, then the switch
 			Assert.Equal(poe.PoEInfos[2].EnablePoE ? 1 : 0, buffer[enable] << 8 | buffer[enable + 1]);
 			Assert.False(form.IsDirty);
 		}
