@@ -279,7 +279,7 @@ namespace JALBEBEXConfigNew
         public byte[] PackChars
         {
             set {
-                m_PackEndChars = value;
+                m_PackEndChars = value == null ? null : (byte[])value.Clone();
                 m_IsDirty = true;
             }
             get{ return m_PackEndChars;}
