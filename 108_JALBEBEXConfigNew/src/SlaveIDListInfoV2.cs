@@ -50,10 +50,10 @@ namespace JALBEBEXConfigNew
         public override int ParseDataBlob(byte[] data, int offset)
         {
             // Check Struct, Common part
-            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(data, 0);
+            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(data, offset);
             try
             {
-                dataStruct.Seek(base.ParseDataBlob(data, 0));
+                dataStruct.Seek(base.ParseDataBlob(data, offset));
 
                 // Port Index
                 m_PortId = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_PortId));
