@@ -19,6 +19,16 @@ namespace JALBEBEXConfigNew
             {
                 m_ToAddress[i] = "";
             }
+            m_MailServer = "";
+            m_MailLoginName = "";
+            m_MailLoginPassword = "";
+            m_FromAddress = "";
+            m_TrapServer = "";
+            m_TrapName = "";
+            m_Contact = "";
+            m_Location = "";
+            m_RoCommunityName = "";
+            m_RwCommunityName = "";
         }
 
         private ushort m_TrapVersion;
