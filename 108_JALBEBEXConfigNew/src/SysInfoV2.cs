@@ -980,7 +980,7 @@ namespace JALBEBEXConfigNew
                 {
                     String sIndex = (i + 1).ToString();
 
-                    if (m_IPAddress[i] == IPAddress.Any)
+                    if (IPAddress.Any.Equals(m_IPAddress[i]))
                     {
                         node["ip" + sIndex].Text = String.Empty;
                     }
@@ -989,7 +989,7 @@ namespace JALBEBEXConfigNew
                         node["ip" + sIndex].Text = m_IPAddress[i].ToString();
                     }
 
-                    if (m_SubnetMask[i] == IPAddress.Any)
+                    if (IPAddress.Any.Equals(m_SubnetMask[i]))
                     {
                         node["subnet" + sIndex].Text = String.Empty;
                     }
@@ -998,7 +998,7 @@ namespace JALBEBEXConfigNew
                         node["subnet" + sIndex].Text = m_SubnetMask[i].ToString();
                     }
 
-                    if (m_DefaultGateway[i] == IPAddress.Any)
+                    if (IPAddress.Any.Equals(m_DefaultGateway[i]))
                     {
                         node["gw" + sIndex].Text = String.Empty;
                     }
