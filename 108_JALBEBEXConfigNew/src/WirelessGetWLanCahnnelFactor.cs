@@ -101,6 +101,7 @@ namespace JALBEBEXConfigNew
                 {
                     m_factor_map = new Dictionary<uint, ushort>();
                 }
+                m_factor_map.Clear();
                 for (int i = 0; i < m_channel_count; i++)
                 {
                     string _tmp = "";
