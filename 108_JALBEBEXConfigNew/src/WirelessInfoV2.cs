@@ -471,7 +471,7 @@ namespace JALBEBEXConfigNew
 
                 sink.Seek(0);
                 sink.Serialize(m_Header);
-                sink.Serialize(m_Version);
+                sink.Serialize(SelnoviaNetUtil.hton(m_Version));
                 sink.Serialize(SelnoviaNetUtil.hton(m_HdrReserved));
                 sink.Serialize(SelnoviaNetUtil.hton(m_TCPIPCfg));
 
