@@ -508,6 +508,8 @@ namespace JALBEBEXConfigNew
         {
             m_BSSID = new byte[6];
             m_Wep = new WepEncription[4];
+            for (int j = 0; j < 4; j++)
+                m_Wep[j] = new WepEncription();
             m_Reserved2 = new byte[2];
             m_Reserved3 = new byte[1];
         }
