@@ -93,6 +93,11 @@ namespace ObdaTia
             return "\"" + value.Replace("\"", string.Empty).Replace("%", "%%") + "\"";
         }
 
+        private static bool IsNewFile(string path, DateTime since)
+        {
+            return System.IO.File.Exists(path) && System.IO.File.GetLastWriteTime(path) >= since;
+        }
+
         private void GenCABatch(string CAPath)
         {
             GenRootConfig(CAPath);
@@ -103,9 +108,9 @@ namespace ObdaTia
 
             if (ckbNewRoot.Checked)
             {
-                caBatch.AppendLine("openssl dsaparam -genkey -out rootCA.key 1024");
+                caBatch.AppendLine("openssl dsaparam -genkey -out rootCA.key 2048");
                 caBatch.AppendLine("openssl req -x509 -new -nodes -key rootCA.key -sha256 -days 1024 -out rootCA.pem -config rootca.conf");
-                caBatch.AppendLine("openssl dhparam -out dh1024.pem 1024");
+                caBatch.AppendLine("openssl dhparam -out dh1024.pem 2048");
             }
 
             if (ckbNewServer.Checked)
@@ -310,14 +315,23 @@ namespace ObdaTia
                     startInfo.FileName = "CABuild.bat";
                     startInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
+                    DateTime startTime = DateTime.Now;
                     Process proc = Process.Start(startInfo);
 
-                    proc.WaitForExit(10000);
+                    proc.WaitForExit();
 
                     //Delete generation batch file in the CA directory.
                     System.IO.File.Delete(CAPath + "\\CABuild.bat");
 
-                    if (System.IO.File.Exists(CAPath + "\\rootCA.pem"))
+                    bool created = true;
+                    if (ckbNewRoot.Checked)
+                        created &= IsNewFile(System.IO.Path.Combine(CAPath, "rootCA.pem"), startTime);
+                    if (ckbNewServer.Checked)
+                        created &= IsNewFile(System.IO.Path.Combine(CAPath, (string.IsNullOrEmpty(txtServer.Text) ? "server.pem" : txtServer.Text + ".pem").Replace("\"", string.Empty)), startTime);
+                    if (ckbNewClient.Checked)
+                        created &= IsNewFile(System.IO.Path.Combine(CAPath, (string.IsNullOrEmpty(txtClient.Text) ? "client.pem" : txtClient.Text + ".pem").Replace("\"", string.Empty)), startTime);
+
+                    if (created)
                         MessageBox.Show(msgCASuccess);
                     else
                         MessageBox.Show(msgCAFail);
