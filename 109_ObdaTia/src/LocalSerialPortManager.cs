@@ -264,12 +264,17 @@ namespace ObdaTia
         }
 
         /// <summary>
-        /// Sets the disposed flag and releases nothing else; later calls find it already set.
+        /// Sets the disposed flag and, when disposing, releases the port enumerator; later calls
+        /// find it already set.
         /// </summary>
         public void Dispose(bool disposing)
         {
             if (!m_Disposed)
             {
+                if (disposing && m_HostComPortEnum != null)
+                {
+                    m_HostComPortEnum.Dispose(true);
+                }
             }
             // Indicate that the instance has been disposed.
             m_Disposed = true;
@@ -563,6 +568,7 @@ namespace ObdaTia
         {
             m_TreeViewManager.ClearNode(m_SystemNode);
             m_TreeViewManager.ClearNode(m_JALBEBEXNode);
+            m_NodeToPort.Clear();
             foreach (HostComPortInfo portInfo in m_HostComPortEnum)
             {
                 TreeNode portNode = new TreeNode(portInfo.PortName);
@@ -596,8 +602,8 @@ namespace ObdaTia
         }
         /// <summary>
         /// lock(this) keeps two removal threads from running at once. After confirmation the port
-        /// at the active node's index is removed. A failed removal shows its own message, then
-        /// still waits two seconds, shows the removed message and reloads.
+        /// at the active node's index is removed. A failed removal shows its own message; a
+        /// successful one waits two seconds, shows the removed message and reloads.
         /// </summary>
         private void ThreadRemovePort()
         {
@@ -615,9 +621,12 @@ namespace ObdaTia
                     {
                         MessageBox.Show(m_MsgPortRemoveFailed);
                     }
-                    System.Threading.Thread.Sleep(2000);
-                    MessageBox.Show(m_MsgPortRemoved);
-                    Reload();
+                    else
+                    {
+                        System.Threading.Thread.Sleep(2000);
+                        MessageBox.Show(m_MsgPortRemoved);
+                        Reload();
+                    }
                 }
             }
         }
