@@ -542,7 +542,12 @@ namespace ObdaTia
             if (m_Device.SupportPinDefine)
             {
                 
-                PinPictureBox.Image = (Image)m_Device.PinPicture.Clone();
+                Image oldPinImage = PinPictureBox.Image;
+                PinPictureBox.Image = m_Device.PinPicture != null ? (Image)m_Device.PinPicture.Clone() : null;
+                if (oldPinImage != null)
+                {
+                    oldPinImage.Dispose();
+                }
 
                 if (PinPictureBox.Image != null)
                 {
