@@ -211,7 +211,7 @@ namespace ObdaTia
                 m_ActiveControlModeInfo.GuardTime = value;
             }
 
-            if (m_ActiveControlModeInfo.HangupChar != tbHangupCharacter.Text[0])
+            if (tbHangupCharacter.Text.Length > 0 && m_ActiveControlModeInfo.HangupChar != tbHangupCharacter.Text[0])
             {
                 m_ActiveControlModeInfo.HangupChar = tbHangupCharacter.Text[0];
             }

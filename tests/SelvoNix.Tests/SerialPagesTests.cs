@@ -203,6 +203,9 @@ namespace SelvoNix.Tests
 			Assert.True(form.CheckUserInputValidate());
 			form.UpdateConfigData();
 			Assert.Equal(1500, At(Sent(control), 6));
+			Find<TextBox>(form, "tbHangupCharacter").Text = "";           // an emptied box keeps the stored character
+			form.UpdateConfigData();
+			Assert.Equal((byte)'+', Sent(control)[8]);
 		}
 
 		[Fact]
