@@ -563,7 +563,7 @@ namespace ObdaTia
                     match = false;
                     for (int i = 0; i < m_ActiveMbusSlaveInfoV3.SlaveNum; i++)
                     {
-                        if (m_ActiveMbusSlaveInfoV3.SlaveIDs[i].ToString().CompareTo(itm.Text) == 0 && m_ActiveMbusSlaveInfoV3.IDDesc[i].CompareTo(itm.SubItems[1].Text) == 0 && m_ActiveMbusSlaveInfoV3.IDMap[i].Equals((ushort)0))
+                        if (m_ActiveMbusSlaveInfoV3.SlaveIDs[i].ToString().CompareTo(itm.Text) == 0 && m_ActiveMbusSlaveInfoV3.IDDesc[i].CompareTo(itm.SubItems[1].Text) == 0 && m_ActiveMbusSlaveInfoV3.IDMap[i].Equals((ushort)0) && itm.SubItems[2].Text.CompareTo(itm.Text) == 0)
                         {
                             match = true;
                             break;
