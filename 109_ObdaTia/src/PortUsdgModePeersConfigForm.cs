@@ -247,6 +247,10 @@ namespace ObdaTia
                     }
                     btAdd.Enabled = true;
                 }
+                else
+                {
+                    btAdd.Enabled = false;
+                }
 
             }
             catch (System.Exception ep)
