@@ -127,13 +127,16 @@ namespace ObdaTia
             }
             if (enableAutoPeerIP.Checked)
             {
-                this.m_ActivePortInfo.EnAbleStatus = 0x0002;
+                this.m_ActivePortInfo.EnAbleStatus |= 0x0002;
             }
             else
             {
                 if (!enableAutoPeerIP.Checked)
                 {
-                    this.m_ActivePortInfo.EnAbleStatus = 0x0000;
+                    if ((this.m_ActivePortInfo.EnAbleStatus & 0x0002) == 0x0002)
+                    {
+                        this.m_ActivePortInfo.EnAbleStatus ^= 0x0002;
+                    }
                 }
             }
 
@@ -218,11 +221,11 @@ namespace ObdaTia
                     return true;
                 }
 
-                if (enableAutoPeerIP.Checked && (m_ActivePortInfo.EnAbleStatus != 0x0002))
+                if (enableAutoPeerIP.Checked && ((m_ActivePortInfo.EnAbleStatus & 0x0002) != 0x0002))
                 {
                     return true;
                 }
-                if (!enableAutoPeerIP.Checked && (m_ActivePortInfo.EnAbleStatus == 0x0002))
+                if (!enableAutoPeerIP.Checked && ((m_ActivePortInfo.EnAbleStatus & 0x0002) == 0x0002))
                 {
                     return true;
                 }
