@@ -298,7 +298,10 @@ namespace ObdaTia
 					ushort value;
 					if (!ushort.TryParse(PackBySizeTextBox.Text, out value))
 					{
-						value = ushort.Parse(PackBySizeTextBox.DefaultValue);
+						if (!ushort.TryParse(PackBySizeTextBox.DefaultValue, out value))
+						{
+							return true;
+						}
 					}
 
 					if (value != vcomInfo.PackSize)
@@ -316,7 +319,10 @@ namespace ObdaTia
 					ushort value;
 					if (!ushort.TryParse(PackByIntervalTextBox.Text, out value))
 					{
-						value = ushort.Parse(PackByIntervalTextBox.DefaultValue);
+						if (!ushort.TryParse(PackByIntervalTextBox.DefaultValue, out value))
+						{
+							return true;
+						}
 					}
 
 					if (value != vcomInfo.PackInterval)
