@@ -166,6 +166,11 @@ namespace ObdaTia
             {
                 control.Enabled = true;
             }
+
+            // Restore the pack option inputs to match their check boxes.
+            this.PackBySizeTextBox.Enabled = this.PackBySizeCheckBox.Checked;
+            this.PackByIntervalTextBox.Enabled = this.PackByIntervalCheckBox.Checked;
+            this.EndCharGroupBox.Enabled = this.PackByEndCharCheckBox.Checked;
         }
 
         public override bool CheckUserInputValidate()
