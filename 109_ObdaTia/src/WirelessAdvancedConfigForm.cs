@@ -84,8 +84,8 @@ namespace ObdaTia
             this.AddParameterControlMapping(4, m_Message3, maskTextBoxType);
             this.AddParameterControlMapping(8, m_Message4, maskTextBoxType);
             this.AddParameterControlMapping(0x10, m_Message5, maskTextBoxType);
-            this.AddParameterControlMapping(0x20, m_Message6, maskTextBoxType);
-            this.AddParameterControlMapping(0x40, m_Message7, maskTextBoxType);
+            this.AddParameterControlMapping(0x20, m_Message7, maskTextBoxType);
+            this.AddParameterControlMapping(0x40, m_Message6, maskTextBoxType);
             this.AddParameterControlMapping(0x80, m_Message8, maskTextBoxType);
             this.AddParameterControlMapping(0x100, m_Message9, maskTextBoxType);
             this.AddParameterControlMapping(0x200, m_Message10, maskTextBoxType);
@@ -250,7 +250,7 @@ namespace ObdaTia
             SizeF ef = e.Graphics.MeasureString(e.Header.Text, this.Font);
             float num = (e.Bounds.Size.Height - ef.Height) / 2f;
             float num2 = (e.Bounds.Size.Width - ef.Width) / 2f;
-            e.Graphics.DrawString(e.Header.Text, this.Font, new SolidBrush(Color.Black), new RectangleF(e.Bounds.Location.X + num2, e.Bounds.Location.Y + num, (float) e.Bounds.Size.Width, (float) e.Bounds.Size.Height));
+            e.Graphics.DrawString(e.Header.Text, this.Font, Brushes.Black, new RectangleF(e.Bounds.Location.X + num2, e.Bounds.Location.Y + num, (float) e.Bounds.Size.Width, (float) e.Bounds.Size.Height));
         }
 
         private void listView1_DrawSubItem(object sender, DrawListViewSubItemEventArgs e)
@@ -264,7 +264,7 @@ namespace ObdaTia
             {
                 e.DrawBackground();
                 e.DrawFocusRectangle(e.Bounds);
-                e.Graphics.DrawString(e.Item.Text, this.Font, new SolidBrush(Color.Black), new RectangleF((float) e.Bounds.Location.X, (float) (e.Bounds.Location.Y + 3), (float) e.Bounds.Size.Width, (float) e.Bounds.Size.Height));
+                e.Graphics.DrawString(e.Item.Text, this.Font, Brushes.Black, new RectangleF((float) e.Bounds.Location.X, (float) (e.Bounds.Location.Y + 3), (float) e.Bounds.Size.Width, (float) e.Bounds.Size.Height));
             }
             else
             {
