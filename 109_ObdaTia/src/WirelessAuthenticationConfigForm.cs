@@ -96,6 +96,7 @@ namespace ObdaTia
             m_Format.Add((uint)Format.Hexadecimal, m_MsgFormatHexadecimal);
 
             m_ErrorProvider.BlinkStyle = ErrorBlinkStyle.NeverBlink;
+            cbModeWPA.SelectedIndexChanged += new System.EventHandler(this.cbIndex_SelectedIndexChanged);
         }
 
         public override SelnoviaDataNode LanguageDataNode
@@ -270,6 +271,7 @@ namespace ObdaTia
             {
                 cbMode.Visible = true;
                 cbModeWPA.Visible = false;
+                if (cbMode.SelectedItem != null && m_KeyLengthBase == 64) cbMode_SelectedIndexChanged(this, EventArgs.Empty);
             }
             OnFormDataChanged();
         }
@@ -348,6 +350,7 @@ namespace ObdaTia
                     else
                     {
                         buf = Encoding.ASCII.GetBytes(this.mtbKey.Text);
+                        if (Encoding.ASCII.GetString(buf) != this.mtbKey.Text) return;
                     }
 
                     if (m_KeyLengthBase == 5) m_WirelessInfo.SetWepKey64(
@@ -372,6 +375,7 @@ namespace ObdaTia
                     {
                         m_ErrorProvider.SetError(this.mtbKey, m_Message12);
                         OnFormDataChanged();
+                        return;
                     }
 
                     for (int i = 0; i < this.mtbKey.Text.Length / 2; i++)
@@ -387,9 +391,11 @@ namespace ObdaTia
                     {
                         m_ErrorProvider.SetError(this.mtbKey, m_Message12);
                         OnFormDataChanged();
+                        return;
                     }
 
                     buf = Encoding.ASCII.GetBytes(this.mtbKey.Text);
+                    if (Encoding.ASCII.GetString(buf) != this.mtbKey.Text) return;
                     m_WirelessInfo.SetWAPKey(this.mtbKey.Text.Length, buf);
                 }
             }
@@ -454,6 +460,7 @@ namespace ObdaTia
             cbMode.Enabled      = true;
             cbModeWPA.Enabled   = true;
             cbMode_SelectedIndexChanged(this, EventArgs.Empty);
+            if (cbType.SelectedIndex >= 3) cbFormat.Enabled = mtbKey.Enabled = true;
         }
         public override bool IsDirty
         {
@@ -478,6 +485,7 @@ namespace ObdaTia
                 if (this.mtbKey.Text.Length == this.mtbKey.MaxLength) return true;
                 if (cbType.SelectedIndex >= 3)
                 {
+                    if ((byte)m_ModeWPA.GetKeyByValue((string)cbModeWPA.SelectedItem) != m_WirelessInfo.WpaTypeUsed) return true;
                     if (cbFormat.SelectedIndex == 0 && (this.mtbKey.Text.Length >= 8 && this.mtbKey.Text.Length <= 64)) return true;
                     if (cbFormat.SelectedIndex == 1 && (this.mtbKey.Text.Length >= 16 && this.mtbKey.Text.Length <= 128)) return true;
                 }
@@ -528,6 +536,7 @@ namespace ObdaTia
                 {
                     components.Dispose();
                 }
+                m_ErrorProvider.Dispose();
             }
             base.Dispose(disposing);
         }
