@@ -2799,6 +2799,7 @@ namespace SelvoNix
             JALBEBEXPortMapAutoForm frm = new JALBEBEXPortMapAutoForm (m_AutomaticAnswerInstallation);
             frm.SetFormData(device);
             frm.ShowDialog();
+            frm.Dispose();
         }
         
         protected virtual void HandleManualMapDevice(object sender, System.EventArgs e)
@@ -2808,6 +2809,7 @@ namespace SelvoNix
             JALBEBEXPortMapManualForm frm = new JALBEBEXPortMapManualForm(m_AutomaticAnswerInstallation);
             frm.SetFormData(device);
             frm.ShowDialog();
+            frm.Dispose();
 		}
 
         protected virtual void HandleRestoreVCOM(object sender, StringEventArgs e)
