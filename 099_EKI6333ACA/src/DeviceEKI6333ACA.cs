@@ -264,6 +264,7 @@ namespace EKI6333ACA
             // each), then four value and magic pairs (32 bytes). For example, a 1,048,624-byte
             // file leaves 1,048,576 payload bytes, and a file of 48 bytes or less is rejected.
             long lengthHeaderNotCount =fi.Length - 48;
+            Stream s = null;
             try
             {
                 if (lengthHeaderNotCount <= 0)
@@ -272,7 +273,7 @@ namespace EKI6333ACA
                     throw new Exception(m_Message39);
                 }
 
-                Stream s = new FileStream(m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
+                s = new FileStream(m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
                 byte[] buffer = new byte[4];
                 int i = -4;
                 s.Seek(i, SeekOrigin.End);
@@ -371,9 +372,17 @@ namespace EKI6333ACA
             }
             catch (Exception e)
             {
+                m_eCosUpdateFileName = null;
                 SelnoviaLog.LogException(e, ToString());
                 OnNotifyMessage(e.Message);
                 return false;
+            }
+            finally
+            {
+                if (s != null)
+                {
+                    s.Close();
+                }
             }
             return true;
         }
@@ -486,8 +495,9 @@ namespace EKI6333ACA
                 }
                 // The rest repeats the trailer parsing of BatchUpdateFirmwareFile and leaves the
                 // version, layout fields and payload in the member fields for the update thread.
-                m_eCosUpdateFileName = OFD.FileName;
-                FileInfo fi = new FileInfo(m_eCosUpdateFileName);
+                m_eCosUpdateFileName = null;
+                string fileName = OFD.FileName;
+                FileInfo fi = new FileInfo(fileName);
                 long lengthHeaderNotCount = fi.Length - 48;
 
                 if (lengthHeaderNotCount <= 0)
@@ -496,7 +506,8 @@ namespace EKI6333ACA
                     throw new Exception(m_Message39);
                 }
 
-                Stream s = new FileStream(m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
+                using (Stream s = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+                {
                 byte[] buffer = new byte[4];
                 int i = -4;
                 s.Seek(i, SeekOrigin.End);
@@ -580,6 +591,8 @@ namespace EKI6333ACA
                     m_AskFileNameEvent.Set();
                     throw new Exception(m_Message41);
                 }
+                }
+                m_eCosUpdateFileName = fileName;
                 m_AskFileNameEvent.Set();
             }
         }
@@ -621,7 +634,8 @@ namespace EKI6333ACA
             int tryTimes = 0;
             while (tryTimes++ < 10)
             {
-                Ping pinger = new Ping();
+                using (Ping pinger = new Ping())
+                {
                 PingReply reply = pinger.Send(m_IPEndPoint.Address);
                 if (reply.Status == IPStatus.DestinationHostUnreachable)
                 {
@@ -632,6 +646,7 @@ namespace EKI6333ACA
                 else if (reply.Status == IPStatus.Success)
                 {
                     break;
+                }
                 }
             }
 
