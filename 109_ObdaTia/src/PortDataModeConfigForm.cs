@@ -97,6 +97,14 @@ namespace ObdaTia
             {
                 components.Dispose();
             }
+            if (disposing && (m_TCPTimeoutForm != null))
+            {
+                m_TCPTimeoutForm.Dispose();
+            }
+            if (disposing && (m_UDPTimeoutForm != null))
+            {
+                m_UDPTimeoutForm.Dispose();
+            }
             base.Dispose(disposing);
         }
 
