@@ -466,6 +466,14 @@ namespace ObdaTia
 				{
 					components.Dispose();
 				}
+				if (m_PortDataModeConfigForm != null)
+					m_PortDataModeConfigForm.Dispose();
+				if (m_PortDataModeBasicConfigForm != null)
+					m_PortDataModeBasicConfigForm.Dispose();
+				if (m_PortControlModeConfigForm != null)
+					m_PortControlModeConfigForm.Dispose();
+				if (m_PortControlModeBasicConfigForm != null)
+					m_PortControlModeBasicConfigForm.Dispose();
 			}
 			base.Dispose( disposing );
 		}
