@@ -38,7 +38,7 @@ namespace JALBEBEXConfigNew
 
                 int nResult = xmsStream.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)xmsStream.Current;
-                base.GetQueryDataBlob(dataBuffer);
+                base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return nResult;
             }
             catch (IndexOutOfRangeException ex)
