@@ -57,7 +57,7 @@ namespace JALBEBEXConfigNew
 
                 base.ExtraDataLength = (ushort)pkg.Current;
                 
-                base.GetQueryDataBlob(dataBuffer);
+                base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 
                 return ret_size;
             }
