@@ -373,13 +373,15 @@ namespace JALBEBEXConfigNew
                 dataStruct.Seek(base.ParseDataBlob(data, 0));
                 foreach (SinglePortDataModeInfoV2 sinDataModeInfo in m_DataModeInfos)
                 {
-                    sinDataModeInfo.ParseDataBlob(dataStruct, data);
+                    if (sinDataModeInfo.ParseDataBlob(dataStruct, data) < 0)
+                        return -1;
                 }
             }
             catch (Exception ex)
             {
                 SelnoviaLog.WriteLog(MsgLevel.Error, ex.Source + ":" + ex.Message);
                 SelnoviaLog.WriteLog(MsgLevel.Error, ex.StackTrace);
+                return -1;
 
             }
             OnDataUpdated(this);
