@@ -158,7 +158,7 @@ namespace SelbeVex
 
             if (c.GetType() == typeof(ToolBar)) {
                 ToolBar tb = c as ToolBar;
-                if (tb != null) {
+                if (tb != null && langNode != null) {
                     foreach (ToolBarButton b in tb.Buttons) {
                         LoadToolBarButton(b, langNode);
                     }
@@ -166,7 +166,7 @@ namespace SelbeVex
             }
             else if (c.GetType() == typeof(ListView)) {
                 ListView   listView = c as ListView;
-                if (listView != null) {
+                if (listView != null && langNode != null) {
                     for (int j = 0; j < listView.Columns.Count; j++) {
                         SelnoviaDataNode xNode = langNode["columnHeader" + j];
                         listView.Columns[j].Text = xNode.GetString(listView.Columns[j].Text);  
