@@ -469,16 +469,17 @@ namespace SelbeVex
 
 			// The line is drawn without its level digit and the following space.
 			msg = msg.Substring(2);
-			e.Graphics.DrawString(msg, ListBox1.Font, new SolidBrush(color[level]), e.Bounds);
+			using (SolidBrush brush = new SolidBrush(color[level]))
+				e.Graphics.DrawString(msg, ListBox1.Font, brush, e.Bounds);
 		}
 
 		private void ListBox1_MeasureItem(object sender, MeasureItemEventArgs e)
 		{
 			String msg = (String)ListBox1.Items[e.Index];
-			// Height and width are measured on the full line, prefix included; the widest line so
-			// far sets the horizontal scroll extent.
-			SizeF size = e.Graphics.MeasureString(msg, ListBox1.Font);
+			// Height and width are measured on the line as drawn, without its prefix; the widest
+			// line so far sets the horizontal scroll extent.
             msg = msg.Substring(2);
+			SizeF size = e.Graphics.MeasureString(msg, ListBox1.Font);
 			e.ItemHeight = (int)size.Height;
 			e.ItemWidth = (int)size.Width;
 			if (e.ItemWidth > ListBox1.HorizontalExtent)
