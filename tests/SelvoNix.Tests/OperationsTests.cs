@@ -118,7 +118,7 @@ namespace SelvoNix.Tests
 					string deviceFile = Path.Combine(dir, "device.xml"), serialFile = Path.Combine(dir, "serial.xml");
 					Assert.True(device.ExportSetting(deviceFile, false));
 					Assert.True(device.ExportSetting(serialFile, true));
-					Thread.Sleep(300);
+					Settle(requests);
 					lock (requests) requests.Clear();
 
 					Assert.False(device.ImportSetting(deviceFile, true));
@@ -137,6 +137,21 @@ namespace SelvoNix.Tests
 					if (!standIn.HasExited)
 						standIn.Kill();
 					Directory.Delete(dir, true);
+				}
+			}
+		}
+
+		/// <summary>Waits until the stand-in has printed nothing new for 300 ms.</summary>
+		static void Settle(List<string> requests)
+		{
+			for (int seen = -1; ; )
+			{
+				Thread.Sleep(300);
+				lock (requests)
+				{
+					if (requests.Count == seen)
+						return;
+					seen = requests.Count;
 				}
 			}
 		}
