@@ -154,7 +154,7 @@ namespace JALBEBEXConfigOld
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             ss.Seek(0);
 
             ss.Serialize(SelnoviaNetUtil.hton(m_TCPPort));
@@ -175,7 +175,7 @@ namespace JALBEBEXConfigOld
                 ss.Serialize(m_MBHostIPs[i]);
             }
 
-            int nextOffset = ss.Current + 56;
+            int nextOffset = ss.Current + HEADER_SIZE;
             base.ExtraDataLength = (ushort)ss.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 

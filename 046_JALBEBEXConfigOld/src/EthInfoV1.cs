@@ -130,7 +130,7 @@ namespace JALBEBEXConfigOld
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             ss.Seek(0);
             ss.Serialize(SelnoviaNetUtil.hton(m_EthSpeed));
             ss.Serialize(SelnoviaNetUtil.hton(m_EthMode));
@@ -153,7 +153,7 @@ namespace JALBEBEXConfigOld
                 ss.Serialize(m_DefaultGateway);
             }
 
-            int nextOFfset = ss.Current + 56;
+            int nextOFfset = ss.Current + HEADER_SIZE;
             base.ExtraDataLength = (ushort)ss.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 

@@ -75,7 +75,7 @@ namespace JALBEBEXConfigOld
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
             ss.Seek(0);
             ss.Serialize(SelnoviaNetUtil.hton(m_Target));
@@ -84,7 +84,7 @@ namespace JALBEBEXConfigOld
             ss.Serialize(SelnoviaNetUtil.hton(m_TargetNodeIdLow));
             ss.Serialize(SelnoviaNetUtil.hton(m_LEDModeTime));
 
-            int nextOffset = ss.Current + 56;
+            int nextOffset = ss.Current + HEADER_SIZE;
             base.ExtraDataLength = (ushort)ss.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 

@@ -72,7 +72,7 @@ namespace JALBEBEXConfigOld
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             ss.Seek(0);
 
             foreach (SinglePortBaseInfoV1 p in m_PortBaseInfos)
@@ -80,7 +80,7 @@ namespace JALBEBEXConfigOld
                 p.GetUpdateDataBlob(ss);
             }
 
-            int nextOffset = ss.Current + 56;
+            int nextOffset = ss.Current + HEADER_SIZE;
 
             base.ExtraDataLength = (ushort)ss.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);

@@ -190,7 +190,7 @@ namespace JALBEBEXConfigOld
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct ss = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             ss.Seek(0);
             ss.Serialize(SelnoviaNetUtil.hton(m_TCPPortBase));
             ss.Serialize(SelnoviaNetUtil.hton(m_MaxConnectSecond));
@@ -219,7 +219,7 @@ namespace JALBEBEXConfigOld
                 m_SinglePortUsdgInfos[i].GetUpdateDataBlob(ss);
             }
 
-            int nextOffset = ss.Current + 56;
+            int nextOffset = ss.Current + HEADER_SIZE;
             base.ExtraDataLength = (ushort)ss.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 

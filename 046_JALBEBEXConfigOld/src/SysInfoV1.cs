@@ -63,7 +63,7 @@ namespace JALBEBEXConfigOld
         {
             try
             {
-                SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
      
                 dataStruct.Seek(0);
@@ -99,7 +99,7 @@ namespace JALBEBEXConfigOld
                 UserOffsetValue = dataStruct.Current - CurrEndPoint;
                 dataStruct.Serialize(m_UserID);
                 dataStruct.Serialize(new byte[UserMaddingLen]);
-                int DataLength = dataStruct.Current + 56;
+                int DataLength = dataStruct.Current + HEADER_SIZE;
                 ExtraDataLength = (ushort)dataStruct.Current;
 
                 dataStruct.Seek(NameLengthFlag);

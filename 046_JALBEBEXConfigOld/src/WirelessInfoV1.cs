@@ -429,7 +429,7 @@ namespace JALBEBEXConfigOld
         {
             try
             {
-                SelfMarshalledStruct msgBuffer = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct msgBuffer = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 msgBuffer.Seek(0);
 
                 msgBuffer.Serialize(m_Header);
@@ -542,7 +542,7 @@ namespace JALBEBEXConfigOld
                 // 4. calculate the CRC
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 
-                return msgBuffer.Current + 56;
+                return msgBuffer.Current + HEADER_SIZE;
             }
             catch (IndexOutOfRangeException e)
             {

@@ -44,11 +44,11 @@ namespace JALBEBEXConfigNew
         public override int GetUpdateDataBlob(byte[] dataBuffer, Byte[] hashedPassword)
         // when all is ok, return the request length.
         {
-            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             dataStruct.Seek(0);
             byte[] hashUserPassword = SelnoviaCrypto.GetHashStringFromPassword(m_UserSession, m_Password, true);
             dataStruct.Serialize(hashUserPassword, 0, 8); 
-            int totalLength = dataStruct.Current + 56;
+            int totalLength = dataStruct.Current + HEADER_SIZE;
             ExtraDataLength = (UInt16)dataStruct.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return totalLength;
@@ -87,11 +87,11 @@ namespace JALBEBEXConfigNew
         public override int GetUpdateDataBlob(byte[] dataBuffer, Byte[] hashedPassword)
         // when all is ok, return the request length.
         {
-            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             dataStruct.Seek(0);
             byte[] hashUserPassword = SelnoviaCrypto.GetHashStringFromPassword(m_UserSession, m_Password, false);
             dataStruct.Serialize(hashUserPassword, 0, 32);
-            int totalLength = dataStruct.Current + 56;
+            int totalLength = dataStruct.Current + HEADER_SIZE;
             ExtraDataLength = (UInt16)dataStruct.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return totalLength;

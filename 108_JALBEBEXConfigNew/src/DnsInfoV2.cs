@@ -62,13 +62,13 @@ namespace JALBEBEXConfigNew
         /// Serialize data blob for updating operation.
         public override int GetUpdateDataBlob(Byte[] dataBuffer, Byte[] hashedPassword)
         {
-            SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             ms.Seek(0);
             foreach (SingleEthernetDnsInfoV2 iNic in m_EthernetDnsInfos)
             {
                 iNic.GetUpdateDataBlob(ms);
             }
-            int fullSize = ms.Current + 56;
+            int fullSize = ms.Current + HEADER_SIZE;
             ExtraDataLength = (ushort)ms.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return fullSize;

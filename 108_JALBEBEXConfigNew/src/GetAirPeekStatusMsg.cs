@@ -46,11 +46,11 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, 56);
+                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 pkg.Seek(0);
 
-                int ret_size = pkg.Current + 56;
+                int ret_size = pkg.Current + HEADER_SIZE;
 
                 base.ExtraDataLength = (ushort)pkg.Current;
                 
@@ -83,7 +83,7 @@ namespace JALBEBEXConfigNew
 
                 SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(data, offset);
 
-                pkg.Seek(56);
+                pkg.Seek(HEADER_SIZE);
 
                 m_2g_status = pkg.Deserilize(m_2g_status);
                 m_5g_status = pkg.Deserilize(m_5g_status);

@@ -62,12 +62,12 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 ms.Seek(0);
                 ms.Serialize(SelnoviaNetUtil.hton(m_EnLLDP));
                 ms.Serialize(SelnoviaNetUtil.hton(m_LLDPInterval));
                 ms.Serialize(m_Reserve);
-                int fullSize = ms.Current + 56;
+                int fullSize = ms.Current + HEADER_SIZE;
                 ExtraDataLength = (ushort)ms.Current;
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return fullSize;

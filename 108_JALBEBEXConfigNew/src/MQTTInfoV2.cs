@@ -174,7 +174,7 @@ namespace JALBEBEXConfigNew
             {
                 UInt16 i = 1;
                 UInt16 n = 22;
-                SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 ms.Seek(0);
                 ms.Serialize(SelnoviaNetUtil.hton(m_EnMQTT));
                 ms.Serialize(SelnoviaNetUtil.hton(m_Interval));
@@ -190,7 +190,7 @@ namespace JALBEBEXConfigNew
                     n = server.GetUpdateDataBlob(ms, i++, n);
                 }
                 ms.Serialize(m_Reserve);
-                int fullSize = ms.Current + 56;
+                int fullSize = ms.Current + HEADER_SIZE;
                 ExtraDataLength = (ushort)ms.Current;
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return fullSize;

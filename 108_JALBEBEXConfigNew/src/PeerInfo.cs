@@ -72,7 +72,7 @@ namespace JALBEBEXConfigNew
 
         public override int GetUpdateDataBlob(Byte[] dataBuffer, Byte[] hashedPassword)
         {
-            SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             ms.Seek(0);
             ms.Serialize(m_Num);
             for (int i = 0; i < m_Num; ++i)
@@ -82,7 +82,7 @@ namespace JALBEBEXConfigNew
                 Byte[] addrBytes = System.Text.Encoding.ASCII.GetBytes(m_Peers[i].RemoteAddr);
                 ms.Serialize(addrBytes, 0, PeerInfo.MAX_IPLEN);
             }
-            int fullSize = ms.Current + 56;
+            int fullSize = ms.Current + HEADER_SIZE;
             ExtraDataLength = (ushort)ms.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return fullSize;

@@ -354,13 +354,13 @@ namespace JALBEBEXConfigNew
         }
         public override int GetUpdateDataBlob(byte[] dataBuffer, Byte[] hashedPassword)// when all is ok, return the request length.
         {
-            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             dataStruct.Seek(0);
             foreach (SinglePortDataModeInfoV2 sinDataModeInfo in m_DataModeInfos)
             {
                 sinDataModeInfo.GetUpdateDataBlob(dataStruct);
             }
-            int totalLength = dataStruct.Current + 56;
+            int totalLength = dataStruct.Current + HEADER_SIZE;
             ExtraDataLength = (UInt16)dataStruct.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return totalLength;

@@ -67,13 +67,13 @@ namespace JALBEBEXConfigNew
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct updateDataStruct = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct updateDataStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             updateDataStruct.Seek(0);
             foreach (SinglePortNameInfoV2 portInfo in m_PortNameInfos)
             {
                 portInfo.GetUpdateDataBlob(updateDataStruct);
             }
-            int updatePacketLength = updateDataStruct.Current + 56;
+            int updatePacketLength = updateDataStruct.Current + HEADER_SIZE;
             ExtraDataLength = (ushort)updateDataStruct.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return updatePacketLength;

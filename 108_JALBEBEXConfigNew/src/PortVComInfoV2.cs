@@ -393,7 +393,7 @@ namespace JALBEBEXConfigNew
         /// <returns></returns>
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-                SelfMarshalledStruct marshal = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct marshal = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 marshal.Seek(0);
 
                 foreach (SinglePortVComInfoV2 v in m_VComInfos)
@@ -401,7 +401,7 @@ namespace JALBEBEXConfigNew
                     v.GetUpdateDataBlob(marshal);
                 }
 
-                int returnSize = (int) (marshal.Current + 56);
+                int returnSize = (int) (marshal.Current + HEADER_SIZE);
 
             ExtraDataLength = (ushort) marshal.Current;
 

@@ -243,7 +243,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 dataStruct.Seek(0);
                 dataStruct.Serialize(SelnoviaNetUtil.hton(m_EnableWeb));
                 dataStruct.Serialize(SelnoviaNetUtil.hton(m_EnableTelnet));
@@ -259,7 +259,7 @@ namespace JALBEBEXConfigNew
                     dataStruct.Serialize(SelnoviaNetUtil.hton(m_EnLoopDetect));
                     dataStruct.Serialize(m_Reserve);
                 }
-                int totalLength = dataStruct.Current + 56;
+                int totalLength = dataStruct.Current + HEADER_SIZE;
                 ExtraDataLength = (UInt16)dataStruct.Current;
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return totalLength;

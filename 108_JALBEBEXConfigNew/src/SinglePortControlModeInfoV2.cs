@@ -84,7 +84,7 @@ namespace JALBEBEXConfigNew
             m_DataIdleTimeout = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_DataIdleTimeout));
             m_GuardTime = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_GuardTime));
             m_HangupChar = dataStruct.Deserilize(m_HangupChar);
-            if (m_NextPort + 56 != dataStruct.Current)
+            if (m_NextPort + HEADER_SIZE != dataStruct.Current)
             {
                 return -1;
             }

@@ -350,12 +350,12 @@ namespace JALBEBEXConfigNew
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
             // setting data struct
-            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct dataStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
             dataStruct.Seek(0);
             GetUpdateDataBlob(dataStruct);
 
             // command extra data block length
-            int totalLength = dataStruct.Current + 56;
+            int totalLength = dataStruct.Current + HEADER_SIZE;
 
 			ExtraDataLength = (ushort)dataStruct.Current;
 
@@ -658,7 +658,7 @@ namespace JALBEBEXConfigNew
 			}
 
 
-			if (m_NextPort + 56 != dataStruct.Current)
+			if (m_NextPort + HEADER_SIZE != dataStruct.Current)
 			{
 				return -1;
 			}

@@ -169,7 +169,7 @@ namespace JALBEBEXConfigNew
                 }
             }
             //Sanity check
-            if (m_NextPort + 56 != dataStruct.Current)
+            if (m_NextPort + HEADER_SIZE != dataStruct.Current)
             {
                 return -1; //NextPort field corrupt
             }

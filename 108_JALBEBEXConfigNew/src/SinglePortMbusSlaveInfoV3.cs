@@ -203,7 +203,7 @@ namespace JALBEBEXConfigNew
 
         public override int GetUpdateDataBlob(byte[] dataBuffer, byte[] hashedPassword)
         {
-            SelfMarshalledStruct smash = new SelfMarshalledStruct(dataBuffer, 56);
+            SelfMarshalledStruct smash = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
             smash.Seek(0);
 
@@ -233,7 +233,7 @@ namespace JALBEBEXConfigNew
                 for (int i = 0; i < m_MaxSlaveNum; ++i)
                     smash.Serialize(SelnoviaNetUtil.hton(m_IDMap[i]));
             }
-            int nTotalLen = smash.Current + 56;
+            int nTotalLen = smash.Current + HEADER_SIZE;
             base.ExtraDataLength = (ushort)(smash.Current);
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
             return nTotalLen;

@@ -154,7 +154,7 @@ namespace JALBEBEXConfigNew
             dataStruct.Seek(dataStruct.Current + PoEInfoReserveSize);
 
             /* check port configuration end position */
-            if (m_NextPort + 56 + PoEConfReserveSize != dataStruct.Current)
+            if (m_NextPort + HEADER_SIZE + PoEConfReserveSize != dataStruct.Current)
             {
                 /* parse buffer data pointer is invalid */
                 SelbeVex.SelnoviaLog.WriteLog(SelbeVex.MsgLevel.Error, "NextPort index invalid " + this.ToString());

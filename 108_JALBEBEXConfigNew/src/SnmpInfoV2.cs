@@ -253,7 +253,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct SelfMarshalledStruct = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct SelfMarshalledStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 SelfMarshalledStruct.Seek(0);
 
                 SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_TrapVersion));
@@ -402,7 +402,7 @@ namespace JALBEBEXConfigNew
                 SelfMarshalledStruct.Serialize(m_RwCommunityName);
 
                 //Global length
-                int globallength = SelfMarshalledStruct.Current + 56;
+                int globallength = SelfMarshalledStruct.Current + HEADER_SIZE;
                 base.ExtraDataLength = (ushort)(SelfMarshalledStruct.Current);
 
                 SelfMarshalledStruct.Seek(mailserveroffsetpos);

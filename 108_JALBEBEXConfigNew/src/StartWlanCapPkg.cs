@@ -114,7 +114,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, 56);
+                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 pkg.Seek(0);
                 

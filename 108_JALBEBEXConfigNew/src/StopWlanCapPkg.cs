@@ -49,11 +49,11 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, 56);
+                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 pkg.Seek(0);
 
-                int ret_size = pkg.Current + 56;
+                int ret_size = pkg.Current + HEADER_SIZE;
 
                 base.ExtraDataLength = (ushort)pkg.Current;
                 
@@ -81,7 +81,7 @@ namespace JALBEBEXConfigNew
 
                 SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(data, offset);
 
-                pkg.Seek(56);
+                pkg.Seek(HEADER_SIZE);
 
                 m_file_num = SelnoviaNetUtil.ntoh(pkg.Deserilize(m_file_num));
                 m_last_file_name = pkg.Deserilize(m_last_file_name);

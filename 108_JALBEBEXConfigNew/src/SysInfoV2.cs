@@ -623,7 +623,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct marshal = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct marshal = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 marshal.Seek(0);
 
                 if (MessageVersion < 288)
@@ -696,7 +696,7 @@ namespace JALBEBEXConfigNew
                 passwordsize = (uint) (marshal.Current - current);
                 marshal.Serialize(m_Password);
 
-                int returnSize = (int) (marshal.Current + 56);
+                int returnSize = (int) (marshal.Current + HEADER_SIZE);
 
                 ExtraDataLength = (ushort) marshal.Current;
 

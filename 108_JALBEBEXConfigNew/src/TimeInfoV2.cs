@@ -148,7 +148,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 ms.Seek(0);
 
                 ms.Serialize(SelnoviaNetUtil.hton(m_TimeZone));
@@ -176,7 +176,7 @@ namespace JALBEBEXConfigNew
                 nAfterNtpServerLen = ms.Current - nAddrTmp;
                 ms.Serialize(m_NtpServer);
 
-                int extralen = ms.Current + 56;
+                int extralen = ms.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)ms.Current;
 
                 ms.Seek(nStrLenAddress);

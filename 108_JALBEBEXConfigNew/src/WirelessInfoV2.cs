@@ -465,7 +465,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct sink = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct sink = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 uint[] reserved;
                 uint dummy = 0;
 
@@ -560,7 +560,7 @@ namespace JALBEBEXConfigNew
 
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 
-                return sink.Current + 56;
+                return sink.Current + HEADER_SIZE;
             }
             catch (IndexOutOfRangeException outOfRangeException)
             {

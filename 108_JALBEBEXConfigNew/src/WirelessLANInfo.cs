@@ -866,7 +866,7 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct smash = new SelfMarshalledStruct(dataBuffer, 56);
+                SelfMarshalledStruct smash = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 smash.Seek(0);
 
                 smash.Serialize(m_Version);      // version: SWCONFIG_GRP_WLAN_INFOV1_T
@@ -904,7 +904,7 @@ namespace JALBEBEXConfigNew
                 smash.Serialize(m_EnterpriseInnerAuth);
                 smash.Serialize(m_Reserved3);
 
-                int nTotalLen = smash.Current + 56;
+                int nTotalLen = smash.Current + HEADER_SIZE;
                 base.ExtraDataLength = (ushort)(smash.Current);
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return nTotalLen;

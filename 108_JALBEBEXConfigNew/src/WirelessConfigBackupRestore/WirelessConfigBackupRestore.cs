@@ -68,7 +68,7 @@ namespace JALBEBEXConfigNew.WirelessConfigBackupRestore
         {
             try
             {
-                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, 56);
+                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 pkg.Seek(0);
 
@@ -185,7 +185,7 @@ namespace JALBEBEXConfigNew.WirelessConfigBackupRestore
         {
             try
             {
-                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, 56);
+                SelbeVex.SelfMarshalledStruct pkg = new SelbeVex.SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
 
                 pkg.Seek(0);
 
@@ -200,7 +200,7 @@ namespace JALBEBEXConfigNew.WirelessConfigBackupRestore
                 pkg.Serialize(m_subnet_mask);
                 pkg.Serialize(m_gateway);
 
-                int ret_size = pkg.Current + 56;
+                int ret_size = pkg.Current + HEADER_SIZE;
 
                 base.ExtraDataLength = (ushort)pkg.Current;
 
