@@ -153,11 +153,11 @@ namespace JALBEBEXConfigOld
                 ss.Serialize(m_DefaultGateway);
             }
 
-            int nextOFfset = ss.Current + HEADER_SIZE;
+            int nextOffset = ss.Current + HEADER_SIZE;
             base.ExtraDataLength = (ushort)ss.Current;
             base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 
-            return nextOFfset;
+            return nextOffset;
         }
 
         public override int ParseDataBlob(byte[] data, int offset)

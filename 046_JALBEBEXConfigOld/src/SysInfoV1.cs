@@ -68,47 +68,47 @@ namespace JALBEBEXConfigOld
      
                 dataStruct.Seek(0);
                 //Name
-                int MaddingLen = (4 - m_Name.Length % 4) % 4;
-                dataStruct.Serialize(SelnoviaNetUtil.hton(m_Name.Length + MaddingLen));
-                int NameLengthFlag = dataStruct.Current;
+                int NamePaddingLen = (4 - m_Name.Length % 4) % 4;
+                dataStruct.Serialize(SelnoviaNetUtil.hton(m_Name.Length + NamePaddingLen));
+                int NameOffsetPos = dataStruct.Current;
                 int NameOffsetValue = 0;
                 dataStruct.Serialize(SelnoviaNetUtil.hton(NameOffsetValue));
                 // the device takes no empty description: a blank goes out, the value kept stays empty
                 string desc = (m_Desc.Length == 0) ? " " : m_Desc;
-                int DescMaddingLen = (4 - desc.Length % 4) % 4;
-                dataStruct.Serialize(SelnoviaNetUtil.hton(desc.Length + DescMaddingLen));
-                int DescLengthFlag = dataStruct.Current;
+                int DescPaddingLen = (4 - desc.Length % 4) % 4;
+                dataStruct.Serialize(SelnoviaNetUtil.hton(desc.Length + DescPaddingLen));
+                int DescOffsetPos = dataStruct.Current;
                 int DescOffsetValue = 0;
                 dataStruct.Serialize(SelnoviaNetUtil.hton(DescOffsetValue));
 
-                int UserMaddingLen = (4 - m_UserID.Length % 4) % 4;
-                dataStruct.Serialize(SelnoviaNetUtil.hton(m_UserID.Length + UserMaddingLen));
-                int UserLengthFlag = dataStruct.Current;
+                int UserPaddingLen = (4 - m_UserID.Length % 4) % 4;
+                dataStruct.Serialize(SelnoviaNetUtil.hton(m_UserID.Length + UserPaddingLen));
+                int UserOffsetPos = dataStruct.Current;
                 int UserOffsetValue = 0;
                 dataStruct.Serialize(SelnoviaNetUtil.hton(UserOffsetValue));
 
                 int CurrEndPoint = dataStruct.Current;
                 NameOffsetValue = dataStruct.Current - CurrEndPoint;
                 dataStruct.Serialize(m_Name);
-                dataStruct.Serialize(new byte[MaddingLen]);
+                dataStruct.Serialize(new byte[NamePaddingLen]);
 
                 DescOffsetValue = dataStruct.Current - CurrEndPoint;
                 dataStruct.Serialize(desc);
-                dataStruct.Serialize(new byte[DescMaddingLen]);
+                dataStruct.Serialize(new byte[DescPaddingLen]);
 
                 UserOffsetValue = dataStruct.Current - CurrEndPoint;
                 dataStruct.Serialize(m_UserID);
-                dataStruct.Serialize(new byte[UserMaddingLen]);
+                dataStruct.Serialize(new byte[UserPaddingLen]);
                 int DataLength = dataStruct.Current + HEADER_SIZE;
                 ExtraDataLength = (ushort)dataStruct.Current;
 
-                dataStruct.Seek(NameLengthFlag);
+                dataStruct.Seek(NameOffsetPos);
                 dataStruct.Serialize(SelnoviaNetUtil.hton(NameOffsetValue));
 
-                dataStruct.Seek(DescLengthFlag);
+                dataStruct.Seek(DescOffsetPos);
                 dataStruct.Serialize(SelnoviaNetUtil.hton(DescOffsetValue));
 
-                dataStruct.Seek(UserLengthFlag);
+                dataStruct.Seek(UserOffsetPos);
                 dataStruct.Serialize(SelnoviaNetUtil.hton(UserOffsetValue));
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 

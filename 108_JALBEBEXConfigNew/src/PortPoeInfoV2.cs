@@ -64,8 +64,8 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                ushort rspCode = 1;
-                ushort rangeMaximumBlockId = 22;
+                ushort portId = 1;
+                ushort nextPort = 22;
 
                 SelfMarshalledStruct marshalledDataBlob = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
                 marshalledDataBlob.Seek(0);
@@ -73,7 +73,7 @@ namespace JALBEBEXConfigNew
                 marshalledDataBlob.Seek(16);
                 foreach (SinglePortPoeInfoV2 m in m_PoEInfos)
                 {
-                    rangeMaximumBlockId = m.GetUpdateDataBlob(marshalledDataBlob, rspCode++, rangeMaximumBlockId);
+                    nextPort = m.GetUpdateDataBlob(marshalledDataBlob, portId++, nextPort);
                 }
 
                 int totalLength = marshalledDataBlob.Current + HEADER_SIZE;
@@ -81,9 +81,9 @@ namespace JALBEBEXConfigNew
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return totalLength;
             }
-            catch (IndexOutOfRangeException use)
+            catch (IndexOutOfRangeException ioe)
             {
-                SelnoviaLog.WriteLog(MsgLevel.Warning, use.Message, this.ToString());
+                SelnoviaLog.WriteLog(MsgLevel.Warning, ioe.Message, this.ToString());
                 return -1;
             }
             catch (Exception exp)

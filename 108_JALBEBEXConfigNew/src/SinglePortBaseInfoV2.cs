@@ -239,8 +239,8 @@ namespace JALBEBEXConfigNew
             dataStruct.Serialize(SelnoviaNetUtil.hton(this.m_EnAbleStatus));
             if (base.MessageVersion >= 0x110)
             {
-                ushort lpdata = 0;
-                dataStruct.Serialize(SelnoviaNetUtil.hton(lpdata));
+                ushort reserved = 0;
+                dataStruct.Serialize(SelnoviaNetUtil.hton(reserved));
                 dataStruct.Serialize(SelnoviaNetUtil.hton(this.m_BufferingModeFlag));
                 dataStruct.Serialize(SelnoviaNetUtil.hton(this.m_BufferingMode));
                 dataStruct.Serialize(SelnoviaNetUtil.hton(this.m_BufferingFull));
@@ -259,11 +259,11 @@ namespace JALBEBEXConfigNew
             {
                 dataStruct.Serialize(new byte[length]);
             }
-            ushort num4 = (ushort) dataStruct.Current;
+            ushort nextPort = (ushort) dataStruct.Current;
             dataStruct.Seek(current);
-            this.m_NextPort = num4;
+            this.m_NextPort = nextPort;
             dataStruct.Serialize(SelnoviaNetUtil.hton(this.m_NextPort));
-            dataStruct.Seek(num4);
+            dataStruct.Seek(nextPort);
             return dataStruct.Current;
         }
 
@@ -340,11 +340,11 @@ namespace JALBEBEXConfigNew
             {
                 this.m_FlowControl = 3;
             }
-            uint num2 = 0;
-            uint.TryParse(node[path + "baud"].Text, out num2);
-            if ((num2 >= this.m_MinBaudrate) && (num2 <= this.m_MaxBaudrate))
+            uint baudrate = 0;
+            uint.TryParse(node[path + "baud"].Text, out baudrate);
+            if ((baudrate >= this.m_MinBaudrate) && (baudrate <= this.m_MaxBaudrate))
             {
-                this.m_Baudrate = num2;
+                this.m_Baudrate = baudrate;
             }
             this.m_PortName = node[path + "name"].GetString(this.m_PortName);
             str2 = path + "func";
@@ -477,8 +477,8 @@ namespace JALBEBEXConfigNew
             this.m_Baudrate = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(this.m_Baudrate));
             if (base.MessageVersion >= 0x110)
             {
-                ushort lpdata = 0;
-                dataStruct.Deserilize(lpdata);
+                ushort reserved = 0;
+                dataStruct.Deserilize(reserved);
                 this.m_BufferingModeFlag = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(this.m_BufferingModeFlag));
                 this.m_BufferingMode = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(this.m_BufferingMode));
                 this.m_BufferingFull = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(this.m_BufferingFull));

@@ -253,193 +253,193 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct SelfMarshalledStruct = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
-                SelfMarshalledStruct.Seek(0);
+                SelfMarshalledStruct ms = new SelfMarshalledStruct(dataBuffer, HEADER_SIZE);
+                ms.Seek(0);
 
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_TrapVersion));
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_ColdStart));
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_WarmStart));
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_AuthFail));
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_IpChange));
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_PasswordChange));
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_Ethernet1Down));
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_Ethernet2Down));
+                ms.Serialize(SelnoviaNetUtil.hton(this.m_TrapVersion));
+                ms.Serialize(SelnoviaNetUtil.hton(this.m_ColdStart));
+                ms.Serialize(SelnoviaNetUtil.hton(this.m_WarmStart));
+                ms.Serialize(SelnoviaNetUtil.hton(this.m_AuthFail));
+                ms.Serialize(SelnoviaNetUtil.hton(this.m_IpChange));
+                ms.Serialize(SelnoviaNetUtil.hton(this.m_PasswordChange));
+                ms.Serialize(SelnoviaNetUtil.hton(this.m_Ethernet1Down));
+                ms.Serialize(SelnoviaNetUtil.hton(this.m_Ethernet2Down));
 
                 for (int dcdindex = 0; dcdindex < 16; dcdindex++)
                 {
-                    SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_DcdChange[dcdindex]));
+                    ms.Serialize(SelnoviaNetUtil.hton(this.m_DcdChange[dcdindex]));
                 }
                 for (int r1index = 0; r1index < 16; r1index++)
                 {
-                    SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_Reserve1[r1index]));
+                    ms.Serialize(SelnoviaNetUtil.hton(this.m_Reserve1[r1index]));
                 }
                 for (int dsrindex = 0; dsrindex < 16; dsrindex++)
                 {
-                    SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_DsrChange[dsrindex]));
+                    ms.Serialize(SelnoviaNetUtil.hton(this.m_DsrChange[dsrindex]));
                 }
                 for (int r2index = 0; r2index < 16; r2index++)
                 {
-                    SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(this.m_Reserve2[r2index]));
+                    ms.Serialize(SelnoviaNetUtil.hton(this.m_Reserve2[r2index]));
                 }
 
                 //Server length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_MailServer.Length));
-                int mailserveroffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_MailServer.Length));
+                int mailserveroffsetpos = ms.Current;
                 int mailserveroffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(mailserveroffset));
+                ms.Serialize(SelnoviaNetUtil.hton(mailserveroffset));
 
                 //Logname length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_MailLoginName.Length));
-                int maillognameoffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_MailLoginName.Length));
+                int maillognameoffsetpos = ms.Current;
                 int maillognameoffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(maillognameoffset));
+                ms.Serialize(SelnoviaNetUtil.hton(maillognameoffset));
 
                 //Loginpswd length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_MailLoginPassword.Length));
-                int mailpswdoffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_MailLoginPassword.Length));
+                int mailpswdoffsetpos = ms.Current;
                 int mailpswdoffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(mailpswdoffset));
+                ms.Serialize(SelnoviaNetUtil.hton(mailpswdoffset));
 
                 //Fromaddress length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_FromAddress.Length));
-                int fromaddressoffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_FromAddress.Length));
+                int fromaddressoffsetpos = ms.Current;
                 int fromaddressoffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(fromaddressoffset));
+                ms.Serialize(SelnoviaNetUtil.hton(fromaddressoffset));
 
                 int[] toaddressoffsetpos = new int[MAX_TO_ADDRESS];
                 int[] toaddressoffset = new int[MAX_TO_ADDRESS];
                 for (int i = 0; i < MAX_TO_ADDRESS; ++i)
                 {
-                    SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_ToAddress[i].Length));
-                    toaddressoffsetpos[i] = SelfMarshalledStruct.Current;
+                    ms.Serialize(SelnoviaNetUtil.hton(m_ToAddress[i].Length));
+                    toaddressoffsetpos[i] = ms.Current;
                     toaddressoffset[i] = 0;
-                    SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(toaddressoffset[i]));
+                    ms.Serialize(SelnoviaNetUtil.hton(toaddressoffset[i]));
                 }
 
                 //Trapserver length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_TrapServer.Length));
-                int traserveroffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_TrapServer.Length));
+                int traserveroffsetpos = ms.Current;
                 int traserveroffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(traserveroffset));
+                ms.Serialize(SelnoviaNetUtil.hton(traserveroffset));
 
                 //Trapname length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_TrapName.Length));
-                int traonameoffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_TrapName.Length));
+                int traonameoffsetpos = ms.Current;
                 int trapnameoffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(trapnameoffset));
+                ms.Serialize(SelnoviaNetUtil.hton(trapnameoffset));
 
                 //Contact length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_Contact.Length));
-                int traconnameoffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_Contact.Length));
+                int traconnameoffsetpos = ms.Current;
                 int traconnameoffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(traconnameoffset));
+                ms.Serialize(SelnoviaNetUtil.hton(traconnameoffset));
 
                 //Location length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_Location.Length));
-                int tralocationoffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_Location.Length));
+                int tralocationoffsetpos = ms.Current;
                 int traloctionoffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(traloctionoffset));
+                ms.Serialize(SelnoviaNetUtil.hton(traloctionoffset));
 
                 //Rocname length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_RoCommunityName.Length));
-                int trarockoffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_RoCommunityName.Length));
+                int trarockoffsetpos = ms.Current;
                 int trarockoffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(trarockoffset));
+                ms.Serialize(SelnoviaNetUtil.hton(trarockoffset));
 
                 //Rwcname length
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(m_RwCommunityName.Length));
-                int trarwckoffsetpos = SelfMarshalledStruct.Current;
+                ms.Serialize(SelnoviaNetUtil.hton(m_RwCommunityName.Length));
+                int trarwckoffsetpos = ms.Current;
                 int trarwckoffset = 0;
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(trarwckoffset));
+                ms.Serialize(SelnoviaNetUtil.hton(trarwckoffset));
 
-                int realsetpos = SelfMarshalledStruct.Current;
+                int realsetpos = ms.Current;
 
                 //Server offset
-                mailserveroffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_MailServer);
+                mailserveroffset = ms.Current - realsetpos;
+                ms.Serialize(m_MailServer);
 
                 //Logname offset
-                maillognameoffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_MailLoginName);
+                maillognameoffset = ms.Current - realsetpos;
+                ms.Serialize(m_MailLoginName);
 
                 //Pswd offset
-                mailpswdoffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_MailLoginPassword);
+                mailpswdoffset = ms.Current - realsetpos;
+                ms.Serialize(m_MailLoginPassword);
 
                 //From offset
-                fromaddressoffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_FromAddress);
+                fromaddressoffset = ms.Current - realsetpos;
+                ms.Serialize(m_FromAddress);
 
                 //Toaddress offset
                 for (int i = 0; i < MAX_TO_ADDRESS; ++i)
                 {
-                    toaddressoffset[i] = SelfMarshalledStruct.Current - realsetpos;
-                    SelfMarshalledStruct.Serialize(m_ToAddress[i]);
+                    toaddressoffset[i] = ms.Current - realsetpos;
+                    ms.Serialize(m_ToAddress[i]);
                 }
 
                 //Trapserver offset
-                traserveroffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_TrapServer);
+                traserveroffset = ms.Current - realsetpos;
+                ms.Serialize(m_TrapServer);
 
                 //Trapname offset
-                trapnameoffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_TrapName);
+                trapnameoffset = ms.Current - realsetpos;
+                ms.Serialize(m_TrapName);
 
                 //Contact offset
-                traconnameoffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_Contact);
+                traconnameoffset = ms.Current - realsetpos;
+                ms.Serialize(m_Contact);
 
                 //Location offset
-                traloctionoffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_Location);
+                traloctionoffset = ms.Current - realsetpos;
+                ms.Serialize(m_Location);
 
                 //RO offset
-                trarockoffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_RoCommunityName);
+                trarockoffset = ms.Current - realsetpos;
+                ms.Serialize(m_RoCommunityName);
 
                 //RW offset
-                trarwckoffset = SelfMarshalledStruct.Current - realsetpos;
-                SelfMarshalledStruct.Serialize(m_RwCommunityName);
+                trarwckoffset = ms.Current - realsetpos;
+                ms.Serialize(m_RwCommunityName);
 
                 //Global length
-                int globallength = SelfMarshalledStruct.Current + HEADER_SIZE;
-                base.ExtraDataLength = (ushort)(SelfMarshalledStruct.Current);
+                int globallength = ms.Current + HEADER_SIZE;
+                base.ExtraDataLength = (ushort)(ms.Current);
 
-                SelfMarshalledStruct.Seek(mailserveroffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(mailserveroffset));
+                ms.Seek(mailserveroffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(mailserveroffset));
 
-                SelfMarshalledStruct.Seek(maillognameoffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(maillognameoffset));
+                ms.Seek(maillognameoffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(maillognameoffset));
 
-                SelfMarshalledStruct.Seek(mailpswdoffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(mailpswdoffset));
+                ms.Seek(mailpswdoffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(mailpswdoffset));
 
-                SelfMarshalledStruct.Seek(fromaddressoffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(fromaddressoffset));
+                ms.Seek(fromaddressoffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(fromaddressoffset));
 
                 for (int i = 0; i < MAX_TO_ADDRESS; ++i)
                 {
-                    SelfMarshalledStruct.Seek(toaddressoffsetpos[i]);
-                    SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(toaddressoffset[i]));
+                    ms.Seek(toaddressoffsetpos[i]);
+                    ms.Serialize(SelnoviaNetUtil.hton(toaddressoffset[i]));
                 }
 
-                SelfMarshalledStruct.Seek(traserveroffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(traserveroffset));
+                ms.Seek(traserveroffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(traserveroffset));
 
-                SelfMarshalledStruct.Seek(traonameoffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(trapnameoffset));
+                ms.Seek(traonameoffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(trapnameoffset));
 
-                SelfMarshalledStruct.Seek(traconnameoffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(traconnameoffset));
+                ms.Seek(traconnameoffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(traconnameoffset));
 
-                SelfMarshalledStruct.Seek(tralocationoffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(traloctionoffset));
+                ms.Seek(tralocationoffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(traloctionoffset));
 
-                SelfMarshalledStruct.Seek(trarockoffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(trarockoffset));
+                ms.Seek(trarockoffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(trarockoffset));
 
-                SelfMarshalledStruct.Seek(trarwckoffsetpos);
-                SelfMarshalledStruct.Serialize(SelnoviaNetUtil.hton(trarwckoffset));
+                ms.Seek(trarwckoffsetpos);
+                ms.Serialize(SelnoviaNetUtil.hton(trarwckoffset));
 
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
                 return globallength;
@@ -460,34 +460,34 @@ namespace JALBEBEXConfigNew
         {
             try
             {
-                SelfMarshalledStruct SelfMarshalledStruct = new SelfMarshalledStruct(data, 0);
-                SelfMarshalledStruct.Seek(base.ParseDataBlob(data, 0));
+                SelfMarshalledStruct ms = new SelfMarshalledStruct(data, 0);
+                ms.Seek(base.ParseDataBlob(data, 0));
 
                 //Deserilize Field
-                this.m_TrapVersion = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_TrapVersion));
-                this.m_ColdStart = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_ColdStart));
-                this.m_WarmStart = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_WarmStart));
-                this.m_AuthFail = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_AuthFail));
-                this.m_IpChange = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_IpChange));
-                this.m_PasswordChange = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_PasswordChange));
-                this.m_Ethernet1Down = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_Ethernet1Down));
-                this.m_Ethernet2Down = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_Ethernet2Down));
+                this.m_TrapVersion = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_TrapVersion));
+                this.m_ColdStart = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_ColdStart));
+                this.m_WarmStart = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_WarmStart));
+                this.m_AuthFail = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_AuthFail));
+                this.m_IpChange = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_IpChange));
+                this.m_PasswordChange = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_PasswordChange));
+                this.m_Ethernet1Down = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_Ethernet1Down));
+                this.m_Ethernet2Down = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_Ethernet2Down));
 
                 for (int dcdindex = 0; dcdindex < 16; dcdindex++)
                 {
-                    this.m_DcdChange[dcdindex] = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_DcdChange[dcdindex]));
+                    this.m_DcdChange[dcdindex] = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_DcdChange[dcdindex]));
                 }
                 for (int r1index = 0; r1index < 16; r1index++)
                 {
-                    this.m_Reserve1[r1index] = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_Reserve1[r1index]));
+                    this.m_Reserve1[r1index] = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_Reserve1[r1index]));
                 }
                 for (int dsrindex = 0; dsrindex < 16; dsrindex++)
                 {
-                    this.m_DsrChange[dsrindex] = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_DsrChange[dsrindex]));
+                    this.m_DsrChange[dsrindex] = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_DsrChange[dsrindex]));
                 }
                 for (int r2index = 0; r2index < 16; r2index++)
                 {
-                    this.m_Reserve2[r2index] = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(this.m_Reserve2[r2index]));
+                    this.m_Reserve2[r2index] = SelnoviaNetUtil.ntoh(ms.Deserilize(this.m_Reserve2[r2index]));
                 }
 
                 int mailserverlen = 0;
@@ -513,14 +513,14 @@ namespace JALBEBEXConfigNew
                 int rwmunitynamelen = 0;
                 int rwmunitynameoffset = 0;
 
-                mailserverlen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(mailserverlen));
-                mailserveroffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(mailserveroffset));
-                maillognamelen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(maillognamelen));
-                maillognameoffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(maillognameoffset));
-                mailpswdlen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(mailpswdlen));
+                mailserverlen = SelnoviaNetUtil.ntoh(ms.Deserilize(mailserverlen));
+                mailserveroffset = SelnoviaNetUtil.ntoh(ms.Deserilize(mailserveroffset));
+                maillognamelen = SelnoviaNetUtil.ntoh(ms.Deserilize(maillognamelen));
+                maillognameoffset = SelnoviaNetUtil.ntoh(ms.Deserilize(maillognameoffset));
+                mailpswdlen = SelnoviaNetUtil.ntoh(ms.Deserilize(mailpswdlen));
                 if (mailpswdlen > 63) //Clamp buggy data from device.
                     mailpswdlen = 63;
-                mailpswdoffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(mailpswdoffset));
+                mailpswdoffset = SelnoviaNetUtil.ntoh(ms.Deserilize(mailpswdoffset));
                 if (!m_SupportMailServerLogin)
                 {
                     maillognamelen = 0;
@@ -528,66 +528,66 @@ namespace JALBEBEXConfigNew
                     mailpswdlen = 0;
                     mailpswdoffset = 0;
                 }
-                mailfromaddresslen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(mailfromaddresslen));
-                mailfromaddressoffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(mailfromaddressoffset));
+                mailfromaddresslen = SelnoviaNetUtil.ntoh(ms.Deserilize(mailfromaddresslen));
+                mailfromaddressoffset = SelnoviaNetUtil.ntoh(ms.Deserilize(mailfromaddressoffset));
                 for (int i = 0; i < MAX_TO_ADDRESS; ++i)
                 {
-                    toaddresslen[i] = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(toaddresslen[i]));
-                    toaddressoffset[i] = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(toaddressoffset[i]));
+                    toaddresslen[i] = SelnoviaNetUtil.ntoh(ms.Deserilize(toaddresslen[i]));
+                    toaddressoffset[i] = SelnoviaNetUtil.ntoh(ms.Deserilize(toaddressoffset[i]));
                 }
-                trapserverlen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(trapserverlen));
-                trapserveroffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(trapserveroffset));
-                trapnamelen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(trapnamelen));
-                trapnameoffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(trapnameoffset));
-                contactlen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(contactlen));
-                contactoffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(contactoffset));
-                locationlen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(locationlen));
-                locationoffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(locationoffset));
-                rockmunitynamelen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(rockmunitynamelen));
-                rockmunitynameoffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(rockmunitynameoffset));
-                rwmunitynamelen = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(rwmunitynamelen));
-                rwmunitynameoffset = SelnoviaNetUtil.ntoh(SelfMarshalledStruct.Deserilize(rwmunitynameoffset));
+                trapserverlen = SelnoviaNetUtil.ntoh(ms.Deserilize(trapserverlen));
+                trapserveroffset = SelnoviaNetUtil.ntoh(ms.Deserilize(trapserveroffset));
+                trapnamelen = SelnoviaNetUtil.ntoh(ms.Deserilize(trapnamelen));
+                trapnameoffset = SelnoviaNetUtil.ntoh(ms.Deserilize(trapnameoffset));
+                contactlen = SelnoviaNetUtil.ntoh(ms.Deserilize(contactlen));
+                contactoffset = SelnoviaNetUtil.ntoh(ms.Deserilize(contactoffset));
+                locationlen = SelnoviaNetUtil.ntoh(ms.Deserilize(locationlen));
+                locationoffset = SelnoviaNetUtil.ntoh(ms.Deserilize(locationoffset));
+                rockmunitynamelen = SelnoviaNetUtil.ntoh(ms.Deserilize(rockmunitynamelen));
+                rockmunitynameoffset = SelnoviaNetUtil.ntoh(ms.Deserilize(rockmunitynameoffset));
+                rwmunitynamelen = SelnoviaNetUtil.ntoh(ms.Deserilize(rwmunitynamelen));
+                rwmunitynameoffset = SelnoviaNetUtil.ntoh(ms.Deserilize(rwmunitynameoffset));
 
-                int realset = SelfMarshalledStruct.Current;
+                int realset = ms.Current;
 
-                SelfMarshalledStruct.Seek(realset + mailserveroffset);
-                this.m_MailServer = SelfMarshalledStruct.Deserilize(this.m_MailServer, mailserverlen);
+                ms.Seek(realset + mailserveroffset);
+                this.m_MailServer = ms.Deserilize(this.m_MailServer, mailserverlen);
 
-                SelfMarshalledStruct.Seek(realset + maillognameoffset);
-                this.m_MailLoginName = SelfMarshalledStruct.Deserilize(this.m_MailLoginName, maillognamelen);
+                ms.Seek(realset + maillognameoffset);
+                this.m_MailLoginName = ms.Deserilize(this.m_MailLoginName, maillognamelen);
 
-                SelfMarshalledStruct.Seek(realset + mailpswdoffset);
-                this.m_MailLoginPassword = SelfMarshalledStruct.Deserilize(this.m_MailLoginPassword, mailpswdlen);
+                ms.Seek(realset + mailpswdoffset);
+                this.m_MailLoginPassword = ms.Deserilize(this.m_MailLoginPassword, mailpswdlen);
 
-                SelfMarshalledStruct.Seek(realset + mailfromaddressoffset);
-                this.m_FromAddress = SelfMarshalledStruct.Deserilize(this.m_FromAddress, mailfromaddresslen);
+                ms.Seek(realset + mailfromaddressoffset);
+                this.m_FromAddress = ms.Deserilize(this.m_FromAddress, mailfromaddresslen);
 
                 for (int i = 0; i < MAX_TO_ADDRESS; ++i)
                 {
-                    SelfMarshalledStruct.Seek(realset + toaddressoffset[i]);
-                    this.m_ToAddress[i] = SelfMarshalledStruct.Deserilize(this.m_ToAddress[i], toaddresslen[i]);
+                    ms.Seek(realset + toaddressoffset[i]);
+                    this.m_ToAddress[i] = ms.Deserilize(this.m_ToAddress[i], toaddresslen[i]);
                 }
 
-                SelfMarshalledStruct.Seek(realset + trapserveroffset);
-                this.m_TrapServer = SelfMarshalledStruct.Deserilize(this.m_TrapServer, trapserverlen);
+                ms.Seek(realset + trapserveroffset);
+                this.m_TrapServer = ms.Deserilize(this.m_TrapServer, trapserverlen);
 
-                SelfMarshalledStruct.Seek(realset + trapnameoffset);
-                this.m_TrapName = SelfMarshalledStruct.Deserilize(this.m_TrapName, trapnamelen);
+                ms.Seek(realset + trapnameoffset);
+                this.m_TrapName = ms.Deserilize(this.m_TrapName, trapnamelen);
 
-                SelfMarshalledStruct.Seek(realset + contactoffset);
-                this.m_Contact = SelfMarshalledStruct.Deserilize(this.m_Contact, contactlen);
+                ms.Seek(realset + contactoffset);
+                this.m_Contact = ms.Deserilize(this.m_Contact, contactlen);
 
-                SelfMarshalledStruct.Seek(realset + locationoffset);
-                this.m_Location = SelfMarshalledStruct.Deserilize(this.m_Location, locationlen);
+                ms.Seek(realset + locationoffset);
+                this.m_Location = ms.Deserilize(this.m_Location, locationlen);
 
-                SelfMarshalledStruct.Seek(realset + rockmunitynameoffset);
-                this.m_RoCommunityName = SelfMarshalledStruct.Deserilize(this.m_RoCommunityName, rockmunitynamelen);
+                ms.Seek(realset + rockmunitynameoffset);
+                this.m_RoCommunityName = ms.Deserilize(this.m_RoCommunityName, rockmunitynamelen);
 
-                SelfMarshalledStruct.Seek(realset + rwmunitynameoffset);
-                this.m_RwCommunityName = SelfMarshalledStruct.Deserilize(this.m_RwCommunityName, rwmunitynamelen);
+                ms.Seek(realset + rwmunitynameoffset);
+                this.m_RwCommunityName = ms.Deserilize(this.m_RwCommunityName, rwmunitynamelen);
 
                 OnDataUpdated(this);
-                return SelfMarshalledStruct.Current;
+                return ms.Current;
             }
             catch (IndexOutOfRangeException outofindex)
             {
