@@ -150,16 +150,16 @@ namespace JALBEBEXConfigOld
         {
             int NextPort = dataStruct.Current;
             dataStruct.Serialize(SelnoviaNetUtil.hton(m_NextPort));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_PortID));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_PortType));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_PortState));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_DataBits));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_Parity));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_StopBits));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_FlowControl));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((int)m_BaudRate));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_PortID));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_PortType));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_PortState));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_DataBits));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_Parity));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_StopBits));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_FlowControl));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_BaudRate));
             UInt32 k = 0;
-            dataStruct.Serialize(SelnoviaNetUtil.hton((UInt32)k));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(k));
             //Port Name
             m_PortNameLength = (ushort)m_PortName.Length;
             int MaddingLen = 0;
@@ -184,7 +184,7 @@ namespace JALBEBEXConfigOld
             {
                 m_NextPort = (ushort)EndPoint;
             }
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_NextPort));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_NextPort));
 
             dataStruct.Seek(EndPoint);
             return dataStruct.Current;
@@ -255,12 +255,12 @@ namespace JALBEBEXConfigOld
         /// <returns>if success, return true</returns>
         public override bool ImportPortSetting(SelnoviaDataNode node)
         {
-            m_PortState = node["m_PortState"].GetUInt16((ushort)0);
-            m_PortType = node["m_PortType"].GetUInt16((ushort)0);
-            m_DataBits = node["m_DataBits"].GetUInt16((ushort)0);
-            m_Parity = node["m_Parity"].GetUInt16((ushort)0);
-            m_StopBits = node["m_StopBits"].GetUInt16((ushort)0);
-            m_FlowControl = node["m_FlowControl"].GetUInt16((ushort)0);
+            m_PortState = node["m_PortState"].GetUInt16(0);
+            m_PortType = node["m_PortType"].GetUInt16(0);
+            m_DataBits = node["m_DataBits"].GetUInt16(0);
+            m_Parity = node["m_Parity"].GetUInt16(0);
+            m_StopBits = node["m_StopBits"].GetUInt16(0);
+            m_FlowControl = node["m_FlowControl"].GetUInt16(0);
             m_BaudRate = node["m_BaudRate"].GetInt32(0);
             m_IsDirty = true;
             return true;
@@ -411,18 +411,18 @@ namespace JALBEBEXConfigOld
 
         public int GetUpdateDataBlob(SelfMarshalledStruct dataStruct)
         {
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_InitModeFlag));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_InitMode));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_DataIdleSecond));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_EscGuardSecond));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_InitModeFlag));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_InitMode));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_DataIdleSecond));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_EscGuardSecond));
             dataStruct.Serialize(m_SlaveTxDestination);
             dataStruct.Serialize(m_MasterTxDestination);
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_SlaveTxDestinationTCPPort));
-            dataStruct.Serialize(SelnoviaNetUtil.hton((ushort)m_MasterTxDestinationTCPPort));
-            dataStruct.Serialize((byte)m_XonChar);
-            dataStruct.Serialize((byte)m_XoffChar);
-            dataStruct.Serialize((byte)m_EscapeChar);
-            dataStruct.Serialize((byte)m_Padding);
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_SlaveTxDestinationTCPPort));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_MasterTxDestinationTCPPort));
+            dataStruct.Serialize(m_XonChar);
+            dataStruct.Serialize(m_XoffChar);
+            dataStruct.Serialize(m_EscapeChar);
+            dataStruct.Serialize(m_Padding);
             return dataStruct.Current;
         }
 

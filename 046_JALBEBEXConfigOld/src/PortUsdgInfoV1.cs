@@ -20,7 +20,7 @@ namespace JALBEBEXConfigOld
         private IPAddress m_ConfigHostIP = null;
         private IPAddress m_PeerHostIP = null;
 
-        private ushort m_PortNum = (ushort)0;
+        private ushort m_PortNum = 0;
         private ushort m_HostNum = 0;
         private IPAddress[] m_HostIPs = new IPAddress[MaxHostNum];
 

@@ -236,9 +236,9 @@ namespace JALBEBEXConfigOld
         {
             try
             {
-                m_FWMajorVersion = node["m_FWMajorVersion"].GetUInt16((ushort)0);
-                m_FWMinorVersion = node["m_FWMinorVersion"].GetUInt16((ushort)0);
-                m_HWVersion = node["m_HWVersion"].GetUInt16((ushort)0);
+                m_FWMajorVersion = node["m_FWMajorVersion"].GetUInt16(0);
+                m_FWMinorVersion = node["m_FWMinorVersion"].GetUInt16(0);
+                m_HWVersion = node["m_HWVersion"].GetUInt16(0);
                 m_MACAddress = node["m_MACAddress"].GetMACAddress(new MACAddress());
                 m_Name = node["m_Name"].Text;
                 m_Desc = node["m_Desc"].Text;

@@ -217,11 +217,11 @@ namespace JALBEBEXConfigNew
                 if (this.MessageVersion >= (ushort)0x0112 && this.MessageVersion < (ushort)0x0120)
                 {
                     int i = 1;
-                    m_EnMQTT = SelnoviaNetUtil.ntoh((UInt32)ms.Deserilize(m_EnMQTT));
-                    m_Interval = SelnoviaNetUtil.ntoh((UInt16)ms.Deserilize(m_Interval));
-                    m_Mode = SelnoviaNetUtil.ntoh((byte)ms.Deserilize(m_Mode));
-                    m_Status = SelnoviaNetUtil.ntoh((byte)ms.Deserilize(m_Status));
-                    m_CurrentServer = SelnoviaNetUtil.ntoh((byte)ms.Deserilize(m_CurrentServer));
+                    m_EnMQTT = SelnoviaNetUtil.ntoh(ms.Deserilize(m_EnMQTT));
+                    m_Interval = SelnoviaNetUtil.ntoh(ms.Deserilize(m_Interval));
+                    m_Mode = SelnoviaNetUtil.ntoh(ms.Deserilize(m_Mode));
+                    m_Status = SelnoviaNetUtil.ntoh(ms.Deserilize(m_Status));
+                    m_CurrentServer = SelnoviaNetUtil.ntoh(ms.Deserilize(m_CurrentServer));
                     m_GroupId = (byte[])ms.Deserilize(m_GroupId);
                     m_NodeId = (byte[])ms.Deserilize(m_NodeId);
                     m_DeviceId = (byte[])ms.Deserilize(m_DeviceId);

@@ -40,7 +40,7 @@ namespace JALBEBEXConfigNew
         {
             m_ComPortAmount = amount;
 
-            m_VComInfos = new SinglePortVComInfoV2[(int) m_ComPortAmount];
+            m_VComInfos = new SinglePortVComInfoV2[m_ComPortAmount];
 
             for (int i = 0; i < m_ComPortAmount; ++i)
             {
@@ -401,7 +401,7 @@ namespace JALBEBEXConfigNew
                     v.GetUpdateDataBlob(marshal);
                 }
 
-                int returnSize = (int) (marshal.Current + HEADER_SIZE);
+                int returnSize = marshal.Current + HEADER_SIZE;
 
             ExtraDataLength = (ushort) marshal.Current;
 

@@ -364,12 +364,12 @@ namespace JALBEBEXConfigNew
             }
 
             ushort nextOffset = (ushort)dataStruct.Current;
-            dataStruct.Seek((int)dataStart);
+            dataStruct.Seek(dataStart);
             m_NextPort = nextOffset;    // Already in host order
             dataStruct.Serialize(SelnoviaNetUtil.hton(m_NextPort));
             dataStruct.Seek((int)nextOffset);
 
-            return (int)dataStruct.Current;
+            return dataStruct.Current;
         }
 
         public int ParseDataBlob(int index, SelfMarshalledStruct dataStruct, byte[] data)

@@ -696,7 +696,7 @@ namespace JALBEBEXConfigNew
                 passwordsize = (uint) (marshal.Current - current);
                 marshal.Serialize(m_Password);
 
-                int returnSize = (int) (marshal.Current + HEADER_SIZE);
+                int returnSize = marshal.Current + HEADER_SIZE;
 
                 ExtraDataLength = (ushort) marshal.Current;
 
