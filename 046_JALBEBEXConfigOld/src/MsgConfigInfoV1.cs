@@ -162,16 +162,16 @@ namespace JALBEBEXConfigOld
             dataStruct.Serialize(SelnoviaNetUtil.hton(k));
             //Port Name
             m_PortNameLength = (ushort)m_PortName.Length;
-            int MaddingLen = 0;
+            int PaddingLen = 0;
             if (m_PortNameLength > 0 && m_PortNameLength % 4 != 0)
             {
-                MaddingLen = 4 - m_PortNameLength % 4;
+                PaddingLen = 4 - m_PortNameLength % 4;
             }
-            dataStruct.Serialize(SelnoviaNetUtil.hton(m_PortNameLength + MaddingLen));
+            dataStruct.Serialize(SelnoviaNetUtil.hton(m_PortNameLength + PaddingLen));
             dataStruct.Serialize(m_PortName);
-            if (MaddingLen > 0)
+            if (PaddingLen > 0)
             {
-                dataStruct.Serialize(new byte[MaddingLen]);
+                dataStruct.Serialize(new byte[PaddingLen]);
             }
             int EndPoint = dataStruct.Current; 
             dataStruct.Seek(NextPort);
@@ -217,8 +217,8 @@ namespace JALBEBEXConfigOld
             m_StopBits = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_StopBits));
             m_FlowControl = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_FlowControl));
             m_PortState = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_PortState));
-            ushort MaddingLen = 0;
-            dataStruct.Deserilize(MaddingLen);
+            ushort PaddingLen = 0;
+            dataStruct.Deserilize(PaddingLen);
             m_MaxBaudRate = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_MaxBaudRate));
             m_MinBaudRate = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_MinBaudRate));
             m_BaudRate = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_BaudRate));

@@ -176,7 +176,7 @@ namespace JALBEBEXConfigNew
                 nAfterNtpServerLen = ms.Current - nAddrTmp;
                 ms.Serialize(m_NtpServer);
 
-                int extralen = ms.Current + HEADER_SIZE;
+                int totalLength = ms.Current + HEADER_SIZE;
                 this.ExtraDataLength = (ushort)ms.Current;
 
                 ms.Seek(nStrLenAddress);
@@ -184,7 +184,7 @@ namespace JALBEBEXConfigNew
 
                 base.GetUpdateDataBlob(dataBuffer, hashedPassword);
 
-                return extralen;
+                return totalLength;
             }
             catch (IndexOutOfRangeException e)
             {
