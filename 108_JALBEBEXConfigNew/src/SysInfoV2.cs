@@ -652,17 +652,17 @@ namespace JALBEBEXConfigNew
                     marshal.Serialize(SelnoviaNetUtil.hton(size));
                 }
 
-                marshal.Serialize(SelnoviaNetUtil.hton((int) m_Name.Length));
+                marshal.Serialize(SelnoviaNetUtil.hton(m_Name.Length));
                 uint namesize = 0;
                 int posNameSize = marshal.Current;
                 marshal.Serialize(SelnoviaNetUtil.hton(namesize));
 
-                marshal.Serialize(SelnoviaNetUtil.hton((int) m_Desc.Length));
+                marshal.Serialize(SelnoviaNetUtil.hton(m_Desc.Length));
                 uint descsize = 0;
                 int posDescSize = marshal.Current;
                 marshal.Serialize(SelnoviaNetUtil.hton(descsize));
 
-                marshal.Serialize(SelnoviaNetUtil.hton((int) m_Password.Length));
+                marshal.Serialize(SelnoviaNetUtil.hton(m_Password.Length));
                 uint passwordsize = 0;
                 int posPasswordSize = marshal.Current;
                 marshal.Serialize(SelnoviaNetUtil.hton(passwordsize));
