@@ -1547,7 +1547,7 @@ namespace SelvoNix
             portList.Clear();
             // Turns every child node whose name starts with COM into a HostComPortInfo, filling
             // missing settings from the device type's defaults.
-            PasreNodesList(portList, data.ChildNodes);
+            ParseNodesList(portList, data.ChildNodes);
 
             JALBEBEXPortImportForm frm = new JALBEBEXPortImportForm(m_AutomaticAnswerInstallation);
             frm.SetFormData(portList);
@@ -1656,22 +1656,22 @@ namespace SelvoNix
 			exportThread.Start();
 		}
 
-        private void PasreNodesList(ArrayList portList, ArrayList xmlNodeList)
+        private void ParseNodesList(ArrayList portList, ArrayList xmlNodeList)
         {
             // The values below are the starting point for the first port. For a model that matches
             // a loaded type, each timing and serial setting is taken from the node when present,
             // using that type's default as the GetUInt32 fallback, and from the type's default
             // when absent.
             DeviceBase deviceType = null;
-            int i = 0;
-            int j = 0;
-            ushort k = 0;
-            string str1 = string.Empty;
-            string str2 = string.Empty;
-            uint intValue1 = 1;
-            uint intValue2 = 0;
-            MACAddress phyaddr1 = new MACAddress();
-            MACAddress phyaddr2 = new MACAddress();
+            int comIndex = 0;
+            int port = 0;
+            ushort model = 0;
+            string addr1 = string.Empty;
+            string addr2 = string.Empty;
+            uint autoConnect = 1;
+            uint vcomType = 0;
+            MACAddress mac1 = new MACAddress();
+            MACAddress mac2 = new MACAddress();
             uint tcpDatagramRecvTimeout = 3000;
             uint connDelay = 0;
             uint connTimeout = 6000;
@@ -1693,56 +1693,56 @@ namespace SelvoNix
                     try
                     {
                         string comName = node.NodeName;
-                        // A node named COM12 gives i = 12. A name like COMX makes int.Parse throw
+                        // A node named COM12 gives comIndex = 12. A name like COMX makes int.Parse throw
                         // FormatException, which shows the parse error for that node and skips it.
-                        i = int.Parse(comName.Remove(comName.IndexOf("COM"), 3));
-                        j = int.Parse(node["Port"].Text);
+                        comIndex = int.Parse(comName.Remove(comName.IndexOf("COM"), 3));
+                        port = int.Parse(node["Port"].Text);
                         // A missing Addr1 means the older layout, where the address is stored
                         // under "IP Address" and run through IPAddress.Parse. A malformed address
                         // also ends in the FormatException path.
                         if (node["Addr1"].Text == null)
                         {
                             IPAddress dstIP1 = IPAddress.Parse(node[SelbeVex.SelnoviaString.GetLegalString("IP Address")].Text);
-                            str1 = dstIP1.ToString();
+                            addr1 = dstIP1.ToString();
                         }
                         else
                         {
-                            str1 = node["Addr1"].Text.ToString();
+                            addr1 = node["Addr1"].Text.ToString();
                         }
                         if (node["Addr2"].Text == null)
                         {
                             if (node[SelbeVex.SelnoviaString.GetLegalString("IP2 Address")].Text != null)
                             {
                                 IPAddress dstIP2 = IPAddress.Parse(node[SelbeVex.SelnoviaString.GetLegalString("IP2 Address")].Text);
-                                str2 = dstIP2.ToString();
+                                addr2 = dstIP2.ToString();
                             }
                         }
                         else
                         {
-                            str2 = node["Addr2"].Text.ToString();
+                            addr2 = node["Addr2"].Text.ToString();
                         }
                         // MAC addresses are optional. A missing node gives an empty MACAddress,
                         // and a failed TryParse is not reported.
                         if (node.IsNodeExists("Mac1"))
-                            MACAddress.TryParse(node["Mac1"].Text, out phyaddr1);
+                            MACAddress.TryParse(node["Mac1"].Text, out mac1);
                         else
-                            phyaddr1 = new MACAddress();
+                            mac1 = new MACAddress();
                         if (node.IsNodeExists("Mac2"))
-                            MACAddress.TryParse(node["Mac2"].Text, out phyaddr2);
+                            MACAddress.TryParse(node["Mac2"].Text, out mac2);
                         else
-                            phyaddr2 = new MACAddress();
+                            mac2 = new MACAddress();
                         // Model is stored as hexadecimal: "1234" parses to 0x1234, which export
                         // writes back with the X4 format.
-                        k = ushort.Parse(node["Model"].Text, System.Globalization.NumberStyles.AllowHexSpecifier);
+                        model = ushort.Parse(node["Model"].Text, System.Globalization.NumberStyles.AllowHexSpecifier);
                         // Any nonzero AutoReconn value is normalised to 1, and 0 stays 0.
                         if (uint.Parse(node["AutoReconn"].Text) == 0)
-                            intValue1 = 0;
+                            autoConnect = 0;
                         else
-                            intValue1 = 1;
+                            autoConnect = 1;
                         if (node.IsNodeExists("VComType"))
-                            intValue2 = node["VComType"].GetUInt32(0);
+                            vcomType = node["VComType"].GetUInt32(0);
                         else
-                            intValue2 = 0;
+                            vcomType = 0;
                         if (node.IsNodeExists("IgnorePurge"))
                             ignorePurge = node["IgnorePurge"].GetUInt32(0);
                         else
@@ -1756,7 +1756,7 @@ namespace SelvoNix
                     }
                     // Looks the model up in the old table first and then the new one, ignoring the
                     // configuration port.
-                    deviceType = GetTypeByID(k);
+                    deviceType = GetTypeByID(model);
 
                     if (deviceType != null)
                     {
@@ -1802,18 +1802,18 @@ namespace SelvoNix
                             flowctrl = deviceType.DefFlowControl;
                     }
 
-                    string portName = "COM" + i.ToString();
+                    string portName = "COM" + comIndex.ToString();
                     // The port index is the number from the node name, so COM12 maps to index 12
                     // whatever order the entries have in the file.
-                    SelbeVex.HostComPortInfo comportinfo = new SelbeVex.HostComPortInfo(portName, (uint)i);
-                    comportinfo.Port=(uint)j;
-                    comportinfo.Addr1=str1;
-                    comportinfo.Addr2=str2;
-                    comportinfo.Mac1=phyaddr1;
-                    comportinfo.Mac2=phyaddr2;
-                    comportinfo.Model= (uint)k;
-                    comportinfo.AutoConnect = intValue1;
-                    comportinfo.Mode=intValue2;
+                    SelbeVex.HostComPortInfo comportinfo = new SelbeVex.HostComPortInfo(portName, (uint)comIndex);
+                    comportinfo.Port=(uint)port;
+                    comportinfo.Addr1=addr1;
+                    comportinfo.Addr2=addr2;
+                    comportinfo.Mac1=mac1;
+                    comportinfo.Mac2=mac2;
+                    comportinfo.Model= (uint)model;
+                    comportinfo.AutoConnect = autoConnect;
+                    comportinfo.Mode=vcomType;
                     comportinfo.TcpRecvTimeout=tcpDatagramRecvTimeout;
                     comportinfo.ConnDelay=connDelay;
                     comportinfo.ConnTimeout=connTimeout;
