@@ -113,7 +113,7 @@ namespace SelvoNix
             }
             this.listView1.ItemChecked += new ItemCheckedEventHandler(listView1_ItemChecked);
 
-            this.cbStartPort.SelectedItem = "COM " + lspm.GetFreeComPortIndex((int)(this.device.EthPortAmount * this.device.ComPortAmount)).ToString();
+            this.cbStartPort.SelectedItem = "COM " + lspm.GetFreeComPortIndex(this.device.EthPortAmount * this.device.ComPortAmount).ToString();
 
         }
 

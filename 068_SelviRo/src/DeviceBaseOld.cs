@@ -522,11 +522,11 @@ namespace SelviRo
         {
             if ((m_PortBaseInfoV1 != null) && (m_PortBaseInfoV1.BaseInfo != null) && (ComPortAmount > index) && (m_PortBaseInfoV1.BaseInfo[index] != null))       // To avoid NullPointerException
             {
-                return (ushort)m_PortBaseInfoV1.BaseInfo[index].FlagPortType;
+                return m_PortBaseInfoV1.BaseInfo[index].FlagPortType;
             }
             else
             {
-                return (ushort)0;
+                return 0;
             }
         }
 

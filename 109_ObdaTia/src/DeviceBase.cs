@@ -1029,7 +1029,7 @@ namespace ObdaTia
         public virtual ushort GetComPortTypeFlag(int index)
         {
             if (m_PortInfos != null && index < ComPortAmount && m_PortInfos.BaseInfo[index] != null)
-                return (ushort)m_PortInfos.BaseInfo[index].FlagPortType;
+                return m_PortInfos.BaseInfo[index].FlagPortType;
             return 0;
         }
         #endregion

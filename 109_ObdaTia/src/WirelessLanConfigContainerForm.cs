@@ -63,11 +63,11 @@ namespace ObdaTia
 		{
 			if(m_WlanBasicForm != null)
 			{
-				((WirelessLanInfoConfigForm)m_WlanBasicForm).OnResetFormData();
+				m_WlanBasicForm.OnResetFormData();
 			}
 			if(m_WlanSecurityForm != null)
 			{
-				((WirelessLanSecurityConfigForm)m_WlanSecurityForm).OnResetFormData();
+				m_WlanSecurityForm.OnResetFormData();
 			}
 			base.OnResetFormData();
 		}
@@ -76,11 +76,11 @@ namespace ObdaTia
 		{
 			if(m_WlanBasicForm != null)
 			{
-				((WirelessLanInfoConfigForm)m_WlanBasicForm).UpdateConfigData();
+				m_WlanBasicForm.UpdateConfigData();
 			}
 			if(m_WlanSecurityForm != null)
 			{
-				((WirelessLanSecurityConfigForm)m_WlanSecurityForm).UpdateConfigData();
+				m_WlanSecurityForm.UpdateConfigData();
 			}
 			base.UpdateConfigData();
 		}
