@@ -56,7 +56,7 @@ namespace SelvoNix
         protected ArrayList m_QueryCommands = new ArrayList();
 
         static readonly IPAddress MulticastIP = IPAddress.Parse("ff02::1");
-        static readonly int MulticastPort = 5058;
+        static readonly int MulticastPort = DeviceManager.NewConfigServerPort;
         #endregion
 
 
@@ -130,25 +130,25 @@ namespace SelvoNix
 
             ConfigDataBase item = new ConfigDataBase();
             item.MessageVersion = 258;
-            item.DeviceType = 0xFFFF;
-            item.NodeIdHigh = 0xFFFFFFFF;
-            item.NodeIdLow = 0xFFFFFFFF;
+            item.DeviceType = ConfigDataBase.DEVICETYPE_ALL;
+            item.NodeIdHigh = ConfigDataBase.ALLNODEID_HIGH;
+            item.NodeIdLow = ConfigDataBase.ALLNODEID_LOW;
             item.ExtraDataLength = 0;
             m_QueryCommands.Add(item);
 
             item = new ConfigDataBase();
             item.MessageVersion = 256;
-            item.DeviceType = 0xFFFF;
-            item.NodeIdHigh = 0xFFFFFFFF;
-            item.NodeIdLow = 0xFFFFFFFF;
+            item.DeviceType = ConfigDataBase.DEVICETYPE_ALL;
+            item.NodeIdHigh = ConfigDataBase.ALLNODEID_HIGH;
+            item.NodeIdLow = ConfigDataBase.ALLNODEID_LOW;
             item.ExtraDataLength = 0;
             m_QueryCommands.Add(item);
 
             item = new ConfigDataBase();
             item.MessageVersion = 259;
-            item.DeviceType = 0xFFFF;
-            item.NodeIdHigh = 0xFFFFFFFF;
-            item.NodeIdLow = 0xFFFFFFFF;
+            item.DeviceType = ConfigDataBase.DEVICETYPE_ALL;
+            item.NodeIdHigh = ConfigDataBase.ALLNODEID_HIGH;
+            item.NodeIdLow = ConfigDataBase.ALLNODEID_LOW;
             item.ExtraDataLength = 0;
             m_QueryCommands.Add(item);
 
@@ -175,7 +175,7 @@ namespace SelvoNix
 				IPAddress ip = IPAddress.Parse(address);
 				endPoints.Add(new IPEndPoint(ip, MulticastPort));
 				if (ip.AddressFamily == AddressFamily.InterNetwork)
-					endPoints.Add(new IPEndPoint(ip, 5048));
+					endPoints.Add(new IPEndPoint(ip, DeviceManager.OldConfigServerPort));
 			}
 			m_EndPoints = endPoints.ToArray();
 

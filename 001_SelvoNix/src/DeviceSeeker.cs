@@ -18,7 +18,7 @@ namespace SelvoNix
         public DeviceSeeker(IPAddress ip)
         {
             SelnoviaLog.WriteLog(MsgLevel.Notify, "Searching for " + ip.ToString());
-            remoteIPEP = new IPEndPoint(ip, 5058);
+            remoteIPEP = new IPEndPoint(ip, DeviceManager.NewConfigServerPort);
             // assume no enviroment change
             hostIPs = new List<IPAddress>();
             List<IPAddress> hip = null;
@@ -155,9 +155,9 @@ namespace SelvoNix
                     SocketDispatcher.Instance.AddSocket(seeker.Sock, this);
 
                     seeker.confData.Command = 0;
-                    seeker.confData.DeviceType = 0xFFFF;
-                    seeker.confData.NodeIdHigh = 0xFFFFFFFF;
-                    seeker.confData.NodeIdLow = 0xFFFFFFFF;
+                    seeker.confData.DeviceType = ConfigDataBase.DEVICETYPE_ALL;
+                    seeker.confData.NodeIdHigh = ConfigDataBase.ALLNODEID_HIGH;
+                    seeker.confData.NodeIdLow = ConfigDataBase.ALLNODEID_LOW;
                     seeker.confData.GenRandomMessageID();
                     seeker.confData.MessageVersion = seeker.MsgVer;
                     seeker.confData.ExtraDataLength = 0;
