@@ -272,7 +272,7 @@ namespace SelvoNix
             {
                 DataGridViewCell cell = dgv.Rows[e.RowIndex].Cells[e.ColumnIndex];
                 bool ok = UInt32.TryParse(inValue, out n);
-                if (!ok || n <= 0 || n > 4096 || string.IsNullOrEmpty(inValue))
+                if (!ok || n <= 0 || n > HostComPortEnumerator.MaxComPortIndex || string.IsNullOrEmpty(inValue))
                 {
                     cell.ErrorText = m_ErrorText1;
                     dataGridView1.Refresh();

@@ -182,7 +182,7 @@ namespace SelvoNix
                 while (!m_LSPM.IsComPortFree(startIndex))
                 {
                     startIndex++;
-                    if (startIndex > 4096)
+                    if (startIndex > HostComPortEnumerator.MaxComPortIndex)
                     {
                         item.Checked = false;
                         break;

@@ -165,7 +165,7 @@ namespace SelvoNix
                 while (!lspm.IsComPortFree(num))
                 {
                     num += 1;
-                    if (num > 0x1000)
+                    if (num > HostComPortEnumerator.MaxComPortIndex)
                     {
                         item.Checked = false;
                         break;
