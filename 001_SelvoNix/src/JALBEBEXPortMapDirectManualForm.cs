@@ -472,10 +472,10 @@ namespace SelvoNix
                 selnoviaInstallDriver.Start();
             }
 
-            string Name = "COM" + m_SystemPort.ToString();
+            string portName = "COM" + m_SystemPort.ToString();
 
             DeviceBase d = m_DeviceManager.GetTypeByID(m_DeviceType);
-            HostComPortInfo item = new HostComPortInfo(Name, (uint)m_SystemPort);
+            HostComPortInfo item = new HostComPortInfo(portName, (uint)m_SystemPort);
             item.Model = m_DeviceType;
             item.TcpRecvTimeout = d.TcpRecvTimeout;
             item.ConnDelay = d.ConnDelay;

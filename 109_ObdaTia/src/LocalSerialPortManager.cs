@@ -201,10 +201,10 @@ namespace ObdaTia
                 {
                     if (portInfo.IsEDGVComPort)
                     {
-                        bool usded = m_HostComPortEnum.IsJALBEBEXComPortUsded(portInfo);
-                        if (usded)
+                        bool used = m_HostComPortEnum.IsJALBEBEXComPortUsded(portInfo);
+                        if (used)
                         {
-                            return usded;
+                            return used;
                         }
                     }
                 }
@@ -226,10 +226,10 @@ namespace ObdaTia
                                 = m_NodeToPort[m_ActiveNode] as HostComPortInfo;
                 if (portInfo.IsEDGVComPort)
                 {
-                    bool usded = m_HostComPortEnum.IsJALBEBEXComPortUsded(portInfo);
-                    if (usded)
+                    bool used = m_HostComPortEnum.IsJALBEBEXComPortUsded(portInfo);
+                    if (used)
                     {
-                        return usded;
+                        return used;
                     }
                 }
                  // To make sure the local comPort Opened can be checked.
@@ -343,13 +343,13 @@ namespace ObdaTia
                 }
                 if (portInfo.IsEDGVComPort)
                 {
-                    DeviceBase DeviceType = null;
-                    DeviceType = m_ISMQ.GetTypeByID((ushort)(portInfo.Model));
+                    DeviceBase deviceType = null;
+                    deviceType = m_ISMQ.GetTypeByID((ushort)(portInfo.Model));
                     if (m_JALBEBEXComPortForm == null)
                     {
                         m_JALBEBEXComPortForm = new HostJALBEBEXComPortInfoForm();
                     }
-                    m_JALBEBEXComPortForm.SetFormData(this, portInfo, DeviceType);
+                    m_JALBEBEXComPortForm.SetFormData(this, portInfo, deviceType);
                     return m_JALBEBEXComPortForm;
                 }
                 if (m_HostComPortForm == null)

@@ -144,15 +144,15 @@ namespace ObdaTia
         private void btResetDefault_Click(object sender, EventArgs e)
         {
             string key = string.Empty;
-            foreach (uint num in this.m_ConfigParameter.Keys)
+            foreach (uint parameter in this.m_ConfigParameter.Keys)
             {
-                if ((this.m_WirelessInfo.ParaConf & num) == num)
+                if ((this.m_WirelessInfo.ParaConf & parameter) == parameter)
                 {
-                    key = (string) this.m_ConfigParameter[num];
+                    key = (string) this.m_ConfigParameter[parameter];
                     key = key.Replace(' ', '_');
                     if (this.GetControlByName(key) != null)
                     {
-                        switch (num)
+                        switch (parameter)
                         {
                             case 1:
                             case 2:
@@ -339,42 +339,42 @@ namespace ObdaTia
         {
             this.listView1.Items.Clear();
             ListViewItem item = null;
-            ComboBox box = null;
-            MaskedTextBox box2 = null;
-            string Name = string.Empty;
-            foreach (uint num in this.m_ConfigParameter.Keys)
+            ComboBox combobox = null;
+            MaskedTextBox textbox = null;
+            string itemName = string.Empty;
+            foreach (uint parameter in this.m_ConfigParameter.Keys)
             {
-                if ((this.m_WirelessInfo.ParaConf & num) == num)
+                if ((this.m_WirelessInfo.ParaConf & parameter) == parameter)
                 {
-                    item = this.listView1.Items.Add((string) this.m_ConfigParameter[num]);
-                    Name = (string) this.m_ConfigParameter[num];
-                    Name = Name.Replace(' ', '_');
-                    switch (num)
+                    item = this.listView1.Items.Add((string) this.m_ConfigParameter[parameter]);
+                    itemName = (string) this.m_ConfigParameter[parameter];
+                    itemName = itemName.Replace(' ', '_');
+                    switch (parameter)
                     {
                         case 1:
                             item.SubItems.Add(this.m_WirelessInfo.BeaconInterval.ToString());
-                            box2 = (MaskedTextBox) this.GetControlByName(Name);
-                            if (box2 != null)
+                            textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                            if (textbox != null)
                             {
-                                box2.Text = this.m_WirelessInfo.BeaconInterval.ToString();
+                                textbox.Text = this.m_WirelessInfo.BeaconInterval.ToString();
                             }
                             break;
 
                         case 2:
                             item.SubItems.Add(this.m_WirelessInfo.RTSThreshold.ToString());
-                            box2 = (MaskedTextBox) this.GetControlByName(Name);
-                            if (box2 != null)
+                            textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                            if (textbox != null)
                             {
-                                box2.Text = this.m_WirelessInfo.RTSThreshold.ToString();
+                                textbox.Text = this.m_WirelessInfo.RTSThreshold.ToString();
                             }
                             break;
 
                         case 4:
                             item.SubItems.Add(this.m_WirelessInfo.FragThreshold.ToString());
-                            box2 = (MaskedTextBox) this.GetControlByName(Name);
-                            if (box2 != null)
+                            textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                            if (textbox != null)
                             {
-                                box2.Text = this.m_WirelessInfo.FragThreshold.ToString();
+                                textbox.Text = this.m_WirelessInfo.FragThreshold.ToString();
                             }
                             break;
 
@@ -416,10 +416,10 @@ namespace ObdaTia
 
                         case 0x1000:
                             item.SubItems.Add(this.m_WirelessInfo.PreambleType.ToString());
-                            box = (ComboBox) this.GetControlByName(Name);
-                            if (box != null)
+                            combobox = (ComboBox) this.GetControlByName(itemName);
+                            if (combobox != null)
                             {
-                                box.SelectedIndex = (int) this.m_WirelessInfo.PreambleType;
+                                combobox.SelectedIndex = (int) this.m_WirelessInfo.PreambleType;
                             }
                             break;
 
@@ -433,37 +433,37 @@ namespace ObdaTia
 
                         case 0x8000:
                             item.SubItems.Add(this.m_WirelessInfo.RoamingEnabled.ToString());
-                            box = (ComboBox) this.GetControlByName(Name);
-                            if (box != null)
+                            combobox = (ComboBox) this.GetControlByName(itemName);
+                            if (combobox != null)
                             {
-                                box.SelectedIndex = this.m_WirelessInfo.RoamingEnabled;
+                                combobox.SelectedIndex = this.m_WirelessInfo.RoamingEnabled;
                             }
                             break;
 
                         case 0x10000:
                             item.SubItems.Add(this.m_WirelessInfo.RoamingRSSI.ToString());
-                            box2 = (MaskedTextBox) this.GetControlByName(Name);
-                            if (box2 != null)
+                            textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                            if (textbox != null)
                             {
-                                box2.Text = this.m_WirelessInfo.RoamingRSSI.ToString();
+                                textbox.Text = this.m_WirelessInfo.RoamingRSSI.ToString();
                             }
                             break;
 
                         case 0x20000:
                             item.SubItems.Add(this.m_WirelessInfo.RoamingBoundary.ToString());
-                            box2 = (MaskedTextBox) this.GetControlByName(Name);
-                            if (box2 != null)
+                            textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                            if (textbox != null)
                             {
-                                box2.Text = this.m_WirelessInfo.RoamingBoundary.ToString();
+                                textbox.Text = this.m_WirelessInfo.RoamingBoundary.ToString();
                             }
                             break;
 
                         case 0x40000:
                             item.SubItems.Add(this.m_WirelessInfo.RoamingFreq.ToString());
-                            box2 = (MaskedTextBox) this.GetControlByName(Name);
-                            if (box2 != null)
+                            textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                            if (textbox != null)
                             {
-                                box2.Text = this.m_WirelessInfo.RoamingFreq.ToString();
+                                textbox.Text = this.m_WirelessInfo.RoamingFreq.ToString();
                             }
                             break;
                     }
@@ -511,18 +511,18 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
-            ComboBox box = null;
-            MaskedTextBox box2 = null;
-            string Name = string.Empty;
-            foreach (uint num in this.m_ConfigParameter.Keys)
+            ComboBox combobox = null;
+            MaskedTextBox textbox = null;
+            string itemName = string.Empty;
+            foreach (uint parameter in this.m_ConfigParameter.Keys)
             {
-                if ((this.m_WirelessInfo.ParaConf & num) == num)
+                if ((this.m_WirelessInfo.ParaConf & parameter) == parameter)
                 {
-                    Name = (string) this.m_ConfigParameter[num];
-                    Name = Name.Replace(' ', '_');
-                    if (this.GetControlByName(Name) != null)
+                    itemName = (string) this.m_ConfigParameter[parameter];
+                    itemName = itemName.Replace(' ', '_');
+                    if (this.GetControlByName(itemName) != null)
                     {
-                        switch (num)
+                        switch (parameter)
                         {
                             case 8:
                             case 0x10:
@@ -538,49 +538,49 @@ namespace ObdaTia
                                 break;
 
                             case 1:
-                                box2 = (MaskedTextBox) this.GetControlByName(Name);
-                                this.m_WirelessInfo.BeaconInterval = uint.Parse(box2.Text);
+                                textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                                this.m_WirelessInfo.BeaconInterval = uint.Parse(textbox.Text);
                                 break;
 
                             case 2:
-                                box2 = (MaskedTextBox) this.GetControlByName(Name);
-                                this.m_WirelessInfo.RTSThreshold = uint.Parse(box2.Text);
+                                textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                                this.m_WirelessInfo.RTSThreshold = uint.Parse(textbox.Text);
                                 break;
 
                             case 4:
-                                box2 = (MaskedTextBox) this.GetControlByName(Name);
-                                this.m_WirelessInfo.FragThreshold = uint.Parse(box2.Text);
+                                textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                                this.m_WirelessInfo.FragThreshold = uint.Parse(textbox.Text);
                                 break;
 
                             case 0x1000:
-                                box = (ComboBox) this.GetControlByName(Name);
-                                if (box.SelectedIndex != -1)
+                                combobox = (ComboBox) this.GetControlByName(itemName);
+                                if (combobox.SelectedIndex != -1)
                                 {
-                                    this.m_WirelessInfo.PreambleType = (uint) box.SelectedIndex;
+                                    this.m_WirelessInfo.PreambleType = (uint) combobox.SelectedIndex;
                                 }
                                 break;
 
                             case 0x8000:
-                                box = (ComboBox) this.GetControlByName(Name);
-                                if (box.SelectedIndex != -1)
+                                combobox = (ComboBox) this.GetControlByName(itemName);
+                                if (combobox.SelectedIndex != -1)
                                 {
-                                    this.m_WirelessInfo.RoamingEnabled = (byte) box.SelectedIndex;
+                                    this.m_WirelessInfo.RoamingEnabled = (byte) combobox.SelectedIndex;
                                 }
                                 break;
 
                             case 0x10000:
-                                box2 = (MaskedTextBox) this.GetControlByName(Name);
-                                this.m_WirelessInfo.RoamingRSSI = (byte) int.Parse(box2.Text);
+                                textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                                this.m_WirelessInfo.RoamingRSSI = (byte) int.Parse(textbox.Text);
                                 break;
 
                             case 0x20000:
-                                box2 = (MaskedTextBox) this.GetControlByName(Name);
-                                this.m_WirelessInfo.RoamingBoundary = (byte) int.Parse(box2.Text);
+                                textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                                this.m_WirelessInfo.RoamingBoundary = (byte) int.Parse(textbox.Text);
                                 break;
 
                             case 0x40000:
-                                box2 = (MaskedTextBox) this.GetControlByName(Name);
-                                this.m_WirelessInfo.RoamingFreq = (byte) int.Parse(box2.Text);
+                                textbox = (MaskedTextBox) this.GetControlByName(itemName);
+                                this.m_WirelessInfo.RoamingFreq = (byte) int.Parse(textbox.Text);
                                 break;
                         }
                     }
@@ -595,15 +595,15 @@ namespace ObdaTia
                 this.m_ErrorProvide.Clear();
                 MaskedTextBox controlByName = null;
                 string key = string.Empty;
-                foreach (uint num in this.m_ConfigParameter.Keys)
+                foreach (uint parameter in this.m_ConfigParameter.Keys)
                 {
-                    if ((this.m_WirelessInfo.ParaConf & num) == num)
+                    if ((this.m_WirelessInfo.ParaConf & parameter) == parameter)
                     {
-                        key = (string) this.m_ConfigParameter[num];
+                        key = (string) this.m_ConfigParameter[parameter];
                         key = key.Replace(' ', '_');
                         if (this.GetControlByName(key) != null)
                         {
-                            switch (num)
+                            switch (parameter)
                             {
                                 case 1:
                                     controlByName = (MaskedTextBox) this.GetControlByName(key);
