@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SelvoNix.Tests
 {
-    // The settings file, the .cpm mapping import and the password hash of 022_SelbeVex.
+    // The settings file, the .cpm mapping import and the password hash of SelbeVex.
     public class SelbeVexTests : IDisposable
     {
         private readonly string m_Folder = Path.Combine(Path.GetTempPath(), "SelbeVexTests_" + Guid.NewGuid().ToString("N"));
