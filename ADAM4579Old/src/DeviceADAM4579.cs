@@ -128,9 +128,7 @@ namespace ADAM4579Old
         /// </summary>
         public override ObdaTia.DeviceBase FactoryMethod()
         {
-            DeviceADAM4579 newdevice = new DeviceADAM4579();
-
-            return newdevice;
+            return new DeviceADAM4579();
         }
 
         /// <summary>

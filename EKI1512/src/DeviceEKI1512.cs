@@ -72,9 +72,7 @@ namespace EKI1512
         {
             // Returns a fresh object rather than this one, so each created device gets its own
             // settings form.
-            DeviceEKI1512 dev = new DeviceEKI1512();
-
-            return dev;
+            return new DeviceEKI1512();
         }
 
         public override Control GetTypeForm()

@@ -102,8 +102,7 @@ namespace  EKI5525S_SC
 		public override ObdaTia.DeviceBase FactoryMethod()
 		{
 			// Each new instance still shares the static node, images and photo box.
-			DeviceEKI5525S_SC instance = new DeviceEKI5525S_SC();
-			return instance;
+			return new DeviceEKI5525S_SC();
 		}
 
 

@@ -228,8 +228,7 @@ namespace EKI5528EI
         /// </summary>
         public override DeviceBase FactoryMethod()
         {
-            DeviceEKI5528EI device = new DeviceEKI5528EI();
-            return device as DeviceBase;
+            return new DeviceEKI5528EI();
         }
 
         /// <summary>

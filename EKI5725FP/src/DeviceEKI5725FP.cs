@@ -88,8 +88,7 @@ namespace EKI5725FP
 
         public override DeviceBase FactoryMethod()
         {
-            DeviceBase newDevice = new DeviceEKI5725FP();
-            return newDevice;
+            return new DeviceEKI5725FP();
         }
 
         static PictureBox m_TypeForm = null;
