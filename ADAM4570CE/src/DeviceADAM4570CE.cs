@@ -72,7 +72,7 @@ namespace ADAM4570CE
 		
 		public override ObdaTia.DeviceBase FactoryMethod()
 		{
-			return (ObdaTia.DeviceBase)(new DeviceADAM4570CE());
+			return new DeviceADAM4570CE();
 		}
 
 		public override System.Windows.Forms.Control GetTypeForm()

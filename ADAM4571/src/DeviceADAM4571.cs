@@ -934,13 +934,13 @@ namespace ADAM4571
                     cf.UpdateConfigData();
                 }
 
-                m_PortInfos.SetAllPorts(m_PortInfos.BaseInfo[(int)e.NumericValue]);
-                m_VComInfos.SetAllPorts(m_VComInfos.VComInfos[(int)e.NumericValue]);
-                m_DataModeInfos.SetAllPorts(m_DataModeInfos.DataModeInfos[(int)e.NumericValue]);
-                m_ControlModeInfos.SetAllPorts(m_ControlModeInfos.ControlModeInfos[(int)e.NumericValue]);
+                m_PortInfos.SetAllPorts(m_PortInfos.BaseInfo[e.NumericValue]);
+                m_VComInfos.SetAllPorts(m_VComInfos.VComInfos[e.NumericValue]);
+                m_DataModeInfos.SetAllPorts(m_DataModeInfos.DataModeInfos[e.NumericValue]);
+                m_ControlModeInfos.SetAllPorts(m_ControlModeInfos.ControlModeInfos[e.NumericValue]);
                 if (SupportRfc2217)
                 {
-                    m_PortRfc2217Infos.SetAllPorts(m_PortRfc2217Infos.PortInfos[(int)e.NumericValue]);
+                    m_PortRfc2217Infos.SetAllPorts(m_PortRfc2217Infos.PortInfos[e.NumericValue]);
                 }
 
                 foreach (ConfigDataBase info in m_ConfigData)

@@ -53,7 +53,7 @@ namespace ADAM4572Old {
 		public DeviceADAM4572() {
 			// The array is sized from ComPortAmount, which is 1, so 0 is the only valid port index
 			// here; any other index throws IndexOutOfRangeException.
-			m_PortModbusModeConfigFormV1 = new PortModbusModeConfigFormV1[(int)ComPortAmount];
+			m_PortModbusModeConfigFormV1 = new PortModbusModeConfigFormV1[ComPortAmount];
 		} // DeviceADAM4572
 
 

@@ -55,7 +55,7 @@ namespace EKI1522BE
             }
         }
 
-        public override DeviceBase FactoryMethod() { return (DeviceBase)new DeviceEKI1522BE(); }
+        public override DeviceBase FactoryMethod() { return new DeviceEKI1522BE(); }
 
         public override Control GetTypeForm()
         {

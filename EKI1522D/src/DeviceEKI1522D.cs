@@ -98,7 +98,7 @@ namespace EKI1522D
 
         public override DeviceBase FactoryMethod()
         {
-            return (DeviceBase)new DeviceEKI1522D();            
+            return new DeviceEKI1522D();            
         }
 
         public override Control GetTypeForm()
