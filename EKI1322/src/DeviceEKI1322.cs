@@ -331,23 +331,23 @@ namespace EKI1322
                     throw new Exception(m_Message39);
                 }
                 fstream = new FileStream(this.m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
-                Byte[] checksum = new Byte[4];
+                Byte[] word = new Byte[4];
                 int offset = -1 * 4;
                 fstream.Seek(offset, SeekOrigin.End);
-                fstream.Read(checksum, 0, 4);
+                fstream.Read(word, 0, 4);
                 // Each trailer word is stored with the high byte first; reversing the four bytes
                 // lets BitConverter read it on a little-endian host. For example, stored bytes 00
                 // 00 12 34 become 34 12 00 00, which reads as 0x1234.
-                Array.Reverse(checksum);
-                this.m_FirmwareChecksum = BitConverter.ToUInt32(checksum, 0);
+                Array.Reverse(word);
+                this.m_FirmwareChecksum = BitConverter.ToUInt32(word, 0);
 
                 offset -= 4;
                 fstream.Seek(offset, SeekOrigin.End);
-                fstream.Read(checksum, 0, 4);
+                fstream.Read(word, 0, 4);
                 // The model code is four ASCII hex characters, not a binary word. For example, the
                 // text "1322" parses to 0x1322, which matches DEVICETYPE; text that is not hex is
                 // rejected.
-                if (false == UInt16.TryParse(Encoding.ASCII.GetString(checksum), NumberStyles.HexNumber, null, out this.m_FirmwareDeviceType))
+                if (false == UInt16.TryParse(Encoding.ASCII.GetString(word), NumberStyles.HexNumber, null, out this.m_FirmwareDeviceType))
                 {
                     this.m_AskFileNameEvent.Set();
                     throw new Exception(m_Message51);
@@ -360,18 +360,18 @@ namespace EKI1322
 
                 offset -= 4;
                 fstream.Seek(offset, SeekOrigin.End);
-                fstream.Read(checksum, 0, 4);
-                Array.Reverse(checksum);
+                fstream.Read(word, 0, 4);
+                Array.Reverse(word);
                 // After reversal, the low half holds the minor version and the high half the
                 // major. For example, stored bytes 00 02 00 05 give major 2 and minor 5.
-                this.m_FirmwareMinorVersion = BitConverter.ToUInt16(checksum, 0);
-                this.m_FirmwareMajorVersion = BitConverter.ToUInt16(checksum, 2);
+                this.m_FirmwareMinorVersion = BitConverter.ToUInt16(word, 0);
+                this.m_FirmwareMajorVersion = BitConverter.ToUInt16(word, 2);
 
                 offset -= 4;
                 fstream.Seek(offset, SeekOrigin.End);
-                fstream.Read(checksum, 0, 4);
-                Array.Reverse(checksum);
-                if (ObdaTia.ImageDumpHandler.Magic != BitConverter.ToUInt32(checksum, 0))
+                fstream.Read(word, 0, 4);
+                Array.Reverse(word);
+                if (ObdaTia.ImageDumpHandler.Magic != BitConverter.ToUInt32(word, 0))
                 {
                     this.m_AskFileNameEvent.Set();
                     throw new Exception(m_Message52);
@@ -380,31 +380,31 @@ namespace EKI1322
                 // Walking back from the end, each of the four values sits just after its own magic
                 // word. Index 0 is nearest the end (romfs length) and index 3 is farthest (kernel
                 // start).
-                int[] fSizes = { 0, 0, 0, 0 };
+                int[] trailerValues = { 0, 0, 0, 0 };
 
                 for (int index = 0; index < 4; index++)
                 {
                     offset -= 4;
                     fstream.Seek(offset, SeekOrigin.End);
-                    fstream.Read(checksum, 0, 4);
-                    Array.Reverse(checksum);
-                    fSizes[index] = BitConverter.ToInt32(checksum, 0);
+                    fstream.Read(word, 0, 4);
+                    Array.Reverse(word);
+                    trailerValues[index] = BitConverter.ToInt32(word, 0);
 
                     offset -= 4;
                     fstream.Seek(offset, SeekOrigin.End);
-                    fstream.Read(checksum, 0, 4);
-                    Array.Reverse(checksum);
-                    if (ObdaTia.ImageDumpHandler.Magic != BitConverter.ToUInt32(checksum, 0))
+                    fstream.Read(word, 0, 4);
+                    Array.Reverse(word);
+                    if (ObdaTia.ImageDumpHandler.Magic != BitConverter.ToUInt32(word, 0))
                     {
                         this.m_AskFileNameEvent.Set();
                         throw new Exception(m_Message52);
                     }
                 }
 
-                this.m_KernalStartAddr = fSizes[3];
-                this.m_RomfsStartAddr = fSizes[2];
-                this.m_KernalLength = fSizes[1];
-                this.m_RomfsLength = fSizes[0];
+                this.m_KernalStartAddr = trailerValues[3];
+                this.m_RomfsStartAddr = trailerValues[2];
+                this.m_KernalLength = trailerValues[1];
+                this.m_RomfsLength = trailerValues[0];
 
                 // Only the payload is kept; the trailer is excluded from both the buffer and the
                 // checksum.
@@ -557,17 +557,17 @@ namespace EKI1322
             }
             using (Stream fstream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
-            Byte[] checksum = new Byte[4];
+            Byte[] word = new Byte[4];
             int offset = -1 * 4;
             fstream.Seek(offset, SeekOrigin.End);
-            fstream.Read(checksum, 0, 4);
-            Array.Reverse(checksum);
-            this.m_FirmwareChecksum = BitConverter.ToUInt32(checksum, 0);
+            fstream.Read(word, 0, 4);
+            Array.Reverse(word);
+            this.m_FirmwareChecksum = BitConverter.ToUInt32(word, 0);
 
             offset -= 4;
             fstream.Seek(offset, SeekOrigin.End);
-            fstream.Read(checksum, 0, 4);
-            if (false == UInt16.TryParse(Encoding.ASCII.GetString(checksum), NumberStyles.HexNumber, null, out this.m_FirmwareDeviceType))
+            fstream.Read(word, 0, 4);
+            if (false == UInt16.TryParse(Encoding.ASCII.GetString(word), NumberStyles.HexNumber, null, out this.m_FirmwareDeviceType))
             {
                 this.m_AskFileNameEvent.Set();
                 throw new Exception(m_Message51);
@@ -580,46 +580,46 @@ namespace EKI1322
 
             offset -= 4;
             fstream.Seek(offset, SeekOrigin.End);
-            fstream.Read(checksum, 0, 4);
-            Array.Reverse(checksum);
-            this.m_FirmwareMinorVersion = BitConverter.ToUInt16(checksum, 0);
-            this.m_FirmwareMajorVersion = BitConverter.ToUInt16(checksum, 2);
+            fstream.Read(word, 0, 4);
+            Array.Reverse(word);
+            this.m_FirmwareMinorVersion = BitConverter.ToUInt16(word, 0);
+            this.m_FirmwareMajorVersion = BitConverter.ToUInt16(word, 2);
 
             offset -= 4;
             fstream.Seek(offset, SeekOrigin.End);
-            fstream.Read(checksum, 0, 4);
-            Array.Reverse(checksum);
-            if (ObdaTia.ImageDumpHandler.Magic != BitConverter.ToUInt32(checksum, 0))
+            fstream.Read(word, 0, 4);
+            Array.Reverse(word);
+            if (ObdaTia.ImageDumpHandler.Magic != BitConverter.ToUInt32(word, 0))
             {
                 this.m_AskFileNameEvent.Set();
                 throw new Exception(m_Message52);
             }
 
-            int[] fSizes = { 0, 0, 0, 0 };
+            int[] trailerValues = { 0, 0, 0, 0 };
 
             for (int index = 0; index < 4; index++)
             {
                 offset -= 4;
                 fstream.Seek(offset, SeekOrigin.End);
-                fstream.Read(checksum, 0, 4);
-                Array.Reverse(checksum);
-                fSizes[index] = BitConverter.ToInt32(checksum, 0);
+                fstream.Read(word, 0, 4);
+                Array.Reverse(word);
+                trailerValues[index] = BitConverter.ToInt32(word, 0);
 
                 offset -= 4;
                 fstream.Seek(offset, SeekOrigin.End);
-                fstream.Read(checksum, 0, 4);
-                Array.Reverse(checksum);
-                if (ObdaTia.ImageDumpHandler.Magic != BitConverter.ToUInt32(checksum, 0))
+                fstream.Read(word, 0, 4);
+                Array.Reverse(word);
+                if (ObdaTia.ImageDumpHandler.Magic != BitConverter.ToUInt32(word, 0))
                 {
                     this.m_AskFileNameEvent.Set();
                     throw new Exception(m_Message52);
                 }
             }
 
-            this.m_KernalStartAddr = fSizes[3];
-            this.m_RomfsStartAddr = fSizes[2];
-            this.m_KernalLength = fSizes[1];
-            this.m_RomfsLength = fSizes[0];
+            this.m_KernalStartAddr = trailerValues[3];
+            this.m_RomfsStartAddr = trailerValues[2];
+            this.m_KernalLength = trailerValues[1];
+            this.m_RomfsLength = trailerValues[0];
 
             // The validated payload and layout values are kept in fields for
             // ThreadUpdateViaRedboot, which passes them on without reading the file again.

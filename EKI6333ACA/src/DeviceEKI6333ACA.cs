@@ -275,16 +275,16 @@ namespace EKI6333ACA
 
                 s = new FileStream(m_eCosUpdateFileName, FileMode.Open, FileAccess.Read);
                 byte[] buffer = new byte[4];
-                int i = -4;
-                s.Seek(i, SeekOrigin.End);
+                int offset = -4;
+                s.Seek(offset, SeekOrigin.End);
                 s.Read(buffer, 0, 4);
                 // Reversing makes BitConverter read the stored bytes most significant first on a
                 // little-endian machine.
                 Array.Reverse(buffer);
                 m_FirmwareChecksum = BitConverter.ToUInt32(buffer, 0);
 
-                i -= 4;
-                s.Seek(i, SeekOrigin.End);
+                offset -= 4;
+                s.Seek(offset, SeekOrigin.End);
                 s.Read(buffer, 0, 4);
                 // The device type is stored as four ASCII hex digits. For example, the text 6330
                 // parses to 0x6330 and must equal DeviceType.
@@ -301,8 +301,8 @@ namespace EKI6333ACA
                 
                 }
 
-                i -= 4;
-                s.Seek(i, SeekOrigin.End);
+                offset -= 4;
+                s.Seek(offset, SeekOrigin.End);
                 s.Read(buffer, 0, 4);
 
                 // After reversal, the first two stored bytes become the major version and the last
@@ -312,46 +312,46 @@ namespace EKI6333ACA
                 m_FirmwareMinorVersion = BitConverter.ToUInt16(buffer, 0);
                 m_FirmwareMajorVersion = BitConverter.ToUInt16(buffer, 2);
 
-                i -= 4;
-                s.Seek(i, SeekOrigin.End);
+                offset -= 4;
+                s.Seek(offset, SeekOrigin.End);
                 s.Read(buffer, 0, 4);
                 Array.Reverse(buffer);
 
-                UInt32 ui = BitConverter.ToUInt32(buffer, 0);
-                if (ui != ImageDumpHandler.Magic)
+                UInt32 magic = BitConverter.ToUInt32(buffer, 0);
+                if (magic != ImageDumpHandler.Magic)
                 {
                     m_AskFileNameEvent.Set();
                     throw new Exception(m_Message52);
                 }
 
                 // Walking backwards, each pair is a value followed by a magic marker, so
-                // tempInt[0] is the value nearest the end and tempInt[3] the farthest. In file
-                // order this gives kernel start, romfs start, kernel length and romfs length.
-                int[] tempInt = new int[4];
+                // trailerValues[0] is the value nearest the end and trailerValues[3] the farthest.
+                // In file order this gives kernel start, romfs start, kernel length and romfs length.
+                int[] trailerValues = new int[4];
                 for (int j = 0; j < 4; j++)
                 {
-                    i -= 4;
-                    s.Seek(i, SeekOrigin.End);
+                    offset -= 4;
+                    s.Seek(offset, SeekOrigin.End);
                     s.Read(buffer, 0, 4);
                     Array.Reverse(buffer);
-                    tempInt[j] = BitConverter.ToInt32(buffer, 0);
+                    trailerValues[j] = BitConverter.ToInt32(buffer, 0);
 
-                    i -= 4;
-                    s.Seek(i, SeekOrigin.End);
+                    offset -= 4;
+                    s.Seek(offset, SeekOrigin.End);
                     s.Read(buffer, 0, 4);
                     Array.Reverse(buffer);
-                    ui = BitConverter.ToUInt32(buffer, 0);
-                    if (ui != ImageDumpHandler.Magic)
+                    magic = BitConverter.ToUInt32(buffer, 0);
+                    if (magic != ImageDumpHandler.Magic)
                     {
                         m_AskFileNameEvent.Set();
                         throw new Exception(m_Message52);
                     }
                 }
 
-                m_KernalStartAddr = tempInt[3];
-                m_RomfsStartAddr = tempInt[2];
-                m_KernalLength = tempInt[1];
-                m_RomfsLength = tempInt[0];
+                m_KernalStartAddr = trailerValues[3];
+                m_RomfsStartAddr = trailerValues[2];
+                m_KernalLength = trailerValues[1];
+                m_RomfsLength = trailerValues[0];
 
                 m_FirmwareFileContent = new byte[lengthHeaderNotCount];
                 s.Seek(0, SeekOrigin.Begin);
@@ -509,14 +509,14 @@ namespace EKI6333ACA
                 using (Stream s = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
                 byte[] buffer = new byte[4];
-                int i = -4;
-                s.Seek(i, SeekOrigin.End);
+                int offset = -4;
+                s.Seek(offset, SeekOrigin.End);
                 s.Read(buffer, 0, 4);
                 Array.Reverse(buffer);
                 m_FirmwareChecksum = BitConverter.ToUInt32(buffer, 0);
 
-                i -= 4;
-                s.Seek(i, SeekOrigin.End);
+                offset -= 4;
+                s.Seek(offset, SeekOrigin.End);
                 s.Read(buffer, 0, 4);
                 if (!UInt16.TryParse(Encoding.ASCII.GetString(buffer), System.Globalization.NumberStyles.HexNumber
                     , null, out m_FirmwareDeviceType))
@@ -531,8 +531,8 @@ namespace EKI6333ACA
 
                 }
 
-                i -= 4;
-                s.Seek(i, SeekOrigin.End);
+                offset -= 4;
+                s.Seek(offset, SeekOrigin.End);
                 s.Read(buffer, 0, 4);
 
                 Array.Reverse(buffer);
@@ -540,43 +540,43 @@ namespace EKI6333ACA
                 m_FirmwareMinorVersion = BitConverter.ToUInt16(buffer, 0);
                 m_FirmwareMajorVersion = BitConverter.ToUInt16(buffer, 2);
 
-                i -= 4;
-                s.Seek(i, SeekOrigin.End);
+                offset -= 4;
+                s.Seek(offset, SeekOrigin.End);
                 s.Read(buffer, 0, 4);
                 Array.Reverse(buffer);
 
-                UInt32 ui = BitConverter.ToUInt32(buffer, 0);
-                if (ui != ImageDumpHandler.Magic)
+                UInt32 magic = BitConverter.ToUInt32(buffer, 0);
+                if (magic != ImageDumpHandler.Magic)
                 {
                     m_AskFileNameEvent.Set();
                     throw new Exception(m_Message52);
                 }
 
-                int[] tempInt = new int[4];
+                int[] trailerValues = new int[4];
                 for (int j = 0; j < 4; j++)
                 {
-                    i -= 4;
-                    s.Seek(i, SeekOrigin.End);
+                    offset -= 4;
+                    s.Seek(offset, SeekOrigin.End);
                     s.Read(buffer, 0, 4);
                     Array.Reverse(buffer);
-                    tempInt[j] = BitConverter.ToInt32(buffer, 0);
+                    trailerValues[j] = BitConverter.ToInt32(buffer, 0);
 
-                    i -= 4;
-                    s.Seek(i, SeekOrigin.End);
+                    offset -= 4;
+                    s.Seek(offset, SeekOrigin.End);
                     s.Read(buffer, 0, 4);
                     Array.Reverse(buffer);
-                    ui = BitConverter.ToUInt32(buffer, 0);
-                    if (ui != ImageDumpHandler.Magic)
+                    magic = BitConverter.ToUInt32(buffer, 0);
+                    if (magic != ImageDumpHandler.Magic)
                     {
                         m_AskFileNameEvent.Set();
                         throw new Exception(m_Message52);
                     }
                 }
 
-                m_KernalStartAddr = tempInt[3];
-                m_RomfsStartAddr = tempInt[2];
-                m_KernalLength = tempInt[1];
-                m_RomfsLength = tempInt[0];
+                m_KernalStartAddr = trailerValues[3];
+                m_RomfsStartAddr = trailerValues[2];
+                m_KernalLength = trailerValues[1];
+                m_RomfsLength = trailerValues[0];
 
                 m_FirmwareFileContent = new byte[lengthHeaderNotCount];
                 s.Seek(0, SeekOrigin.Begin);
