@@ -202,9 +202,9 @@ namespace EKI1362MB_CE
             try
             {
                 FileInfo fi = new FileInfo(m_eCosUpdateFileName);
-                Int64 fileLengh = fi.Length;
+                Int64 fileLength = fi.Length;
 
-                if (fileLengh <= 0)
+                if (fileLength <= 0)
                 {
                     // Sets the event before throwing, so the waiting handler is released; the
                     // throw is caught below, so the method returns false.
@@ -219,11 +219,11 @@ namespace EKI1362MB_CE
                 m_FirmwareMajorVersion = 0;
                 m_KernalStartAddr = 0;
                 m_RomfsStartAddr = 0;
-                m_KernalLength = (int)fileLengh;
+                m_KernalLength = (int)fileLength;
                 m_RomfsLength = 0;
-                m_FirmwareFileContent = new byte[fileLengh];
+                m_FirmwareFileContent = new byte[fileLength];
                 fs.Seek(0, SeekOrigin.Begin);
-                fs.Read(m_FirmwareFileContent, 0, (int)fileLengh);
+                fs.Read(m_FirmwareFileContent, 0, (int)fileLength);
                 // Setting the event only after the content is read releases the WaitOne in
                 // HandleContextMenuUpdateFirmware.
                 m_AskFileNameEvent.Set();

@@ -337,14 +337,14 @@ namespace EKI1528 {
           MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No) return;
       }
 
-      FirmwareUpdateInfoV2 ready = new FirmwareUpdateInfoV2(
+      FirmwareUpdateInfoV2 firmwareInfo = new FirmwareUpdateInfoV2(
           m_IPEndPoint.Address, m_FirmwareMajorVersion, m_FirmwareMinorVersion);
-      ready.NodeIdHigh = m_ActiveDataBase.NodeIdHigh;
-      ready.NodeIdLow = m_ActiveDataBase.NodeIdLow;
-      ready.MessageVersion = m_ActiveDataBase.MessageVersion;
-      ready.DeviceType = this.DeviceType;
+      firmwareInfo.NodeIdHigh = m_ActiveDataBase.NodeIdHigh;
+      firmwareInfo.NodeIdLow = m_ActiveDataBase.NodeIdLow;
+      firmwareInfo.MessageVersion = m_ActiveDataBase.MessageVersion;
+      firmwareInfo.DeviceType = this.DeviceType;
       this.UpdateFirmwareMode = 0;
-      if (!this.OnRequestUpdate(ready)) {
+      if (!this.OnRequestUpdate(firmwareInfo)) {
         SelnoviaLog.WriteLog(MsgLevel.Error, "Ask for firmware update failed!");
         return;
       }
