@@ -955,18 +955,18 @@ namespace ADAM4571
             {
                 SelnoviaLog.LogException(exp, this.ToString());
                 OnUpdateComplete(false);
-                HandleContextMenuRefreshData(this, EventArgs.Empty);		// 恢复原始设置 424
+                HandleContextMenuRefreshData(this, EventArgs.Empty);		// 恢复原始设置
                 return;
             }
 
             UpdateDeviceTreeNode();
 
-            OnUpdateComplete(true);		// 更新结果提示 424
+            OnUpdateComplete(true);		// 更新结果提示
 
             // 如果控制面板在显示则更新控制面板
             if (m_Node != null)
             {
-                HandleDeviceFormDataChanged(this, EventArgs.Empty);		//  == dev form change ==  424
+                HandleDeviceFormDataChanged(this, EventArgs.Empty);		//  == dev form change ==
             }
         }
 
