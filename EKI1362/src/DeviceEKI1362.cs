@@ -130,11 +130,11 @@ namespace EKI1362
         {
             // override index parse
             char[] splitter = new char[] { ' ' };
-            String[] netstrs = node.Text.Split(splitter,
+            String[] words = node.Text.Split(splitter,
                                         StringSplitOptions.RemoveEmptyEntries);
 
             int rtnIndex = 0;
-            if (!int.TryParse(netstrs[1], out rtnIndex))
+            if (!int.TryParse(words[1], out rtnIndex))
             {
                 return 0;
             }

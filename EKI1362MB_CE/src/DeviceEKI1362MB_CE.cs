@@ -176,10 +176,10 @@ namespace EKI1362MB_CE
         public override int GetIndexFromNode(TreeNode node)
         {
             char[] delimiter = { ' ' };
-            string[] tmp = node.Text.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
+            string[] words = node.Text.Split(delimiter, StringSplitOptions.RemoveEmptyEntries);
             int i = 0;
 
-            if (!Int32.TryParse(tmp[1], out i))
+            if (!Int32.TryParse(words[1], out i))
             {
                 return 0;
             }
