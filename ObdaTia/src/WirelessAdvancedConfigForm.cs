@@ -79,25 +79,25 @@ namespace ObdaTia
             m_Message19 = m_LanguageDataNode["Message19"].GetString(m_Message19);
             m_Message20 = m_LanguageDataNode["Message20"].GetString(m_Message20);
             m_Message21 = m_LanguageDataNode["Message21"].GetString(m_Message21);
-            this.AddParameterControlMapping(1, m_Message1, maskTextBoxType);
-            this.AddParameterControlMapping(2, m_Message2, maskTextBoxType);
-            this.AddParameterControlMapping(4, m_Message3, maskTextBoxType);
-            this.AddParameterControlMapping(8, m_Message4, maskTextBoxType);
-            this.AddParameterControlMapping(0x10, m_Message5, maskTextBoxType);
-            this.AddParameterControlMapping(0x20, m_Message7, maskTextBoxType);
-            this.AddParameterControlMapping(0x40, m_Message6, maskTextBoxType);
-            this.AddParameterControlMapping(0x80, m_Message8, maskTextBoxType);
-            this.AddParameterControlMapping(0x100, m_Message9, maskTextBoxType);
-            this.AddParameterControlMapping(0x200, m_Message10, maskTextBoxType);
-            this.AddParameterControlMapping(0x400, m_Message11, maskTextBoxType);
-            this.AddParameterControlMapping(0x800, m_Message12, maskTextBoxType);
-            this.AddParameterControlMapping(0x1000, m_Message13, comboboxType);
-            this.AddParameterControlMapping(0x2000, m_Message14, maskTextBoxType);
-            this.AddParameterControlMapping(0x4000, m_Message15, maskTextBoxType);
-            this.AddParameterControlMapping(0x8000, m_Message18, comboboxType);
-            this.AddParameterControlMapping(0x10000, m_Message19, maskTextBoxType);
-            this.AddParameterControlMapping(0x20000, m_Message20, maskTextBoxType);
-            this.AddParameterControlMapping(0x40000, m_Message21, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.BeaconInterval, m_Message1, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.RTSThreshold, m_Message2, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.FragThreshold, m_Message3, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.LongRetryLimit, m_Message4, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.ShortRetryLimit, m_Message5, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.ListenInterval, m_Message7, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.DtimWindow, m_Message6, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.AtimWindow, m_Message8, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.ActiveScanTimer, m_Message9, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.PassiveScanTimer, m_Message10, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.AuthenticationTimeout, m_Message11, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.AssociationTimeout, m_Message12, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.PreambleType, m_Message13, comboboxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.AntennaConf, m_Message14, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.TxPower, m_Message15, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.RoamingEnabled, m_Message18, comboboxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.RoamingRSSI, m_Message19, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.RoamingBoundary, m_Message20, maskTextBoxType);
+            this.AddParameterControlMapping((uint) ConfigParameter.RoamingFreq, m_Message21, maskTextBoxType);
         }
 
         private void AddParameterControlMapping(uint type, string Name, Type controlType)
@@ -154,19 +154,19 @@ namespace ObdaTia
                     {
                         switch (parameter)
                         {
-                            case 1:
-                            case 2:
-                            case 4:
-                            case 0x10000:
-                            case 0x20000:
-                            case 0x40000:
+                            case (uint) ConfigParameter.BeaconInterval:
+                            case (uint) ConfigParameter.RTSThreshold:
+                            case (uint) ConfigParameter.FragThreshold:
+                            case (uint) ConfigParameter.RoamingRSSI:
+                            case (uint) ConfigParameter.RoamingBoundary:
+                            case (uint) ConfigParameter.RoamingFreq:
                             {
                                 MaskedTextBox controlByName = (MaskedTextBox) this.GetControlByName(key);
                                 controlByName.Text = controlByName.DefaultValue;
                                 break;
                             }
-                            case 0x1000:
-                            case 0x8000:
+                            case (uint) ConfigParameter.PreambleType:
+                            case (uint) ConfigParameter.RoamingEnabled:
                                 ((ComboBox) this.GetControlByName(key)).SelectedIndex = 0;
                                 break;
                         }
@@ -293,19 +293,19 @@ namespace ObdaTia
             Name = Name.Replace(' ', '_');
             switch (Parameter)
             {
-                case 1:
+                case (uint) ConfigParameter.BeaconInterval:
                     this.SetTextBoxLimit((MaskedTextBox) this.GetControlByName(Name), 0, 0xffff, "100");
                     break;
 
-                case 2:
+                case (uint) ConfigParameter.RTSThreshold:
                     this.SetTextBoxLimit((MaskedTextBox) this.GetControlByName(Name), 0, 0xbb8, "2432");
                     break;
 
-                case 4:
+                case (uint) ConfigParameter.FragThreshold:
                     this.SetTextBoxLimit((MaskedTextBox) this.GetControlByName(Name), 0x100, 0x92A, "2346");
                     break;
 
-                case 0x1000:
+                case (uint) ConfigParameter.PreambleType:
                 {
                     ComboBox controlByName = (ComboBox) this.GetControlByName(Name);
                     controlByName.Items.Add(m_Message16);
@@ -313,7 +313,7 @@ namespace ObdaTia
                     controlByName.SelectedIndex = (int) this.m_WirelessInfo.PreambleType;
                     break;
                 }
-                case 0x8000:
+                case (uint) ConfigParameter.RoamingEnabled:
                 {
                     ComboBox box2 = (ComboBox) this.GetControlByName(Name);
                     box2.Items.Add(m_Message22);
@@ -321,15 +321,15 @@ namespace ObdaTia
                     box2.SelectedIndex = this.m_WirelessInfo.RoamingEnabled;
                     break;
                 }
-                case 0x10000:
+                case (uint) ConfigParameter.RoamingRSSI:
                     this.SetTextBoxLimit((MaskedTextBox) this.GetControlByName(Name), 40, 110, "70");
                     break;
 
-                case 0x20000:
+                case (uint) ConfigParameter.RoamingBoundary:
                     this.SetTextBoxLimit((MaskedTextBox) this.GetControlByName(Name), 5, 20, "15");
                     break;
 
-                case 0x40000:
+                case (uint) ConfigParameter.RoamingFreq:
                     this.SetTextBoxLimit((MaskedTextBox) this.GetControlByName(Name), 50, 0xff, "100");
                     break;
             }
@@ -351,7 +351,7 @@ namespace ObdaTia
                     itemName = itemName.Replace(' ', '_');
                     switch (parameter)
                     {
-                        case 1:
+                        case (uint) ConfigParameter.BeaconInterval:
                             item.SubItems.Add(this.m_WirelessInfo.BeaconInterval.ToString());
                             textbox = (MaskedTextBox) this.GetControlByName(itemName);
                             if (textbox != null)
@@ -360,7 +360,7 @@ namespace ObdaTia
                             }
                             break;
 
-                        case 2:
+                        case (uint) ConfigParameter.RTSThreshold:
                             item.SubItems.Add(this.m_WirelessInfo.RTSThreshold.ToString());
                             textbox = (MaskedTextBox) this.GetControlByName(itemName);
                             if (textbox != null)
@@ -369,7 +369,7 @@ namespace ObdaTia
                             }
                             break;
 
-                        case 4:
+                        case (uint) ConfigParameter.FragThreshold:
                             item.SubItems.Add(this.m_WirelessInfo.FragThreshold.ToString());
                             textbox = (MaskedTextBox) this.GetControlByName(itemName);
                             if (textbox != null)
@@ -378,43 +378,43 @@ namespace ObdaTia
                             }
                             break;
 
-                        case 8:
+                        case (uint) ConfigParameter.LongRetryLimit:
                             item.SubItems.Add(this.m_WirelessInfo.LongRetryLimit.ToString());
                             break;
 
-                        case 0x10:
+                        case (uint) ConfigParameter.ShortRetryLimit:
                             item.SubItems.Add(this.m_WirelessInfo.ShortRetryLimit.ToString());
                             break;
 
-                        case 0x20:
+                        case (uint) ConfigParameter.ListenInterval:
                             item.SubItems.Add(this.m_WirelessInfo.ListenInterval.ToString());
                             break;
 
-                        case 0x40:
+                        case (uint) ConfigParameter.DtimWindow:
                             item.SubItems.Add(this.m_WirelessInfo.DtimWindow.ToString());
                             break;
 
-                        case 0x80:
+                        case (uint) ConfigParameter.AtimWindow:
                             item.SubItems.Add(this.m_WirelessInfo.AtimWindow.ToString());
                             break;
 
-                        case 0x100:
+                        case (uint) ConfigParameter.ActiveScanTimer:
                             item.SubItems.Add(this.m_WirelessInfo.ActiveScanTimer.ToString());
                             break;
 
-                        case 0x200:
+                        case (uint) ConfigParameter.PassiveScanTimer:
                             item.SubItems.Add(this.m_WirelessInfo.PassiveScanTimer.ToString());
                             break;
 
-                        case 0x400:
+                        case (uint) ConfigParameter.AuthenticationTimeout:
                             item.SubItems.Add(this.m_WirelessInfo.AuthenticationTimeout.ToString());
                             break;
 
-                        case 0x800:
+                        case (uint) ConfigParameter.AssociationTimeout:
                             item.SubItems.Add(this.m_WirelessInfo.AssociationTimeout.ToString());
                             break;
 
-                        case 0x1000:
+                        case (uint) ConfigParameter.PreambleType:
                             item.SubItems.Add(this.m_WirelessInfo.PreambleType.ToString());
                             combobox = (ComboBox) this.GetControlByName(itemName);
                             if (combobox != null)
@@ -423,15 +423,15 @@ namespace ObdaTia
                             }
                             break;
 
-                        case 0x2000:
+                        case (uint) ConfigParameter.AntennaConf:
                             item.SubItems.Add(this.m_WirelessInfo.AntennaConfig.ToString());
                             break;
 
-                        case 0x4000:
+                        case (uint) ConfigParameter.TxPower:
                             item.SubItems.Add(this.m_WirelessInfo.TxPower.ToString());
                             break;
 
-                        case 0x8000:
+                        case (uint) ConfigParameter.RoamingEnabled:
                             item.SubItems.Add(this.m_WirelessInfo.RoamingEnabled.ToString());
                             combobox = (ComboBox) this.GetControlByName(itemName);
                             if (combobox != null)
@@ -440,7 +440,7 @@ namespace ObdaTia
                             }
                             break;
 
-                        case 0x10000:
+                        case (uint) ConfigParameter.RoamingRSSI:
                             item.SubItems.Add(this.m_WirelessInfo.RoamingRSSI.ToString());
                             textbox = (MaskedTextBox) this.GetControlByName(itemName);
                             if (textbox != null)
@@ -449,7 +449,7 @@ namespace ObdaTia
                             }
                             break;
 
-                        case 0x20000:
+                        case (uint) ConfigParameter.RoamingBoundary:
                             item.SubItems.Add(this.m_WirelessInfo.RoamingBoundary.ToString());
                             textbox = (MaskedTextBox) this.GetControlByName(itemName);
                             if (textbox != null)
@@ -458,7 +458,7 @@ namespace ObdaTia
                             }
                             break;
 
-                        case 0x40000:
+                        case (uint) ConfigParameter.RoamingFreq:
                             item.SubItems.Add(this.m_WirelessInfo.RoamingFreq.ToString());
                             textbox = (MaskedTextBox) this.GetControlByName(itemName);
                             if (textbox != null)
@@ -524,35 +524,35 @@ namespace ObdaTia
                     {
                         switch (parameter)
                         {
-                            case 8:
-                            case 0x10:
-                            case 0x20:
-                            case 0x40:
-                            case 0x80:
-                            case 0x100:
-                            case 0x200:
-                            case 0x400:
-                            case 0x800:
-                            case 0x2000:
-                            case 0x4000:
+                            case (uint) ConfigParameter.LongRetryLimit:
+                            case (uint) ConfigParameter.ShortRetryLimit:
+                            case (uint) ConfigParameter.ListenInterval:
+                            case (uint) ConfigParameter.DtimWindow:
+                            case (uint) ConfigParameter.AtimWindow:
+                            case (uint) ConfigParameter.ActiveScanTimer:
+                            case (uint) ConfigParameter.PassiveScanTimer:
+                            case (uint) ConfigParameter.AuthenticationTimeout:
+                            case (uint) ConfigParameter.AssociationTimeout:
+                            case (uint) ConfigParameter.AntennaConf:
+                            case (uint) ConfigParameter.TxPower:
                                 break;
 
-                            case 1:
+                            case (uint) ConfigParameter.BeaconInterval:
                                 textbox = (MaskedTextBox) this.GetControlByName(itemName);
                                 this.m_WirelessInfo.BeaconInterval = uint.Parse(textbox.Text);
                                 break;
 
-                            case 2:
+                            case (uint) ConfigParameter.RTSThreshold:
                                 textbox = (MaskedTextBox) this.GetControlByName(itemName);
                                 this.m_WirelessInfo.RTSThreshold = uint.Parse(textbox.Text);
                                 break;
 
-                            case 4:
+                            case (uint) ConfigParameter.FragThreshold:
                                 textbox = (MaskedTextBox) this.GetControlByName(itemName);
                                 this.m_WirelessInfo.FragThreshold = uint.Parse(textbox.Text);
                                 break;
 
-                            case 0x1000:
+                            case (uint) ConfigParameter.PreambleType:
                                 combobox = (ComboBox) this.GetControlByName(itemName);
                                 if (combobox.SelectedIndex != -1)
                                 {
@@ -560,7 +560,7 @@ namespace ObdaTia
                                 }
                                 break;
 
-                            case 0x8000:
+                            case (uint) ConfigParameter.RoamingEnabled:
                                 combobox = (ComboBox) this.GetControlByName(itemName);
                                 if (combobox.SelectedIndex != -1)
                                 {
@@ -568,17 +568,17 @@ namespace ObdaTia
                                 }
                                 break;
 
-                            case 0x10000:
+                            case (uint) ConfigParameter.RoamingRSSI:
                                 textbox = (MaskedTextBox) this.GetControlByName(itemName);
                                 this.m_WirelessInfo.RoamingRSSI = (byte) int.Parse(textbox.Text);
                                 break;
 
-                            case 0x20000:
+                            case (uint) ConfigParameter.RoamingBoundary:
                                 textbox = (MaskedTextBox) this.GetControlByName(itemName);
                                 this.m_WirelessInfo.RoamingBoundary = (byte) int.Parse(textbox.Text);
                                 break;
 
-                            case 0x40000:
+                            case (uint) ConfigParameter.RoamingFreq:
                                 textbox = (MaskedTextBox) this.GetControlByName(itemName);
                                 this.m_WirelessInfo.RoamingFreq = (byte) int.Parse(textbox.Text);
                                 break;
@@ -605,7 +605,7 @@ namespace ObdaTia
                         {
                             switch (parameter)
                             {
-                                case 1:
+                                case (uint) ConfigParameter.BeaconInterval:
                                     controlByName = (MaskedTextBox) this.GetControlByName(key);
                                     if (!controlByName.IsValid())
                                     {
@@ -617,7 +617,7 @@ namespace ObdaTia
                                     }
                                     break;
 
-                                case 2:
+                                case (uint) ConfigParameter.RTSThreshold:
                                     controlByName = (MaskedTextBox) this.GetControlByName(key);
                                     if (!controlByName.IsValid())
                                     {
@@ -629,7 +629,7 @@ namespace ObdaTia
                                     }
                                     break;
 
-                                case 4:
+                                case (uint) ConfigParameter.FragThreshold:
                                     controlByName = (MaskedTextBox) this.GetControlByName(key);
                                     if (!controlByName.IsValid())
                                     {
@@ -641,21 +641,21 @@ namespace ObdaTia
                                     }
                                     break;
 
-                                case 0x1000:
+                                case (uint) ConfigParameter.PreambleType:
                                     if (((ComboBox) this.GetControlByName(key)).SelectedIndex != this.m_WirelessInfo.PreambleType)
                                     {
                                         return true;
                                     }
                                     break;
 
-                                case 0x8000:
+                                case (uint) ConfigParameter.RoamingEnabled:
                                     if (((byte) ((ComboBox) this.GetControlByName(key)).SelectedIndex) != this.m_WirelessInfo.RoamingEnabled)
                                     {
                                         return true;
                                     }
                                     break;
 
-                                case 0x10000:
+                                case (uint) ConfigParameter.RoamingRSSI:
                                     controlByName = (MaskedTextBox) this.GetControlByName(key);
                                     if (!controlByName.IsValid())
                                     {
@@ -667,7 +667,7 @@ namespace ObdaTia
                                     }
                                     break;
 
-                                case 0x20000:
+                                case (uint) ConfigParameter.RoamingBoundary:
                                     controlByName = (MaskedTextBox) this.GetControlByName(key);
                                     if (!controlByName.IsValid())
                                     {
@@ -679,7 +679,7 @@ namespace ObdaTia
                                     }
                                     break;
 
-                                case 0x40000:
+                                case (uint) ConfigParameter.RoamingFreq:
                                     controlByName = (MaskedTextBox) this.GetControlByName(key);
                                     if (!controlByName.IsValid())
                                     {
