@@ -245,12 +245,12 @@ namespace ObdaTia
         public override void OnResetFormData()
         {
 
-            bool flag = ((m_ActivePortInfo.BufferingModeFlag & (uint)BufferingModeType.FLASH) != 0) ? true : false;
+            bool sdCardSupport = ((m_ActivePortInfo.BufferingModeFlag & (uint)BufferingModeType.FLASH) != 0) ? true : false;
 
 
-            labSizeTitile.Enabled = mtbSize.Enabled = rabSD.Enabled = flag && controlStatus;
+            labSizeTitile.Enabled = mtbSize.Enabled = rabSD.Enabled = sdCardSupport && controlStatus;
 
-            labSizeTitile.Visible = mtbSize.Visible = rabSD.Visible = flag;
+            labSizeTitile.Visible = mtbSize.Visible = rabSD.Visible = sdCardSupport;
 
             labSizeTitile.Text = m_TitleSize.Replace("%BUFSIZE%", m_ActivePortInfo.MaxBufferingSize.ToString());
 
