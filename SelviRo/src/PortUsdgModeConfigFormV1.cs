@@ -44,10 +44,10 @@ namespace SelviRo
             m_Message3 = m_LanguageDataNode["Message3"].GetString(m_Message3);
             m_Message4 = m_LanguageDataNode["Message4"].GetString(m_Message4);
 
-            m_InitModeFlagString.Add((ushort)2, m_Message2);
-            m_InitModeFlagString.Add((ushort)4, m_Message1);
-            m_InitModeString.Add((ushort)1, m_Message2);
-            m_InitModeString.Add((ushort)2, m_Message1);
+            m_InitModeFlagString.Add((ushort)UsdgPortInitModeFlag.Control, m_Message2);
+            m_InitModeFlagString.Add((ushort)UsdgPortInitModeFlag.Data, m_Message1);
+            m_InitModeString.Add((ushort)UsdgPortInitMode.Control, m_Message2);
+            m_InitModeString.Add((ushort)UsdgPortInitMode.Data, m_Message1);
         }
         public override SelnoviaDataNode LanguageDataNode
         {
