@@ -79,11 +79,11 @@ namespace ObdaTia
             m_Message11 = m_LanguageDataNode["m_Message11"].GetString(m_Message11);
             m_Message12 = m_LanguageDataNode["m_Message12"].GetString(m_Message12);
 
-            m_Type.Add((ushort)1, m_MsgOpenSystem);
-            m_Type.Add((ushort)2, m_MsgShareKey);
-            m_Type.Add((ushort)4, m_MsgAutomaticKey);
-            m_Type.Add((ushort)8, m_MsgWpaPsk);
-            m_Type.Add((ushort)16, m_MsgWpa2Psk);
+            m_Type.Add((ushort)AuthType.OpenSystem, m_MsgOpenSystem);
+            m_Type.Add((ushort)AuthType.ShareKey, m_MsgShareKey);
+            m_Type.Add((ushort)AuthType.Automatic, m_MsgAutomaticKey);
+            m_Type.Add((ushort)AuthType.WPA_PSK, m_MsgWpaPsk);
+            m_Type.Add((ushort)AuthType.WPA2_PSK, m_MsgWpa2Psk);
 
             m_Mode.Add((ushort)Mode.Disable, m_MsgModeDisable);
             m_Mode.Add((ushort)Mode.Enable64, m_MsgModeEnable64);
