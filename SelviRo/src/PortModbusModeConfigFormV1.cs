@@ -85,7 +85,7 @@ namespace SelviRo
             numResponseTimeout.Text = m_DevInfoV1.FrameTimeout.ToString();
             numFrameBreak.Text = m_DevInfoV1.InterCharTimeout.ToString();
 
-            if ((m_DevInfoV1.FlagConf & 0x0002) > 0)
+            if ((m_DevInfoV1.FlagConf & (uint)FlagConfig.ForceAscii) > 0)
                 rbAscii.Checked = true;
             else
                 rbRetail.Checked = true;
@@ -108,9 +108,9 @@ namespace SelviRo
             {
                 m_DevInfoV1.InterCharTimeout = UInt16.Parse(numFrameBreak.Text);
             }
-            if (rbAscii.Checked != ((m_DevInfoV1.FlagConf & 0x0002) != 0))
+            if (rbAscii.Checked != ((m_DevInfoV1.FlagConf & (uint)FlagConfig.ForceAscii) != 0))
             {
-                m_DevInfoV1.FlagConf = rbAscii.Checked ? (m_DevInfoV1.FlagConf | 0x0002u) : (m_DevInfoV1.FlagConf & ~0x0002u);
+                m_DevInfoV1.FlagConf = rbAscii.Checked ? (m_DevInfoV1.FlagConf | (uint)FlagConfig.ForceAscii) : (m_DevInfoV1.FlagConf & ~(uint)FlagConfig.ForceAscii);
             }
         }
         #endregion
@@ -157,7 +157,7 @@ namespace SelviRo
                 {
                     return true;
                 }
-                if (rbAscii.Checked != ((m_DevInfoV1.FlagConf & 0x0002) != 0))
+                if (rbAscii.Checked != ((m_DevInfoV1.FlagConf & (uint)FlagConfig.ForceAscii) != 0))
                 {
                     return true;
                 }
