@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Text;
+using JALBEBEXConfigBase;
 using JALBEBEXConfigNew;
 using SelbeVex;
 
@@ -90,7 +91,7 @@ namespace ObdaTia
             cbEnableFrameBreak_CheckedChanged(this, System.EventArgs.Empty);
 
             cbEnableTimeSharing_CheckedChanged(this, System.EventArgs.Empty);
-            if ((m_ActivePortInfo.EnAbleStatus & 0x0002) == 0x0002)
+            if ((m_ActivePortInfo.EnAbleStatus & (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect) == (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect)
             {
                 enableAutoPeerIP.Checked = true;
             }
@@ -127,15 +128,15 @@ namespace ObdaTia
             }
             if (enableAutoPeerIP.Checked)
             {
-                this.m_ActivePortInfo.EnAbleStatus |= 0x0002;
+                this.m_ActivePortInfo.EnAbleStatus |= (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect;
             }
             else
             {
                 if (!enableAutoPeerIP.Checked)
                 {
-                    if ((this.m_ActivePortInfo.EnAbleStatus & 0x0002) == 0x0002)
+                    if ((this.m_ActivePortInfo.EnAbleStatus & (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect) == (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect)
                     {
-                        this.m_ActivePortInfo.EnAbleStatus ^= 0x0002;
+                        this.m_ActivePortInfo.EnAbleStatus ^= (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect;
                     }
                 }
             }
@@ -221,11 +222,11 @@ namespace ObdaTia
                     return true;
                 }
 
-                if (enableAutoPeerIP.Checked && ((m_ActivePortInfo.EnAbleStatus & 0x0002) != 0x0002))
+                if (enableAutoPeerIP.Checked && ((m_ActivePortInfo.EnAbleStatus & (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect) != (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect))
                 {
                     return true;
                 }
-                if (!enableAutoPeerIP.Checked && ((m_ActivePortInfo.EnAbleStatus & 0x0002) == 0x0002))
+                if (!enableAutoPeerIP.Checked && ((m_ActivePortInfo.EnAbleStatus & (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect) == (ushort)EnumEnAbleFlag.ENABLEAutoTcpConnect))
                 {
                     return true;
                 }
