@@ -203,11 +203,11 @@ namespace ObdaTia
                 this.mtbDelayTime.Text = this.m_VComInfo.DelayTime.ToString();
 
                 // Disable Flags
-                if ((m_VComInfo.DisableFlag & 15) > 0)
+                if ((m_VComInfo.DisableFlag & (int)DisableFlags.Purge_All) > 0)
                     ckbDisablePurge.Checked = true;
-                if ((m_VComInfo.DisableFlag & 16) > 0)
+                if ((m_VComInfo.DisableFlag & (int)DisableFlags.Multi_Connection) > 0)
                     ckbDisableMulti.Checked = true;
-                if ((m_VComInfo.DisableFlag & 32) > 0)
+                if ((m_VComInfo.DisableFlag & (int)DisableFlags.Character_Timeout) > 0)
                     ckbDisableCharTimeout.Checked = true;
             }
 
@@ -392,11 +392,11 @@ namespace ObdaTia
                 // Disable Flags
                 this.m_VComInfo.DisableFlag = 0;
                 if (ckbDisablePurge.Checked)
-                    m_VComInfo.DisableFlag |= 15;
+                    m_VComInfo.DisableFlag |= (ushort)DisableFlags.Purge_All;
                 if (ckbDisableMulti.Checked)
-                    m_VComInfo.DisableFlag |= 16;
+                    m_VComInfo.DisableFlag |= (ushort)DisableFlags.Multi_Connection;
                 if (ckbDisableCharTimeout.Checked)
-                    m_VComInfo.DisableFlag |= 32;
+                    m_VComInfo.DisableFlag |= (ushort)DisableFlags.Character_Timeout;
             }
 
             if (this.m_VComInfos.MessageVersion >= 259)
@@ -567,11 +567,11 @@ namespace ObdaTia
                 if (this.m_VComInfos.MessageVersion >= 258)
                 {
                     // Disable Flags
-                    if ((((m_VComInfo.DisableFlag & 15) > 0) != ckbDisablePurge.Checked))
+                    if ((((m_VComInfo.DisableFlag & (int)DisableFlags.Purge_All) > 0) != ckbDisablePurge.Checked))
                         return true;
-                    if ((((m_VComInfo.DisableFlag & 16) > 0) != ckbDisableMulti.Checked))
+                    if ((((m_VComInfo.DisableFlag & (int)DisableFlags.Multi_Connection) > 0) != ckbDisableMulti.Checked))
                         return true;
-                    if ((((m_VComInfo.DisableFlag & 32) > 0) != ckbDisableCharTimeout.Checked))
+                    if ((((m_VComInfo.DisableFlag & (int)DisableFlags.Character_Timeout) > 0) != ckbDisableCharTimeout.Checked))
                         return true;
 
                     if ((this.cbDelayTime.Checked != (this.m_VComInfo.DelayTime != 0)))
