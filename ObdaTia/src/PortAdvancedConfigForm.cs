@@ -6,6 +6,7 @@ namespace ObdaTia
     using System.Drawing;
     using System.Windows.Forms;
     using SelbeVex;
+    using JALBEBEXConfigBase;
     using JALBEBEXConfigNew;
 
     /// <summary>
@@ -85,14 +86,14 @@ namespace ObdaTia
             m_DTRStatValueToFlag.Add(((ushort)2), ((ushort)2));
             m_DTRStatValueToFlag.Add(((ushort)4), ((ushort)4));
 
-            m_RTSStatStirng.Add(((ushort)0), m_Message1);
-            m_RTSStatStirng.Add(((ushort)1), m_Message2);
-            m_RTSStatStirng.Add(((ushort)2), m_Message3);
-            m_RTSStatStirng.Add(((ushort)4), m_Message4);
-            m_DTRStatStirng.Add(((ushort)0), m_Message1);
-            m_DTRStatStirng.Add(((ushort)1), m_Message2);
-            m_DTRStatStirng.Add(((ushort)2), m_Message3);
-            m_DTRStatStirng.Add(((ushort)4), m_Message4);
+            m_RTSStatStirng.Add(((ushort)EnumRTSDTR.ON), m_Message1);
+            m_RTSStatStirng.Add(((ushort)EnumRTSDTR.OFF), m_Message2);
+            m_RTSStatStirng.Add(((ushort)EnumRTSDTR.TOGGLE_BY_CONNECT), m_Message3);
+            m_RTSStatStirng.Add(((ushort)EnumRTSDTR.TOGGLE_BY_DATA), m_Message4);
+            m_DTRStatStirng.Add(((ushort)EnumRTSDTR.ON), m_Message1);
+            m_DTRStatStirng.Add(((ushort)EnumRTSDTR.OFF), m_Message2);
+            m_DTRStatStirng.Add(((ushort)EnumRTSDTR.TOGGLE_BY_CONNECT), m_Message3);
+            m_DTRStatStirng.Add(((ushort)EnumRTSDTR.TOGGLE_BY_DATA), m_Message4);
 
             if (!m_Device.SupportPortDataBufferSize)
             {
