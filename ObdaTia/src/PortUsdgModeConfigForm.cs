@@ -106,7 +106,7 @@ namespace ObdaTia
             tbDataListenPort.Text = m_ActiveDataModeInfo.DataPort.ToString();
             tbCommandListenPort.Text = m_ActiveDataModeInfo.ATPort.ToString();
 
-            if (m_ActivePortBaseInfo.UsdgMode == 1)
+            if (m_ActivePortBaseInfo.UsdgMode == (ushort)EnumUsdgMode.DATA)
             {
                 comboBox1.SelectedIndex = 0;
             }
@@ -141,15 +141,15 @@ namespace ObdaTia
             switch (comboBox1.SelectedIndex)
             {
                 case 0:
-                    if (m_ActivePortBaseInfo.UsdgMode != 1)
+                    if (m_ActivePortBaseInfo.UsdgMode != (ushort)EnumUsdgMode.DATA)
                     {
-                        m_ActivePortBaseInfo.UsdgMode = 1;
+                        m_ActivePortBaseInfo.UsdgMode = (ushort)EnumUsdgMode.DATA;
                     }
                     break;
                 case 1:
-                    if (m_ActivePortBaseInfo.UsdgMode != 2)
+                    if (m_ActivePortBaseInfo.UsdgMode != (ushort)EnumUsdgMode.IPMDM)
                     {
-                        m_ActivePortBaseInfo.UsdgMode = 2;
+                        m_ActivePortBaseInfo.UsdgMode = (ushort)EnumUsdgMode.IPMDM;
                     }
                     break;
                 default:
@@ -267,11 +267,11 @@ namespace ObdaTia
         {
             get
             {
-                if ((comboBox1.SelectedIndex == 0) && (m_ActivePortBaseInfo.UsdgMode != 1))
+                if ((comboBox1.SelectedIndex == 0) && (m_ActivePortBaseInfo.UsdgMode != (ushort)EnumUsdgMode.DATA))
                 {
                     return true;
                 }
-                if ((comboBox1.SelectedIndex == 1) && (m_ActivePortBaseInfo.UsdgMode != 2))
+                if ((comboBox1.SelectedIndex == 1) && (m_ActivePortBaseInfo.UsdgMode != (ushort)EnumUsdgMode.IPMDM))
                 {
                     return true;
                 }
