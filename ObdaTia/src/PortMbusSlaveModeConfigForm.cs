@@ -121,12 +121,12 @@ namespace ObdaTia
         {
             get
             {
-                if (cbMode.SelectedIndex == 0 && m_ActivePortBaseInfo.UsdgProto != 1)
+                if (cbMode.SelectedIndex == 0 && m_ActivePortBaseInfo.UsdgProto != (ushort)EnumModbusProtocol.RTU)
                 {   // RTU
                     return true;
                 }
 
-                if (cbMode.SelectedIndex == 1 && m_ActivePortBaseInfo.UsdgProto != 2)
+                if (cbMode.SelectedIndex == 1 && m_ActivePortBaseInfo.UsdgProto != (ushort)EnumModbusProtocol.ASCII)
                 {   // ASCII
                     return true;
                 }
@@ -194,7 +194,7 @@ namespace ObdaTia
         #region private
         public override void OnResetFormData()
         {
-            if (m_ActivePortBaseInfo.UsdgProto == 1)
+            if (m_ActivePortBaseInfo.UsdgProto == (ushort)EnumModbusProtocol.RTU)
             {
                 cbMode.SelectedIndex = 0;
             }
@@ -274,13 +274,13 @@ namespace ObdaTia
 
         public override void UpdateConfigData()
         {
-            if (cbMode.SelectedIndex == 0 && m_ActivePortBaseInfo.UsdgProto != 1)
+            if (cbMode.SelectedIndex == 0 && m_ActivePortBaseInfo.UsdgProto != (ushort)EnumModbusProtocol.RTU)
             {   // RTU
-                m_ActivePortBaseInfo.UsdgProto = 1;
+                m_ActivePortBaseInfo.UsdgProto = (ushort)EnumModbusProtocol.RTU;
             }
-            else if (cbMode.SelectedIndex == 1 && m_ActivePortBaseInfo.UsdgProto != 2)
+            else if (cbMode.SelectedIndex == 1 && m_ActivePortBaseInfo.UsdgProto != (ushort)EnumModbusProtocol.ASCII)
             {   // ASCII
-                m_ActivePortBaseInfo.UsdgProto = 2;
+                m_ActivePortBaseInfo.UsdgProto = (ushort)EnumModbusProtocol.ASCII;
             }
 
             if (m_MbusSlaveInfos != null)
