@@ -58,7 +58,6 @@ namespace SelviRo
         public override void OnResetFormData()
         {
             ListViewItem lvItem;
-            ushort portMode;
 
             tbVersion.Text = m_SysInfoV1.wFWVMajor.ToString() + "." + m_SysInfoV1.wFWVMinor.ToString( "d2" );
             tbType.Text = m_DeviceOld.DeviceTypeName;
@@ -78,7 +77,7 @@ namespace SelviRo
             foreach (SinglePortBaseInfoV1 baseInfo in m_PortBaseInfoV1.BaseInfo)
             {
                 lvItem = lvSerial.Items.Add("Port " + (baseInfo.PortID + 1));
-                switch (portMode = baseInfo.PortMode)
+                switch (baseInfo.PortMode)
                 {
                     case 0x01:
                         lvItem.SubItems.Add("Virtual Com Mode");
