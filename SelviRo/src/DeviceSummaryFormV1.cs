@@ -79,10 +79,10 @@ namespace SelviRo
                 lvItem = lvSerial.Items.Add("Port " + (baseInfo.PortID + 1));
                 switch (baseInfo.PortMode)
                 {
-                    case 0x01:
+                    case (ushort)BasicPortMode.VCOM:
                         lvItem.SubItems.Add("Virtual Com Mode");
                         break;
-                    case 0x02:
+                    case (ushort)BasicPortMode.USDG:
                         lvItem.SubItems.Add("Data Mode");
                         break;
                     default:
