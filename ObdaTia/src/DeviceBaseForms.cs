@@ -345,7 +345,7 @@ namespace ObdaTia
         }
 
         /// <summary>
-        /// A peer's local port (e.m_maskedTextBox3, 0 = any) is taken when another port already
+        /// A peer's local port (e.m_LocalPort, 0 = any) is taken when another port already
         /// uses it, in its data mode page or in its data mode block.
         /// </summary>
         protected bool HandleUsdgScanEvent(object sender, UsdgAutoScanEventArgs e)
@@ -354,12 +354,12 @@ namespace ObdaTia
             {
                 if (i == e.m_Index || m_DataModeInfos == null)
                     continue;
-                if (m_PortDataModeForm[i] != null && m_PortDataModeForm[i].IsPeerExist(e.m_maskedTextBox3))
+                if (m_PortDataModeForm[i] != null && m_PortDataModeForm[i].IsPeerExist(e.m_LocalPort))
                     return true;
                 SinglePortDataModeInfoV2 other = m_DataModeInfos.DataModeInfos[i];
                 for (int j = 0; j < other.PeerAmount; j++)
                 {
-                    if (other.LocalPorts[j] != 0 && other.LocalPorts[j].ToString() == e.m_maskedTextBox3)
+                    if (other.LocalPorts[j] != 0 && other.LocalPorts[j].ToString() == e.m_LocalPort)
                         return true;
                 }
             }

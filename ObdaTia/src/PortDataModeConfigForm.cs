@@ -473,7 +473,7 @@ namespace ObdaTia
         {
             if (this.UsdgScanEvent != null)
             {
-                return this.UsdgScanEvent(this, new UsdgAutoScanEventArgs(e.m_Index, e.m_maskedTextBox3.ToString()));
+                return this.UsdgScanEvent(this, new UsdgAutoScanEventArgs(e.m_Index, e.m_LocalPort.ToString()));
             }
             return false;
         }

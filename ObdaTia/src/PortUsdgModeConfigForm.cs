@@ -345,7 +345,7 @@ namespace ObdaTia
 
             if (UsdgScanEvent != null)
             {
-                return UsdgScanEvent( this, new UsdgAutoScanEventArgs( e.m_Index, e.m_maskedTextBox3.ToString() ) );
+                return UsdgScanEvent( this, new UsdgAutoScanEventArgs( e.m_Index, e.m_LocalPort.ToString() ) );
 
             }
             else

@@ -538,13 +538,13 @@ namespace ObdaTia
     #region-----------Usdg-------本地端口检查事件参数
     public class UsdgAutoScanEventArgs : EventArgs
     {
-        public string m_maskedTextBox3;
+        public string m_LocalPort;
         public int m_Index;
 
-        public UsdgAutoScanEventArgs(int index, string m_maskedtextbox3)
+        public UsdgAutoScanEventArgs(int index, string localPort)
         {
             m_Index = index;
-            m_maskedTextBox3 = m_maskedtextbox3;
+            m_LocalPort = localPort;
         }
     }
     #endregion
