@@ -257,7 +257,7 @@ namespace SelviRo
 					cbType.Items.Add((string)m_Type[type]);
 				}
 			}
-			cbType.SelectedItem = (string)m_Type[(ushort)m_WirelessInfo.AuthenticationType];
+			cbType.SelectedItem = (string)m_Type[m_WirelessInfo.AuthenticationType];
 
 			cbFormat.Items.Clear();
 			foreach (uint format in m_Format.Keys)
