@@ -143,7 +143,7 @@ namespace ObdaTia
             uint channel = GetSelectedChannel();
             if (channel != GetChannel())
             {
-                if (m_Band == 0)
+                if (m_Band == (int)BandSelectMode.Band24G)
                     m_WirelessLanInfo.Channel2GCapability = channel;
                 else
                     m_WirelessLanInfo.Channel5GCapability = channel;
@@ -186,12 +186,12 @@ namespace ObdaTia
         #region Private methods
         private string BandKey
         {
-            get { return (m_Band == 0) ? "2.4G" : "5G"; }
+            get { return (m_Band == (int)BandSelectMode.Band24G) ? "2.4G" : "5G"; }
         }
 
         private uint GetChannel()
         {
-            return (m_Band == 0) ? m_WirelessLanInfo.Channel2GCapability : m_WirelessLanInfo.Channel5GCapability;
+            return (m_Band == (int)BandSelectMode.Band24G) ? m_WirelessLanInfo.Channel2GCapability : m_WirelessLanInfo.Channel5GCapability;
         }
 
         private string ChannelToString(uint channel)
@@ -257,7 +257,7 @@ namespace ObdaTia
                     mask = (uint)countryMask;
             }
 
-            int[] channels = (m_Band == 0) ? s_Channels24G : s_Channels5G;
+            int[] channels = (m_Band == (int)BandSelectMode.Band24G) ? s_Channels24G : s_Channels5G;
             for (int i = 0; i < channels.Length; i++)
             {
                 if ((mask & (1u << (31 - i))) != 0)
