@@ -121,7 +121,8 @@ namespace SelviRo
                 this.m_ActivePortUsdgInfoV1.DataIdleSecond = (ushort)numDataIdle.Value;
             }
 
-            if (!((mtbPeerIP.Text == String.Empty) ? "0.0.0.0" : mtbPeerIP.Text).Equals(m_ActivePortUsdgInfoV1.MasterTxDestination.ToString()))
+            string peerIP = (mtbPeerIP.Text == String.Empty) ? "0.0.0.0" : mtbPeerIP.Text;
+            if (!peerIP.Equals(m_ActivePortUsdgInfoV1.MasterTxDestination.ToString()))
             {
                 if (mtbPeerIP.Text == String.Empty)
                     mtbPeerIP.Text = "0.0.0.0";
