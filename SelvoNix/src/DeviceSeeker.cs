@@ -66,13 +66,16 @@ namespace SelvoNix
                     return false;
 
                 // find out which socket is matched
-                foreach (SeekerInfo seeker in seekInfos)
-                    if (seeker.Sock == s)
-                    {
-                        s.BeginReceive(seeker.RecvBuf, 0, seeker.RecvBuf.Length,
-                            SocketFlags.None, new AsyncCallback(OnReceiveComplete), seeker);
-                        return true;
-                    }
+                lock (seekLock)
+                {
+                    foreach (SeekerInfo seeker in seekInfos)
+                        if (seeker.Sock == s)
+                        {
+                            s.BeginReceive(seeker.RecvBuf, 0, seeker.RecvBuf.Length,
+                                SocketFlags.None, new AsyncCallback(OnReceiveComplete), seeker);
+                            return true;
+                        }
+                }
             }
             catch (SocketException ex)
             {
@@ -93,8 +96,11 @@ namespace SelvoNix
             if (seekInfos == null)
                 return;
 
-            foreach (SeekerInfo seeker in seekInfos)
-                SocketDispatcher.Instance.DelSocket(seeker.Sock);
+            lock (seekLock)
+            {
+                foreach (SeekerInfo seeker in seekInfos)
+                    SocketDispatcher.Instance.DelSocket(seeker.Sock);
+            }
         }
 
         public void Start()
@@ -114,7 +120,7 @@ namespace SelvoNix
             seekInfos = new List<SeekerInfo>();
             seekLock = new object();
             firstDeviceFound = false;
-            stateTimer = new System.Threading.Timer(new TimerCallback(OnDeviceSeekTimeout), null, (msgVers.Count + 1) * 1000, -1);
+            stateTimer = new System.Threading.Timer(new TimerCallback(OnDeviceSeekTimeout), null, (msgVers.Count + 1) * 10000, -1);
 
             foreach (IPAddress hip in hostIPs)
             {
@@ -222,9 +228,9 @@ namespace SelvoNix
             if (firstDeviceFound)
                 return;
 
-            firstDeviceFound = true;
             if (seeker.confData.ParseDataBlob(seeker.RecvBuf, 0) == -1)
                 return;
+            firstDeviceFound = true;
 
             // the copy of recvbuf might be delayed, so the ownership of recvbuf is trasferred to caller
             if (DeviceFound != null)

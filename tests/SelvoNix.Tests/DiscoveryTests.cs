@@ -141,6 +141,50 @@ namespace SelvoNix.Tests
             Assert.Equal(new[] { "4571 457122 5058" }, manager.Found.Replies.ToArray());
         }
 
+        // A device whose first answer cannot be read (here, extra data longer than a message may carry) is
+        // still found through its answer to the next message version.
+        [Fact]
+        public void AddSpecificIP_AnUnreadableFirstAnswerDoesNotHideTheNextOne()
+        {
+            System.Net.Sockets.TcpListener device = new System.Net.Sockets.TcpListener(IPAddress.Parse("127.0.0.24"), DeviceManager.NewConfigServerPort);
+            device.Start();
+            Thread answers = new Thread(() =>
+            {
+                for (int n = 0; n < 2; n++)
+                {
+                    using (System.Net.Sockets.Socket s = device.AcceptSocket())
+                    {
+                        byte[] query = new byte[ConfigDataBase.HEADER_SIZE];
+                        s.Receive(query);
+                        ConfigDataBase header = new ConfigDataBase();
+                        header.ParseDataBlob(query, 0);
+                        header.DeviceType = 0x4571;
+                        header.NodeIdLow = 0x457124;
+                        header.ExtraDataLength = 0;
+                        byte[] reply = new byte[ConfigDataBase.HEADER_SIZE];
+                        header.GetQueryDataBlob(reply);
+                        if (n == 0)
+                            reply[54] = reply[55] = 0xFF;
+                        s.Send(reply);
+                        Thread.Sleep(500);
+                    }
+                }
+            });
+            answers.IsBackground = true;
+            answers.Start();
+            try
+            {
+                RecordingManager manager = new RecordingManager(Settings(""));
+                Assert.True(manager.AddSpecificIP(IPAddress.Parse("127.0.0.24")));
+                Assert.True(manager.Found.WaitFor(1, 20));
+                Assert.Equal(new[] { "4571 457124 5058" }, manager.Found.Replies.ToArray());
+            }
+            finally
+            {
+                device.Stop();
+            }
+        }
+
         // Clear Device List and Search Again closes the detector's sockets (ReInitDeviceDetector) while receives wait on them;
         // each such receive must end quietly, not log "Cannot access a disposed object" (thousands of them filled the thread pool).
         [Fact]
