@@ -103,6 +103,7 @@ namespace JALBEBEXConfigNew
             m_NextPort = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_NextPort));
 
             // The serial port setting
+            m_BaudRate = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_BaudRate));
             m_DataBits = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_DataBits));
             m_StopBits = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_StopBits));
             m_Parity = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_Parity));
@@ -117,8 +118,7 @@ namespace JALBEBEXConfigNew
             m_DcdStatus = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_DcdStatus));
             m_Reserve = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_Reserve));
 
-            // Baud rate and counters
-            m_BaudRate = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_BaudRate));
+            // Counters
             m_TxCount = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_TxCount));
             m_RxCount = SelnoviaNetUtil.ntoh(dataStruct.Deserilize(m_RxCount));
 

@@ -41,9 +41,9 @@ namespace DeviceStandIn
                     {
                         SerialPort s = m_Ports[i];
                         int start = w.Pos;
-                        w.U16(i).U16(0).U16(s.Databits).U16(s.Stopbits).U16(s.Parity);
+                        w.U16(i).U16(0).U32(s.Baud).U16(s.Databits).U16(s.Stopbits).U16(s.Parity);
                         w.U16(s.Flow == 1 ? 1 : 0).U16(s.Flow == 2 ? 1 : 0).U16(s.Flow == 3 ? 1 : 0);
-                        w.U16(1).U16(1).U16(1).U16(1).U16(0).U16(0).U32(s.Baud).U32(0).U32(0).U32(0).U32(0);
+                        w.U16(1).U16(1).U16(1).U16(1).U16(0).U16(0).U32(0).U32(0).U32(0).U32(0);
                         w.PutU16(start + 2, w.Pos);
                     }
                     return w.ToArray();

@@ -102,6 +102,23 @@ namespace SelvoNix.Tests
         }
 
         [Fact]
+        public void PortSnmpMonitorInfoV2_ReadsTheBaudRateBeforeTheSerialSettings()
+        {
+            // port id, next port, baud rate at 0x0014, then data bits, stop bits, parity, flow, line states, counters
+            Wire p = new Wire().U16(0).U16(0).U32(115200).U16(7).U16(2).U16(1).U16(1).U16(0).U16(0);
+            p.U16(1).U16(1).U16(0).U16(1).U16(0).U16(0).U32(10).U32(20).U32(30).U32(40);
+            PortSnmpMonitorInfoV2 monitor = new PortSnmpMonitorInfoV2(1);
+            monitor.ParseDataBlob(Reply(0x0103, 0x4103, p), 0);
+
+            SinglePortSnmpMonitorInfoV2 port = monitor.SnmpMonitorInfos[0];
+            Assert.Equal(115200u, port.BaudRate);
+            Assert.Equal(7, port.DataBits);
+            Assert.Equal(2, port.StopBits);
+            Assert.Equal(1, port.Parity);
+            Assert.Equal(10u, port.TxCount);
+        }
+
+        [Fact]
         public void SysInfoV2_ParsesReply_AndSetCarriesNewValues()
         {
             SysInfoV2 sys = new SysInfoV2(2);
