@@ -175,11 +175,11 @@ namespace ObdaTia
         {
             if (this.m_ActivePortInfo.UsdgProto == JalbebexProto.cTCP)
             {
-                this.comboBox1.SelectedIndex = 1;
+                this.comboBox1.SelectedIndex = 0;
             }
             else
             {
-                this.comboBox1.SelectedIndex = 0;
+                this.comboBox1.SelectedIndex = 1;
             }
 
             if (null != this.m_TCPTimeoutForm)
@@ -214,11 +214,11 @@ namespace ObdaTia
         {
             if (this.comboBox1.SelectedIndex == 0)
             {
-                this.m_ActivePortInfo.UsdgProto = JalbebexProto.cUDP;
+                this.m_ActivePortInfo.UsdgProto = JalbebexProto.cTCP;
             }
             else
             {
-                this.m_ActivePortInfo.UsdgProto = JalbebexProto.cTCP;
+                this.m_ActivePortInfo.UsdgProto = JalbebexProto.cUDP;
             }
 
             if (null != this.m_TCPTimeoutForm)
@@ -312,11 +312,11 @@ namespace ObdaTia
         {
             get
             {
-                if (0 == this.comboBox1.SelectedIndex && JalbebexProto.cTCP == this.m_ActivePortInfo.UsdgProto)
+                if (0 == this.comboBox1.SelectedIndex && JalbebexProto.cTCP != this.m_ActivePortInfo.UsdgProto)
                 {
                     return true;
                 }
-                if (1 == this.comboBox1.SelectedIndex && JalbebexProto.cTCP != this.m_ActivePortInfo.UsdgProto)
+                if (1 == this.comboBox1.SelectedIndex && JalbebexProto.cTCP == this.m_ActivePortInfo.UsdgProto)
                 {
                     return true;
                 }
