@@ -213,6 +213,12 @@ namespace ObdaTia
 
         public override bool CheckUserInputValidate()
         {
+            ushort port;
+            if (!ushort.TryParse(tbDataListenPort.Text, out port) || !ushort.TryParse(tbCommandListenPort.Text, out port))
+            {
+                return false;
+            }
+
             if (m_PortDataModeBasicConfigForm != null && m_PortDataModeBasicConfigForm.CheckUserInputValidate() == false)
             {
                 return false;
@@ -238,6 +244,18 @@ namespace ObdaTia
 
         public override void FocusOnInvalidControl()
         {
+            ushort port;
+            if (!ushort.TryParse(tbDataListenPort.Text, out port))
+            {
+                tbDataListenPort.Focus();
+                return;
+            }
+            if (!ushort.TryParse(tbCommandListenPort.Text, out port))
+            {
+                tbCommandListenPort.Focus();
+                return;
+            }
+
             if (m_PortDataModeBasicConfigForm != null && m_PortDataModeBasicConfigForm.CheckUserInputValidate() == false)
             {
                 m_PortDataModeBasicConfigForm.FocusOnInvalidControl();
