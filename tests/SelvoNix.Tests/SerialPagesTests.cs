@@ -73,6 +73,16 @@ namespace SelvoNix.Tests
 			}));
 		}
 
+		/// <summary>Data mode, listen ports 4001/5001 and up, no peers.</summary>
+		static PortDataModeInfoV2 DataModes()
+		{
+			return Parsed(new PortDataModeInfoV2(2, false), Reply(0x4200, (b, i) =>
+			{
+				foreach (int v in new[] { 0, 4001 + i, 5001 + i, 0, 8, 0, 0, 0, 0, 0 }) U16(b, v);
+				U32(b, 0); U32(b, 0);
+			}));
+		}
+
 		static byte[] Sent(ConfigDataBase block)
 		{
 			byte[] buffer = new byte[4096];
@@ -169,6 +179,35 @@ namespace SelvoNix.Tests
 			Assert.Equal(1, At(sent, 10));
 			Assert.Equal("7F-00-00-09", BitConverter.ToString(sent, 32, 4));
 			Assert.Equal(4001, At(sent, 36));
+		}
+
+		[Fact]
+		public void DataModePage_ShowsTheStoredProtocol_AndSendsItBack()
+		{
+			PortBaseInfoV2 ports = Ports(BasicPortMode.USDG);                // data-mode protocol 1: TCP
+			PortDataModeConfigForm form = new PortDataModeConfigForm(new TestDevice());
+			form.SetFormData(ports, DataModes(), 0);
+			ComboBox protocol = Find<ComboBox>(form, "comboBox1");
+			Assert.Equal("TCP", protocol.SelectedItem);
+			Assert.False(form.IsDirty);
+
+			protocol.SelectedItem = "UDP";
+			Assert.True(form.IsDirty);
+			form.UpdateConfigData();
+			Assert.Equal(JalbebexProto.cUDP, ports.BaseInfo[0].UsdgProto);
+		}
+
+		[Fact]
+		public void UsdgPage_RefusesAListenPortThatIsNoNumber()
+		{
+			PortVComInfoV2 vcom = Parsed(new PortVComInfoV2(2), Reply(0x4012, (b, i) => { for (int k = 0; k < 12; k++) U16(b, 0); }));
+			PortControlModeInfoV2 control = Parsed(new PortControlModeInfoV2(2), Reply(0x4022, (b, i) => { U16(b, 60); U16(b, 1000); b.AddRange(new byte[] { (byte)'+', 0, 0, 0 }); }));
+			PortUsdgModeConfigForm form = new PortUsdgModeConfigForm(new TestDevice());
+			form.SetFormData(Ports(BasicPortMode.USDG), vcom, DataModes(), control, 0);
+			Assert.True(form.CheckUserInputValidate());
+
+			Find<TextBox>(form, "tbDataListenPort").Text = "4x01";
+			Assert.False(form.CheckUserInputValidate());
 		}
 
 		[Fact]
