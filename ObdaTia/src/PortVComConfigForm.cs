@@ -403,9 +403,9 @@ namespace ObdaTia
                     {
                         m_PortVComPackConfigFormV2 = new PortVComPackConfigFormV2(m_Device);
                         m_PortVComPackConfigFormV2.Location = new System.Drawing.Point(8, 16);
-                        m_PortVComPackConfigFormV2.SetFormData(portIndex, this.vcomInfos);
                         m_PortVComPackConfigFormV2.FormDataChanged += new EventHandler(HandleFormDataChanged);
                     }
+                    m_PortVComPackConfigFormV2.SetFormData(portIndex, this.vcomInfos);
                     PackGroupBox.Controls.Add(m_PortVComPackConfigFormV2);
                 }
                 else
@@ -414,9 +414,9 @@ namespace ObdaTia
                     {
                         m_PortVComPackConfigForm = new PortVComPackConfigForm(m_Device);
                         m_PortVComPackConfigForm.Location = new System.Drawing.Point(8, 16);
-                        m_PortVComPackConfigForm.SetFormData(portIndex, this.vcomInfos);
                         m_PortVComPackConfigForm.FormDataChanged += new EventHandler(HandleFormDataChanged);
                     }
+                    m_PortVComPackConfigForm.SetFormData(portIndex, this.vcomInfos);
                     PackGroupBox.Controls.Add(m_PortVComPackConfigForm);
                 }
                 
@@ -428,9 +428,9 @@ namespace ObdaTia
                 {
                     m_PortBufferingForm = new PortBufferingConfigForm(m_Device);
                     m_PortBufferingForm.Location = new System.Drawing.Point(8, 12);
-                    m_PortBufferingForm.SetFormData(this.portInfos, portIndex);
                     m_PortBufferingForm.FormDataChanged += new EventHandler(HandleFormDataChanged);
                 }
+                m_PortBufferingForm.SetFormData(this.portInfos, portIndex);
                 BufferingGroupBox.Controls.Add(m_PortBufferingForm);
             }
         }
