@@ -207,7 +207,7 @@ namespace ObdaTia
                     {
                         if (ipboxGateway.IsValid())
                         {
-                            if (ipboxGateway.Text.CompareTo(m_SysInfo.GetDefaultGateway(m_Index).ToString()) != 0
+                            if (ipboxGateway.Text.CompareTo(m_ActiveEthInfo.Gateway.ToString()) != 0
                                  && !ipboxGateway.Text.StartsWith("255")
                                  && !ipboxGateway.Text.EndsWith(".255")
                                  && !ipboxGateway.Text.EndsWith(".0"))

@@ -196,9 +196,11 @@ namespace SelvoNix.Tests
 			Assert.False(form.CheckUserInputValidate());
 
 			ip.Text = "192.168.1.20";
+			Find<SelbeVex.MaskedTextBox>(form, "ipboxGateway").Text = "192.168.1.254";
 			Assert.True(form.CheckUserInputValidate());
 			form.UpdateConfigData();
 			Assert.Contains("192.168.1.20", Blob(eth));
+			Assert.False(form.IsDirty);      // the page compares with the Ethernet block it wrote
 		}
 
 		[Fact]
