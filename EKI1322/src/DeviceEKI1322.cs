@@ -534,9 +534,10 @@ namespace EKI1322
             openFileDlg.RestoreDirectory = true;
             openFileDlg.Multiselect = false;
             openFileDlg.Title = DeviceBase.m_Message38;
-            // Cancelling leaves m_eCosUpdateFileName unchanged and just releases the waiter.
+            // Cancelling clears m_eCosUpdateFileName, so the update stops, and releases the waiter.
             if (openFileDlg.ShowDialog() != DialogResult.OK)
             {
+                this.m_eCosUpdateFileName = null;
                 this.m_AskFileNameEvent.Set();
                 return;
             }

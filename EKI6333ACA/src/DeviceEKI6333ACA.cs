@@ -482,8 +482,9 @@ namespace EKI6333ACA
                 OFD.Title = m_Message38;
                 if (OFD.ShowDialog() != DialogResult.OK)
                 {
-                    // A cancelled dialog signals the wait handle without recording a new file
-                    // name.
+                    // A cancelled dialog clears the file name, so the update stops, and signals
+                    // the wait handle.
+                    m_eCosUpdateFileName = null;
                     m_AskFileNameEvent.Set();
                     return;
                 }
@@ -630,11 +631,13 @@ namespace EKI6333ACA
 
             // Up to ten pings. An unreachable reply ends the update as failed and a successful
             // reply stops the loop. Any other status is retried, and after ten such replies the
-            // loop ends and the update continues.
+            // loop ends and the update continues. A PingException is logged and also goes ahead.
             int tryTimes = 0;
             while (tryTimes++ < 10)
             {
                 using (Ping pinger = new Ping())
+                {
+                try
                 {
                 PingReply reply = pinger.Send(m_IPEndPoint.Address);
                 if (reply.Status == IPStatus.DestinationHostUnreachable)
@@ -645,6 +648,12 @@ namespace EKI6333ACA
                 }
                 else if (reply.Status == IPStatus.Success)
                 {
+                    break;
+                }
+                }
+                catch (PingException ex)
+                {
+                    SelnoviaLog.LogException(ex, ToString());
                     break;
                 }
                 }
