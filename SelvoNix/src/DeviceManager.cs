@@ -413,9 +413,8 @@ namespace SelvoNix
         {
             get
             {
-                // InitThread resolves this folder under Application.StartupPath.
-                // HandleMenuImportDevice copies into a folder of the same literal name under the
-                // process's current directory and does not read this property.
+                // InitThread and HandleMenuImportDevice resolve this folder under
+                // Application.StartupPath.
                 return "DeviceNew";
             }
         }
@@ -1187,6 +1186,7 @@ namespace SelvoNix
 			{
                 m_StartAddress = (uint)IPAddress.NetworkToHostOrder((int)SelnoviaNetUtil.IPAddressToAddress(form.StartIP));
 				m_EndAddress = (uint)IPAddress.NetworkToHostOrder((int)SelnoviaNetUtil.IPAddressToAddress(form.EndIP));
+				m_StopRangeSearch = false;
 				Thread t = new Thread(new ThreadStart(ThreadRangeSearch));
                 t.Name="RangeSearchThread";
 				t.Start();
@@ -1477,9 +1477,8 @@ namespace SelvoNix
 
         private void HandleMenuImportDevice(object sender, EventArgs e)
         {
-            // The target folder is resolved from the process's current directory, not from
-            // Application.StartupPath.
-            string ManageFolder = System.IO.Directory.GetCurrentDirectory() + "\\DeviceNew";
+            // The plug-in goes into the folder that InitThread loads from.
+            string ManageFolder = Application.StartupPath + "\\" + ManageFolderName;
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.Filter = "All files (*.*)|*.*";
             dialog.Filter = dialog.Filter + "|Device File (*.dll)|*.dll";
@@ -1716,6 +1715,10 @@ namespace SelvoNix
                                 IPAddress dstIP2 = IPAddress.Parse(node[SelbeVex.SelnoviaString.GetLegalString("IP2 Address")].Text);
                                 addr2 = dstIP2.ToString();
                             }
+                            else
+                            {
+                                addr2 = string.Empty;
+                            }
                         }
                         else
                         {
@@ -1748,7 +1751,7 @@ namespace SelvoNix
                         else
                             ignorePurge = 0;
                     }
-                    catch (FormatException e)
+                    catch (SystemException e) when (e is FormatException || e is ArgumentException || e is OverflowException)
                     {
                         System.Windows.Forms.MessageBox.Show(m_Message11.Replace("%NodeName%", node.NodeName));
                         SelnoviaLog.LogException(e, ToString());
@@ -2405,7 +2408,7 @@ namespace SelvoNix
 
             // The pending entry is removed whatever the result, so a later reply from the same
             // device can create a new instance.
-            lock(this.m_FindingDevices)
+            lock(this)
             {
                 foreach(ConfigDataBase devConfigData in (ArrayList)this.m_FindingDevices.Clone())
                 {
@@ -2854,19 +2857,23 @@ namespace SelvoNix
                 {
                     // Each port's settings are replaced with the defaults of the prototype for its
                     // model, searched in the old table first, and IgnorePurge goes back to 0.
+                    // A port whose model has no loaded plug-in has no defaults and is left as it is.
                     deviceType = GetTypeByID((ushort)portInfo.Model);
-                    portInfo.TcpRecvTimeout = deviceType.TcpRecvTimeout;
-                    portInfo.ConnDelay = deviceType.ConnDelay;
-                    portInfo.ConnTimeout = deviceType.ConnTimeout;
-                    portInfo.InitDelay = deviceType.InitDelay;
-                    portInfo.CloseDelay = deviceType.CloseDelay;
-                    portInfo.BaudRate = deviceType.DefBaudrate;
-                    portInfo.Parity = deviceType.DefParity;
-                    portInfo.DataBits = deviceType.DefDataBits;
-                    portInfo.StopBits = deviceType.DefStopBits;
-                    portInfo.FlowControl = deviceType.DefFlowControl;
-                    portInfo.IgnorePurge = 0;
-                    portEnumerator.UpdateJALBEBEXComPort(portInfo);
+                    if (deviceType != null)
+                    {
+                        portInfo.TcpRecvTimeout = deviceType.TcpRecvTimeout;
+                        portInfo.ConnDelay = deviceType.ConnDelay;
+                        portInfo.ConnTimeout = deviceType.ConnTimeout;
+                        portInfo.InitDelay = deviceType.InitDelay;
+                        portInfo.CloseDelay = deviceType.CloseDelay;
+                        portInfo.BaudRate = deviceType.DefBaudrate;
+                        portInfo.Parity = deviceType.DefParity;
+                        portInfo.DataBits = deviceType.DefDataBits;
+                        portInfo.StopBits = deviceType.DefStopBits;
+                        portInfo.FlowControl = deviceType.DefFlowControl;
+                        portInfo.IgnorePurge = 0;
+                        portEnumerator.UpdateJALBEBEXComPort(portInfo);
+                    }
 
                     this.m_ProgressForm.UpdateProgressBar(++current);
                     msg = m_MsgRestoreMessage.Replace("%Current%", current.ToString());

@@ -62,7 +62,12 @@ namespace SelvoNix.Tests
         /// </summary>
         private static void RunWorker(DeviceManager dm, string worker, string dialogType, string handler)
         {
-            Thread thread = new Thread(() => typeof(DeviceManager).GetMethod(worker, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dm, null));
+            // A worker that throws ends here, so that the test fails on what it left undone.
+            Thread thread = new Thread(() =>
+            {
+                try { typeof(DeviceManager).GetMethod(worker, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dm, null); }
+                catch (TargetInvocationException) { }
+            });
             thread.Start();
             ArrayList answered = new ArrayList();
             // The test thread stands for the program's UI thread: it carries out the tree work
@@ -159,6 +164,54 @@ namespace SelvoNix.Tests
             SetFileName(dm, file);
             RunWorker(dm, "ThreadImportMapping", "JALBEBEXPortImportForm", "btImport_Click");
             Assert.Equal(before, Describe(lspm));
+        }
+
+        [Fact]
+        public void MappingImport_SkipsAPortItCannotRead_AndAPortWithoutSecondAddressGetsNone()
+        {
+            NewStore();
+            LocalSerialPortManager lspm;
+            VcomTestDeviceManager dm = NewManager(out lspm);
+            string file = Path.Combine(Path.GetTempPath(), "VcomTests-" + Guid.NewGuid().ToString("N") + ".cpm");
+            File.WriteAllText(file, "[Virtual Com Port Mapping]\nVersion=1.02\n"
+                + "[COM9]\nModel=7E57\nAddr1=127.0.0.2\nAddr2=127.0.0.5\nPort=1\nAutoReconn=1\n"
+                + "[COM10]\nModel=7E57\nAddr1=127.0.0.4\nAutoReconn=1\n"
+                + "[COM11]\nModel=7E57\nAddr1=127.0.0.3\nPort=2\nAutoReconn=1\n");
+            dm.ProgressForm = new ProgressCountingForm();
+            SetFileName(dm, file);
+            RunWorker(dm, "ThreadImportMapping", "JALBEBEXPortImportForm", "btImport_Click");
+            Assert.True(dm.ProgressForm.CanClose);
+
+            string[] ports = Describe(lspm).TrimEnd('\n').Split('\n');
+            Assert.Equal(2, ports.Length);
+            Assert.StartsWith("COM9,9,", ports[0]);
+            Assert.Equal("127.0.0.5", ports[0].Split(',')[6]);
+            Assert.StartsWith("COM11,11,", ports[1]);
+            Assert.Equal(string.Empty, ports[1].Split(',')[6]);
+        }
+
+        [Fact]
+        public void RestoreDefaults_ResetsThePortsOfLoadedModels_AndLeavesTheOthers()
+        {
+            NewStore();
+            LocalSerialPortManager lspm;
+            VcomTestDeviceManager dm = NewManager(out lspm);
+            bool reboot = false;
+            HostComPortInfo unloaded = Port(8, "127.0.0.3", "", 2, 19200);
+            unloaded.Model = 0x1234;
+            Assert.True(lspm.MapComPort(Port(7, "127.0.0.2", "", 1, 115200), ref reboot));
+            Assert.True(lspm.MapComPort(unloaded, ref reboot));
+            lspm.Reload();
+
+            dm.ProgressForm = new ProgressCountingForm();
+            dm.ProgressForm.CanClose = false;                // as HandleRestoreVCOM opens it
+            RunWorker(dm, "ThreadRestoreDefault", string.Empty, string.Empty);
+            Assert.True(dm.ProgressForm.CanClose);
+            string ports = Describe(lspm);
+            Assert.Contains(",127.0.0.2,,1,1,1,5000,", ports);
+            Assert.Contains(",9600,", ports);
+            Assert.Contains(",127.0.0.3,,2,1,1,4100,", ports);
+            Assert.Contains(",19200,", ports);
         }
 
         [Fact]
