@@ -156,11 +156,7 @@ namespace SelvoNix.Tests
 		[Fact]
 		public void DataModePeers_MalformedAddressIsRefused_AndAddedPeerGoesIntoTheDataModeBlock()
 		{
-			PortDataModeInfoV2 data = Parsed(new PortDataModeInfoV2(2, false), Reply(0x4200, (b, i) =>
-			{
-				foreach (int v in new[] { 0, 4001 + i, 5001 + i, 0, 8, 0, 0, 0, 0, 0 }) U16(b, v);
-				U32(b, 0); U32(b, 0);
-			}));
+			PortDataModeInfoV2 data = DataModes();
 			PortUsdgModePeersConfigForm form = new PortUsdgModePeersConfigForm(new TestDevice());
 			form.SetFormData(data, 0);
 			Button add = Find<Button>(form, "btAdd");
